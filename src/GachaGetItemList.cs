@@ -1,0 +1,11 @@
+using UnityEngine;
+
+//----------------------------------------------
+//
+//	GachaGetItemList
+//
+//----------------------------------------------
+public class GachaGetItemList : MonoBehaviour
+{
+	public GameObject	m_owner;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace WellFired.Initialization
+{
+	public interface IInitializationContext
+	{
+		bool IsContextSetupComplete();
+	}
+}

@@ -1,0 +1,11 @@
+namespace WellFired
+{
+	
+public enum SplineOrientationMode
+{
+	ManualOrientation,
+	LookAtTransform,
+	LookAhead,
+}
+
+}

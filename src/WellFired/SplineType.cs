@@ -1,0 +1,12 @@
+namespace WellFired
+{
+	
+public enum SplineType
+{
+	StraightLine,
+	QuadraticBezier,
+	CubicBezier,
+	CatmullRom
+}
+
+}

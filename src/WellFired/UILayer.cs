@@ -1,0 +1,11 @@
+namespace WellFired
+{
+	
+public enum UILayer
+{
+	Front,
+	Middle,
+	Back,
+}
+
+}

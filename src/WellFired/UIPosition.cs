@@ -1,0 +1,13 @@
+namespace WellFired
+{
+	
+public enum UIPosition
+{
+	Center,
+	TopLeft,
+	TopRight,
+	BottomLeft,
+	BottomRight
+}
+
+}

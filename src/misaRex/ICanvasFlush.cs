@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace misaRex
+{
+	public interface ICanvasFlush {
+		void canvasFlush();
+	}
+}

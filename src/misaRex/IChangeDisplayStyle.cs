@@ -1,0 +1,6 @@
+namespace misaRex
+{
+	public interface IChangeDisplayStyle {
+		void changeDisplayStyle( int style );
+	}
+}

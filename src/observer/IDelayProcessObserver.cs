@@ -1,0 +1,7 @@
+namespace observer
+{
+	public interface IDelayProcessObserver
+	{
+		void delayProceed( object obj, int id );
+	}
+}

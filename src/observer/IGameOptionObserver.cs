@@ -1,0 +1,9 @@
+namespace observer
+{
+	// ゲームオプションのオブザーバー
+	public interface IGameOptionObserver
+	{
+		// オプションが更新された
+		void optionUpdated();
+	}
+}

@@ -1,0 +1,8 @@
+namespace observer
+{
+	public interface IModelLoadObserver
+	{
+		void modelLoadNotifyProcess_First();
+		bool modelLoadNotifyProcess();
+	}
+}

@@ -1,0 +1,7 @@
+namespace util
+{
+	public interface IResourceManagerLoadHashObserver
+	{
+		void hashLoaded( int id, ResourceIdDataSet[] idList );
+	}
+}

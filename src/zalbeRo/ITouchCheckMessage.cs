@@ -1,0 +1,6 @@
+namespace zalbeRo {
+	public interface ITouchCheckMessage {
+
+		bool touchCheck();
+	}
+}
