@@ -1,0 +1,436 @@
+// Stand-in for the Unity engine: the player loop. It keeps the scene's objects, sends the script messages
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), runs coroutines and Invoke, destroys at
+// the end of the frame, clones hierarchies for Instantiate and fills blank placeholders for unwritten assets.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		/// <summary>How many blank entries a placeholder's null array of objects gets.</summary>
+		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
+		const int PLACEHOLDER_MAX_DEPTH = 6;
+		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		static readonly List<GameObject> s_objects = new List<GameObject>();
+		static readonly List<Component> s_behaviours = new List<Component>();
+		static readonly HashSet<Component> s_awake = new HashSet<Component>();
+		static readonly HashSet<Component> s_started = new HashSet<Component>();
+		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
+		static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
+		class Invocation { public MonoBehaviour target; public string method; public float due; public float repeat; }
+		static readonly List<Invocation> s_invokes = new List<Invocation>();
+		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+
+		/// <summary>Runs one frame: Start, Update, Invoke, coroutines, LateUpdate, end of frame, destruction.</summary>
+		public static void RunFrame()
+		{
+			Time.Advance();
+			foreach (Component c in s_behaviours.ToArray())
+				if (Runs(c) && s_started.Add(c)) Call(c, "Start");
+			foreach (Component c in s_behaviours.ToArray())
+				if (Runs(c) && s_started.Contains(c)) Call(c, "Update");
+			foreach (Invocation inv in s_invokes.ToArray())
+			{
+				if (inv.target == null) { s_invokes.Remove(inv); continue; }
+				if (Time.time < inv.due || !inv.target.gameObject.isLive) continue;
+				if (inv.repeat > 0f) inv.due += inv.repeat; else s_invokes.Remove(inv);
+				Send(inv.target, inv.method, null, false);
+			}
+			StepCoroutines(false);
+			foreach (Component c in s_behaviours.ToArray())
+				if (Runs(c) && s_started.Contains(c)) Call(c, "LateUpdate");
+			StepCoroutines(true);
+			foreach (KeyValuePair<Object, float> d in s_destroyQueue.ToArray())
+			{
+				if (d.Value > Time.time) continue;
+				s_destroyQueue.Remove(d);
+				if (d.Key) DestroyNow(d.Key);
+			}
+			Input.EndFrame();
+		}
+
+		static bool Runs(Component c)
+		{
+			Behaviour b = c as Behaviour;
+			return !c.m_destroyed && b != null && b.enabled && c.gameObject.isLive && s_awake.Contains(c);
+		}
+
+		internal static void Register(GameObject go) { s_objects.Add(go); }
+		internal static IEnumerable<GameObject> SceneObjects()
+		{
+			foreach (GameObject go in s_objects.ToArray()) if (!go.m_destroyed && go.inScene) yield return go;
+		}
+		internal static bool IsAwake(Component c) { return s_awake.Contains(c); }
+
+		internal static void ComponentAdded(Component c)
+		{
+			if (c is MonoBehaviour) s_behaviours.Add(c);
+			if (c.gameObject.isLive) Wake(c);
+		}
+		static void Wake(Component c)
+		{
+			if (!(c is MonoBehaviour) || c.m_destroyed || !s_awake.Add(c)) return;
+			Call(c, "Awake");
+			if (!c.m_destroyed && ((Behaviour)c).enabled && c.gameObject.isLive) Call(c, "OnEnable");
+		}
+		internal static void Activate(GameObject go)
+		{
+			if (!go.isLive) return;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (!(c is MonoBehaviour)) continue;
+				if (!s_awake.Contains(c)) Wake(c);
+				else if (((Behaviour)c).enabled) Call(c, "OnEnable");
+			}
+			foreach (Transform t in go.transform) if (t.gameObject.activeSelf) Activate(t.gameObject);
+		}
+		internal static void Deactivate(GameObject go)
+		{
+			foreach (Transform t in go.transform) if (t.gameObject.activeSelf) Deactivate(t.gameObject);
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (!(c is MonoBehaviour) || !s_awake.Contains(c)) continue;
+				s_coroutines.RemoveAll(r => r.m_owner == c);
+				if (((Behaviour)c).enabled) Call(c, "OnDisable");
+			}
+		}
+
+		// ---- messages ----
+		internal static MethodInfo FindMethod(Type type, string name, bool withArgument)
+		{
+			string key = type.FullName + "." + name + (withArgument ? "/1" : "/0");
+			MethodInfo found;
+			if (s_methods.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && found == null; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(ALL | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name != name || m.IsGenericMethodDefinition) continue;
+					int n = m.GetParameters().Length;
+					if (n == 0 || (n == 1 && withArgument)) { found = m; if (n == (withArgument ? 1 : 0)) break; }
+				}
+			s_methods[key] = found;
+			return found;
+		}
+		internal static void Call(Component c, string method)
+		{
+			MethodInfo m = FindMethod(c.GetType(), method, false);
+			if (m == null) return;
+			object result = Invoke(m, c, null);
+			IEnumerator routine = result as IEnumerator;
+			if (routine != null) StartCoroutine((MonoBehaviour)c, routine);
+		}
+		static object Invoke(MethodInfo m, object target, object[] args)
+		{
+			try { return m.Invoke(target, args); }
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
+		}
+		internal static bool Send(Component c, string method, object value, bool hasValue)
+		{
+			MethodInfo m = FindMethod(c.GetType(), method, hasValue);
+			if (m == null) return false;
+			object[] args = m.GetParameters().Length == 1 ? new object[] { value } : null;
+			object result = Invoke(m, c, args);
+			IEnumerator routine = result as IEnumerator;
+			if (routine != null) StartCoroutine((MonoBehaviour)c, routine);
+			return true;
+		}
+		internal static void Send(GameObject go, string method, object value, bool hasValue, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (Component c in go.m_components.ToArray())
+				if (c is MonoBehaviour && !c.m_destroyed) received |= Send(c, method, value, hasValue);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + method + " has no receiver on " + go.name);
+		}
+
+		// ---- coroutines and Invoke ----
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			Coroutine c = new Coroutine { m_routine = routine, m_owner = owner };
+			c.m_stack.Push(routine);
+			s_coroutines.Add(c);
+			Step(c);
+			return c;
+		}
+		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		{
+			foreach (Coroutine c in s_coroutines.ToArray())
+				if (c.m_owner == owner && which(c)) { c.m_done = true; s_coroutines.Remove(c); }
+		}
+		static void StepCoroutines(bool endOfFrame)
+		{
+			foreach (Coroutine c in s_coroutines.ToArray())
+			{
+				if (c.m_done || !s_coroutines.Contains(c)) continue;
+				if (c.m_owner == null) { s_coroutines.Remove(c); continue; }
+				if ((c.m_waiting is WaitForEndOfFrame) != endOfFrame) continue;
+				if (Ready(c)) Step(c);
+			}
+		}
+		static bool Ready(Coroutine c)
+		{
+			object w = c.m_waiting;
+			if (w is WaitForSeconds) return Time.time >= c.m_resumeAt;
+			Coroutine inner = w as Coroutine;
+			if (inner != null) return inner.m_done;
+			CustomYieldInstruction custom = w as CustomYieldInstruction;
+			if (custom != null) return !custom.keepWaiting;
+			AsyncOperation op = w as AsyncOperation;
+			if (op != null) return op.isDone;
+			return true;
+		}
+		static void Step(Coroutine c)
+		{
+			while (c.m_stack.Count > 0)
+			{
+				IEnumerator top = c.m_stack.Peek();
+				if (!top.MoveNext()) { c.m_stack.Pop(); continue; }
+				object y = top.Current;
+				IEnumerator nested = y as IEnumerator;
+				if (nested != null && !(y is CustomYieldInstruction)) { c.m_stack.Push(nested); continue; }
+				c.m_waiting = y;
+				WaitForSeconds wait = y as WaitForSeconds;
+				if (wait != null) c.m_resumeAt = Time.time + wait.m_seconds;
+				return;
+			}
+			c.m_done = true;
+			s_coroutines.Remove(c);
+		}
+		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+		{
+			s_invokes.Add(new Invocation { target = target, method = method, due = Time.time + time, repeat = repeat });
+		}
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			s_invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
+		}
+		internal static bool IsInvoking(MonoBehaviour target, string method)
+		{
+			return s_invokes.Exists(i => i.target == target && (method == null || i.method == method));
+		}
+
+		// ---- destruction ----
+		internal static void DestroyLater(Object obj, float t) { s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
+		internal static void DestroyNow(Object obj)
+		{
+			GameObject go = obj as GameObject;
+			Component comp = obj as Component;
+			if (go != null)
+			{
+				if (go.isLive) Deactivate(go);
+				DestroyTree(go);
+				if (go.transform.parent != null) go.transform.parent.m_children.Remove(go.transform);
+			}
+			else if (comp != null && !(comp is Transform))
+			{
+				if (comp is MonoBehaviour && s_awake.Contains(comp))
+				{
+					if (comp.gameObject.isLive && ((Behaviour)comp).enabled) Call(comp, "OnDisable");
+					Call(comp, "OnDestroy");
+				}
+				Forget(comp);
+				comp.gameObject.m_components.Remove(comp);
+			}
+			else obj.m_destroyed = true;
+		}
+		static void DestroyTree(GameObject go)
+		{
+			foreach (Transform t in go.transform) DestroyTree(t.gameObject);
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (c is MonoBehaviour && s_awake.Contains(c)) Call(c, "OnDestroy");
+				Forget(c);
+			}
+			go.m_destroyed = true;
+			s_objects.Remove(go);
+		}
+		static void Forget(Component c)
+		{
+			c.m_destroyed = true;
+			s_behaviours.Remove(c);
+			s_awake.Remove(c);
+			s_started.Remove(c);
+			s_coroutines.RemoveAll(r => r.m_owner == c);
+			s_invokes.RemoveAll(i => i.target == c);
+		}
+
+		// ---- lookups ----
+		internal static T[] Collect<T>(GameObject go, bool children, bool includeInactive, bool parents)
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in Collect(go, typeof(T), children, includeInactive, parents)) list.Add((T)(object)c);
+			return list.ToArray();
+		}
+		internal static Component[] Collect(GameObject go, Type type, bool children, bool includeInactive, bool parents)
+		{
+			List<Component> list = new List<Component>();
+			if (parents)
+			{
+				for (Transform t = go.transform; t != null; t = t.parent)
+					if (includeInactive || t.gameObject.activeInHierarchy) AddOfType(t.gameObject, type, list);
+			}
+			else if (children) CollectChildren(go, type, includeInactive, list);
+			else AddOfType(go, type, list);
+			return list.ToArray();
+		}
+		static void CollectChildren(GameObject go, Type type, bool includeInactive, List<Component> list)
+		{
+			if (!includeInactive && !go.activeInHierarchy) return;
+			AddOfType(go, type, list);
+			foreach (Transform t in go.transform.m_children.ToArray()) CollectChildren(t.gameObject, type, includeInactive, list);
+		}
+		static void AddOfType(GameObject go, Type type, List<Component> list)
+		{
+			foreach (Component c in go.m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) list.Add(c);
+		}
+		internal static Transform TransformOf(Object o)
+		{
+			GameObject go = o as GameObject;
+			if (go != null) return go.transform;
+			Component c = o as Component;
+			return c != null ? c.transform : null;
+		}
+
+		// ---- serialized fields: Instantiate's copy and the placeholders' blanks ----
+		static IEnumerable<FieldInfo> SerializedFields(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(ALL | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
+				}
+		}
+
+		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject srcGo = original as GameObject;
+			Component srcComp = original as Component;
+			if (srcGo == null && srcComp != null) srcGo = srcComp.gameObject;
+			if (srcGo == null)
+			{
+				Object copy = original.ShallowCopy();
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			GameObject root = CloneTree(srcGo, map);
+			root.name = srcGo.name + "(Clone)";
+			root.m_placeholder = srcGo.isPlaceholder;
+			foreach (KeyValuePair<Object, Object> pair in map)
+			{
+				Component from = pair.Key as Component;
+				if (from == null || from is Transform) continue;
+				foreach (FieldInfo f in SerializedFields(from.GetType()))
+					f.SetValue(pair.Value, CopyValue(f.GetValue(from), f.FieldType, map, 0));
+			}
+			if (parent != null) root.transform.SetParent(parent, worldPositionStays);
+			else { root.m_inScene = true; Activate(root); }
+			return map[original];
+		}
+		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+		{
+			GameObject go = new GameObject(src.name, false);
+			go.m_activeSelf = src.m_activeSelf;
+			go.layer = src.layer; go.tag = src.tag;
+			go.m_autoDepth = src.m_autoDepth;
+			go.m_placeholder = src.m_placeholder;
+			map[src] = go;
+			map[src.transform] = go.transform;
+			go.transform.localPosition = src.transform.localPosition;
+			go.transform.localRotation = src.transform.localRotation;
+			go.transform.localScale = src.transform.localScale;
+			foreach (Component c in src.m_components)
+			{
+				if (c is Transform || c.m_destroyed) continue;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.m_gameObject = go;
+				go.m_components.Add(copy);
+				if (copy is MonoBehaviour) s_behaviours.Add(copy);
+				Behaviour b = c as Behaviour;
+				if (b != null) ((Behaviour)copy).SetEnabledQuietly(b.enabled);
+				map[c] = copy;
+			}
+			foreach (Transform t in src.transform.m_children.ToArray())
+			{
+				if (t.m_destroyed) continue;
+				GameObject child = CloneTree(t.gameObject, map);
+				child.transform.AttachForClone(go.transform);
+			}
+			return go;
+		}
+		static object CopyValue(object value, Type type, Dictionary<Object, Object> map, int depth)
+		{
+			if (value == null) return null;
+			Object uo = value as Object;
+			if (uo != null) { Object mapped; return map.TryGetValue(uo, out mapped) ? mapped : uo; }
+			Type vt = value.GetType();
+			if (vt.IsPrimitive || vt.IsEnum || value is string || vt.IsValueType) return value;
+			Array arr = value as Array;
+			if (arr != null)
+			{
+				Array copy = Array.CreateInstance(vt.GetElementType(), arr.Length);
+				for (int i = 0; i < arr.Length; i++) copy.SetValue(CopyValue(arr.GetValue(i), vt.GetElementType(), map, depth), i);
+				return copy;
+			}
+			if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList src = (IList)value, copy = (IList)Activator.CreateInstance(vt);
+				foreach (object o in src) copy.Add(CopyValue(o, vt.GetGenericArguments()[0], map, depth));
+				return copy;
+			}
+			if (vt.IsDefined(typeof(SerializableAttribute), false) && depth < 7 && vt.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object copy = Activator.CreateInstance(vt);
+				foreach (FieldInfo f in SerializedFields(vt)) f.SetValue(copy, CopyValue(f.GetValue(value), f.FieldType, map, depth + 1));
+				return copy;
+			}
+			return value;
+		}
+
+		static bool IsObjectType(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+
+		/// <summary>Gives a placeholder's null serialized object fields blank objects, before Awake.</summary>
+		internal static void FillSerializedFields(Component c)
+		{
+			GameObject go = c.gameObject;
+			if (go.m_autoDepth >= PLACEHOLDER_MAX_DEPTH || c.GetType().Assembly == typeof(Engine).Assembly) return;
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				Type ft = f.FieldType;
+				if (f.GetValue(c) != null) continue;
+				if (ft.IsArray && IsObjectType(ft.GetElementType()))
+				{
+					Array arr = Array.CreateInstance(ft.GetElementType(), PLACEHOLDER_ARRAY_LENGTH);
+					for (int i = 0; i < arr.Length; i++) arr.SetValue(Blank(go, f.Name + i, ft.GetElementType()), i);
+					f.SetValue(c, arr);
+				}
+				else if (IsObjectType(ft)) f.SetValue(c, Blank(go, f.Name, ft));
+			}
+		}
+		static object Blank(GameObject owner, string name, Type type)
+		{
+			GameObject blank;
+			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0)
+				blank = Resources.Placeholder(name);
+			else
+			{
+				blank = new GameObject(name, false);
+				blank.m_autoDepth = owner.m_autoDepth + 1;
+				blank.transform.SetParent(owner.transform, false);
+			}
+			if (type == typeof(GameObject)) return blank;
+			if (type.IsAbstract || type.IsInterface) return null;
+			return blank.GetComponent(type);
+		}
+	}
+}
