@@ -28,7 +28,6 @@ namespace misaRex.quest.event_msg { }
 namespace misaRex.quest.reward { }
 namespace misaRex.quest.script { }
 namespace misaRex.ui { }
-namespace misaRex.util { }
 namespace misaRex.utility { }
 namespace mldUtil.message { }
 namespace ncSpriteDLL { }

@@ -6,7 +6,6 @@ using eqEngine3D;
 using misaRex.network;
 using misaRex.chara;
 using misaRex.quest;
-using misaRex.util;
 using misaRex.utility;
 using util;
 using misaRex.quest.event_msg;

@@ -1,0 +1,160 @@
+using System.Collections;
+using System.Collections.Generic;
+
+namespace wrap
+{
+	/// <summary>
+	/// java.util.Vector を真似してclass化
+	/// </summary>
+	public class Vector : List<object>
+	{
+		public Vector()
+		{
+		}
+
+		public Vector(int capacity) : base(capacity)
+		{
+		}
+
+		public int size()
+		{
+			return Count;
+		}
+
+		public bool isEmpty()
+		{
+			return Count == 0;
+		}
+
+		public void addElement(object o)
+		{
+			Add(o);
+		}
+
+		public object elementAt(int index)
+		{
+			return this[index];
+		}
+
+		public void setElementAt(object o, int index)
+		{
+			this[index] = o;
+		}
+
+		public void insertElementAt(object o, int index)
+		{
+			Insert(index, o);
+		}
+
+		public void removeElementAt(int index)
+		{
+			RemoveAt(index);
+		}
+
+		public bool removeElement(object o)
+		{
+			return Remove(o);
+		}
+
+		public void removeAllElements()
+		{
+			Clear();
+		}
+
+		public bool contains(object o)
+		{
+			return Contains(o);
+		}
+
+		public int indexOf(object o)
+		{
+			return IndexOf(o);
+		}
+
+		public object firstElement()
+		{
+			return this[0];
+		}
+
+		public object lastElement()
+		{
+			return this[Count - 1];
+		}
+	}
+
+	/// <summary>
+	/// java.util.Hashtable を真似してclass化
+	/// </summary>
+	public class Hashtable : Dictionary<object, object>
+	{
+		public object get(object key)
+		{
+			object o;
+			return key != null && TryGetValue(key, out o) ? o : null;
+		}
+
+		public object put(object key, object value)
+		{
+			object old = get(key);
+			this[key] = value;
+			return old;
+		}
+
+		public object remove(object key)
+		{
+			object old = get(key);
+			Remove(key);
+			return old;
+		}
+
+		public bool containsKey(object key)
+		{
+			return key != null && ContainsKey(key);
+		}
+
+		public int size()
+		{
+			return Count;
+		}
+
+		public void clear()
+		{
+			Clear();
+		}
+
+		public ICollection keys()
+		{
+			return new List<object>(Keys);
+		}
+	}
+
+	/// <summary>
+	/// java.lang.System を真似してclass化
+	/// </summary>
+	public class JavaSystem
+	{
+		// 起動時の時刻 + Unityの経過時間
+		private static readonly long START_MILLIS = (long)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalMilliseconds;
+
+		public static long currentTimeMillisStatic()
+		{
+			return START_MILLIS + (long)(UnityEngine.Time.realtimeSinceStartup * 1000f);
+		}
+	}
+
+	/// <summary>
+	/// java.lang.Integer を真似してclass化
+	/// </summary>
+	public class Integer
+	{
+		public static int parseInt(String s)
+		{
+			return int.Parse(s.ToString().Trim());
+		}
+
+		public static int parseInt(System.String s)
+		{
+			return int.Parse(s.Trim());
+		}
+	}
+}
