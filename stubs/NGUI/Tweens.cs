@@ -3,6 +3,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>NGUI's clock that ignores the time scale.</summary>
+public static class RealTime
+{
+	public static float time { get { return Time.realtimeSinceStartup; } }
+	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
+}
+
 namespace AnimationOrTween
 {
 	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
@@ -76,6 +83,8 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(val, isFinished);
 	}
 	protected abstract void OnUpdate(float factor, bool isFinished);
+	public virtual void SetStartToCurrentValue() { }
+	public virtual void SetEndToCurrentValue() { }
 
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }

@@ -24,6 +24,7 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
 	public GameObject cachedGameObject { get { return gameObject; } }
+	public UIRect parent { get { return transform.parent == null ? null : NGUITools.FindInParents<UIRect>(transform.parent); } }
 	public Transform cachedTransform { get { return transform; } }
 	public abstract float alpha { get; set; }
 	public abstract Vector3[] worldCorners { get; }

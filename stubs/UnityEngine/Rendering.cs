@@ -133,6 +133,7 @@ namespace UnityEngine
 		public void SetPixel(int x, int y, Color c) { m_pixels[y * width + x] = c; }
 		public Color GetPixel(int x, int y) { return m_pixels[y * width + x]; }
 		public void Apply() { }
+		public Color[] GetPixels(int miplevel) { return (Color[])m_pixels.Clone(); }
 		/// <summary>Reads the size from a PNG or JPEG header; the pixels themselves are not decoded.</summary>
 		public bool LoadImage(byte[] data)
 		{
@@ -163,6 +164,8 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public int depth { get; set; }
 		public int antiAliasing { get; set; } = 1;
+		public bool useMipMap { get; set; }
+		public bool generateMips { get; set; }
 		public bool isCreated { get; private set; }
 		public bool Create() { isCreated = true; return true; }
 		public void Release() { isCreated = false; }
@@ -177,6 +180,7 @@ namespace UnityEngine
 		public Color[] colors { get; set; } = new Color[0];
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
+		public void SetTriangles(int[] indices, int submesh) { triangles = indices; }
 		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
@@ -220,9 +224,25 @@ namespace UnityEngine
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public int sortingOrder { get; set; }
+		public MaterialPropertyBlock propertyBlock { get; private set; }
+		public void SetPropertyBlock(MaterialPropertyBlock block) { propertyBlock = block; }
+	}
+
+	/// <summary>Per-renderer material values.</summary>
+	public class MaterialPropertyBlock
+	{
+		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+		public void SetColor(string name, Color c) { m_values[name] = c; }
+		public void SetFloat(string name, float f) { m_values[name] = f; }
+		public void SetVector(string name, Vector4 v) { m_values[name] = v; }
+		public void Clear() { m_values.Clear(); }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+		public bool updateWhenOffscreen { get; set; }
+	}
 
 	public class Projector : Behaviour
 	{
@@ -234,6 +254,10 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+	}
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
 	}
 	public class BoxCollider : Collider
 	{
@@ -259,10 +283,16 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public struct MinMaxCurve
+		{
+			public float constantMin, constantMax;
+			public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
+		}
 		public struct EmissionModule
 		{
 			internal ParticleSystem m_system;
 			public bool enabled { get { return m_system.m_emission; } set { m_system.m_emission = value; } }
+			public MinMaxCurve rate { get { return m_system.m_rate; } set { m_system.m_rate = value; } }
 		}
 		public struct MainModule
 		{
@@ -271,6 +301,7 @@ namespace UnityEngine
 			public bool loop { get { return m_system.loop; } set { m_system.loop = value; } }
 		}
 		internal bool m_emission = true;
+		internal MinMaxCurve m_rate = new MinMaxCurve(10f);
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }
 		public int particleCount { get; private set; }
@@ -290,8 +321,19 @@ namespace UnityEngine
 		public bool IsAlive() { return isPlaying || particleCount > 0; }
 	}
 
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+		public int intParameter;
+		public string stringParameter;
+	}
+
 	public class AnimationClip : Object
 	{
+		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		public AnimationEvent[] events { get { return m_events.ToArray(); } }
+		public void AddEvent(AnimationEvent e) { m_events.Add(e); }
 		public float length { get; set; } = 1f;
 		public float frameRate { get; set; } = 30f;
 		public WrapMode wrapMode { get; set; }
@@ -361,6 +403,10 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 		public float speed { get; set; } = 1f;
+		public string currentState { get; private set; }
+		public bool playback { get; private set; }
+		public void Play(string stateName) { currentState = stateName; }
+		public void StartPlayback() { playback = true; }
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 		public void SetTrigger(string name) { m_parameters[name] = true; }
 		public void ResetTrigger(string name) { m_parameters.Remove(name); }
@@ -368,7 +414,13 @@ namespace UnityEngine
 		public bool GetBool(string name) { object v; return m_parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetInteger(string name, int value) { m_parameters[name] = value; }
 		public void SetFloat(string name, float value) { m_parameters[name] = value; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { m_hash = currentState == null ? 0 : StringToHash(currentState) }; }
+	}
+
+	public class AssetBundle : Object
+	{
+		readonly List<Object> m_assets = new List<Object>();
+		public Object[] LoadAllAssets() { return m_assets.ToArray(); }
 	}
 
 	public class AudioClip : Object

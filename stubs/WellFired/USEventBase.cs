@@ -1,0 +1,34 @@
+// Stand-in for the uSequencer's base types (namespace WellFired): a timeline event and its attributes. The
+// sequencer that fires the events is not part of the fragment: whoever plays the timeline calls FireEvent at
+// the event's fire time and ProcessEvent while it runs.
+using System;
+using UnityEngine;
+
+namespace WellFired
+{
+	public abstract class USEventBase : MonoBehaviour
+	{
+		public float FireTime;
+		public float Duration;
+		public GameObject AffectedObject { get; set; }
+		public abstract void FireEvent();
+		public abstract void ProcessEvent(float runningTime);
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class USequencerEventAttribute : Attribute
+	{
+		public string EventPath { get; private set; }
+		public USequencerEventAttribute(string eventPath) { EventPath = eventPath; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class USequencerFriendlyNameAttribute : Attribute
+	{
+		public string FriendlyName { get; private set; }
+		public USequencerFriendlyNameAttribute(string friendlyName) { FriendlyName = friendlyName; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class USequencerEventHideDurationAttribute : Attribute { }
+}
