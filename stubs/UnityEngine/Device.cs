@@ -113,3 +113,6 @@ namespace UnityEngine.VR
 		public static bool isPresent { get { return false; } }
 	}
 }
+
+// Unity's uGUI: imported by a script that uses none of its types.
+namespace UnityEngine.UI { }
