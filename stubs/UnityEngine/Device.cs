@@ -113,6 +113,3 @@ namespace UnityEngine.VR
 		public static bool isPresent { get { return false; } }
 	}
 }
-
-// Unity's uGUI: imported by a script that uses none of its types.
-namespace UnityEngine.UI { }
