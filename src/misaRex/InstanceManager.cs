@@ -62,11 +62,5 @@ namespace misaRex
 		{
 			m_instances[(int)id] = instance;
 		}
-
-		/// <summary>登録をすべて消す (アプリ終了時)</summary>
-		public void clear()
-		{
-			m_instances = new object[(int)INSTANCEID.MAX];
-		}
 	}
 }
