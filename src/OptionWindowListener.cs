@@ -1,0 +1,2 @@
+// SKELETON
+public interface OptionWindowListener { }

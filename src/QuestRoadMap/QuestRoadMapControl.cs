@@ -1,0 +1,5 @@
+// SKELETON
+namespace QuestRoadMap
+{
+	public class QuestRoadMapControl { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace WorldMap
+{
+	public class WorldMap3DObjectControl { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace belmelin
+{
+	public class Matrix { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace belmelin
+{
+	public class Utilwl3d { public class DrawScrollText {} }
+}

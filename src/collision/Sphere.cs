@@ -1,0 +1,5 @@
+// SKELETON
+namespace collision
+{
+	public class Sphere { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace cutscene
+{
+	public class CutsceneManager { }
+}

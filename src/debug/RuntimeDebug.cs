@@ -1,0 +1,5 @@
+// SKELETON
+namespace debug
+{
+	public class RuntimeDebug { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace dradeVik
+{
+	public class DrawObjectManager { }
+}

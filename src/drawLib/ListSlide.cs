@@ -1,0 +1,5 @@
+// SKELETON
+namespace drawLib
+{
+	public class ListSlide { }
+}

@@ -1,0 +1,2 @@
+// SKELETON
+namespace drawLib { public partial class UI_ItemListDialog { public enum ClosedType {} } }

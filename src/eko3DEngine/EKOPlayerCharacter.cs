@@ -1,0 +1,5 @@
+// SKELETON
+namespace eko3DEngine
+{
+	public class EKOPlayerCharacter { public class EquipItemInfo {} }
+}

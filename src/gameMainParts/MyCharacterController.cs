@@ -1,0 +1,5 @@
+// SKELETON
+namespace gameMainParts
+{
+	public class MyCharacterController { }
+}

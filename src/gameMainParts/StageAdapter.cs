@@ -1,0 +1,5 @@
+// SKELETON
+namespace gameMainParts
+{
+	public class StageAdapter { public enum MiniMapType {} public class WorldMapAreaData {} }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace iop
+{
+	public class Iopcodec { }
+}

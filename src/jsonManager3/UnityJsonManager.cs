@@ -1,0 +1,5 @@
+// SKELETON
+namespace jsonManager3
+{
+	public class UnityJsonManager { }
+}

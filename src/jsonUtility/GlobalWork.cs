@@ -1,0 +1,5 @@
+// SKELETON
+namespace jsonUtility
+{
+	public class GlobalWork { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace misaRex
+{
+	public class ConstParameter { public enum COMMAND_ID {} }
+}

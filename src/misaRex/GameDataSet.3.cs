@@ -1,0 +1,2 @@
+// SKELETON
+namespace misaRex { public partial class GameDataSet { public class CUpdateData {} } }

@@ -1,0 +1,5 @@
+// SKELETON
+namespace misaRex
+{
+	public class MusicManager { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace misaRex
+{
+	public class PlayerDataSet { public class PotentialSkillData {} public class StatAllocationResult {} public enum StatusId {} }
+}

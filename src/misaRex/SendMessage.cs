@@ -1,0 +1,5 @@
+// SKELETON
+namespace misaRex
+{
+	public class SendMessage { public class SkillTreeUnlockSkillData {} public enum StatAllocationCommandId {} public class StatAllocationData {} }
+}

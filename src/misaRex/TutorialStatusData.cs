@@ -1,0 +1,5 @@
+// SKELETON
+namespace misaRex
+{
+	public class TutorialStatusData { public enum State {} }
+}

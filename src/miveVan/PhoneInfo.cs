@@ -1,0 +1,5 @@
+// SKELETON
+namespace miveVan
+{
+	public class PhoneInfo { }
+}

@@ -1,0 +1,2 @@
+// SKELETON
+namespace miveVan { public class RectObject { protected string m_fromName; public object renderer; protected virtual void ChangeRenderer(){} public virtual float calculateAlpha(){throw null;} public virtual float getCalculatedAlpha(){throw null;} public virtual bool isTransparent(){throw null;} public virtual bool drawable(){throw null;} public virtual void draw(){} public virtual void initialize(){} } }

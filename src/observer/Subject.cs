@@ -1,0 +1,5 @@
+// SKELETON
+namespace observer
+{
+	public class Subject { }
+}

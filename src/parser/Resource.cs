@@ -1,0 +1,2 @@
+// SKELETON
+namespace parser { public class Resource { } }

@@ -1,0 +1,5 @@
+// SKELETON
+namespace ralleBex
+{
+	public class ItemGachaManager { public enum GachaType {} public enum PlayMode {} }
+}

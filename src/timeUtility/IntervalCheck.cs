@@ -1,0 +1,5 @@
+// SKELETON
+namespace timeUtility
+{
+	public class IntervalCheck { }
+}

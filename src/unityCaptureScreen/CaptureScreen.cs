@@ -1,0 +1,5 @@
+// SKELETON
+namespace unityCaptureScreen
+{
+	public class CaptureScreen { }
+}

@@ -1,0 +1,5 @@
+// SKELETON
+namespace util
+{
+	public class StringObject { }
+}

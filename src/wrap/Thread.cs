@@ -1,0 +1,5 @@
+// SKELETON
+namespace wrap
+{
+	public class Thread { }
+}

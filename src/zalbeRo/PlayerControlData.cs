@@ -1,0 +1,5 @@
+// SKELETON
+namespace zalbeRo
+{
+	public class PlayerControlData { }
+}
