@@ -628,6 +628,7 @@ namespace misaRex
 
         public enum ResumePhase {
             NONE = 0,		// !< 処理開始前 
+            INIT = NONE,
             OPEN_WEB = 1,	// !< HTTPで全般的な情報を取得-> 中止で NONE へ
             BEGIN = 2,		// !< 	     -> 確認画面表示->中止で NONE -> OK で CONNETING へ
             CONNECTING = 3,	// !< 　　　　　 -> GP へ中央サーバ経由で接続伝令 -> エラーで ERROR へ / 転送完了で FINISH へ
@@ -645,6 +646,7 @@ namespace misaRex
 	    };
         public enum GAMEMODE {
             NONE = 0,
+            INIT = NONE,
             LOGIN = 2,			/* サーバ用 ログイン画面 */
             CHARSERECT = 3,		/* サーバ用 キャラ選択中 */
             GRAPHICTITLE = 5,
