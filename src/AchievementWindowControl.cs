@@ -406,7 +406,7 @@ public class AchievementWindowControl : MonoBehaviour
 	/// <param name="status"> ダイアログの閉じ方によるステータス </param>
 	public void OnRewardConfirmFinished(DialogWindow.Status status)
 	{
-		if(status != DialogWindow.Status.Yes){
+		if(status != DialogWindow.Status.ClickButtonRight){
 			return;
 		}
 		

@@ -106,7 +106,7 @@ public class DownloadItemIcon : MonoBehaviour {
 			return;
 		}
 
-		if (m_iconNo == (int)GuiImageIndex.IMAGE_NO.ITEM_THUMBNAIL){
+		if (m_iconNo == (int)GuiImageIndex.IMAGE_NO.IMAGE_USE_THUMBNAIL){
 			// Downloadブランチ
 			WLUITools.SetObjActive(m_uiIcon, false);
 			WLUITools.SetObjActive(m_uiTexture, true);

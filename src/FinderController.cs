@@ -170,7 +170,7 @@ public class FinderController : MonoBehaviour {
 				m_mbDefault.Release();
 				m_mbDefault = null;
 				
-				if(result == MessageBox2.RESULT.RESULT_YES)
+				if(result == MessageBox2.RESULT.YES)
 				{
 					InstanceManager im = InstanceManager.getInstance();
 					GameDataSet gameData = (GameDataSet)im.getInstance(misaRex.INSTANCEID.GAMEDATASET);

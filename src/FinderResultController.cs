@@ -148,7 +148,7 @@ public class FinderResultController : MonoBehaviour {
 			m_mbDefault.Release();
 			m_mbDefault = null;
 
-			if(r == MessageBox2.RESULT.OK){
+			if(r == MessageBox2.RESULT.YES){
 				// サーバにキャンセルを送信
 				gds.m_finderWindow.sendMatchingCancelRequest();
 

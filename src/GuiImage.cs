@@ -592,19 +592,19 @@ public class GuiImage
 		// block of its own.
 		switch((int)((int)num / 1000))
 		{
-			case ((int)GuiImageIndex.IMAGE_NO.MENUICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_ICON_START / 1000):
 				return getMenuIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.SKILLICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.SKILL_ICON_START / 1000):
 				return getSkillIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.BODYICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BODY_ICON_START / 1000):
 				return getBodyIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.ADVICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ADV_ICON_START / 1000):
 				return getAdvIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.JOBICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.JOB_ICON_START / 1000):
 				return getJobIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.BOOKICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BOOK_ICON_START / 1000):
 				return getBookIconU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.FOOTERBADGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.FOOTER_BADGE_START / 1000):
 				return getAppFooterBadgeU((int)num) + offsetX;
 			case ((int)GuiImageIndex.IMAGE_NO.BUFF_ICON_START / 1000):
 				return getBuffIconU((int)num) + offsetX;
@@ -612,24 +612,24 @@ public class GuiImage
 				// Other icons read x from IMAGE_INFO_TABLE2 at the distance from ICON_OTHER_START,
 				// with no start column added.
 				return GuiImageIconIndex.IMAGE_INFO_TABLE2[(int)num - (int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START][0] + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMRAREMARK_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_START / 1000):
 				return getItemRareMarkU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.MENUNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_NAME_START / 1000):
 				return getMenuNameU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.REDNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.RED_NAME_START / 1000):
 				return getRedNameU((int)num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.EMOTIONICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.EMOTION_ICON_START / 1000):
 				return getEmotionIconU(num) + offsetX;
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_WEAPON_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ARMOR_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_HELMET_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SHIELD_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_GLOVES_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_BOOTS_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ACCESSORY_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_NORMAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SPECIAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_KEY_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START2 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START3 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START4 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START5 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START6 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START7 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START8 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START9 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START10 / 1000):
 				return getItemIconU((int)num) + offsetX;
 		}
 		
@@ -657,19 +657,19 @@ public class GuiImage
 		
 		switch((int)((int)num / 1000))
 		{
-			case ((int)GuiImageIndex.IMAGE_NO.MENUICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_ICON_START / 1000):
 				return getMenuIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.SKILLICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.SKILL_ICON_START / 1000):
 				return getSkillIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.BODYICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BODY_ICON_START / 1000):
 				return getBodyIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.ADVICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ADV_ICON_START / 1000):
 				return getAdvIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.JOBICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.JOB_ICON_START / 1000):
 				return getJobIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.BOOKICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BOOK_ICON_START / 1000):
 				return getBookIconV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.FOOTERBADGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.FOOTER_BADGE_START / 1000):
 				return getAppFooterBadgeV((int)num) + offsetY;
 			case ((int)GuiImageIndex.IMAGE_NO.BUFF_ICON_START / 1000):
 				return getBuffIconV((int)num) + offsetY;
@@ -677,24 +677,24 @@ public class GuiImage
 				// Unlike x, the table's y is relative to its block, so ICON_OTHER_START_V is
 				// added.
 				return GuiImageIconIndex.IMAGE_INFO_TABLE2[(int)num - (int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START][1] + offsetY + ICON_OTHER_START_V;
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMRAREMARK_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_START / 1000):
 				return getItemRareMarkV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.MENUNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_NAME_START / 1000):
 				return getMenuNameV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.REDNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.RED_NAME_START / 1000):
 				return getRedNameV((int)num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.EMOTIONICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.EMOTION_ICON_START / 1000):
 				return getEmotionIconV(num) + offsetY;
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_WEAPON_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ARMOR_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_HELMET_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SHIELD_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_GLOVES_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_BOOTS_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ACCESSORY_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_NORMAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SPECIAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_KEY_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START2 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START3 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START4 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START5 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START6 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START7 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START8 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START9 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START10 / 1000):
 				return getItemIconV((int)num) + offsetY;
 		}
 		
@@ -717,42 +717,42 @@ public class GuiImage
 		
 		switch((int)((int)num / 1000))
 		{
-			case ((int)GuiImageIndex.IMAGE_NO.MENUICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_ICON_START / 1000):
 				return getMenuIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.SKILLICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.SKILL_ICON_START / 1000):
 				return getSkillIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.BODYICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BODY_ICON_START / 1000):
 				return getBodyIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.ADVICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ADV_ICON_START / 1000):
 				return getAdvIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.JOBICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.JOB_ICON_START / 1000):
 				return getJobIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.BOOKICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BOOK_ICON_START / 1000):
 				return getBookIconW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.FOOTERBADGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.FOOTER_BADGE_START / 1000):
 				return getAppFooterBadgeW((int)num);
 			case ((int)GuiImageIndex.IMAGE_NO.BUFF_ICON_START / 1000):
 				return getBuffIconW((int)num);
 			case ((int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START / 1000):
 				return GuiImageIconIndex.IMAGE_INFO_TABLE2[(int)num - (int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START][2];
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMRAREMARK_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_START / 1000):
 				return getItemRareMarkW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.MENUNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_NAME_START / 1000):
 				return getMenuNameW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.REDNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.RED_NAME_START / 1000):
 				return getRedNameW((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.EMOTIONICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.EMOTION_ICON_START / 1000):
 				return getEmotionIconW();
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_WEAPON_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ARMOR_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_HELMET_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SHIELD_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_GLOVES_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_BOOTS_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ACCESSORY_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_NORMAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SPECIAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_KEY_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START2 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START3 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START4 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START5 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START6 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START7 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START8 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START9 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START10 / 1000):
 				return getItemIconW((int)num);
 		}
 		
@@ -771,42 +771,42 @@ public class GuiImage
 		
 		switch((int)((int)num / 1000))
 		{
-			case ((int)GuiImageIndex.IMAGE_NO.MENUICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_ICON_START / 1000):
 				return getMenuIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.SKILLICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.SKILL_ICON_START / 1000):
 				return getSkillIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.BODYICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BODY_ICON_START / 1000):
 				return getBodyIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.ADVICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ADV_ICON_START / 1000):
 				return getAdvIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.JOBICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.JOB_ICON_START / 1000):
 				return getJobIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.BOOKICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.BOOK_ICON_START / 1000):
 				return getBookIconH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.FOOTERBADGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.FOOTER_BADGE_START / 1000):
 				return getAppFooterBadgeH((int)num);
 			case ((int)GuiImageIndex.IMAGE_NO.BUFF_ICON_START / 1000):
 				return getBuffIconH((int)num);
 			case ((int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START / 1000):
 				return GuiImageIconIndex.IMAGE_INFO_TABLE2[(int)num - (int)GuiImageIndex.IMAGE_NO.ICON_OTHER_START][3];
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMRAREMARK_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_START / 1000):
 				return getItemRareMarkH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.MENUNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.MENU_NAME_START / 1000):
 				return getMenuNameH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.REDNAME_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.RED_NAME_START / 1000):
 				return getRedNameH((int)num);
-			case ((int)GuiImageIndex.IMAGE_NO.EMOTIONICON_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.EMOTION_ICON_START / 1000):
 				return getEmotionIconH();
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_WEAPON_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ARMOR_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_HELMET_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SHIELD_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_GLOVES_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_BOOTS_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_ACCESSORY_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_NORMAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_SPECIAL_START / 1000):
-			case ((int)GuiImageIndex.IMAGE_NO.ITEMICON_KEY_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START2 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START3 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START4 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START5 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START6 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START7 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START8 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START9 / 1000):
+			case ((int)GuiImageIndex.IMAGE_NO.ITEM_ICON_IMAGE_START10 / 1000):
 				return getItemIconH((int)num);
 		}
 		

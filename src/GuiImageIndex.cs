@@ -3399,7 +3399,14 @@ public class GuiImageIndex {
 		/// NOSUBSTANCE_MAX is 460003. A range test from NOSUBSTANCE_START (430000) to
 		/// NOSUBSTANCE_MAX therefore also covers the 450000 and 460000 members.
 		/// </summary>
-		NOSUBSTANCE_MAX
+		NOSUBSTANCE_MAX,
+
+		// 一覧表に行のない画像 (コードが名前で使う)
+		ITEM_ADD = 470000,
+		FOOTER_BADGE_GACHA_9,
+		FOOTER_BADGE_GACHA_10PLUS,
+		DEATH_MARK_UP,
+		DEATH_MARK_DOWN,
 	}
 	//<-- 一覧表修正時はここを修正する
 	

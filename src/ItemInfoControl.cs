@@ -231,7 +231,7 @@ public class ItemInfoControl : MonoBehaviour {
 			m_itemWindowControl.notFoundItemError();
 			return;
 		}
-		if( status == DialogWindow.Status.CLOSED ){
+		if( status == DialogWindow.Status.ClickButtonRight ){
 			m_itemWindowControl.OnClickItemUse(m_itemId);
 		}
 	}

@@ -297,7 +297,7 @@ public class ItemWindowControl : MonoBehaviour, CItemSimpleWindow.ItemSimpleClic
         // ゲームデータセット
         GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
         // はい
-        if (status == DialogScrollWindow.Status.Yes)
+        if (status == DialogScrollWindow.Status.ClickButtonLeft)
         {
             // ロンド超過しないか判定
             if (itemHeaderControl.sellTotalRond + gds.m_myStatus.GetMoney() > 999999)
@@ -329,7 +329,7 @@ public class ItemWindowControl : MonoBehaviour, CItemSimpleWindow.ItemSimpleClic
     public void OnSellWarnConfirmResult(DialogWindow.Status status)
     {
         // はい
-        if (status == DialogWindow.Status.Yes)
+        if (status == DialogWindow.Status.ClickButtonLeft)
         {
             // 送信
             sendItemSell();

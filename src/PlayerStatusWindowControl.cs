@@ -412,7 +412,7 @@ public class PlayerStatusWindowControl : MonoBehaviour
 	}
 	public void OnUpdateCommentConfirmFinished(DialogWindow.Status status)
 	{
-		if(status == DialogWindow.Status.OK) {
+		if(status == DialogWindow.Status.ClickButtonRight) {
 			SendMessage sendMessage = (SendMessage)InstanceManager.getInstance().getInstance( INSTANCEID.SENDMESSAGE);
 			sendMessage.sendUpdatePlayerCommentRequest( new wrap.String( m_iGDS.m_PlayerStatusWindow.m_inputPlayerComment));
 			m_dialogWindow.open(this.OnUpdateCommentExecFinished, Util.getGameMessage((int)MessageStrId.TITLE_CHARACTER_SELECT_CHANGE_LOADING).ToString(),

@@ -451,7 +451,7 @@ public class TransferWindowControl : MonoBehaviour
 	public void OnAssociateConfirmFinished(DialogWindow.Status status)
 	{
 		misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance (misaRex.INSTANCEID.GAMEDATASET);
-		if(status == DialogWindow.Status.OK)
+		if(status == DialogWindow.Status.ClickButtonRight)
 		{
 			//Yesで進む
 			m_subMode = MODE_ASSOCIATE_REQUEST;         // HttpRequestの開始

@@ -135,7 +135,7 @@ public class WLUITools : MonoBehaviour
 	/// <summary>
 	/// Prefabを開けるだけにとどめるメソッド
 	/// </summary>
-	public static GameObject OpenPrefab(GameObject parent, GameObject prefab, bool once, bool relayDepth, int addDepth)
+	public static GameObject OpenPrefab(GameObject parent, GameObject prefab, bool once = true, bool relayDepth = false, int addDepth = 0)
 	{
 		GameObject foundObj= GetOpenedPrefab(parent, prefab);
 		// An existing copy is returned as it stands, with no change to its depth or transform.

@@ -39,9 +39,9 @@ namespace wrap
 			get { return value.Length; }
 		}
 
-		public int Length
+		public int Length()
 		{
-			get { return value.Length; }
+			return value.Length;
 		}
 
 		public System.String getstring()
@@ -137,6 +137,21 @@ namespace wrap
 		public String Replace(System.String oldValue, System.String newValue)
 		{
 			return new String(value.Replace(oldValue, newValue));
+		}
+
+		public static implicit operator String(System.String s)
+		{
+			return s == null ? null : new String(s);
+		}
+
+		public static String operator +(String a, String b)
+		{
+			return new String((a == null ? "" : a.value) + (b == null ? "" : b.value));
+		}
+
+		public static String operator +(String a, char c)
+		{
+			return new String((a == null ? "" : a.value) + c);
 		}
 
 		public static bool IsNullOrEmpty(String s)
