@@ -1,0 +1,210 @@
+// Stand-in for the Unity player: it loads the first scene (the UI root with its camera, the main camera and the
+// GameLoop object), runs frames and takes the player's commands from a file or standard input. `screen` prints
+// the UI as text: this print is the renderer's stand-in.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			TextReader input = Console.In;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--data" && i + 1 < args.Length) Application.persistentDataPath = Path.GetFullPath(args[++i]);
+				else if (args[i] == "--log" && i + 1 < args.Length) UnityEngine.Debug.output = new StreamWriter(args[++i]) { AutoFlush = true };
+				else input = new StreamReader(args[i]);
+			}
+			Session session = new Session(Console.Out);
+			session.LoadFirstScene();
+			string line;
+			while (!session.Ended && (line = input.ReadLine()) != null)
+				session.Run(line);
+			return 0;
+		}
+	}
+
+	/// <summary>The running player: its scene, its commands and its screen print.</summary>
+	public class Session
+	{
+		public const int MAX_FRAMES_A_COMMAND = 100000;
+		readonly TextWriter m_out;
+		public bool Ended { get; private set; }
+
+		public Session(TextWriter output) { m_out = output; }
+
+		/// <summary>The first scene: "UI Root" with UIRoot and its camera (UICamera), the main camera, "GameLoop".</summary>
+		public void LoadFirstScene()
+		{
+			GameObject root = new GameObject("UI Root");
+			root.layer = LayerMask.NameToLayer("UI");
+			root.AddComponent<UIRoot>();
+			root.AddComponent<UIPanel>();
+			GameObject uiCamera = new GameObject("Camera");
+			uiCamera.transform.SetParent(root.transform, false);
+			uiCamera.layer = root.layer;
+			Camera cam = uiCamera.AddComponent<Camera>();
+			cam.orthographic = true;
+			cam.orthographicSize = 1f;
+			cam.cullingMask = 1 << root.layer;
+			cam.clearFlags = CameraClearFlags.Depth;
+			uiCamera.AddComponent<UICamera>();
+			GameObject main = new GameObject("Main Camera");
+			main.tag = "MainCamera";
+			main.AddComponent<Camera>().cullingMask = ~(1 << root.layer);
+			new GameObject("GameLoop").AddComponent<GameLoop>();
+		}
+
+		public void Run(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) return;
+			string[] parts = line.Split(new[] { ' ' }, 2);
+			string arg = parts.Length > 1 ? parts[1].Trim() : "";
+			try
+			{
+				switch (parts[0])
+				{
+					case "frames": Frames(int.Parse(arg)); break;
+					case "tap": Tap(arg); break;
+					case "text": Text(arg); break;
+					case "key": Key(arg); break;
+					case "size": Size(arg); break;
+					case "screen": m_out.Write(Screen()); break;
+					case "quit": Ended = true; break;
+					default: m_out.WriteLine("unknown command: " + parts[0]); break;
+				}
+			}
+			catch (Exception e) when (!(e is OutOfMemoryException))
+			{
+				m_out.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+				UnityEngine.Debug.LogException(e);
+			}
+		}
+
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n && i < MAX_FRAMES_A_COMMAND && !Ended; i++)
+			{
+				Engine.RunFrame();
+				if (Application.quitRequested)
+				{
+					Ended = true;
+					m_out.WriteLine("the game quit");
+				}
+			}
+		}
+
+		void Tap(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null) { m_out.WriteLine("no object at " + path); return; }
+			Vector3 pos = ScreenPosition(go);
+			if (!UICamera.Tap(go, pos)) m_out.WriteLine("nothing took the tap on " + path);
+		}
+
+		void Text(string arg)
+		{
+			int space = arg.IndexOf(' ');
+			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
+			GameObject go = Find(path);
+			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
+			if (input == null) { m_out.WriteLine("no input at " + path); return; }
+			input.Type(value);
+		}
+
+		void Key(string name)
+		{
+			KeyCode key;
+			if (!Enum.TryParse(name, true, out key)) { m_out.WriteLine("unknown key: " + name); return; }
+			Input.PressKey(key);
+			Frames(1);
+		}
+
+		void Size(string arg)
+		{
+			string[] wh = arg.Split(' ');
+			Screen.width = int.Parse(wh[0]);
+			Screen.height = int.Parse(wh[1]);
+			bool portrait = Screen.height > Screen.width;
+			Screen.orientation = portrait ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
+			Input.deviceOrientation = portrait ? DeviceOrientation.Portrait : DeviceOrientation.LandscapeLeft;
+		}
+
+		/// <summary>
+		/// The object at a path of names from the scene's roots, as `screen` prints them; "Name[2]" is the third
+		/// child of that name.
+		/// </summary>
+		public static GameObject Find(string path)
+		{
+			Transform cur = null;
+			foreach (string raw in path.Split('/'))
+			{
+				string name = raw; int index = 0;
+				int bracket = raw.LastIndexOf('[');
+				if (bracket > 0 && raw.EndsWith("]") && int.TryParse(raw.Substring(bracket + 1, raw.Length - bracket - 2), out index))
+					name = raw.Substring(0, bracket);
+				IEnumerable<Transform> candidates = cur == null ? Roots() : Children(cur);
+				Transform next = null;
+				foreach (Transform t in candidates)
+					if (t.name == name && t.gameObject.activeInHierarchy && index-- == 0) { next = t; break; }
+				if (next == null) return null;
+				cur = next;
+			}
+			return cur == null ? null : cur.gameObject;
+		}
+		static IEnumerable<Transform> Roots()
+		{
+			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+				if (go.transform.parent == null) yield return go.transform;
+		}
+		static IEnumerable<Transform> Children(Transform t) { foreach (Transform c in t) yield return c; }
+
+		static Vector3 ScreenPosition(GameObject go)
+		{
+			UIWidget w = go.Existing<UIWidget>();
+			Vector3 world = go.transform.position;
+			if (w != null)
+			{
+				Vector3[] c = w.worldCorners;
+				world = (c[0] + c[2]) * 0.5f;
+			}
+			Camera cam = NGUITools.FindCameraForLayer(go.layer);
+			return cam != null ? cam.WorldToScreenPoint(world) : world;
+		}
+
+		/// <summary>Every active object under "UI Root", indented, with what it shows.</summary>
+		public static string Screen()
+		{
+			StringBuilder sb = new StringBuilder();
+			GameObject root = GameObject.Find("UI Root");
+			if (root != null) Print(root.transform, 0, sb);
+			return sb.ToString();
+		}
+		static void Print(Transform t, int depth, StringBuilder sb)
+		{
+			if (!t.gameObject.activeSelf) return;
+			sb.Append(' ', depth * 2).Append(t.name);
+			UILabel label = t.Existing<UILabel>();
+			if (label != null && label.enabled && label.text.Length > 0) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+			UISprite sprite = t.Existing<UISprite>();
+			if (sprite != null && sprite.enabled && sprite.spriteName.Length > 0) sb.Append(" [").Append(sprite.spriteName).Append(']');
+			UIInput input = t.Existing<UIInput>();
+			if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
+			UIToggle toggle = t.Existing<UIToggle>();
+			if (toggle != null) sb.Append(toggle.value ? " (on)" : " (off)");
+			UIButtonColor button = t.Existing<UIButtonColor>();
+			if (button != null && !button.isEnabled) sb.Append(" (disabled)");
+			UIProgressBar bar = t.Existing<UIProgressBar>();
+			if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture));
+			sb.Append('\n');
+			foreach (Transform c in t) Print(c, depth + 1, sb);
+		}
+	}
+}
