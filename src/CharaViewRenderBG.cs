@@ -746,7 +746,7 @@ public class CharaViewRenderBG : MonoBehaviour
         m_mapBGPosition.Clear();
         m_mapBGPosition.Add(m_bgControl.m_mapPositions[0].localPosition);
         m_mapBGPosition.Add(m_bgControl.m_mapPositions[1].localPosition);
-        cameraCG = ((UnityEngine.Component)(m_quadBG.transform.Find("Particles")).gameObject);
+        cameraCG = ((UnityEngine.Component)m_quadBG.transform.Find("Particles")).gameObject;
         
         m_posEffectPos[0] = m_bgControl.m_effectPositions[0].localPosition;
         m_posEffectPos[1] = m_bgControl.m_effectPositions[1].localPosition;

@@ -102,11 +102,18 @@ namespace UnityEngine
 
 namespace UnityEngine.VR
 {
+	public enum VRDeviceType { None, Oculus }
+
 	/// <summary>No headset on this machine.</summary>
 	public static class VRSettings
 	{
 		public static bool enabled { get; set; }
-		public static string loadedDevice { get { return ""; } set { } }
+		public static VRDeviceType loadedDevice { get { return VRDeviceType.None; } set { } }
+	}
+	public static class InputTracking
+	{
+		/// <summary>No headset: there is no tracking to recenter.</summary>
+		public static void Recenter() { }
 	}
 	public static class VRDevice
 	{
