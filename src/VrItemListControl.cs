@@ -299,7 +299,7 @@ public class VrItemListControl : MonoBehaviour
                     
                     string rareSpr = drawLib.DrawItemUtility.getRareSpriteName(ids.nRareId);
                     misaRex.GameOptionDataSet gos = (misaRex.GameOptionDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET);
-                    GuiImageIndex.IMAGE_NO imageNo = drawLib.DrawItemUtility.getItemIconNo(gds, ids, false, gos.isThumbnail());
+                    GuiImageIndex.IMAGE_NO imageNo = (GuiImageIndex.IMAGE_NO)drawLib.DrawItemUtility.getItemIconNo(gds, ids, false, gos.isThumbnail());
 
                     list.setIcon((int)imageNo, rareSpr, ids.isPresentable(), gos.isThumbnail());
                 }

@@ -531,7 +531,7 @@ namespace misaRex
 			// Everything is drawn between push and pop of the GUI settings on the base object. The
 			// close buttons get 20 more priority so they sit above the list, and the dialog is
 			// drawn last.
-			drawLib.GuiManPushData push = drawLib.GuiManager.pushSetting("drawLib", 3700, m_baseMenuWindow.getBaseObject());
+			GuiManPushData push = GuiManager.pushSetting("drawLib", 3700, m_baseMenuWindow.getBaseObject());
 			m_baseMenuWindow.draw();
 
 			switch (m_mode)
@@ -554,7 +554,7 @@ namespace misaRex
 					break;
 			}
 
-			drawLib.GuiManager.addBasePriority(20);
+			GuiManager.addBasePriority(20);
 			for (int i = 0; i < 2; i++)
 			{
 				if (m_closeButton[i] != null)
@@ -568,7 +568,7 @@ namespace misaRex
 				m_infoDialog.Draw(g, false, belmelin.Utilwl3d.DISPLAY_COFS_X, belmelin.Utilwl3d.DISPLAY_COFS_Y);
 			}
 
-			drawLib.GuiManager.popSetting(push);
+			GuiManager.popSetting(push);
 		}
 
 		public bool isReturnMenu()

@@ -147,6 +147,34 @@ namespace wrap
 	/// </summary>
 	public class Integer
 	{
+		private int value;
+
+		public Integer(int n)
+		{
+			value = n;
+		}
+
+		public int intValue()
+		{
+			return value;
+		}
+
+		public override bool Equals(object obj)
+		{
+			Integer i = obj as Integer;
+			return i != null && i.value == value;
+		}
+
+		public override int GetHashCode()
+		{
+			return value;
+		}
+
+		public override System.String ToString()
+		{
+			return value.ToString();
+		}
+
 		public static int parseInt(String s)
 		{
 			return int.Parse(s.ToString().Trim());
