@@ -248,7 +248,7 @@ public class PartyRecruitSearchControl : MonoBehaviour {
 			WLUITools.SetObjActive(m_inputLvMax, false);
 
 			m_pplistPurpose.Clear();
-			m_searchInfo.m_towerId = conditionData.findQuestId(m_searchInfo.m_towerId);
+			m_searchInfo.m_towerId = conditionData.findTowerId(m_searchInfo.m_towerId);
 			if(conditionData.m_conditionTowerInfoList.Length > 0)
 			{
 				setFirst = true;
