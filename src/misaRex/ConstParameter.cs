@@ -1,5 +1,10 @@
-// SKELETON
 namespace misaRex
 {
-	public class ConstParameter { public enum COMMAND_ID {} }
+	public static class ConstParameter
+	{
+		// コマンドID (GameMenu が別名 ci で取り込むが、値を使う呼び出しはまだない)
+		public enum COMMAND_ID
+		{
+		}
+	}
 }

@@ -1,5 +1,373 @@
-// SKELETON
+using System;
+using TJL;
+using belmelin;
+using ralleBex;
+
+using String = wrap.String;
+
 namespace misaRex
 {
-	public class SendMessage { public class SkillTreeUnlockSkillData {} public enum StatAllocationCommandId {} public class StatAllocationData {} }
+	/// <summary>
+	/// サーバへの要求の送信。1要求1メソッドで、ITJL (INSTANCEID.TJL) にプロトコルIDと項目を書く。
+	/// 各メソッドの上のコメントが本体の項目順。型の書き方:
+	///   int = int32、int8 = 1バイト、long = int32 上位 + int32 下位、bool = int8 (0/1)、
+	///   float = int32 (IEEE754 のビット)、String = int32 長さ + UTF-8 + 0 終端 (長さは 0 終端を含む)、
+	///   list = int32 個数 + 要素。すべてビッグエンディアン。
+	/// 戻り値: 送信キューに積めたら true (未接続なら false)。
+	/// </summary>
+	public class SendMessage : PROTOCOL_ID
+	{
+		/// <summary>clientItemCommandNotify のコマンド (残りは pb.Command)</summary>
+		public enum ITEM_COMMAND_TYPE
+		{
+			EQUIP = 0,	// 装備・解除 (param1: 装備箇所 0 は解除, param2: ジョブ)
+			LINK = 4,	// ドレスアップリンク
+		}
+
+		/// <summary>ステータス振り分け要求のコマンド</summary>
+		public enum StatAllocationCommandId
+		{
+			ADD_POINT = 1,
+			BULK_ADD_POINT = 2,
+		}
+
+		// スキルツリー要求のコマンド
+		private const int SKILL_TREE_COMMAND_BULK_UNLOCK = 1;
+
+		/// <summary>スキルツリーで解放するスキル 1つ</summary>
+		public class SkillTreeUnlockSkillData
+		{
+			public int m_skillId;
+			public int m_level;
+
+			public SkillTreeUnlockSkillData(int skillId, int level)
+			{
+				m_skillId = skillId;
+				m_level = level;
+			}
+		}
+
+		/// <summary>ステータス 1つへの振り分け</summary>
+		public class StatAllocationData
+		{
+			public PlayerDataSet.StatusId m_statusId;
+			public int m_addPoint;		// 加えるポイント
+			public int m_totalPoint;	// 加えた後の値
+
+			public StatAllocationData(PlayerDataSet.StatusId statusId, int addPoint, int totalPoint)
+			{
+				m_statusId = statusId;
+				m_addPoint = addPoint;
+				m_totalPoint = totalPoint;
+			}
+		}
+
+		/// <summary>ドレスアップリンクの 1箇所 (主装備と従装備)</summary>
+		public class LinkSetItem
+		{
+			public int m_equipIndex;						// 装備箇所 (0から)
+			public long m_mainItemId;						// 主装備 (0: 解除)
+			public long m_appearanceItemId;
+			public int m_specialSkillId;
+			public wrap.Vector m_subItemList = new wrap.Vector();	// 従装備のアイテムID (long)
+		}
+
+		private ITJL m_tjl;
+
+		public SendMessage()
+		{
+		}
+
+		private bool begin(int protocolId)
+		{
+			m_tjl = (ITJL)InstanceManager.getInstance().getInstance(INSTANCEID.TJL);
+			if (!m_tjl.writeBegin())
+			{
+				Utilwl3d.log(3, "SendMessage: not connected, protocolId=" + protocolId);
+				return false;
+			}
+			m_tjl.writeInt32(protocolId);
+			return true;
+		}
+
+		private void writeLong(long v)
+		{
+			m_tjl.writeInt32((int)(v >> 32));
+			m_tjl.writeInt32((int)v);
+		}
+
+		private void writePos(Vector3D pos)
+		{
+			m_tjl.writeInt32(BitConverter.SingleToInt32Bits((float)pos.getX()));
+			m_tjl.writeInt32(BitConverter.SingleToInt32Bits((float)pos.getY()));
+			m_tjl.writeInt32(BitConverter.SingleToInt32Bits((float)pos.getZ()));
+		}
+
+		private bool end()
+		{
+			return m_tjl.writeEnd();
+		}
+
+		// CL_CHARACTER_LIST_REQUEST2: bool challengeMap
+		public bool clientCharacterListRequest2(bool challengeMap)
+		{
+			if (!begin(CL_CHARACTER_LIST_REQUEST2)) return false;
+			m_tjl.writeInt8(challengeMap ? 1 : 0);
+			return end();
+		}
+
+		// CL_ACCOUNT_ACTION_NOTIFY: int type, int characterId, String name, int param2, int param3, int param4,
+		//   String paramS1, String memo
+		public bool clientAccountActionNotify(int type, int characterId, String name, int param2, int param3, int param4, String paramS1, String memo)
+		{
+			if (!begin(CL_ACCOUNT_ACTION_NOTIFY)) return false;
+			m_tjl.writeInt32(type);
+			m_tjl.writeInt32(characterId);
+			m_tjl.writeString32(name);
+			m_tjl.writeInt32(param2);
+			m_tjl.writeInt32(param3);
+			m_tjl.writeInt32(param4);
+			m_tjl.writeString32(paramS1);
+			m_tjl.writeString32(memo);
+			return end();
+		}
+
+		// CL_ACTION_COMMAND_NOTIFY: float x, y, z, int jumpCounter, int commandId, int param1, int param2,
+		//   String text, int param3, int param4
+		// (この形は param3 = param4 = -1)
+		public bool clientActionCommandNotify(Vector3D pos, int jumpCounter, int commandId, int param1, int param2, String text)
+		{
+			return clientActionCommandNotify(pos, jumpCounter, commandId, param1, param2, text, -1, -1);
+		}
+
+		public bool clientActionCommandNotify(Vector3D pos, int jumpCounter, int commandId, int param1, int param2, String text, int param3, int param4)
+		{
+			if (!begin(CL_ACTION_COMMAND_NOTIFY)) return false;
+			writePos(pos);
+			m_tjl.writeInt32(jumpCounter);
+			m_tjl.writeInt32(commandId);
+			m_tjl.writeInt32(param1);
+			m_tjl.writeInt32(param2);
+			m_tjl.writeString32(text);
+			m_tjl.writeInt32(param3);
+			m_tjl.writeInt32(param4);
+			return end();
+		}
+
+		// 同じ CL_ACTION_COMMAND_NOTIFY (text は空文字列)。クライアント側では何もしない設定変更などの通知
+		public bool clientActionCommandNotifyNetOnly(Vector3D pos, int jumpCounter, int commandId, int param1, int param2, int param3, int param4)
+		{
+			return clientActionCommandNotify(pos, jumpCounter, commandId, param1, param2, new String(string.Empty), param3, param4);
+		}
+
+		// CL_PARTY_INVITE_RESULT: int result (0: 承諾, 1: 拒否)
+		public bool clientPartyInviteResult(int result)
+		{
+			if (!begin(CL_PARTY_INVITE_RESULT)) return false;
+			m_tjl.writeInt32(result);
+			return end();
+		}
+
+		// CL_ITEM_COMMAND_NOTIFY: int commandId, long itemId, int param1, int param2, int reqNo
+		public bool clientItemCommandNotify(int commandId, long itemId, int param1, int param2, int reqNo)
+		{
+			if (!begin(CL_ITEM_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32(commandId);
+			writeLong(itemId);
+			m_tjl.writeInt32(param1);
+			m_tjl.writeInt32(param2);
+			m_tjl.writeInt32(reqNo);
+			return end();
+		}
+
+		// CL_ITEM_DRESS_UP_COMMAND_NOTIFY: int commandId, long itemId, long materialItemId (分離では 0)
+		public bool clientItemDressUpCommandNotify(int commandId, long itemId, long materialItemId)
+		{
+			if (!begin(CL_ITEM_DRESS_UP_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32(commandId);
+			writeLong(itemId);
+			writeLong(materialItemId);
+			return end();
+		}
+
+		// CL_ITEM_EXCHANGE_NOTIFY: long itemId
+		public bool clientItemExchangeNotify(long itemId)
+		{
+			if (!begin(CL_ITEM_EXCHANGE_NOTIFY)) return false;
+			writeLong(itemId);
+			return end();
+		}
+
+		// CL_BOOSTITEM_USED_AT_ONCE_LIST_REQUEST: int targetGroup, int targetId, list of long itemId
+		public bool clientBoostItemUsedAtOnceNotify(int targetGroup, int targetId, wrap.Vector itemIdList)
+		{
+			if (!begin(CL_BOOSTITEM_USED_AT_ONCE_LIST_REQUEST)) return false;
+			m_tjl.writeInt32(targetGroup);
+			m_tjl.writeInt32(targetId);
+			m_tjl.writeInt32(itemIdList.size());
+			for (int i = 0; i < itemIdList.size(); i++)
+			{
+				writeLong(Convert.ToInt64(itemIdList.elementAt(i)));
+			}
+			return end();
+		}
+
+		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (ClientBulkItemCommand), list of { long itemId, int num }
+		public bool clientBulkItemCommandNotify(uint command, long[] itemIdList, int[] numList)
+		{
+			if (!begin(CL_BULK_ITEM_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32((int)command);
+			m_tjl.writeInt32(itemIdList.Length);
+			for (int i = 0; i < itemIdList.Length; i++)
+			{
+				writeLong(itemIdList[i]);
+				m_tjl.writeInt32(numList[i]);
+			}
+			return end();
+		}
+
+		// CL_DRESSUP_LINK_COMMAND_REQUEST: int linkSetId, int equipIndex, long mainItemId, long appearanceItemId,
+		//   int specialSkillId, list of long subItemId
+		public bool clientDressUpLinkCommandRequest(int linkSetId, LinkSetItem item)
+		{
+			if (!begin(CL_DRESSUP_LINK_COMMAND_REQUEST)) return false;
+			m_tjl.writeInt32(linkSetId);
+			m_tjl.writeInt32(item.m_equipIndex);
+			writeLong(item.m_mainItemId);
+			writeLong(item.m_appearanceItemId);
+			m_tjl.writeInt32(item.m_specialSkillId);
+			m_tjl.writeInt32(item.m_subItemList.size());
+			for (int i = 0; i < item.m_subItemList.size(); i++)
+			{
+				writeLong(Convert.ToInt64(item.m_subItemList.elementAt(i)));
+			}
+			return end();
+		}
+
+		// CL_DRESSUP_LINK_SET_NAME_CHANGE_REQUEST: int linkSetId, String name
+		public bool clientDressUpLinkSetNameCheangeResult(int linkSetId, String name)
+		{
+			if (!begin(CL_DRESSUP_LINK_SET_NAME_CHANGE_REQUEST)) return false;
+			m_tjl.writeInt32(linkSetId);
+			m_tjl.writeString32(name);
+			return end();
+		}
+
+		// CL_JOB_LINK_SET_CHANGE_REQUEST: int jobId, int linkSetId
+		public bool clientJobLinkSetCheangeRequest(int jobId, int linkSetId)
+		{
+			if (!begin(CL_JOB_LINK_SET_CHANGE_REQUEST)) return false;
+			m_tjl.writeInt32(jobId);
+			m_tjl.writeInt32(linkSetId);
+			return end();
+		}
+
+		// CL_GACHA_TUTORIAL_STATUS_RESPONSE: int state (GachaTutorialStatus.State)
+		public bool clientGachaTutorilStatusResponse(GachaTutorialStatus.State state)
+		{
+			if (!begin(CL_GACHA_TUTORIAL_STATUS_RESPONSE)) return false;
+			m_tjl.writeInt32((int)state);
+			return end();
+		}
+
+		// CL_GACHA_IMAGE_HASH_REQUEST: String imagePath, String hash
+		public bool gachaImageHashRequest(String imagePath, String hash)
+		{
+			if (!begin(CL_GACHA_IMAGE_HASH_REQUEST)) return false;
+			m_tjl.writeString32(imagePath);
+			m_tjl.writeString32(hash);
+			return end();
+		}
+
+		// CL_ACHIEVEMENT_REWARD_REQUEST: int achievementId
+		public bool clientAchievementRewardRequest(int achievementId)
+		{
+			if (!begin(CL_ACHIEVEMENT_REWARD_REQUEST)) return false;
+			m_tjl.writeInt32(achievementId);
+			return end();
+		}
+
+		// CL_ACHIEVEMENT_ACCEPT_REWARD_REQUEST: (本体なし)
+		public bool clientAchievementAcceptRewardRequest()
+		{
+			if (!begin(CL_ACHIEVEMENT_ACCEPT_REWARD_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_SKILL_TREE_INFO_REQUEST: int reqNo
+		public bool clientSkillTreeInfoRequest(int reqNo)
+		{
+			if (!begin(CL_SKILL_TREE_INFO_REQUEST)) return false;
+			m_tjl.writeInt32(reqNo);
+			return end();
+		}
+
+		// CL_SKILL_TREE_COMMAND_REQUEST: int reqNo, int command (1: 一括解放), int classId,
+		//   list of { int skillId, int level }
+		public bool clientSkillTreeCommandRequest_BulkUnlock(int reqNo, int classId, SkillTreeUnlockSkillData[] unlockList)
+		{
+			if (!begin(CL_SKILL_TREE_COMMAND_REQUEST)) return false;
+			m_tjl.writeInt32(reqNo);
+			m_tjl.writeInt32(SKILL_TREE_COMMAND_BULK_UNLOCK);
+			m_tjl.writeInt32(classId);
+			m_tjl.writeInt32(unlockList.Length);
+			for (int i = 0; i < unlockList.Length; i++)
+			{
+				m_tjl.writeInt32(unlockList[i].m_skillId);
+				m_tjl.writeInt32(unlockList[i].m_level);
+			}
+			return end();
+		}
+
+		// CL_STAT_ALLOCATION_COMMAND_REQUEST: int reqNo, int command (StatAllocationCommandId),
+		//   list of { int statusId, int addPoint, int totalPoint } (ADD_POINT は 1個)
+		public bool clientStatAllocationCommandRequest_AddPoint(int reqNo, PlayerDataSet.StatusId statusId, int addPoint, int totalPoint)
+		{
+			StatAllocationData[] list = { new StatAllocationData(statusId, addPoint, totalPoint) };
+			return statAllocationCommandRequest(reqNo, StatAllocationCommandId.ADD_POINT, list);
+		}
+
+		public bool clientStatAllocationCommandRequest_BulkAddPoint(int reqNo, StatAllocationData[] list)
+		{
+			return statAllocationCommandRequest(reqNo, StatAllocationCommandId.BULK_ADD_POINT, list);
+		}
+
+		private bool statAllocationCommandRequest(int reqNo, StatAllocationCommandId command, StatAllocationData[] list)
+		{
+			if (!begin(CL_STAT_ALLOCATION_COMMAND_REQUEST)) return false;
+			m_tjl.writeInt32(reqNo);
+			m_tjl.writeInt32((int)command);
+			m_tjl.writeInt32(list.Length);
+			for (int i = 0; i < list.Length; i++)
+			{
+				m_tjl.writeInt32((int)list[i].m_statusId);
+				m_tjl.writeInt32(list[i].m_addPoint);
+				m_tjl.writeInt32(list[i].m_totalPoint);
+			}
+			return end();
+		}
+
+		// CL_WORLD_EVENT_PARTICIPATION_NOTIFY: (本体なし: 場所を選ばずに参加)
+		public bool clientWorldEventParticipationNotify()
+		{
+			if (!begin(CL_WORLD_EVENT_PARTICIPATION_NOTIFY)) return false;
+			return end();
+		}
+
+		// CL_WORLD_EVENT_PARTICIPATION_NOTIFY: int id (選んだ防衛戦の場所)
+		public bool clientWorldEventParticipationNotify(int id)
+		{
+			if (!begin(CL_WORLD_EVENT_PARTICIPATION_NOTIFY)) return false;
+			m_tjl.writeInt32(id);
+			return end();
+		}
+
+		// CV_UPDATE_PLAYER_COMMENT_REQUEST: String comment
+		public bool sendUpdatePlayerCommentRequest(String comment)
+		{
+			if (!begin(CV_UPDATE_PLAYER_COMMENT_REQUEST)) return false;
+			m_tjl.writeString32(comment);
+			return end();
+		}
+	}
 }

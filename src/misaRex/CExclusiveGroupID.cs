@@ -1,0 +1,8 @@
+namespace misaRex
+{
+	// IExclusiveLayer.getType の値 (名前のあるもの)
+	public enum CExclusiveGroupID
+	{
+		ACHIEVEMENT = 73,
+	}
+}

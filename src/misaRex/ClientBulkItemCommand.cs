@@ -1,0 +1,8 @@
+namespace misaRex
+{
+	// SendMessage.clientBulkItemCommandNotify のコマンド
+	public enum ClientBulkItemCommand : uint
+	{
+		TradeSell = 1,	// まとめて売る
+	}
+}
