@@ -200,7 +200,7 @@ namespace misaRex
 					break;
 			}
 			m_phase = CONNECT_PHASE.IDLE;
-			Utilwl3d.log(4, "AutoConnect: " + m_state + " " + tjl.getErrMsg());
+			Utilwl3d.log(4, "AutoConnect: " + m_state + " " + tjl.getErrMsg().ToString());
 		}
 	}
 }
