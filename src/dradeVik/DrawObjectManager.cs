@@ -1,5 +1,134 @@
-// SKELETON
+using System.Collections.Generic;
+using UnityEngine;
+
 namespace dradeVik
 {
-	public class DrawObjectManager { }
+	/// <summary>
+	/// 描画オブジェクト(キャラクター・モンスター・NPC)の管理: グループIDとキャラクターIDで引き、
+	/// 選択中(ターゲット)のオブジェクトと表示設定を持つ。描画は無い。
+	/// </summary>
+	public class DrawObjectManager
+	{
+		private List<DrawObjectManagerObject>	m_charaList = new List<DrawObjectManagerObject>();
+
+		private int		m_selectGroupId = -1;		// 選択中のグループID (-1:無し)
+		private int		m_selectCharacterId = -1;	// 選択中のキャラクターID
+
+		// 表示設定 (オプション)
+		private int		m_charaCreateMax = 0;		// モデルを作るキャラクターの最大数
+		private bool	m_dispEquipOther = true;	// 他人の装備を表示する
+		private bool	m_showShadow = true;		// 影を出す
+		private bool	m_dispSilhouette = true;	// 隠れたキャラクターのシルエットを出す
+
+		/// <summary>
+		/// オブジェクトを登録する (同じグループ・IDのものは置き換える)
+		/// </summary>
+		public void addObject(DrawObjectManagerObject obj)
+		{
+			deleteObject(obj.m_characterGroupId, obj.m_characterId);
+			m_charaList.Add(obj);
+		}
+
+		/// <summary>
+		/// オブジェクトを消す (選択中なら選択も外す)
+		/// </summary>
+		public void deleteObject(int groupId, int characterId)
+		{
+			m_charaList.RemoveAll(o => o.m_characterGroupId == groupId && o.m_characterId == characterId);
+			if (groupId == m_selectGroupId && characterId == m_selectCharacterId)
+			{
+				setSelect(-1, -1);
+			}
+		}
+
+		public void setSelect(int groupId, int characterId)
+		{
+			m_selectGroupId = groupId;
+			m_selectCharacterId = characterId;
+		}
+
+		/// <summary>
+		/// 選択中のオブジェクト (無ければ null)
+		/// </summary>
+		public DrawObjectManagerObject getSelect()
+		{
+			return getObject(m_selectGroupId, m_selectCharacterId);
+		}
+
+		public int getSelectGroupId()
+		{
+			return m_selectGroupId;
+		}
+
+		public int getSelectCharacterId()
+		{
+			return m_selectCharacterId;
+		}
+
+		public DrawObjectManagerObject getObject(int groupId, int characterId)
+		{
+			foreach (DrawObjectManagerObject o in m_charaList)
+			{
+				if (o.m_characterGroupId == groupId && o.m_characterId == characterId)
+				{
+					return o;
+				}
+			}
+			return null;
+		}
+
+		public DrawObjectManagerObject getChara(int groupId, int characterId)
+		{
+			return getObject(groupId, characterId);
+		}
+
+		public int getCharaListNum()
+		{
+			return m_charaList.Count;
+		}
+
+		public DrawObjectManagerObject getCharaByIndex(int index)
+		{
+			return m_charaList[index];
+		}
+
+		public void setCharaCreateMax(int max)
+		{
+			m_charaCreateMax = max;
+		}
+
+		public void setDispEquipOther(bool disp)
+		{
+			m_dispEquipOther = disp;
+		}
+
+		public void setShowShadow(bool show)
+		{
+			m_showShadow = show;
+		}
+
+		public void setDispSilhouette(bool disp)
+		{
+			m_dispSilhouette = disp;
+		}
+
+		/// <summary>
+		/// 地面の高さを調べる: (x,z) の真上から下へマップのコライダーに当てる。
+		/// 座標はゲーム座標 (Unity の x はゲームの -x)。当たらなければ y をそのまま返す。
+		/// </summary>
+		public static bool testHitGround(float x, float y, float z, out float groundY)
+		{
+			RaycastHit hit;
+			Ray ray = new Ray(new Vector3(-x, y + GROUND_TEST_HEIGHT, z), Vector3.down);
+			if (Physics.Raycast(ray, out hit, GROUND_TEST_HEIGHT * 2.0f))
+			{
+				groundY = hit.point.y;
+				return true;
+			}
+			groundY = y;
+			return false;
+		}
+
+		private const float GROUND_TEST_HEIGHT = 10000.0f;	// 地面を探す高さ
+	}
 }

@@ -1,5 +1,317 @@
-// SKELETON
+/*
+ * 今いるステージの情報と、ミニマップ・ワールドマップの状態を持つ。
+ * ワールドマップのデータ(ワープ地点の一覧、ワープ費用、今いるワールドエリア)はサーバーの
+ * エリアワープメニューのデータから setWorldMapData で受け取る。ワールドマップ(WorldMapControl)と
+ * ミニマップのワープ一覧(MiniMapWarpControl)を開き、その操作を受けて、選ばれたワープ先を
+ * getWarpRequest で渡す。
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
 namespace gameMainParts
 {
-	public class StageAdapter { public enum MiniMapType {} public class WorldMapAreaData {} }
+	public class StageAdapter
+	{
+		/// <summary>
+		/// ミニマップの表示状態
+		/// </summary>
+		public enum MiniMapType
+		{
+			None,		// 出さない
+			MiniMap,	// 画面隅のミニマップ
+			BigMap,		// ラージマップ
+		}
+
+		/// <summary>
+		/// ワープ地点1つ
+		/// </summary>
+		public class WorldMapAreaData
+		{
+			public int			m_id;				// エリアワープID
+			public int			m_index;			// ステージテーブルのキー
+			public int			m_worldAreaId;		// 属するワールドエリア
+			public wrap.String	m_name = new wrap.String();
+			public int			m_xpos;				// ワールドマップ上の位置
+			public int			m_ypos;
+			public int			m_zpos;
+			public bool			m_enable;			// ワープできる (解禁済み)
+			public bool			m_opened;			// 訪れたことがある (名前を出す)
+			public bool			m_samePlace;		// 今いる場所
+			public bool			m_hasTransStone;	// 転送石がある
+		}
+
+		/// <summary>
+		/// ワールドエリア1つ (ワールドマップで切り替える地方)
+		/// </summary>
+		public class WorldMapArea
+		{
+			public int		m_areaId;
+			public string	m_areaName;
+		}
+
+		/// <summary>
+		/// ワールドマップ上の自キャラ
+		/// </summary>
+		public class WorldMapPlayerInfo
+		{
+			public int		m_worldAreaId;		// 今いるワールドエリア
+		}
+
+		private const string PATH_WORLDMAP		= "prefabs/ekoNGUI/WorldMap/WorldMap";
+		private const string PATH_WARPLIST		= "prefabs/ekoNGUI/MiniMap/MiniMapWarp";
+
+		// ワープ一覧のボタンを置く範囲 (MiniMapWarpControl の場所リスト)
+		private const int WARPLIST_W		= 230;
+		private const int WARPLIST_H		= 440;
+		private const int WARPLIST_MARGIN	= 20;
+
+		private List<WorldMapArea>	m_worldMapAreaList = null;
+		private WorldMapPlayerInfo	m_worldMapPlayerInfo = null;
+		private wrap.Vector			m_worldMapAreaDataList = new wrap.Vector();
+		private int					m_warpCost = 0;
+
+		/// <summary>
+		/// ワープ一覧の各地点のボタン位置 (MiniMapWarpControl.SetParam に渡す一覧と同じ順)
+		/// </summary>
+		public drawLib.TouchRect[]	m_worldMapAreaButton = new drawLib.TouchRect[0];
+		private wrap.Vector			m_warpListElements = new wrap.Vector();
+
+		private MiniMapType				m_miniMapType = MiniMapType.MiniMap;
+		private WorldMap.WorldMapControl	m_worldMap = null;
+		private MiniMapWarpControl		m_warpList = null;
+		private WorldMapAreaData		m_selectArea = null;	// ワープ一覧で選んでいる地点
+		private WorldMapAreaData		m_warpRequest = null;	// ワープボタンで決まったワープ先
+
+		/// <summary>
+		/// ワールドマップのデータを受け取る
+		/// </summary>
+		public void setWorldMapData(int warpCost, int worldAreaId, List<WorldMapArea> areaList, wrap.Vector areaDataList)
+		{
+			m_warpCost = warpCost;
+			m_worldMapPlayerInfo = new WorldMapPlayerInfo();
+			m_worldMapPlayerInfo.m_worldAreaId = worldAreaId;
+			m_worldMapAreaList = areaList;
+			m_worldMapAreaDataList = areaDataList;
+		}
+
+		public List<WorldMapArea> WorldMapAreaList
+		{
+			get { return m_worldMapAreaList; }
+		}
+
+		public WorldMapPlayerInfo WolrdMapPlayerInfo
+		{
+			get { return m_worldMapPlayerInfo; }
+		}
+
+		public wrap.Vector WorldMapAreaDataList
+		{
+			get { return m_worldMapAreaDataList; }
+		}
+
+		/// <summary>
+		/// ワープ1回の費用
+		/// </summary>
+		public int WarpCost
+		{
+			get { return m_warpCost; }
+		}
+
+		//--------------------------------------------------------------
+		// ミニマップ
+		//--------------------------------------------------------------
+
+		/// <summary>
+		/// ミニマップとラージマップを切り替える
+		/// </summary>
+		public void ChangeMiniMap()
+		{
+			ChangeMiniMap(m_miniMapType == MiniMapType.BigMap ? MiniMapType.MiniMap : MiniMapType.BigMap);
+		}
+
+		public void ChangeMiniMap(MiniMapType type)
+		{
+			m_miniMapType = type;
+			MiniMapNewControl miniMap = Object.FindObjectOfType<MiniMapNewControl>();
+			if (miniMap != null)
+			{
+				miniMap.SetType(type, true);
+			}
+		}
+
+		/// <summary>
+		/// ラージマップかワープ一覧を開いているか (その間フィールドは操作できない)
+		/// </summary>
+		public bool isMinimapOpened()
+		{
+			return m_miniMapType == MiniMapType.BigMap || m_warpList != null;
+		}
+
+		//--------------------------------------------------------------
+		// ワールドマップ
+		//--------------------------------------------------------------
+
+		/// <summary>
+		/// ワールドマップを開く
+		/// </summary>
+		public void openWorldMap()
+		{
+			if (isWorldMapOpened())
+			{
+				return;
+			}
+			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WORLDMAP) as GameObject);
+			m_worldMap = obj.GetComponent<WorldMap.WorldMapControl>();
+		}
+
+		/// <summary>
+		/// ミニマップのワープ一覧を開く (今いるワールドエリアの地点)
+		/// </summary>
+		public void openWarpList()
+		{
+			if (isWorldMapOpened() || m_worldMapPlayerInfo == null)
+			{
+				return;
+			}
+			misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
+
+			m_warpListElements = new wrap.Vector();
+			int currentIndex = -1;
+			for (int i = 0; i < m_worldMapAreaDataList.size(); i++)
+			{
+				WorldMapAreaData data = (WorldMapAreaData)m_worldMapAreaDataList.elementAt(i);
+				if (data.m_worldAreaId != m_worldMapPlayerInfo.m_worldAreaId)
+				{
+					continue;
+				}
+				m_warpListElements.addElement(data);
+				if (data.m_samePlace)
+				{
+					currentIndex = data.m_index;
+				}
+			}
+			rotateSetting();
+			m_selectArea = null;
+
+			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WARPLIST) as GameObject);
+			m_warpList = obj.GetComponent<MiniMapWarpControl>();
+			m_warpList.SetParam(m_warpCost, gds.m_myStatus.GetMoney(), currentIndex,
+								gds.m_myStatus.GetTrackingMenuAreaWarpId(), m_warpListElements);
+		}
+
+		/// <summary>
+		/// ワールドマップかワープ一覧を開いているか (閉じ終わったワールドマップはここで片付ける)
+		/// </summary>
+		public bool isWorldMapOpened()
+		{
+			if (m_worldMap != null && m_worldMap.IsClose)
+			{
+				m_worldMap.RestoreCameraMask();
+				Object.Destroy(m_worldMap.gameObject);
+				m_worldMap = null;
+			}
+			return m_worldMap != null || m_warpList != null;
+		}
+
+		/// <summary>
+		/// 画面の回転時: ワープ一覧の地点ボタンを、ワールドマップ上の位置に合わせて一覧の範囲に並べ直す
+		/// </summary>
+		public void rotateSetting()
+		{
+			int num = m_warpListElements.size();
+			m_worldMapAreaButton = new drawLib.TouchRect[num];
+			if (num == 0)
+			{
+				return;
+			}
+			int minX = int.MaxValue, maxX = int.MinValue, minZ = int.MaxValue, maxZ = int.MinValue;
+			for (int i = 0; i < num; i++)
+			{
+				WorldMapAreaData data = (WorldMapAreaData)m_warpListElements.elementAt(i);
+				minX = Mathf.Min(minX, data.m_xpos);
+				maxX = Mathf.Max(maxX, data.m_xpos);
+				minZ = Mathf.Min(minZ, data.m_zpos);
+				maxZ = Mathf.Max(maxZ, data.m_zpos);
+			}
+			int w = WARPLIST_W - WARPLIST_MARGIN * 2;
+			int h = WARPLIST_H - WARPLIST_MARGIN * 2;
+			for (int i = 0; i < num; i++)
+			{
+				WorldMapAreaData data = (WorldMapAreaData)m_warpListElements.elementAt(i);
+				float rx = (maxX == minX) ? 0.5f : (float)(data.m_xpos - minX) / (maxX - minX);
+				float rz = (maxZ == minZ) ? 0.5f : (float)(data.m_zpos - minZ) / (maxZ - minZ);
+				drawLib.TouchRect r = new drawLib.TouchRect("WMAB", null);
+				r.m_posx = WARPLIST_MARGIN + (int)(rx * w);
+				r.m_posy = WARPLIST_MARGIN + (int)((1.0f - rz) * h);	// 奥(z+)を上に
+				m_worldMapAreaButton[i] = r;
+			}
+		}
+
+		/// <summary>
+		/// ワープ一覧で地点を押した (同じ地点をもう一度押すと選択を外す)
+		/// </summary>
+		public void TapPlaceItemInWorldMap(int index)
+		{
+			if (m_selectArea != null && m_selectArea.m_index == index)
+			{
+				m_selectArea = null;
+				return;
+			}
+			m_selectArea = null;
+			for (int i = 0; i < m_warpListElements.size(); i++)
+			{
+				WorldMapAreaData data = (WorldMapAreaData)m_warpListElements.elementAt(i);
+				if (data.m_index == index)
+				{
+					m_selectArea = data;
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// マップの外側を押した: 選択を外す
+		/// </summary>
+		public void TapWindowFrameInworldMap()
+		{
+			m_selectArea = null;
+		}
+
+		/// <summary>
+		/// 閉じるボタン: ワープ一覧とワールドマップを閉じる
+		/// </summary>
+		public void TapCloseButtonInWorldMap()
+		{
+			m_selectArea = null;
+			if (m_warpList != null)
+			{
+				Object.Destroy(m_warpList.gameObject);
+				m_warpList = null;
+			}
+			if (m_worldMap != null)
+			{
+				m_worldMap.TapCloseButton();
+				isWorldMapOpened();
+			}
+		}
+
+		/// <summary>
+		/// ワープボタン: ワープ先を決めてマップを閉じる
+		/// </summary>
+		public void TapWarpButtonInWorldMap(WorldMapAreaData data)
+		{
+			m_warpRequest = data;
+			TapCloseButtonInWorldMap();
+		}
+
+		/// <summary>
+		/// 決まったワープ先を受け取る (無ければ null; 受け取ると消える)
+		/// </summary>
+		public WorldMapAreaData getWarpRequest()
+		{
+			WorldMapAreaData req = m_warpRequest;
+			m_warpRequest = null;
+			return req;
+		}
+	}
 }
