@@ -195,7 +195,7 @@ namespace gameMainParts
 
 			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WARPLIST) as GameObject);
 			m_warpList = obj.GetComponent<MiniMapWarpControl>();
-			m_warpList.SetParam(m_warpCost, gds.m_myStatus.GetMoney(), currentIndex,
+			m_warpList.SetParam(m_warpCost, (int)gds.m_myStatus.GetMoney(), currentIndex,
 								gds.m_myStatus.GetTrackingMenuAreaWarpId(), m_warpListElements);
 		}
 
@@ -241,8 +241,9 @@ namespace gameMainParts
 				float rx = (maxX == minX) ? 0.5f : (float)(data.m_xpos - minX) / (maxX - minX);
 				float rz = (maxZ == minZ) ? 0.5f : (float)(data.m_zpos - minZ) / (maxZ - minZ);
 				drawLib.TouchRect r = new drawLib.TouchRect("WMAB", null);
-				r.m_posx = WARPLIST_MARGIN + (int)(rx * w);
-				r.m_posy = WARPLIST_MARGIN + (int)((1.0f - rz) * h);	// 奥(z+)を上に
+				r.setPos(WARPLIST_MARGIN + (int)(rx * w),
+						 WARPLIST_MARGIN + (int)((1.0f - rz) * h),	// 奥(z+)を上に
+						 WARPLIST_MARGIN * 2, WARPLIST_MARGIN * 2);
 				m_worldMapAreaButton[i] = r;
 			}
 		}
