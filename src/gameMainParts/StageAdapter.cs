@@ -240,7 +240,7 @@ namespace gameMainParts
 				WorldMapAreaData data = (WorldMapAreaData)m_warpListElements.elementAt(i);
 				float rx = (maxX == minX) ? 0.5f : (float)(data.m_xpos - minX) / (maxX - minX);
 				float rz = (maxZ == minZ) ? 0.5f : (float)(data.m_zpos - minZ) / (maxZ - minZ);
-				drawLib.TouchRect r = new drawLib.TouchRect("WMAB", null);
+				drawLib.TouchRect r = new drawLib.TouchRect("WMAB", (miveVan.LayoutObject)null);
 				r.setPos(WARPLIST_MARGIN + (int)(rx * w),
 						 WARPLIST_MARGIN + (int)((1.0f - rz) * h),	// 奥(z+)を上に
 						 WARPLIST_MARGIN * 2, WARPLIST_MARGIN * 2);
