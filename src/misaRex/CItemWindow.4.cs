@@ -176,10 +176,10 @@ namespace misaRex
 
 		private CBaseMenuWindow		m_baseMenuWindow;
 		private ListSlide			m_itemSlider;
-		private GuiButton[]			m_itemButton = new GuiButton[13];
+		private TouchRect[]			m_itemButton = new TouchRect[13];
 		private CloseButton[]		m_itemClose = new CloseButton[2];
-		private GuiButton			m_boostButton;
-		private GuiButton			m_shortcutBoostButton;
+		private TouchRect			m_boostButton;
+		private TouchRect			m_shortcutBoostButton;
 		private SlidePosStock		m_SlidePos = new SlidePosStock();
 		private DurabilityBar		m_durabilityBar = new DurabilityBar();
 		private ConfirmButton		buttonOK = new ConfirmButton();
@@ -338,6 +338,18 @@ namespace misaRex
 			}
 			m_itemClose[0].setupRight(m_baseMenuWindow.getBaseObject(), 382, 1);
 			m_itemClose[1].setup(m_baseMenuWindow.getBaseObject(), -4, 1);
+			// タッチ枠: 5 は合成の下 (元)、6 は上 (見た目)、12 はショップ。ほかはブーストとその登録
+			for (int i = 0; i < m_itemButton.Length; i++)
+			{
+				m_itemButton[i] = new TouchRect("ItemButton" + i, m_baseMenuWindow.getBaseObject());
+			}
+			m_itemButton[5].setPos(iconSP1.m_posx, iconSP1.m_posy, 324, 80);
+			m_itemButton[6].setPos(iconSP2.m_posx, iconSP2.m_posy, 324, 80);
+			m_itemButton[12].setPos(8, 452, 120, 50);
+			m_boostButton = new TouchRect("BoostButton", m_baseMenuWindow.getBaseObject());
+			m_boostButton.setPos(10, 60, 293, 55);
+			m_shortcutBoostButton = new TouchRect("ShortcutBoostButton", m_baseMenuWindow.getBaseObject());
+			m_shortcutBoostButton.setPos(306, 60, 64, 55);
 
 			if (m_intactMode)
 			{
@@ -444,10 +456,6 @@ namespace misaRex
 			}
 			m_animTimer += Time.deltaTime;
 			updateInfoMessage();
-			if (m_baseMenuWindow != null)
-			{
-				m_baseMenuWindow.proceed();
-			}
 			// コマンドの結果が来ないまま時間切れ
 			if (m_waitCommand != WAIT_NONE && JavaSystem.currentTimeMillisStatic() - m_waitTimer > WAIT_TIMEOUT)
 			{
