@@ -197,6 +197,7 @@ namespace misaRex
 
 		// メニュー
 		private MenuData[]			m_menuData;
+		private MenuData[]			m_sliderMenuData;			// 一覧 (ListSlide) を作ったときのメニュー
 		private Stack				m_menuStack = new Stack();
 		private int					m_menuId;
 		private int					m_menuPos;
@@ -470,6 +471,11 @@ namespace misaRex
 			if (!m_bOpenFlag || m_baseMenuWindow == null)
 			{
 				return;
+			}
+			// メニューが作り直されていたら一覧も合わせる
+			if (m_itemSlider == null || m_sliderMenuData != m_menuData)
+			{
+				itemWindowSetUp(m_itemCase);
 			}
 			GuiManPushData push = GuiManager.pushSetting("drawLib", 3700, m_baseMenuWindow.getBaseObject());
 			m_baseMenuWindow.draw();
@@ -1026,6 +1032,7 @@ namespace misaRex
 		private void itemWindowSetUp(int itemCase)
 		{
 			m_itemCase = itemCase;
+			m_sliderMenuData = m_menuData;
 			int num = (m_menuData == null) ? 0 : m_menuData.Length;
 			m_itemSlider = Delete.delete_ListSlide(m_itemSlider);
 			m_itemSlider = new ListSlide();
