@@ -219,10 +219,11 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 	//==========================================================================
 	// 読み込み
 
-	//! ガシャ情報の読み込みを始める. gachaIdが空なら種類の既定のガシャ. reload=falseなら読み込み済み/中は何もしない.
+	//! ガシャ情報の読み込みを始める. gachaIdが空なら種類の既定のガシャ.
+	//! reload=falseなら、まだ読み込んでいない(エラー解除後も含む)時だけ始める. debugなら経過をログに出す.
 	public void loadStart(GachaType type, string gachaId, bool reload, bool debug) {
 		int ti = (int)type;
-		if (!reload && (m_loadStates[ti] == LoadState.LOADED || m_loadStates[ti] == LoadState.LOAD_WAITING)) {
+		if (!reload && m_loadStates[ti] != LoadState.NONE) {
 			return;
 		}
 		m_debugLog		= debug;
