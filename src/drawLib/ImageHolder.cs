@@ -1,5 +1,25 @@
-// SKELETON
 namespace drawLib
 {
-	public class ImageHolder { }
+	/// <summary>
+	/// 描画の代役: Resources から読んだ画像を1枚持つ。
+	/// </summary>
+	public class ImageHolder
+	{
+		private wrap.Image m_image;
+
+		// path は Resources 下のパス (拡張子は付いていてもよい)
+		public bool loadImage(wrap.String path)
+		{
+			string p = path.ToString();
+			int dot = p.LastIndexOf('.');
+			if (dot > p.LastIndexOf('/')) p = p.Substring(0, dot);
+			UnityEngine.Texture2D tex = UnityEngine.Resources.Load<UnityEngine.Texture2D>(p);
+			m_image = tex == null ? null : new wrap.Image(tex);
+			return m_image != null;
+		}
+
+		public bool isLoaded() { return m_image != null; }
+		public wrap.Image getImage() { return m_image; }
+		public void dispose() { m_image = null; }
+	}
 }

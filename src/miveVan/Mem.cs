@@ -1,5 +1,11 @@
-// SKELETON
 namespace miveVan
 {
-	public class Mem { }
+	/// <summary>文字列などの確保 (Java版の名残)。</summary>
+	public static class Mem
+	{
+		public static class String
+		{
+			public static wrap.String alloc(string s) { return new wrap.String(s); }
+		}
+	}
 }

@@ -1,5 +1,0 @@
-// SKELETON
-namespace debug
-{
-	public class RuntimeDebug { }
-}

@@ -1,5 +1,0 @@
-// SKELETON
-namespace iop
-{
-	public class Iopcodec { }
-}

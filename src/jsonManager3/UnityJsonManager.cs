@@ -1,5 +1,0 @@
-// SKELETON
-namespace jsonManager3
-{
-	public class UnityJsonManager { }
-}

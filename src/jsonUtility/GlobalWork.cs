@@ -1,5 +1,0 @@
-// SKELETON
-namespace jsonUtility
-{
-	public class GlobalWork { }
-}

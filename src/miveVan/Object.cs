@@ -1,5 +1,0 @@
-// SKELETON
-namespace miveVan
-{
-	public class Object { }
-}

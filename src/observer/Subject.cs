@@ -1,5 +1,0 @@
-// SKELETON
-namespace observer
-{
-	public class Subject { }
-}

@@ -1,5 +1,0 @@
-// SKELETON
-namespace timeUtility
-{
-	public class IntervalCheck { }
-}

@@ -1,5 +1,0 @@
-// SKELETON
-namespace unityCaptureScreen
-{
-	public class CaptureScreen { }
-}

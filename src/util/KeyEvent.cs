@@ -1,5 +1,0 @@
-// SKELETON
-namespace util
-{
-	public class KeyEvent { }
-}

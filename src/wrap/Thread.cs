@@ -1,5 +1,0 @@
-// SKELETON
-namespace wrap
-{
-	public class Thread { }
-}

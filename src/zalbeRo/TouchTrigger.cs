@@ -1,5 +1,0 @@
-// SKELETON
-namespace zalbeRo
-{
-	public class TouchTrigger { }
-}
