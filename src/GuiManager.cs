@@ -85,7 +85,9 @@ public class GuiManager
 			if (g.m_objects.Contains(obj) || obj.parent != g.m_drawnParent[i]) continue;
 			obj.parent = null;
 			SpriteObject sprite = obj as SpriteObject;
-			if (sprite != null) g.m_spritePool.free(sprite);
+			if (sprite == null) continue;
+			sprite.detachChildren();
+			g.m_spritePool.free(sprite);
 		}
 		g.m_drawn.Clear();
 		g.m_drawnParent.Clear();

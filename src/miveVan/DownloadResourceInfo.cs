@@ -7,7 +7,7 @@ namespace miveVan
 {
 	/// <summary>
 	/// バイト列1つ分のリソース (ダウンロードしたもの、またはキャッシュから読んだもの)。作った時点で読み込み完了。
-	/// 画像ならテクスチャを初回参照時に作る。所有者ごとの参照数が0になると管理側の削除待ちに入り、
+	/// 画像ならテクスチャを初回参照時に作る。Unload で中身を手放す。所有者ごとの参照数が0になると管理側の削除待ちに入り、
 	/// 参照されると外れる。dispose は参照がなくなってから staticProceed で片付ける。
 	/// AssetBundle はエンジンの代役では開けないので assetBundle は常に null。
 	/// </summary>
@@ -68,20 +68,15 @@ namespace miveVan
 			if (!s_disposeList.Contains(this)) s_disposeList.Add(this);
 		}
 
-		// 作ったテクスチャを捨てる。unloadAllLoadedObjects ならバイト列も捨てる
+		// バイト列と作ったテクスチャへの参照を捨てる。unloadAllLoadedObjects ならテクスチャも破棄する
+		// (false なら、テクスチャを受け取った側がそのまま使える)
 		public void Unload(bool unloadAllLoadedObjects, string from)
 		{
-			if (m_texture != null)
-			{
-				Object.Destroy(m_texture);
-				m_texture = null;
-			}
-			if (unloadAllLoadedObjects)
-			{
-				m_data = null;
-				m_state = DownloadState.None;
-				loadCompleted = false;
-			}
+			if (unloadAllLoadedObjects && m_texture != null) Object.Destroy(m_texture);
+			m_texture = null;
+			m_data = null;
+			m_state = DownloadState.None;
+			loadCompleted = false;
 		}
 
 		public AssetBundle assetBundle { get { return null; } }
@@ -130,19 +125,23 @@ namespace miveVan
 
 		public void incRefCounter(string owner)
 		{
+			string key = owner ?? "";
 			int n;
-			m_owners.TryGetValue(owner ?? "", out n);
-			m_owners[owner ?? ""] = n + 1;
+			m_owners.TryGetValue(key, out n);
+			m_owners[key] = n + 1;
 			m_refCounter++;
 			if (manager != null) manager.removeDeleteLink(this);
 		}
 
+		// 知らない所有者でも (ResPoolUnity と同じく) ログを出して1つ減らす
 		public void decRefCounter(string owner)
 		{
+			string key = owner ?? "";
 			int n;
-			if (!m_owners.TryGetValue(owner ?? "", out n)) return;
-			if (n <= 1) m_owners.Remove(owner ?? "");
-			else m_owners[owner ?? ""] = n - 1;
+			if (!m_owners.TryGetValue(key, out n)) belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_RES, "DownloadResourceInfo.decRefCounter: not found owner=" + key + " id=" + m_downloadID);
+			else if (n <= 1) m_owners.Remove(key);
+			else m_owners[key] = n - 1;
+			if (m_refCounter <= 0) return;
 			m_refCounter--;
 			if (m_refCounter == 0)
 			{

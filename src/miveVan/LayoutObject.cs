@@ -102,6 +102,12 @@ namespace miveVan
 			foreach (LayoutObject c in m_children) c.setAlphaUpdate();
 		}
 
+		// 子をすべて外す
+		internal void detachChildren()
+		{
+			foreach (LayoutObject c in m_children.ToArray()) c.parent = null;
+		}
+
 		// 子孫から名前で探す (深さ優先)
 		public LayoutObject GetChild(string childName)
 		{
