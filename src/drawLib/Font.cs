@@ -13,7 +13,7 @@ namespace drawLib
 
 		public int getBBoxWidth(wrap.String s)
 		{
-			return getBBoxWidth(s == null ? null : s.ToString());
+			return base.getBBoxWidth(s == null ? null : s.ToString());
 		}
 
 		// 1行の幅が maxWidth を超えないよう改行を入れる (もとの改行はそのまま)
@@ -30,7 +30,7 @@ namespace drawLib
 					lineW = 0;
 					continue;
 				}
-				int w = getBBoxWidth(c.ToString());
+				int w = base.getBBoxWidth(c.ToString());
 				if (lineW > 0 && lineW + w > maxWidth)
 				{
 					sb.Append('\n');
