@@ -1,4 +1,5 @@
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 using wrap;
 using belmelin;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 using wrap;
 using belmelin;
 using misaRex;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 using wrap;
 using misaRex;
 using util;

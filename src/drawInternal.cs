@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 using rideMonitor;
 using wrapCommon;
 using gameMainParts;

@@ -3,18 +3,10 @@ namespace TJL {
 
 	using String = wrap.String;
 
-	using RuntimeDebug = debug.RuntimeDebug;
 
-	using IntervalCheck = timeUtility.IntervalCheck;
-	using UnityJsonManager = jsonManager3.UnityJsonManager;
-	using GlobalWork = jsonUtility.GlobalWork;
-	using CaptureScreen = unityCaptureScreen.CaptureScreen;
-	using TouchTrigger = zalbeRo.TouchTrigger;
-	using Subject = observer.Subject;
 	using IProgressObserver = observer.IProgressObserver;
 	using IDownloadResource = miveVan.IDownloadResource;
 	using Matrix = belmelin.Matrix;
-	using Iopcodec = iop.Iopcodec;
 
 	/// <summary>
 	/// 通信ライブラリインターフェース

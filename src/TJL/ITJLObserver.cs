@@ -1,5 +1,4 @@
 namespace TJL {
-	using IntervalCheck = timeUtility.IntervalCheck;
 
 	/// <summary>
 	/// 通信関数コールバック用観測(Observer)パターンインターフェース

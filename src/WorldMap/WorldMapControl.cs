@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
+using Transform = UnityEngine.Transform;
 using wrap;
 using misaRex;
 using gameMainParts;

@@ -10,7 +10,6 @@
 using System;
 using UnityEngine;
 
-using Renderer = wrap.Renderer;
 
 namespace drawLib
 {

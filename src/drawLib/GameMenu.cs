@@ -3,15 +3,12 @@ using System;
 using util;
 using miveVan;
 
-using v3 = wrap.Vector3;
 using s = wrap.String;
-using t = wrap.Thread;
 using v = wrap.Vector;
 using t2 = wrap.Stack;
 using tt = wrap.JavaSystem;
 using ci = misaRex.ConstParameter.COMMAND_ID;
 using gi = GuiImageIndex.IMAGE_NO;
-using o = miveVan.Object;
 
 
 /*************************************/	public partial class GameMenu : IRotatedScreen {

@@ -1,7 +1,4 @@
 namespace eko3DEngine {
-	using IntervalCheck = timeUtility.IntervalCheck;
-	using IntegerObject = util.IntegerObject;
-	using StringObject = util.StringObject;
 	using Graphics = drawLib.Graphics;
 
 

@@ -1,6 +1,5 @@
 namespace eko3DEngine
 {
-	using ScreenPos = drawLib.ScreenPos;
 	using Graphics = drawLib.Graphics;
 	using ImageHolder = drawLib.ImageHolder;
 

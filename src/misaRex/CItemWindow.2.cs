@@ -8,9 +8,7 @@ namespace misaRex
 
 	using Vector = global::wrap.Vector;
 
-	using KeyEvent = global::util.KeyEvent;
 
-	using TouchEvent = global::misaRex.TouchEvent;
 	using observer;
 
 	public partial class CItemWindow : IExclusiveLayer, ISyncItemManagerObserver

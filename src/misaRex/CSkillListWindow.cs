@@ -151,7 +151,7 @@ namespace misaRex
 			m_baseMenuWindow.init();
 
 			// 見たい画像(スキル一覧)
-			m_baseMenuWindow.setTitle(drawLib.GuiImageIndex.IMAGE_NO.SUBWIN_TITLE_SKILL_VIEW); 
+			m_baseMenuWindow.setTitle(GuiImageIndex.IMAGE_NO.SUBWIN_TITLE_SKILL_VIEW); 
 
 			m_baseMenuWindow.setOpen();
 
@@ -448,8 +448,8 @@ namespace misaRex
 							m_infoDialog.Close();
 							m_newSkillId = getConvertSkillId(m_newSkillId);
 
-							int iconSize_width = drawLib.GuiImage.getW(drawLib.GuiImageIndex.IMAGE_NO.ICON_OTHER_BASE2);
-							int itemBack_width = drawLib.GuiImage.getW(drawLib.GuiImageIndex.IMAGE_NO.SHOP_ITEM_BACKGROUND);
+							int iconSize_width = GuiImage.getW(GuiImageIndex.IMAGE_NO.ICON_OTHER_BASE2);
+							int itemBack_width = GuiImage.getW(GuiImageIndex.IMAGE_NO.SHOP_ITEM_BACKGROUND);
 							// Centers the row inside the 380-wide area; for example, a background
 							// 300 wide and an icon 60 wide give (380 - 240) / 2 = 70.
 							int ofsX = (380 - (itemBack_width - iconSize_width)) / 2;

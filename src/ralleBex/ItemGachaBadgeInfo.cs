@@ -144,7 +144,7 @@ namespace ralleBex
                 if (DateTime.Now > info.m_ticketExpire) {
                     continue;				// 期限切れ.
                 }
-                if (info.m_ekoTicketType==ItemGachaDataSet.EKOTicketType.PREMIUM) {
+                if (info.m_ekoTicketType==ItemGachaDataSet.IXSAVIOTicketType.PREMIUM) {
                     return true;
                 }
             }
@@ -163,7 +163,7 @@ namespace ralleBex
                 if (DateTime.Now > info.m_ticketExpire) {
                     continue;				// 期限切れ.
                 }
-                if (info.m_ekoTicketType==ItemGachaDataSet.EKOTicketType.SPECIAL) {
+                if (info.m_ekoTicketType==ItemGachaDataSet.IXSAVIOTicketType.SPECIAL) {
                     return true;
                 }
             }
@@ -182,7 +182,7 @@ namespace ralleBex
                 if (DateTime.Now > info.m_ticketExpire) {
                     continue;				// 期限切れ.
                 }
-                if (info.m_ekoTicketType==ItemGachaDataSet.EKOTicketType.NORMAL) {
+                if (info.m_ekoTicketType==ItemGachaDataSet.IXSAVIOTicketType.NORMAL) {
                     return true;
                 }
             }
@@ -392,7 +392,7 @@ namespace ralleBex
 
         public class TicketInfo
         {
-            public TicketInfo(int ticketId,ItemGachaDataSet.EKOTicketType ekoTicketType,int ticketNum,DateTime ticketExpire)
+            public TicketInfo(int ticketId,ItemGachaDataSet.IXSAVIOTicketType ekoTicketType,int ticketNum,DateTime ticketExpire)
             {
                 m_ticketId = ticketId;
                 m_ekoTicketType = ekoTicketType;
@@ -400,7 +400,7 @@ namespace ralleBex
                 m_ticketExpire = ticketExpire;
             }
             public int		m_ticketId;
-            public ItemGachaDataSet.EKOTicketType	m_ekoTicketType;
+            public ItemGachaDataSet.IXSAVIOTicketType	m_ekoTicketType;
             public int		m_ticketNum;
             public DateTime m_ticketExpire;
         }

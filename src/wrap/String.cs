@@ -154,6 +154,16 @@ namespace wrap
 			return new String((a == null ? "" : a.value) + c);
 		}
 
+		public static String operator +(String a, object o)
+		{
+			return new String((a == null ? "" : a.value) + o);
+		}
+
+		public static String operator +(object o, String a)
+		{
+			return new String(o + (a == null ? "" : a.value));
+		}
+
 		public static bool IsNullOrEmpty(String s)
 		{
 			return s == null || s.value.Length == 0;

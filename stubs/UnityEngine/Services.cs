@@ -186,6 +186,15 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
+	/// <summary>Unity's immediate-mode GUI, drawn only inside OnGUI: nothing is drawn, so no field is edited and no
+	/// button is pressed.</summary>
+	public static class GUI
+	{
+		public static string TextField(Rect position, string text, int maxLength) { return text; }
+		public static string TextArea(Rect position, string text) { return text; }
+		public static bool Button(Rect position, string text) { return false; }
+	}
+
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
