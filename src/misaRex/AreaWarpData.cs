@@ -1,5 +1,9 @@
-// SKELETON
 namespace misaRex
 {
-	public class AreaWarpData { }
+	/// <summary>
+	/// エリアワープの行き先 (GameDataSet.m_areaWarpDataList)。GameDataSet が配列を持つだけで、呼び出し側が使うメンバーは無い。
+	/// </summary>
+	public class AreaWarpData
+	{
+	}
 }

@@ -1,5 +1,9 @@
-// SKELETON
 namespace misaRex
 {
-	public class GMAreaWarpData { }
+	/// <summary>
+	/// GM用のエリアワープの行き先 (GameDataSet.m_GM_areaWarpDataList)。GameDataSet が配列を持つだけで、呼び出し側が使うメンバーは無い。
+	/// </summary>
+	public class GMAreaWarpData
+	{
+	}
 }

@@ -1,5 +1,9 @@
-// SKELETON
 namespace misaRex
 {
-	public class QuestDataSet { }
+	/// <summary>
+	/// クエストの位置情報 (GameDataSet.m_QuestList)。GameDataSet が配列を持つだけで、呼び出し側が使うメンバーは無い。
+	/// </summary>
+	public class QuestDataSet
+	{
+	}
 }
