@@ -174,6 +174,7 @@ namespace misaRex
 		public CAutoGreeting				m_autoGreeting = new CAutoGreeting();
 		public CSkillShortCutWindow			m_skillShortCutWindow = new CSkillShortCutWindow();
 		public CPartyManageInfo				m_PartyManageInfo = new CPartyManageInfo();
+		public CProgressBar					m_progBar = new CProgressBar();
 		// 呼び出し側が排他ウィンドウとしてだけ使う画面
 		public IExclusiveLayer				m_QuestWindow;
 		public IExclusiveLayer				m_BookWindow;
@@ -194,7 +195,6 @@ namespace misaRex
 		private int					m_lastPlayedCharacterId = INVALID_CHARACTER_ID;
 		private int					m_myCharaSelNum;					// キャラ選択の表示数
 		private int					m_keyTimeOutLength = KEYTIMEOUT_NORMAL;
-		private int					m_sendedMoveMode;
 		private int[]				m_softKeyLabel = { SOFTKEY_LABEL_MENU, SOFTKEY_LABEL_RETURN };	// ソフトキーのラベル (SOFTKEY_LABEL_*)
 		private int					m_backupSelectEquipIndex_PlayerStatusWindow = -1;	// ステータス画面へ戻るときの装備選択
 		private Dictionary<int, long> m_armsTimeStamp = new Dictionary<int, long>();	// (部位, ドレスアップ) -> 確認済みの取得時刻
