@@ -186,6 +186,7 @@ namespace misaRex
 		public IExclusiveLayer				m_deliveryBoxWindow;
 		public IExclusiveLayer				m_itemVendorWindow;
 		public IExclusiveLayer				m_payItemVendorWindow;
+		public ItemDataSet					m_repairWindowItem;		// 修理画面で選んだアイテム
 
 		// ------------------------------------------------
 		// 内部状態
@@ -199,6 +200,8 @@ namespace misaRex
 		private int					m_backupSelectEquipIndex_PlayerStatusWindow = -1;	// ステータス画面へ戻るときの装備選択
 		private Dictionary<int, long> m_armsTimeStamp = new Dictionary<int, long>();	// (部位, ドレスアップ) -> 確認済みの取得時刻
 		private Dictionary<int, long> m_itemShortcutData = new Dictionary<int, long>();	// (キャラID, 番号) -> アイテムID
+		private IExclusiveLayer		m_underExclusiveLayer;				// 上にウィンドウを開いて残した排他ウィンドウ
+		private int					m_underControlMode;
 		private const int			SYSTEM_MESSAGE_LOG_MAX = 100;
 		private List<KeyValuePair<String, int>> m_systemMessageLog = new List<KeyValuePair<String, int>>();	// (メッセージ, 色)
 
@@ -268,13 +271,19 @@ namespace misaRex
 		// ------------------------------------------------
 		// 排他ウィンドウ
 
-		/// <summary>開いている排他ウィンドウ。閉じていれば外して通常操作に戻す</summary>
+		/// <summary>開いている排他ウィンドウ。閉じていれば外して、下に残したウィンドウか通常操作に戻す</summary>
 		public IExclusiveLayer getCurrentExclusiveLayer()
 		{
 			if (m_exclusiveLayer != null && !m_exclusiveLayer.isOpenLayer())
 			{
 				m_exclusiveLayer = null;
 				m_controlMode = CTRLMODE_NORMAL;
+				if (m_underExclusiveLayer != null && m_underExclusiveLayer.isOpenLayer())
+				{
+					m_exclusiveLayer = m_underExclusiveLayer;
+					m_controlMode = m_underControlMode;
+				}
+				m_underExclusiveLayer = null;
 			}
 			return m_exclusiveLayer;
 		}
@@ -288,16 +297,24 @@ namespace misaRex
 		public bool changeExclusiveLayer(IExclusiveLayer layer, int ctrlMode, bool closeCurrent, int param = 0)
 		{
 			IExclusiveLayer current = getCurrentExclusiveLayer();
+			int currentControlMode = m_controlMode;
 			if (closeCurrent && current != null)
 			{
 				current.closeLayer();
 				current.exitLayer();
+				current = null;
 			}
-			m_exclusiveLayer = null;
-			m_controlMode = CTRLMODE_NORMAL;
 			if (layer == null || !layer.openLayer(param))
 			{
+				m_exclusiveLayer = current;
+				m_controlMode = (current != null) ? currentControlMode : CTRLMODE_NORMAL;
 				return false;
+			}
+			// 閉じずに上に開いたときは、今のウィンドウを下に残す
+			if (current != null && current != layer)
+			{
+				m_underExclusiveLayer = current;
+				m_underControlMode = currentControlMode;
 			}
 			m_exclusiveLayer = layer;
 			m_controlMode = ctrlMode;
@@ -325,13 +342,10 @@ namespace misaRex
 			return changeExclusiveLayer(m_repairWindow, CTRLMODE_REPAIRWINDOW, false);
 		}
 
-		/// <summary>修理画面で修理するアイテムを選ぶ: 修理画面の上にアイテムを置く</summary>
+		/// <summary>修理画面で修理するアイテムを選ぶ (修理画面が m_repairWindowItem を読む)</summary>
 		public void selectRepairWindowItem(ItemDataSet itemDataSet)
 		{
-			if (itemDataSet != null && m_repairWindow != null && m_repairWindow.isOpenLayer())
-			{
-				m_repairWindow.openLayer((int)itemDataSet.getItemId());
-			}
+			m_repairWindowItem = itemDataSet;
 		}
 
 		public bool openItemVendorWindow()
@@ -382,11 +396,10 @@ namespace misaRex
 			return m_miniMapMode == MINIMAP_MODE_FULLSCREEN;
 		}
 
+		/// <summary>全画面のウィンドウを開いている (ゲーム画面を描かない) か</summary>
 		public void setFullScreenMode(bool flag)
 		{
 			m_fullScreenMode = flag;
-			m_fullScreenModeCnt = 0;
-			m_fullScreenModeReset = !flag;
 		}
 
 		/// <summary>ソフトキー1のラベルを設定し、押されたかを返す</summary>
@@ -434,24 +447,20 @@ namespace misaRex
 			}
 		}
 
-		/// <summary>ターゲットの方を向く (fromSubTarget: サブターゲットとして)</summary>
+		/// <summary>自キャラをターゲットの方へ向ける (fromSubTarget: サブターゲットを見る)</summary>
 		public void lookAtTarget(dradeVik.DrawObjectManagerObject target, bool fromSubTarget)
 		{
-			if (target == null)
+			if (target == null || target.m_nowPos == null)
 			{
 				return;
 			}
+			float dx = target.m_nowPos.getX() - m_myPos.getX();
+			float dz = target.m_nowPos.getZ() - m_myPos.getZ();
+			if (dx != 0f || dz != 0f)
+			{
+				m_myRotate = (float)(System.Math.Atan2(dx, dz) * 180.0 / System.Math.PI);
+			}
 			m_lookAtTargetFromSubTarget = fromSubTarget;
-			if (fromSubTarget)
-			{
-				m_subTargetGroup = target.m_characterGroupId;
-				m_subTargetId = target.m_characterId;
-			}
-			else
-			{
-				m_nowTargetGroup = target.m_characterGroupId;
-				m_nowTargetId = target.m_characterId;
-			}
 		}
 
 		// ------------------------------------------------
@@ -536,7 +545,7 @@ namespace misaRex
 		// 会員・機能の有効無効
 
 		public bool isPayMember()					{ return m_courseFlags != COURSE_FLAG_FREE; }
-		public bool isWLFreeMember()				{ return m_trialMemberType != 0; }
+		public bool isWLFreeMember()				{ return m_courseFlags == COURSE_FLAG_FREE; }
 		public bool isEnableTrade()					{ return m_enableTrade; }
 		public bool isEnableTradeUI()				{ return m_enableTradeUI; }
 		public bool isEnableItemIconDetail()		{ return m_enableItemIconDetail; }
