@@ -700,7 +700,8 @@ namespace misaRex
         public enum DispSkillEffectMode {
             ALL,
             MINE,
-            PARTY
+            PARTY,
+            OFF
         }
 
         /// <summary>Reproduction start callback</summary>
