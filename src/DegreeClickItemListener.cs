@@ -1,2 +1,5 @@
-// SKELETON
-public interface DegreeClickItemListener { }
+/// <summary>称号一覧の項目タップを受け取る側</summary>
+public interface DegreeClickItemListener
+{
+	void OnClickItem(int tagNo, int itemListNo, string text);
+}

@@ -1,2 +1,5 @@
-// SKELETON
-public interface FooterIconClickListener { }
+/// <summary>フッターアイコンのタップを受け取る側</summary>
+public interface FooterIconClickListener
+{
+	void OnClickIcon(int index);
+}
