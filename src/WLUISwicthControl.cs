@@ -11,7 +11,7 @@ public class WLUISwicthControl : MonoBehaviour
 {
 	[SerializeField] private GameObject		m_onObj;		// ON時に表示
 	[SerializeField] private GameObject		m_offObj;		// OFF時に表示
-	[SerializeField] private UIWidget[]		m_widgets = new UIWidget[0];	// 無効時に暗くする
+	[SerializeField] private UIWidget[]		m_widgets;	// 無効時に暗くする
 	[SerializeField] private Color			m_disabledColor = Color.grey;
 	[SerializeField] private bool			m_value = false;
 

@@ -6,7 +6,7 @@ using UnityEngine;
 [AddComponentMenu("WLUI/Widget/Switch Sprite")]
 public class WLUISwitchSprite : MonoBehaviour
 {
-	[SerializeField] private UISprite[]	m_sprites = new UISprite[2];	// 番号ごとのスプライト
+	[SerializeField] private UISprite[]	m_sprites;	// 番号ごとのスプライト
 	[SerializeField] private int		m_value = 0;
 
 	/// <summary>表示する番号</summary>
