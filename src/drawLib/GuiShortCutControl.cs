@@ -1,5 +1,9 @@
-// SKELETON
 namespace drawLib
 {
-	public class GuiShortCutControl { }
+	/// <summary>
+	/// 画面右のショートカットアイコン1つ分の表示制御。GameMenuがアイコンの数だけ作って持つ。
+	/// </summary>
+	public class GuiShortCutControl
+	{
+	}
 }

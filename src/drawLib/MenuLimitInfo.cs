@@ -1,5 +1,9 @@
-// SKELETON
 namespace drawLib
 {
-	public class MenuLimitInfo { }
+	/// <summary>
+	/// メニューの表示制限の情報。GameMenuが参照を持つだけで、項目は持たない。
+	/// </summary>
+	public class MenuLimitInfo
+	{
+	}
 }

@@ -1,5 +1,24 @@
-// SKELETON
+using System.Collections.Generic;
+
 namespace drawLib
 {
-	public class SlidePosStock { }
+	/// <summary>
+	/// 画面(ケース)ごとのリストの表示位置を覚えておく。
+	/// </summary>
+	public class SlidePosStock
+	{
+		private Dictionary<int, int> m_pos = new Dictionary<int, int>();
+
+		/// <summary>ケースcaseNoの位置を覚える</summary>
+		public void posSet(int caseNo, int pos)
+		{
+			m_pos[caseNo] = pos;
+		}
+
+		/// <summary>後始末(Delete.delete_SlidePosStockから)</summary>
+		public void delete()
+		{
+			m_pos.Clear();
+		}
+	}
 }

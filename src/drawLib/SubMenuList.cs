@@ -1,5 +1,9 @@
-// SKELETON
 namespace drawLib
 {
-	public class SubMenuList { }
+	/// <summary>
+	/// スキルショートカットのサブメニュー。GameMenuが参照を持つだけで、項目は持たない。
+	/// </summary>
+	public class SubMenuList
+	{
+	}
 }

@@ -1,5 +1,0 @@
-// SKELETON
-namespace drawLib
-{
-	public class CursorAnimInfo { }
-}
