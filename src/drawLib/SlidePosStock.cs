@@ -15,6 +15,13 @@ namespace drawLib
 			m_pos[caseNo] = pos;
 		}
 
+		/// <summary>ケースcaseNoの覚えた位置(無ければ0)</summary>
+		public int posGet(int caseNo)
+		{
+			int pos;
+			return m_pos.TryGetValue(caseNo, out pos) ? pos : 0;
+		}
+
 		/// <summary>後始末(Delete.delete_SlidePosStockから)</summary>
 		public void delete()
 		{

@@ -89,6 +89,15 @@ namespace drawLib
 			return GuiManager.drawImage(image, m_posx + x, m_posy + y, pri);
 		}
 
+		/// <summary>矩形の大きさに拡大して描く</summary>
+		public SpriteObject drawScaledImage(GuiImageIndex.IMAGE_NO image, int x, int y, int pri)
+		{
+			SpriteObject obj = imageDraw(image, x, y, pri);
+			int iw = GuiImage.getW(image), ih = GuiImage.getH(image);
+			obj.setScale((iw > 0) ? (float)m_width / iw : 1f, (ih > 0) ? (float)m_height / ih : 1f);
+			return obj;
+		}
+
 		/// <summary>押している間と無効の間は暗くして描く</summary>
 		public SpriteObject imageDrawButton(GuiImageIndex.IMAGE_NO image, int x, int y, int pri)
 		{

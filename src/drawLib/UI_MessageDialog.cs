@@ -157,6 +157,14 @@ namespace drawLib
 			m_y = (LayoutObject.VirtualScrHeight - m_h) / 2;
 		}
 
+		/// <summary>画面の中央からofsX,ofsYずらして置く</summary>
+		public void SetScreenCenterPos_Default(int ofsX, int ofsY)
+		{
+			setCenterPos();
+			m_x += ofsX;
+			m_y += ofsY;
+		}
+
 		public void Open()
 		{
 			m_open = true;
