@@ -1,5 +1,0 @@
-// SKELETON
-namespace misaRex
-{
-	public class CSEManager { }
-}
