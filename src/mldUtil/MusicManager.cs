@@ -55,7 +55,7 @@ namespace mldUtil
 		{
 			if (!m_music.ContainsKey(musicId))
 			{
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_RES, "MusicManager.play: not loaded id=" + musicId);
+				belmelin.Utilwl3d.log(3, "MusicManager.play: not loaded id=" + musicId);
 				return;
 			}
 			m_playingId = musicId;

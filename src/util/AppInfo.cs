@@ -61,7 +61,7 @@ namespace util
 		// 設定内容をログに出す (パスワードは出さない)
 		public static void log()
 		{
-			belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "AppInfo: buildSetting=" + buildSetting + " appId=" + appId
+			belmelin.Utilwl3d.log(2, "AppInfo: buildSetting=" + buildSetting + " appId=" + appId
 				+ " market=" + market + " appVersion=" + appVersion + " loginId=" + LoginInfo.loginId);
 		}
 	}

@@ -39,7 +39,7 @@ namespace util
 			TextAsset asset = Resources.Load<TextAsset>(GAME_MESSAGE_FILE);
 			if (asset == null)
 			{
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_ERROR, "Util: message table not found: Resources/" + GAME_MESSAGE_FILE);
+				belmelin.Utilwl3d.log(4, "Util: message table not found: Resources/" + GAME_MESSAGE_FILE);
 				return s_gameMessage;
 			}
 			string[] lines = asset.text.Split('\n');
@@ -54,7 +54,7 @@ namespace util
 				int id;
 				if (tab <= 0 || !int.TryParse(line.Substring(0, tab), out id))
 				{
-					belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_ERROR, "Util: bad message line " + (i + 1) + ": " + line);
+					belmelin.Utilwl3d.log(4, "Util: bad message line " + (i + 1) + ": " + line);
 					continue;
 				}
 				s_gameMessage[id] = line.Substring(tab + 1);
@@ -68,7 +68,7 @@ namespace util
 			string text;
 			if (!loadGameMessage().TryGetValue(id, out text))
 			{
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_ERROR, "Util.getGameMessage: unknown id=" + id);
+				belmelin.Utilwl3d.log(4, "Util.getGameMessage: unknown id=" + id);
 				return new wrap.String(string.Empty);
 			}
 			return new wrap.String(text);
@@ -151,7 +151,7 @@ namespace util
 			}
 			catch (Exception e)
 			{
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_ERROR, "Util: json parse error: " + e.Message);
+				belmelin.Utilwl3d.log(4, "Util: json parse error: " + e.Message);
 				return null;
 			}
 		}
@@ -184,7 +184,7 @@ namespace util
 		// アプリ終了。isForce でなければゲームモードを APP_EXIT にしてループの終わりで止める
 		public static void ApplicationQuit(bool isForce)
 		{
-			belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "Util.ApplicationQuit: force=" + isForce);
+			belmelin.Utilwl3d.log(2, "Util.ApplicationQuit: force=" + isForce);
 			if (!isForce)
 			{
 				misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
@@ -231,7 +231,7 @@ namespace util
 			public void httpRequestAccess(wrap.String url, WWWForm form)
 			{
 				Dispose();
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "WWWConnect: request " + url);
+				belmelin.Utilwl3d.log(2, "WWWConnect: request " + url);
 				m_www = (form == null) ? new WWW(url.ToString()) : new WWW(url.ToString(), form);
 			}
 
@@ -239,7 +239,7 @@ namespace util
 			public void httpRequestPostAccess(wrap.String url, WWWForm form)
 			{
 				Dispose();
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "WWWConnect: post " + url);
+				belmelin.Utilwl3d.log(2, "WWWConnect: post " + url);
 				m_www = new WWW(url.ToString(), form == null ? new WWWForm() : form);
 			}
 

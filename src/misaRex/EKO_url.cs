@@ -1,0 +1,66 @@
+using LitJson;
+using UnityEngine;
+
+namespace misaRex
+{
+	/// <summary>
+	/// Web のアクセス先。サーバーの場所はクライアントの設定ファイル Resources/web.json の "web"
+	/// (例 "http://127.0.0.1:7180") で、それに各アクセスのパスを付ける。
+	/// </summary>
+	public static class EKO_url
+	{
+		public enum ACCESS_INDEX
+		{
+			MIGRATION_MAIL,				// 引き継ぎ: 登録情報の確認
+			MIGRATION_CREATE_ACCOUNT,	// 引き継ぎ: アカウント作成
+			MIGRATION_CREATE_KEY,		// 引き継ぎ: 引き継ぎコードの発行
+			MIGRATION_GET_KEY,			// 引き継ぎ: 引き継ぎコードでデータを受け取る
+			MIGRATION_FUTURE_PHONE,		// 引き継ぎ: 携帯電話版からの引き継ぎ
+			MIGRATION_ASSOCIATE,		// 引き継ぎ: 端末との連携
+			MIGRATION_WEB,				// 引き継ぎ: 問い合わせページ
+			MIGRATION_COOKIE,			// 引き継ぎ後: セッションの設定ページ
+			MIGRATION_LOGIN_TOP,		// 引き継ぎ後: ログインページ (&url= で次のページを渡す)
+		}
+
+		private const string SETTINGS_FILE = "web";
+
+		private static readonly string[] PATHS =
+		{
+			"/index_api.php?branchId=ConnectApi&leafId=GetProfile",
+			"/index.php?branchId=Relay&leafId=ManualRegisterFromApplication",
+			"/index_api.php?branchId=ConnectApi&leafId=CreateMigrationKey",
+			"/index_api.php?branchId=ConnectApi&leafId=GetMigrationData",
+			"/index_rpgk.php?branchId=SiteApi&leafId=Migration",
+			"/index_api.php?branchId=ConnectApi&leafId=Associate",
+			"/index_rpgk.php?branchId=Location&leafId=ToInquiry&app=1",
+			"/index_rpgk.php?branchId=Migration&leafId=SetCookie",
+			"/index_rpgk.php?branchId=Login&leafId=Top",
+		};
+
+		private static string s_base;
+
+		public static wrap.String getAccess(ACCESS_INDEX index)
+		{
+			return new wrap.String(getBase() + PATHS[(int)index]);
+		}
+
+		private static string getBase()
+		{
+			if (s_base != null)
+			{
+				return s_base;
+			}
+			s_base = string.Empty;
+			TextAsset settings = Resources.Load<TextAsset>(SETTINGS_FILE);
+			try
+			{
+				s_base = ((string)JsonMapper.ToObject(settings.text)["web"]).TrimEnd('/');
+			}
+			catch (System.Exception e)
+			{
+				belmelin.Utilwl3d.log(4, "EKO_url: cannot read Resources/" + SETTINGS_FILE + ".json: " + e.Message);
+			}
+			return s_base;
+		}
+	}
+}
