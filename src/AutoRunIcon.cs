@@ -1,4 +1,5 @@
 using misaRex;
+using drawLib;
 using gameMainParts;
 using UnityEngine;
 

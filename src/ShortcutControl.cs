@@ -1,4 +1,5 @@
 using misaRex;
+using drawLib;
 using UnityEngine;
 
 public class ShortcutControl : MonoBehaviour
