@@ -413,7 +413,7 @@ namespace misaRex
 					m_infoDialog.SetNoDrawWaitMarkMode(true);
 					m_infoDialog.SetStringMoveMode(false);
 					m_infoDialog.SetLockUserCtr(true);
-					m_infoDialog.SetString(misaRex.util.Util.getGameMessage(959));
+					m_infoDialog.SetString(util.Util.getGameMessage(959));
 					m_infoDialog.SetCalcSize(null, 0, 0);
 					m_infoDialog.setCenterPos();
 					m_infoDialog.Open();
@@ -501,9 +501,9 @@ namespace misaRex
 						m_infoDialog.Clear(13);
 						m_infoDialog.SetCustomSelect(true);
 						m_infoDialog.SetButtonNum(1);
-						m_infoDialog.SetButtonText(0, misaRex.util.Util.getGameMessage(978));
+						m_infoDialog.SetButtonText(0, util.Util.getGameMessage(978));
 						m_infoDialog.SetSelectIndex(0);
-						m_infoDialog.SetString(misaRex.util.Util.getGameMessage(979));
+						m_infoDialog.SetString(util.Util.getGameMessage(979));
 						m_infoDialog.SetCalcSize(null, 0, 0);
 						m_infoDialog.setCenterPos();
 						m_infoDialog.Open();
