@@ -52,6 +52,34 @@ namespace misaRex
 			}
 		}
 
+		// 一覧のボタン1個分: 表示名、実行するID、説明、カテゴリ、アイテムと付け足す表示
+		public class MenuData
+		{
+			public String	m_name;
+			public int		m_execId;
+			public String	m_menuInfo;
+			public int		m_category;
+			public bool		m_enable = true;
+			public long		m_lItemId;
+			public String	m_extName = new String();
+			public String	m_extName2 = new String();
+			public int		m_extName2Color;
+			public bool		m_isExtName2DUN;
+			public bool		m_EquipFlag;
+			public String	m_DressUpItemName = new String();
+
+			public MenuData(String name, int execId) : this(name, execId, null)
+			{
+			}
+
+			public MenuData(String name, int execId, String menuInfo)
+			{
+				m_name = name;
+				m_execId = execId;
+				m_menuInfo = menuInfo;
+			}
+		}
+
 		// 画面上の位置
 		public class IconPos
 		{
