@@ -7,6 +7,8 @@ public class CharaMakeTop : MonoBehaviour {
 		Man,
 		Woman,
 		Make,
+		NEXT,
+		RETURN,
 	}
 	
 	[SerializeField]

@@ -10,7 +10,7 @@ public class DressUpGachaBonusGetItemRequestControl : DressUpGachaBaseControl {
 	[SerializeField]
 	private GameObject m_prefabMagicCircle = null;
 	[SerializeField]
-	private GachaMagicCircleControl.MagicCircleType m_magicCircleType = GachaMagicCircleControl.MagicCircleType.COIN;
+	private GachaMagicCircleControl.MagicCircleType m_magicCircleType = GachaMagicCircleControl.MagicCircleType.BONUS;
 	
 	private bool m_started = false;
 	private bool m_masked = false;

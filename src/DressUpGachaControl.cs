@@ -131,7 +131,7 @@ public class DressUpGachaControl : MonoBehaviour
 	[SerializeField] private	LineupItemStatus[]	m_lineupItemStatusList	= null;										    // ライナップアイテム表示状態
 	
 	// Debug
-	[SerializeField] private GachaGetStarControl.StarType	m_debugStarType		=	GachaGetStarControl.StarType.SILVER;
+	[SerializeField] private GachaGetStarControl.StarType	m_debugStarType		=	GachaGetStarControl.StarType.SILVER_STAR1;
 	[SerializeField] private bool							m_debugCompleteStar	=	false;
 
 	// --------------------------------

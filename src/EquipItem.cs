@@ -93,7 +93,7 @@ public class EquipItem : MonoBehaviour
         m_newBadge.SetActive(newbadge);
     }
 
-    public void setMessage(string msg, int color)
+    public void setMessage(string msg, int color = 0)
     {
 
         m_message.text = msg;

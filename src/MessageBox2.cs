@@ -74,11 +74,11 @@ public class MessageBox2
 		
 		GameObject buttonPositive = m_gameobject.transform.FindChild("Button0").gameObject;
 		GameObject labelPositive = m_gameobject.transform.FindChild("Button0/Label").gameObject;	
-		drawLib.OptionWindowControl.SetUILabelText( labelPositive, textPositive );
+		OptionWindowControl.SetUILabelText( labelPositive, textPositive );
 		
 		GameObject buttonNegative = m_gameobject.transform.FindChild("Button1").gameObject;
 		GameObject labelNegative = m_gameobject.transform.FindChild("Button1/Label").gameObject;	
-		drawLib.OptionWindowControl.SetUILabelText( labelNegative,textNegative );
+		OptionWindowControl.SetUILabelText( labelNegative,textNegative );
 		
 		UIButton pButton = buttonPositive.GetComponent<UIButton>();
 		pButton.onClick.Add( new EventDelegate( OnClickPositive ) );
@@ -86,7 +86,7 @@ public class MessageBox2
 		nButton.onClick.Add( new EventDelegate( OnClickNegative ) );
 		
 		GameObject message = m_gameobject.transform.FindChild("Message").gameObject;
-		drawLib.OptionWindowControl.SetUILabelText( message, textMessage );
+		OptionWindowControl.SetUILabelText( message, textMessage );
 	}
 	
 	public void OnClickPositive() {

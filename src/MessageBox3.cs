@@ -45,7 +45,7 @@ public class MessageBox3 : MonoBehaviour
 		pButton.onClick.Add( new EventDelegate( OnClickPositive ) );
 		
 		GameObject message = this.gameObject.transform.FindChild("Message").gameObject;
-		drawLib.OptionWindowControl.SetUILabelText( message, textMessage );
+		OptionWindowControl.SetUILabelText( message, textMessage );
 	}
 	
 	public void OnClickPositive() {

@@ -4,6 +4,11 @@ using UnityEngine;
 // 排他レイヤー
 public class WLUIExclusiveLayer : MonoBehaviour
 {
+	public enum EXCLUSIVE_LAYER_ID
+	{
+		NO_ID = 0,
+	}
+
 	public int ExclusiveLayerId {
 		get {
 			return m_layerId;

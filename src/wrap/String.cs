@@ -94,6 +94,11 @@ namespace wrap
 			return value.IndexOf(c);
 		}
 
+		public int indexOf(char c, int from)
+		{
+			return value.IndexOf(c, from);
+		}
+
 		public int indexOf(System.String s, int from)
 		{
 			return value.IndexOf(s, from, System.StringComparison.Ordinal);
@@ -144,6 +149,11 @@ namespace wrap
 			return s == null ? null : new String(s);
 		}
 
+		public static implicit operator System.String(String s)
+		{
+			return s == null ? null : s.value;
+		}
+
 		public static String operator +(String a, String b)
 		{
 			return new String((a == null ? "" : a.value) + (b == null ? "" : b.value));
@@ -157,11 +167,6 @@ namespace wrap
 		public static String operator +(String a, object o)
 		{
 			return new String((a == null ? "" : a.value) + o);
-		}
-
-		public static String operator +(object o, String a)
-		{
-			return new String(o + (a == null ? "" : a.value));
 		}
 
 		public static bool IsNullOrEmpty(String s)

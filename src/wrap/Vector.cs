@@ -184,5 +184,20 @@ namespace wrap
 		{
 			return int.Parse(s.Trim());
 		}
+
+		public static int parseInt(System.String s, int radix)
+		{
+			return System.Convert.ToInt32(s.Trim(), radix);
+		}
+
+		public static Integer valueOf(String s)
+		{
+			return new Integer(parseInt(s));
+		}
+
+		public static String toHexString(int i)
+		{
+			return new String(i.ToString("x"));
+		}
 	}
 }

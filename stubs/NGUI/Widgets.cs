@@ -37,6 +37,18 @@ public abstract class UIRect : MonoBehaviour
 		leftAnchor.Set(t, 0f, 0f); rightAnchor.Set(t, 1f, 0f); bottomAnchor.Set(t, 0f, 0f); topAnchor.Set(t, 1f, 0f);
 		UpdateAnchors();
 	}
+	public void SetAnchor(GameObject go, float left, float bottom, float right, float top)
+	{
+		Transform t = go == null ? null : go.transform;
+		leftAnchor.Set(t, left, 0f); rightAnchor.Set(t, right, 0f); bottomAnchor.Set(t, bottom, 0f); topAnchor.Set(t, top, 0f);
+		UpdateAnchors();
+	}
+	public void SetAnchor(GameObject go, float left, int leftOffset, float bottom, int bottomOffset, float right, int rightOffset, float top, int topOffset)
+	{
+		Transform t = go == null ? null : go.transform;
+		leftAnchor.Set(t, left, leftOffset); rightAnchor.Set(t, right, rightOffset); bottomAnchor.Set(t, bottom, bottomOffset); topAnchor.Set(t, top, topOffset);
+		UpdateAnchors();
+	}
 	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
 	{
 		Transform t = go == null ? null : go.transform;
@@ -132,7 +144,14 @@ public class UIWidget : UIRect
 		box.size = new Vector3(d.z - d.x, d.w - d.y, 0f);
 	}
 	public void Invalidate(bool includeChildren) { }
-	public Bounds CalculateBounds() { Vector4 d = drawingDimensions; return new Bounds(new Vector3((d.x + d.z) * 0.5f, (d.y + d.w) * 0.5f), new Vector3(d.z - d.x, d.w - d.y)); }
+	/// <summary>The widget's rectangle in the space of relativeParent (its own space when null).</summary>
+	public Bounds CalculateBounds(Transform relativeParent = null)
+	{
+		Vector3[] c = worldCorners;
+		Vector3 lo = relativeParent != null ? relativeParent.InverseTransformPoint(c[0]) : transform.InverseTransformPoint(c[0]);
+		Vector3 hi = relativeParent != null ? relativeParent.InverseTransformPoint(c[2]) : transform.InverseTransformPoint(c[2]);
+		return new Bounds((lo + hi) * 0.5f, new Vector3(Mathf.Abs(hi.x - lo.x), Mathf.Abs(hi.y - lo.y), 0f));
+	}
 
 	protected override void OnAnchor()
 	{

@@ -321,6 +321,12 @@ namespace UnityEngine
 		public void Clear() { particleCount = 0; }
 		public void Emit(int count) { if (m_emission) particleCount += count; }
 		public bool IsAlive() { return isPlaying || particleCount > 0; }
+		public bool IsAlive(bool withChildren)
+		{
+			if (!withChildren) return IsAlive();
+			foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) if (p.IsAlive()) return true;
+			return false;
+		}
 	}
 
 	public class AnimationEvent
