@@ -272,9 +272,9 @@ namespace misaRex
 		}
 
 		/// <summary>フッターの絞り込みを切り替える</summary>
-		public void OnClickFooter(int index)
+		public void OnClickFooter(QuestFooterIcon.FooterIndex index)
 		{
-			m_footer = (QuestFooterIcon.FooterIndex)index;
+			m_footer = index;
 			updateList();
 		}
 

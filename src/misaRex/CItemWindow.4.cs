@@ -80,6 +80,19 @@ namespace misaRex
 			}
 		}
 
+		// メニューを1段降りるときに積む、元のメニューとカーソル
+		public class MenuPushData
+		{
+			public int m_menuId;
+			public int m_menuPos;
+
+			public MenuPushData(int menuId, int menuPos)
+			{
+				m_menuId = menuId;
+				m_menuPos = menuPos;
+			}
+		}
+
 		// 画面上の位置
 		public class IconPos
 		{

@@ -1438,7 +1438,7 @@ namespace misaRex
 		/// <summary>人型モデルを作る (装備があれば付ける)</summary>
 		public void createHumanModel(EKOPlayerCharacter model, int modelId, EKOPlayerCharacter.EquipItemInfo[] equip, bool hiReso, String label, float scale, float heightScale)
 		{
-			model.setModel(modelId, hiReso, label, scale, heightScale);
+			model.loadModel(modelId, label, scale, heightScale);
 			if (equip != null)
 			{
 				for (int i = 0; i < equip.Length; i++)

@@ -282,16 +282,16 @@ namespace misaRex
 			{
 				return;
 			}
-			drawLib.GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_REGISTER_BASE_WINDOW, 0, 0, 0);
-			drawLib.GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_CH_REGISTER_NUM_0 + palletNo + 1, 0, 0, 1);
+			GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_REGISTER_BASE_WINDOW, 0, 0, 0);
+			GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_CH_REGISTER_NUM_0 + palletNo + 1, 0, 0, 1);
 			for (int n = 0; n < SLOT_NUM; n++)
 			{
 				int x = 38 * n;
-				drawLib.GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_REGISTER_NUM_1 + n, x, 40, 1);
+				GuiManager.drawImage(GuiImageIndex.IMAGE_NO.SHORTCUT_REGISTER_NUM_1 + n, x, 40, 1);
 				GuiImageIndex.IMAGE_NO icon = m_data[palletNo, n].m_icon;
 				if (icon != GuiImageIndex.IMAGE_NO.NOSUBSTANCE_START)
 				{
-					drawLib.GuiManager.drawImage(icon, x, 40, 2);
+					GuiManager.drawImage(icon, x, 40, 2);
 				}
 			}
 		}

@@ -4,6 +4,13 @@ using UnityEngine;
 
 namespace util
 {
+	/// <summary>取得の結果 (IGetContentManagerObserver.getContent の resultCode)</summary>
+	public enum Error
+	{
+		NONE = 0,
+		FAILED = 1,
+	}
+
 	/// <summary>
 	/// コンテンツ (画像など) の取得。URI が http(s) なら UnityEngine.WWW で、それ以外は Resources 下から読み、
 	/// 次のフレーム以降に観察者の getContent に結果を渡す。cancelContent した要求は知らせない。
@@ -13,9 +20,6 @@ namespace util
 		// 要求の種類
 		public const int TYPE_URI = 1;
 
-		// 結果
-		public const int RESULT_OK = 0;
-		public const int RESULT_ERROR = 1;
 
 		// 取得したデータの種類
 		public const int MIME_OTHER = 0;
@@ -82,11 +86,11 @@ namespace util
 			}
 			if (data == null)
 			{
-				obs.getContent(key, RESULT_ERROR, type, id, param, uri, MIME_OTHER, null);
+				obs.getContent(key, (int)Error.FAILED, type, id, param, uri, MIME_OTHER, null);
 			}
 			else
 			{
-				obs.getContent(key, RESULT_OK, type, id, param, uri, isImage(data) ? MIME_IMAGE : MIME_OTHER, data);
+				obs.getContent(key, (int)Error.NONE, type, id, param, uri, isImage(data) ? MIME_IMAGE : MIME_OTHER, data);
 			}
 		}
 
