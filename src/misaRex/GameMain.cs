@@ -1,2 +1,235 @@
-// SKELETON (lead)
-namespace misaRex { public class GameMain { public static GameMain getInstance(){throw null;} public void setAppFooter(bool b){} public void setAppFooterEnable(bool b){} public static void initialize(){} } }
+using UnityEngine;
+using mainMode;
+using TJL;
+using util;
+using drawLib;
+
+namespace misaRex
+{
+	/// <summary>
+	/// ゲーム本体。起動時にサービスを作って InstanceManager に登録し、毎フレーム
+	/// 通信の受信 → ゲームモードの切り替え → キー入力 → モードと排他ウィンドウの処理と描画 を行う。
+	/// モードの流れ: CONNECT_ACCOUNT → NEWS → CHARASEL2 → ZONEINITIALIZE → ZONELOGIN → MAIN。APP_EXIT で終わる。
+	/// </summary>
+	public class GameMain
+	{
+		// 通信バッファの大きさ
+		private const int RECV_BUFF_SIZE = 256 * 1024;
+		private const int SEND_BUFF_SIZE = 64 * 1024;
+		private const int TMP_RESPONSE_SIZE = 64 * 1024;
+
+		// Unityのキー → ゲームのキー (KeyMapper の番号)
+		private static readonly KeyCode[] UNITY_KEYS = {
+			KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow,
+			KeyCode.Return, KeyCode.Backspace, KeyCode.Escape, KeyCode.Menu,
+		};
+		private static readonly int[] GAME_KEYS = { 0, 1, 2, 3, 20, 21, 37, 35 };
+
+		private static GameMain s_instance;
+
+		private InstanceManager m_im = InstanceManager.getInstance();
+		private GameDataSet m_iGDS;
+		private ITJL m_tjl;
+		private RecvMessage m_recvMessage;
+		private InputTextManager m_inputTextManager;
+		private ralleBex.ItemGachaManager m_itemGachaManager;
+		private MultiKeyInput m_multiKeyInput = new MultiKeyInput();
+
+		private GameDataSet.GAMEMODE m_gameMode = GameDataSet.GAMEMODE.INIT;
+		private IMainMode m_mode;
+
+		/// <summary>アプリのフッター</summary>
+		public CAppFooter m_appFooter = new CAppFooter();
+
+		/// <summary>ゲーム中の画面の配置</summary>
+		public CBaseUILayout m_baseUILayout = new CBaseUILayout();
+
+		public static GameMain getInstance()
+		{
+			if (s_instance == null)
+			{
+				s_instance = new GameMain();
+			}
+			return s_instance;
+		}
+
+		/// <summary>サービスを作って登録し、CONNECT_ACCOUNT から始める</summary>
+		public void initialize()
+		{
+			m_iGDS = new GameDataSet();
+			m_im.setInstance(INSTANCEID.GAMEDATASET, m_iGDS);
+			m_im.setInstance(INSTANCEID.GAMEOPTIONDATASET, new GameOptionDataSet());
+			m_im.setInstance(INSTANCEID.GRAPHICS, new Graphics());
+
+			TJLTcp2 tjl = new TJLTcp2();
+			tjl.initialize(RECV_BUFF_SIZE, SEND_BUFF_SIZE, TMP_RESPONSE_SIZE);
+			tjl.run();
+			m_tjl = tjl;
+			m_im.setInstance(INSTANCEID.TJL, tjl);
+			m_recvMessage = new RecvMessage();
+			m_im.setInstance(INSTANCEID.RECV_MESSAGE, m_recvMessage);
+			m_im.setInstance(INSTANCEID.SENDMESSAGE, new SendMessage());
+			m_im.setInstance(INSTANCEID.AUTO_CONNECT, new AutoConnect());
+
+			m_im.setInstance(INSTANCEID.RESOURCE_MANAGER, new ResourceManager());
+			m_im.setInstance(INSTANCEID.UI_RESOURCEMANAGER, new UI_ResourceManager());
+			m_im.setInstance(INSTANCEID.DOWNLOADMODELINFO_MANAGER, new DownloadModelInfoManager2());
+			m_im.setInstance(INSTANCEID.GETCONTENT_MANAGER, new GetContentManager());
+			m_inputTextManager = new InputTextManager();
+			m_im.setInstance(INSTANCEID.INPUT_TEXT_MANAGER, m_inputTextManager);
+			m_im.setInstance(INSTANCEID.MUSIC_MANAGER, new mldUtil.MusicManager());
+			m_im.setInstance(INSTANCEID.SE_MANAGER, new mldUtil.CSEManager());
+			m_im.setInstance(INSTANCEID.VIBRATION_CTR, new CVibration());
+			m_im.setInstance(INSTANCEID.ONESECMESSAGEKEEPER, new OneSecMessageKeeper());
+			m_im.setInstance(INSTANCEID.GAMESTART_BACKGROUND_DRAW, new GameStartBackgroundDraw());
+
+			CharacterListManager clm = new CharacterListManager();
+			m_im.setInstance(INSTANCEID.CHARACTER_LIST_MANAGER, clm);
+			clm.initialize();
+
+			// GameDataSet が持つ窓と管理
+			m_iGDS.m_syncItemManager = new SyncItemManager();
+			m_iGDS.m_syncItemManager.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_partyRecruitManager = new ekoParty.PartyRecruitManager();
+			m_iGDS.m_partyRecruitManager.cleanup();
+			m_iGDS.m_partyRecruitManager.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_jobChangeWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_userActionLog = new UserActionLog();
+			m_iGDS.m_ItemWindow = new CItemWindow();
+			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
+			m_iGDS.m_accountDataTransferWindow = new CAccountDataTransferWindow();
+			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
+			m_iGDS.m_achievementWindow = new CAchievementWindow();
+			m_iGDS.m_partyWindow = new CPartyMemberWindow2();
+			m_iGDS.m_partyWindow.registerRecvMessage(m_recvMessage);
+
+			m_itemGachaManager = new ralleBex.ItemGachaManager();
+			m_itemGachaManager.cleanup();
+			m_itemGachaManager.registerRecvMessage(m_recvMessage);
+			m_im.setInstance(INSTANCEID.ITEMGACHA_MANAGER, m_itemGachaManager);
+
+			ModeCharaSel2 charaSel = new ModeCharaSel2();
+			m_im.setInstance(INSTANCEID.GAMEMODE_CHARASEL2, charaSel);
+
+			m_iGDS.setGameMode(GameDataSet.GAMEMODE.CONNECT_ACCOUNT, "GameMain.initialize()");
+		}
+
+		/// <summary>1フレーム分の処理。APP_EXIT になったら false</summary>
+		public bool proceed()
+		{
+			changeMode();
+			if (m_gameMode == GameDataSet.GAMEMODE.APP_EXIT)
+			{
+				m_tjl.close();
+				return false;
+			}
+
+			m_tjl.proceed();
+			m_recvMessage.proceed();
+
+			keyInput();
+			m_inputTextManager.proceed();
+			m_itemGachaManager.proceed(Time.deltaTime);
+
+			m_mode.proceed();
+			m_mode.keyEventProceed();
+			IExclusiveLayer layer = m_iGDS.getCurrentExclusiveLayer();
+			if (layer != null)
+			{
+				layer.keyEventProceed(m_multiKeyInput);
+				layer.proceed(Time.deltaTime);
+			}
+
+			m_mode.draw();
+			layer = m_iGDS.getCurrentExclusiveLayer();
+			if (layer != null)
+			{
+				layer.draw((Graphics)m_im.getInstance(INSTANCEID.GRAPHICS));
+			}
+			return true;
+		}
+
+		// 要求されたゲームモードに切り替える
+		private void changeMode()
+		{
+			GameDataSet.GAMEMODE next = m_iGDS.takeNextGameMode();
+			if (next == m_gameMode)
+			{
+				return;
+			}
+			if (m_mode != null)
+			{
+				m_mode.exitDraw(next);
+				m_mode.exit();
+			}
+			m_gameMode = next;
+			m_mode = createMode(next);
+			if (m_mode != null)
+			{
+				m_mode.cleanUp();
+				m_mode.start();
+			}
+		}
+
+		private IMainMode createMode(GameDataSet.GAMEMODE mode)
+		{
+			switch (mode)
+			{
+			case GameDataSet.GAMEMODE.CONNECT_ACCOUNT:	return new ModeConnectAccount();
+			case GameDataSet.GAMEMODE.NEWS:				return new ModeNews();
+			case GameDataSet.GAMEMODE.CHARASEL2:		return (ModeCharaSel2)m_im.getInstance(INSTANCEID.GAMEMODE_CHARASEL2);
+			case GameDataSet.GAMEMODE.ZONEINITIALIZE:	return new ModeZoneInitialize();
+			case GameDataSet.GAMEMODE.ZONELOGIN:		return new ModeZoneLogin();
+			case GameDataSet.GAMEMODE.MAIN:
+				ModeGameMain main = (ModeGameMain)m_im.getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
+				if (main == null)
+				{
+					main = new ModeGameMain();
+					m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN, main);
+				}
+				return main;
+			}
+			return null;
+		}
+
+		// Unityのキーを KeyMapper に押した・離したとして渡す
+		private void keyInput()
+		{
+			long now = wrap.JavaSystem.currentTimeMillisStatic();
+			for (int i = 0; i < UNITY_KEYS.Length; i++)
+			{
+				if (Input.GetKeyDown(UNITY_KEYS[i]))
+				{
+					m_multiKeyInput.keyEvent(0, GAME_KEYS[i], now);
+				}
+				if (Input.GetKeyUp(UNITY_KEYS[i]))
+				{
+					m_multiKeyInput.keyEvent(1, GAME_KEYS[i], now);
+				}
+			}
+			m_multiKeyInput.proceed();
+		}
+
+		/// <summary>アプリのフッターを出す・消す</summary>
+		public void setAppFooter(bool show)
+		{
+			m_appFooter.setVisible(show);
+		}
+
+		/// <summary>アプリのフッターのアイコンを押せるか</summary>
+		public void setAppFooterEnable(bool enable)
+		{
+			m_appFooter.setEnable(enable);
+		}
+
+		public int imeGetInfo()
+		{
+			return m_inputTextManager.imeGetInfo();
+		}
+
+		public wrap.String imeGetInputText()
+		{
+			return m_inputTextManager.imeGetInputText();
+		}
+	}
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+using misaRex;
+using dradeVik;
+using gameMainParts;
+using eko3DEngine;
+using drawLib;
+
+namespace mainMode
+{
+	/// <summary>
+	/// ゲーム中 (MAIN) のモード。入場したゾーンの部品 (カメラ、自キャラの操作、ステージ、描画物の管理、
+	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
+	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
+	/// </summary>
+	public class ModeGameMain : IMainMode
+	{
+		private InstanceManager m_im = InstanceManager.getInstance();
+		private GameDataSet m_iGDS;
+		private CharacterListManager m_clm;
+		private MyCharacterController m_myCharacterController;
+		private CharaPosManager m_charaPosManager;
+		private DrawObjectManager m_drawObjectManager;
+		private EKOPlayerCharacter m_myModel;
+
+		public void cleanUp()
+		{
+			m_iGDS = (GameDataSet)m_im.getInstance(INSTANCEID.GAMEDATASET);
+			m_clm = (CharacterListManager)m_im.getInstance(INSTANCEID.CHARACTER_LIST_MANAGER);
+
+			CameraController camera = new CameraController();
+			m_myCharacterController = new MyCharacterController(camera);
+			m_charaPosManager = new CharaPosManager();
+			m_drawObjectManager = new DrawObjectManager();
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CAMERAMOVE, camera);
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_MYCHARACTERMOVE, m_myCharacterController);
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_INPUTCONTROLLER, new InputController());
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER, new StageAdapter());
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CHARAPOSMANAGER, m_charaPosManager);
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION, new CDrawPopEmotion());
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_ATTACKKEEPANDEFFECT, new AttackKeepAndEffect());
+			m_im.setInstance(INSTANCEID.DRAWOBJECT_MANAGER, m_drawObjectManager);
+			m_im.setInstance(INSTANCEID.NPC_MANAGER, new CNpcManager());
+			m_im.setInstance(INSTANCEID.CUTSCENEMANAGER, new cutscene.CutsceneManager());
+
+			if (m_iGDS.m_gameMenu == null)
+			{
+				m_iGDS.m_gameMenu = new GameMenu();
+			}
+			m_iGDS.m_gameMenu.UpdateMenuWindow();
+			m_myModel = m_iGDS.createMyCharacter2();
+		}
+
+		public void start()
+		{
+		}
+
+		public void proceed()
+		{
+			float frameTime = Time.deltaTime;
+			m_myCharacterController.proceed(frameTime);
+			m_charaPosManager.proceed(frameTime);
+			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
+			m_iGDS.m_gameMenu.proceed();
+			m_clm.proceed(frameTime);
+		}
+
+		public void resumeEventProceed()
+		{
+		}
+
+		public void keyEventProceed()
+		{
+		}
+
+		public void draw()
+		{
+			m_myModel.draw();
+		}
+
+		public void exitDraw(GameDataSet.GAMEMODE nextGameMode)
+		{
+		}
+
+		public void exit()
+		{
+			m_myModel.destroy();
+			m_myModel = null;
+		}
+
+		public void rotateSetting()
+		{
+			m_iGDS.m_gameMenu.UpdateMenuWindow();
+		}
+
+		/// <summary>チュートリアルで向かわせるNPC: チュートリアルゾーンで、描画物の管理が持つ最初のNPC</summary>
+		public DrawObjectManagerObject getTutorialTarget()
+		{
+			if (!m_iGDS.isTutorialZone())
+			{
+				return null;
+			}
+			for (int i = 0; i < m_drawObjectManager.getCharaListNum(); i++)
+			{
+				DrawObjectManagerObject obj = m_drawObjectManager.getCharaByIndex(i);
+				if (obj.isNPC())
+				{
+					return obj;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>モデルを作り直す (高解像度テクスチャの設定を変えたとき)</summary>
+		public void renewAllCharacterModel()
+		{
+			m_myModel.destroy();
+			m_myModel = m_iGDS.createMyCharacter2();
+		}
+	}
+}
