@@ -234,6 +234,12 @@ namespace misaRex
 			return m_nowGameMode;
 		}
 
+		/// <summary>まだ取り出されていないモードの要求があるか</summary>
+		public bool isGameModeChangeRequested()
+		{
+			return m_nextGameMode != GAMEMODE.INIT;
+		}
+
 		/// <summary>要求されたモードを取り出して現在のモードにする。要求が無ければ現在のモードを返す</summary>
 		public GAMEMODE takeNextGameMode()
 		{

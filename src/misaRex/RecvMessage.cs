@@ -86,7 +86,7 @@ namespace misaRex
 			return null;
 		}
 
-		// 受信済みのフレームをすべて読み、受け手に渡す
+		// 受信済みのフレームを読み、受け手に渡す
 		public void proceed()
 		{
 			InstanceManager im = InstanceManager.getInstance();
@@ -96,7 +96,8 @@ namespace misaRex
 			{
 				return;
 			}
-			while (tjl.readBegin())
+			// 受け手がゲームモードを変えたら、残りは次のモードで受ける (次のフレーム)
+			while (!gds.isGameModeChangeRequested() && tjl.readBegin())
 			{
 				int length = tjl.readInt32();		// プロトコルID + 本体
 				int protocolId = tjl.readInt32();
