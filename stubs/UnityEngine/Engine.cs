@@ -407,27 +407,44 @@ namespace UnityEngine
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				if (f.GetValue(c) != null) continue;
+				object value = f.GetValue(c);
 				if (ft.IsArray && IsObjectType(ft.GetElementType()))
 				{
-					Array arr = Array.CreateInstance(ft.GetElementType(), PLACEHOLDER_ARRAY_LENGTH);
-					for (int i = 0; i < arr.Length; i++) arr.SetValue(Blank(go, f.Name + i, ft.GetElementType()), i);
+					Array arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), PLACEHOLDER_ARRAY_LENGTH);
+					for (int i = 0; i < arr.Length; i++)
+						if (arr.GetValue(i) == null) arr.SetValue(BlankElement(go, f.Name, i, ft.GetElementType()), i);
 					f.SetValue(c, arr);
 				}
-				else if (IsObjectType(ft)) f.SetValue(c, Blank(go, f.Name, ft));
+				else if (value == null && IsObjectType(ft)) f.SetValue(c, Blank(go, f.Name, ft));
 			}
+		}
+		/// <summary>
+		/// An array's element: under a child named after the field, a holder per index ("field0"...), which is the
+		/// element for GameObjects and holds the element's object for components, as a prefab groups its items.
+		/// </summary>
+		static object BlankElement(GameObject owner, string field, int index, Type type)
+		{
+			if (IsPrefabName(field)) return Blank(owner, field + index, type);
+			Transform group = owner.transform.FindExisting(field);
+			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
+			GameObject holder = BlankChild(container, field + index);
+			if (type == typeof(GameObject)) return holder;
+			return Blank(holder, type.Name, type);
+		}
+		static bool IsPrefabName(string name)
+		{
+			return name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+		static GameObject BlankChild(GameObject owner, string name)
+		{
+			GameObject blank = new GameObject(name, false);
+			blank.m_autoDepth = owner.m_autoDepth + 1;
+			blank.transform.SetParent(owner.transform, false);
+			return blank;
 		}
 		static object Blank(GameObject owner, string name, Type type)
 		{
-			GameObject blank;
-			if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0)
-				blank = Resources.Placeholder(name);
-			else
-			{
-				blank = new GameObject(name, false);
-				blank.m_autoDepth = owner.m_autoDepth + 1;
-				blank.transform.SetParent(owner.transform, false);
-			}
+			GameObject blank = IsPrefabName(name) ? Resources.Placeholder(name) : BlankChild(owner, name);
 			if (type == typeof(GameObject)) return blank;
 			if (type.IsAbstract || type.IsInterface) return null;
 			return blank.GetComponent(type);
