@@ -216,6 +216,18 @@ namespace misaRex
 			m_myCameraCfgEvent	= new CameraConfig();
 			m_myCharIdList		= new int[0];
 			m_jobChangeWindow	= new CJobChangeWindow();
+			// 画面とHUD (windows)
+			m_MainUI				= new CMainUI();
+			m_PlayerStatusWindow	= new CPlayerStatusWindow();
+			m_itemShortCutWindow	= new CItemShortCutWindow();
+			m_partyRecruitWindow	= new CPartyRecruitWindow();
+			m_thumbnailImage		= new CThumbnailImage();
+			m_passiveWindow			= new CPassiveWindow();
+			m_finderWindow			= new CFinderWindow();
+			m_ScreenShotControl		= new CScreenShotControl();
+			m_mergeFriendList		= new CMergeFriendList();
+			m_autoEquipDialog		= new CAutoEquipDialog();
+			m_AreaWarpInfo			= new CAreaWarpInfo();
 		}
 
 		// ------------------------------------------------
@@ -1467,6 +1479,28 @@ namespace misaRex
 			int texId = getClassTextureNo(m_myStatus.GetClassID());
 			chara.setBaseTexture(texId, texId);
 			return chara;
+		}
+
+		// ------------------------------------------------
+		// 画面とHUD (windows)
+
+		public CMainUI				m_MainUI;				// ゲーム画面のHUD
+		public CPlayerStatusWindow	m_PlayerStatusWindow;	// ステータス画面
+		public CItemShortCutWindow	m_itemShortCutWindow;	// アイテムショートカット
+		public CPartyRecruitWindow	m_partyRecruitWindow;	// パーティ募集一覧
+		public CThumbnailImage		m_thumbnailImage;		// アイテムのサムネイル画像
+		public CPassiveWindow		m_passiveWindow;		// 恩恵(パッシブスキル)画面
+		public CFinderWindow		m_finderWindow;			// ファインダー(コンテンツマッチング)画面
+		public CScreenShotControl	m_ScreenShotControl;	// 写真撮影モード
+		public CMergeFriendList		m_mergeFriendList;		// フレンド一覧 (ゲーム内 + SNS)
+		public CAutoEquipDialog		m_autoEquipDialog;		// 自動装備の確認
+		public CAreaWarpInfo		m_AreaWarpInfo;			// エリアワープの案内
+		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
+
+		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
+		public bool openPlayerStatusWindow(int characterId)
+		{
+			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
 		}
 	}
 }

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+namespace misaRex
+{
+	/// <summary>
+	/// ゲーム画面のHUD (GameDataSet.m_MainUI): ショートカットバーの登録内容と、HUDの部品
+	/// (カメラ回転・ズームのドラッグ、アイテムメニューのボタン)。部品はHUDのプレハブを作る側が設定する (無ければ null)。
+	/// </summary>
+	public class CMainUI
+	{
+		public ShortcutManager2	m_shortcutManager2;		// ショートカットバーの登録内容
+		public CameraDrag		m_cameraDrag;			// カメラ回転のドラッグ
+		public CameraDrag		m_zoomDrag;				// カメラズームのドラッグ
+		public UIWidget			m_itemMenuButton;		// アイテムメニューのボタン (拾ったアイテムが飛んでいく先)
+
+		public CMainUI()
+		{
+			m_shortcutManager2 = ShortcutManager2.getInstance();
+		}
+
+		/// <summary>画面が回った: 配置が変わるので、ドラッグ中のカメラ操作を終えて元の位置に戻す</summary>
+		public void rotated(ScreenOrientation orientation)
+		{
+			if (m_cameraDrag != null)
+			{
+				m_cameraDrag.Reset();
+			}
+			if (m_zoomDrag != null)
+			{
+				m_zoomDrag.Reset();
+			}
+		}
+
+		/// <summary>
+		/// アイテムメニューのボタンの画面上の矩形 (ピクセル、左下原点)。
+		/// ボタンが無いか隠れているときは画面の右端の外 (Screen.width, 0, 1, 1)
+		/// </summary>
+		public Rect getItemMenuButtonRect()
+		{
+			if (m_itemMenuButton == null || !m_itemMenuButton.gameObject.activeInHierarchy)
+			{
+				return new Rect(Screen.width, 0, 1, 1);
+			}
+			Camera uiCamera = NGUITools.FindCameraForLayer(m_itemMenuButton.gameObject.layer);
+			if (uiCamera == null)
+			{
+				return new Rect(Screen.width, 0, 1, 1);
+			}
+			Vector3[] corners = m_itemMenuButton.worldCorners;	// 左下、左上、右上、右下
+			Vector3 min = uiCamera.WorldToScreenPoint(corners[0]);
+			Vector3 max = uiCamera.WorldToScreenPoint(corners[2]);
+			return new Rect(min.x, min.y, max.x - min.x, max.y - min.y);
+		}
+	}
+}
