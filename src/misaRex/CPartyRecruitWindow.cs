@@ -63,7 +63,7 @@ namespace misaRex
 				return false;
 			}
 			m_windowObj = WLUITools.OpenPrefab(null, prefab, false, false, 100);
-			m_control = m_windowObj.GetComponentInChildren<PartyRecruitListControl>();
+			m_control = m_windowObj.GetComponent<PartyRecruitListControl>();
 			if (m_control != null)
 			{
 				m_control.onEventReturn = OnEventReturn;

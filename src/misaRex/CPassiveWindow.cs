@@ -52,7 +52,7 @@ namespace misaRex
 				return false;
 			}
 			m_windowObj = WLUITools.OpenPrefab(null, prefab, false, false, 100);
-			m_control = m_windowObj.GetComponentInChildren<PassiveWindowControl>();
+			m_control = m_windowObj.GetComponent<PassiveWindowControl>();
 			m_control.initialize();
 			m_isReturnMenu = false;
 			m_openLayerFlag = true;

@@ -95,7 +95,7 @@ namespace misaRex
 				return false;
 			}
 			m_windowObj = WLUITools.OpenPrefab(null, prefab, false, false, 100);
-			m_control = m_windowObj.GetComponentInChildren<PlayerStatusWindowControl>();
+			m_control = m_windowObj.GetComponent<PlayerStatusWindowControl>();
 			m_control.initialize();
 
 			m_isMyStatus = (param == 0 || param == m_iGDS.m_myCharacterId);
