@@ -38,6 +38,7 @@ namespace drawLib
 		private List<String> m_buttonText = new List<String>();
 		private int		m_buttonWidth = BUTTON_MIN_WIDTH;
 		private int		m_x, m_y, m_w, m_h;
+		private int		m_priorityOffset = 0;		// 描画の優先度に足す値
 
 		private TouchRect[]	m_buttonRect = new TouchRect[0];
 		private TouchRect	m_screenRect;			// ボタンの無いときに画面のどこでも閉じる
@@ -57,7 +58,11 @@ namespace drawLib
 			m_buttonText.Clear();
 			m_buttonWidth = BUTTON_MIN_WIDTH;
 			m_x = m_y = m_w = m_h = 0;
+			m_priorityOffset = 0;
 		}
+
+		/// <summary>描画の優先度に足す値 (ほかの描画の下に出すときは負)</summary>
+		public void SetPriorityOffset(int offset)			{ m_priorityOffset = offset; }
 
 		public void SetString(String str)
 		{
@@ -236,6 +241,7 @@ namespace drawLib
 			{
 				return;
 			}
+			GuiManager.addBasePriority(m_priorityOffset);
 			if (drawBack)
 			{
 				GuiManager.setColor(Graphics.getColorOfRGB(0, 0, 0, m_backAlpha));
@@ -255,6 +261,7 @@ namespace drawLib
 				int c = (m_customSelect && i == m_selectIndex) ? 255 : 192;
 				m_buttonRect[i].msgDraw(m_buttonText[i], Graphics.getColorOfRGB(c, c, c), MARGIN + ofsX, 10 + ofsY, 2);
 			}
+			GuiManager.addBasePriority(-m_priorityOffset);
 		}
 
 		// 判定矩形を今の位置とボタン数で作る

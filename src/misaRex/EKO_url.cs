@@ -20,6 +20,7 @@ namespace misaRex
 			MIGRATION_WEB,				// 引き継ぎ: 問い合わせページ
 			MIGRATION_COOKIE,			// 引き継ぎ後: セッションの設定ページ
 			MIGRATION_LOGIN_TOP,		// 引き継ぎ後: ログインページ (&url= で次のページを渡す)
+			SERVER_STATE,				// サーバー一覧と各サーバーの状態 (ServerStateGetter)
 		}
 
 		private const string SETTINGS_FILE = "web";
@@ -35,6 +36,7 @@ namespace misaRex
 			"/index_rpgk.php?branchId=Location&leafId=ToInquiry&app=1",
 			"/index_rpgk.php?branchId=Migration&leafId=SetCookie",
 			"/index_rpgk.php?branchId=Login&leafId=Top",
+			"/index_api.php?branchId=ServerApi&leafId=GetServerState",
 		};
 
 		private static string s_base;

@@ -9,6 +9,8 @@ namespace misaRex
 	// GameDataSet の残り: 他のファイルが呼ぶメンバー (データ、状態の問い合わせ、排他ウィンドウの開閉)。
 	public partial class GameDataSet
 	{
+		public CCharaMakeWindow				m_charaMakeWindow;		// キャラクター作成画面 (ModeCharaSel2 が開く)
+
 		/// <summary>秘宝の情報 (setData で入る値)</summary>
 		public partial class CTreasureInfoData {
 			public int		type;

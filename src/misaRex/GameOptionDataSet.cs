@@ -454,5 +454,6 @@ namespace misaRex
 		public bool isEnablePlayed()						{ return m_enablePlayed; }
 		public void setEnablePlayed(bool b)					{ m_enablePlayed = b; }
 		public string getLastServerSeleted()				{ return m_lastServerSelected; }
+		public void setLastServerSeleted(string id)			{ m_lastServerSelected = id; }
 	}
 }

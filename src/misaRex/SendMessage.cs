@@ -369,5 +369,48 @@ namespace misaRex
 			m_tjl.writeString32(comment);
 			return end();
 		}
+
+		// ---- キャラクター選択 (ModeCharaSel2、CCharaMakeWindow) ----
+
+		// CL_CHARACTER_CREATE_REQUEST: String name, int sex, int classId, int face, int hairType, int hairColor,
+		//   bool challengeMap
+		public bool clientCharacterCreateRequest(String name, int sex, int classId, int face, int hairType, int hairColor, bool challengeMap)
+		{
+			if (!begin(CL_CHARACTER_CREATE_REQUEST)) return false;
+			m_tjl.writeString32(name);
+			m_tjl.writeInt32(sex);
+			m_tjl.writeInt32(classId);
+			m_tjl.writeInt32(face);
+			m_tjl.writeInt32(hairType);
+			m_tjl.writeInt32(hairColor);
+			m_tjl.writeInt8(challengeMap ? 1 : 0);
+			return end();
+		}
+
+		// CL_CHARACTER_DELETE_REQUEST: int characterId
+		public bool clientCharacterDeleteRequest(int characterId)
+		{
+			if (!begin(CL_CHARACTER_DELETE_REQUEST)) return false;
+			m_tjl.writeInt32(characterId);
+			return end();
+		}
+
+		// CL_CHARACTER_SELECT_REQUEST: int characterId, bool challengeMap
+		public bool clientCharacterSelectRequest(int characterId, bool challengeMap)
+		{
+			if (!begin(CL_CHARACTER_SELECT_REQUEST)) return false;
+			m_tjl.writeInt32(characterId);
+			m_tjl.writeInt8(challengeMap ? 1 : 0);
+			return end();
+		}
+
+		// CL_CHARACTER_CHANGE_NAME_REQUEST: int characterId, String name
+		public bool clientCharacterChangeNameRequest(int characterId, String name)
+		{
+			if (!begin(CL_CHARACTER_CHANGE_NAME_REQUEST)) return false;
+			m_tjl.writeInt32(characterId);
+			m_tjl.writeString32(name);
+			return end();
+		}
 	}
 }
