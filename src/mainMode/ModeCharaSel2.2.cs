@@ -601,7 +601,7 @@ namespace mainMode
 		private void createCharacterSelectControl()
 		{
 			GameObject prefab = (GameObject)Resources.Load(CHARASEL_PREFAB);
-			GameObject obj = WLUITools.OpenPrefab(null, prefab, true, false, 0);
+			GameObject obj = WLUITools.OpenPrefab(null, prefab, false, false, 0);
 			m_charaSelectControl = obj.GetComponent<CharacterSelectControl>();
 			m_charaSelectControl.m_cs2 = this;
 		}
@@ -2247,7 +2247,7 @@ namespace mainMode
 				m_serverStateGetter.request();
 			}
 			GameObject prefab = (GameObject)Resources.Load(SERVERLIST_PREFAB);
-			GameObject obj = WLUITools.OpenPrefab(null, prefab, true, false, 0);
+			GameObject obj = WLUITools.OpenPrefab(null, prefab, false, false, 0);
 			m_serverListControl = obj.GetComponent<ServerListControl>();
 			m_serverListControl.initialize();
 			m_serverListControl.OnClickCallback = OnCloseServerList;
@@ -2308,7 +2308,7 @@ namespace mainMode
 			m_isCMDataRequested = false;
 			for (int i = 0; i < datas.Length; i++)
 			{
-				if (datas[i] == null)
+				if (idList[i] != null && datas[i] == null)
 				{
 					// 読めなかった: 次はモデル情報から読み直す
 					belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_RES, "ModeCharaSel2: common resource error " + idList[i].getId());

@@ -192,7 +192,7 @@ namespace misaRex
 				Utilwl3d.log(4, "CCharaMakeWindow: no prefab " + PREFAB);
 				return false;
 			}
-			m_window = WLUITools.OpenPrefab(null, prefab, true, false, 0);
+			m_window = WLUITools.OpenPrefab(null, prefab, false, false, 0);
 			m_control = m_window.GetComponent<CharaMakeControl>();
 			m_control.listener = this;
 			m_control.initialize();
@@ -527,7 +527,7 @@ namespace misaRex
 
 		public void OnClick(int type)
 		{
-			if (m_state != STATE.EDIT && m_state != STATE.RESULT)
+			if (m_state != STATE.EDIT && !(m_state == STATE.RESULT && type == (int)CharaMakeTop.ClickType.RETURN))
 			{
 				return;
 			}
