@@ -17,6 +17,212 @@ namespace misaRex
 	/// </summary>
 	public class SendMessage : PROTOCOL_ID
 	{
+		// ---- アイテム一覧、職業、ガシャ、パーティ募集 ----
+
+		// CL_ITEMLIST_REQUEST: int itemListType (SyncItemManager.ItemListType)
+		public bool clientItemListRequest(int itemListType)
+		{
+			if (!begin(CL_ITEMLIST_REQUEST)) return false;
+			m_tjl.writeInt32(itemListType);
+			return end();
+		}
+
+		// CL_JOB_CHANGE_LIST_REQUEST: (本体なし)
+		public bool clientJobChangeListRequest()
+		{
+			if (!begin(CL_JOB_CHANGE_LIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_JOB_SKILL_LIST_REQUEST: int classId
+		public bool clientJobSkillListRequest(int classId)
+		{
+			if (!begin(CL_JOB_SKILL_LIST_REQUEST)) return false;
+			m_tjl.writeInt32(classId);
+			return end();
+		}
+
+		// CL_ITEM_GACHA_INFO_REQUEST: int gachaType, String gachaId (空: その種類の既定のガシャ)
+		public bool clientItemGachaInfoRequest(int gachaType, String gachaId)
+		{
+			if (!begin(CL_ITEM_GACHA_INFO_REQUEST)) return false;
+			m_tjl.writeInt32(gachaType);
+			m_tjl.writeString32(gachaId);
+			return end();
+		}
+
+		// CL_ITEM_GACHA_LIST_REQUEST: (本体なし)
+		public bool clientItemGachaListRequest()
+		{
+			if (!begin(CL_ITEM_GACHA_LIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_ITEM_GACHA_PLAY_REQUEST: int gachaType, String gachaId, int playMode (ItemGachaManager.PlayMode), int playCount
+		public bool clientItemGachaPlayRequest(int gachaType, String gachaId, int playMode, int playCount)
+		{
+			if (!begin(CL_ITEM_GACHA_PLAY_REQUEST)) return false;
+			m_tjl.writeInt32(gachaType);
+			m_tjl.writeString32(gachaId);
+			m_tjl.writeInt32(playMode);
+			m_tjl.writeInt32(playCount);
+			return end();
+		}
+
+		// CL_ITEM_GACHA_PLAY_RESPONSE_ANSWER: (本体なし: プレイ結果を受け取った)
+		public bool clientItemGachaPlayResponseAnswer()
+		{
+			if (!begin(CL_ITEM_GACHA_PLAY_RESPONSE_ANSWER)) return false;
+			return end();
+		}
+
+		// CL_ITEM_GACHA_BONUS_GET_ITEM_REQUEST: int gachaType, String gachaId, String gachaItemId
+		public bool clientItemGachaBonusGetItemRequest(int gachaType, String gachaId, String gachaItemId)
+		{
+			if (!begin(CL_ITEM_GACHA_BONUS_GET_ITEM_REQUEST)) return false;
+			m_tjl.writeInt32(gachaType);
+			m_tjl.writeString32(gachaId);
+			m_tjl.writeString32(gachaItemId);
+			return end();
+		}
+
+		// CL_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE_ANSWER: (本体なし: 交換結果を受け取った)
+		public bool clientItemGachaBonusGetItemResponseAnswer()
+		{
+			if (!begin(CL_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE_ANSWER)) return false;
+			return end();
+		}
+
+		// CL_ITEM_GACHA_BADGE_INFO_REQUEST: (本体なし)
+		public bool clientItemGachaBadgeInfoRequest()
+		{
+			if (!begin(CL_ITEM_GACHA_BADGE_INFO_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_LIST_REQUEST: bool byName, String recruitName, int recruitType, int zoneId, int questId,
+		//   int towerId, int lvMin, int lvMax, int conditionFlags
+		public bool clientPartyRecruitListRequest(bool byName, String recruitName, int recruitType, int zoneId, int questId,
+				int towerId, int lvMin, int lvMax, int conditionFlags)
+		{
+			if (!begin(CL_PARTY_RECRUIT_LIST_REQUEST)) return false;
+			m_tjl.writeInt8(byName ? 1 : 0);
+			m_tjl.writeString32(recruitName);
+			m_tjl.writeInt32(recruitType);
+			m_tjl.writeInt32(zoneId);
+			m_tjl.writeInt32(questId);
+			m_tjl.writeInt32(towerId);
+			m_tjl.writeInt32(lvMin);
+			m_tjl.writeInt32(lvMax);
+			m_tjl.writeInt32(conditionFlags);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_CONDITION_DATA_REQUEST: (本体なし)
+		public bool clientPartyRecruitConditionDataRequest()
+		{
+			if (!begin(CL_PARTY_RECRUIT_CONDITION_DATA_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_COUNT_MAP_REQUEST: int recruitType
+		public bool clientPartyRecruitCountMapRequest(int recruitType)
+		{
+			if (!begin(CL_PARTY_RECRUIT_COUNT_MAP_REQUEST)) return false;
+			m_tjl.writeInt32(recruitType);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_INFO_REQUEST: int recruitId
+		public bool clientPartyRecruitInfoRequest(int recruitId)
+		{
+			if (!begin(CL_PARTY_RECRUIT_INFO_REQUEST)) return false;
+			m_tjl.writeInt32(recruitId);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_START_REQUEST: int recruitType, int zoneId, int questId, int towerId, int lvMin, int lvMax,
+		//   int conditionFlags, String recruitName, String comment, String password
+		public bool clientPartyRecruitStartRequest(int recruitType, int zoneId, int questId, int towerId, int lvMin, int lvMax,
+				int conditionFlags, String recruitName, String comment, String password)
+		{
+			if (!begin(CL_PARTY_RECRUIT_START_REQUEST)) return false;
+			writeRecruitEdit(recruitType, zoneId, questId, towerId, lvMin, lvMax, conditionFlags, recruitName, comment, password);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_EDIT_REQUEST: 項目は CL_PARTY_RECRUIT_START_REQUEST と同じ
+		public bool clientPartyRecruitEditRequest(int recruitType, int zoneId, int questId, int towerId, int lvMin, int lvMax,
+				int conditionFlags, String recruitName, String comment, String password)
+		{
+			if (!begin(CL_PARTY_RECRUIT_EDIT_REQUEST)) return false;
+			writeRecruitEdit(recruitType, zoneId, questId, towerId, lvMin, lvMax, conditionFlags, recruitName, comment, password);
+			return end();
+		}
+
+		private void writeRecruitEdit(int recruitType, int zoneId, int questId, int towerId, int lvMin, int lvMax,
+				int conditionFlags, String recruitName, String comment, String password)
+		{
+			m_tjl.writeInt32(recruitType);
+			m_tjl.writeInt32(zoneId);
+			m_tjl.writeInt32(questId);
+			m_tjl.writeInt32(towerId);
+			m_tjl.writeInt32(lvMin);
+			m_tjl.writeInt32(lvMax);
+			m_tjl.writeInt32(conditionFlags);
+			m_tjl.writeString32(recruitName);
+			m_tjl.writeString32(comment);
+			m_tjl.writeString32(password);
+		}
+
+		// CL_PARTY_RECRUIT_STOP_REQUEST: (本体なし)
+		public bool clientPartyRecruitStopRequest()
+		{
+			if (!begin(CL_PARTY_RECRUIT_STOP_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_LEAVE_REQUEST: (本体なし)
+		public bool clientPartyRecruitLeaveRequest()
+		{
+			if (!begin(CL_PARTY_RECRUIT_LEAVE_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_JOIN_REQUEST: int recruitId, String password
+		public bool clientPartyRecruitJoinRequest(int recruitId, String password)
+		{
+			if (!begin(CL_PARTY_RECRUIT_JOIN_REQUEST)) return false;
+			m_tjl.writeInt32(recruitId);
+			m_tjl.writeString32(password);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_AUTO_JOIN_REQUEST: int recruitType, int questId
+		public bool clientPartyRecruitAutoJoinRequest(int recruitType, int questId)
+		{
+			if (!begin(CL_PARTY_RECRUIT_AUTO_JOIN_REQUEST)) return false;
+			m_tjl.writeInt32(recruitType);
+			m_tjl.writeInt32(questId);
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_MEMBER_READY_REQUEST: (本体なし)
+		public bool clientPartyRecruitMemberReadyRequest()
+		{
+			if (!begin(CL_PARTY_RECRUIT_MEMBER_READY_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_RECRUIT_OWNER_READY_REQUEST: (本体なし)
+		public bool clientPartyRecruitOwnerReadyRequest()
+		{
+			if (!begin(CL_PARTY_RECRUIT_OWNER_READY_REQUEST)) return false;
+			return end();
+		}
+
+		// ---- ここまで ----
+
 		/// <summary>clientItemCommandNotify のコマンド (残りは pb.Command)</summary>
 		public enum ITEM_COMMAND_TYPE
 		{
