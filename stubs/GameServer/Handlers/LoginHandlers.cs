@@ -1,0 +1,59 @@
+// Stands in for the game server: the log-in as the client's TJLTcp2 does it, and the heartbeat.
+namespace ServerStandIn
+{
+	public static class LoginHandlers
+	{
+		public static void Register(GameServer server)
+		{
+			server.SetHandler(Protocol.CL_LOGIN_REQUEST, login);
+			server.SetHandler(Protocol.CL_HEARTBEAT_NOTIFY, heartbeat);
+		}
+
+		// CL_LOGIN_REQUEST: String rpgkAuthSid, gameUid, siteUid, baseUid, int platformType, String platformString,
+		//   platformUid, userAgent, tty, locale, appId, appVer, osVer, uuid, int worldId, channelId, gsId
+		// -> SV_LOGIN_REQUEST_RESULT_OK (no body), or, when the world's account has a loginRefusal,
+		//    SV_LOGOUT_REQUEST_ONREASON: int reason [, int mainteStart, int mainteEnd (reason 5)] and the connection closes.
+		// Any account logs in as the world's account; my character is the account's last one (else the first).
+		private static void login(Session s, FrameReader r)
+		{
+			r.Str();
+			s.GameUid = r.Str();
+			r.Str();
+			r.Str();
+			r.I32();
+			for (int i = 0; i < 9; i++)
+			{
+				r.Str();
+			}
+			s.WorldId = r.I32();
+			s.ChannelId = r.I32();
+			s.GsId = r.I32();
+
+			Account a = s.World.Account;
+			if (a.LoginRefusal != null)
+			{
+				FrameWriter w = new FrameWriter().I32(a.LoginRefusal.Reason);
+				if (a.LoginRefusal.Reason == 5)
+				{
+					w.I32(a.LoginRefusal.MainteStart).I32(a.LoginRefusal.MainteEnd);
+				}
+				s.Send(Protocol.SV_LOGOUT_REQUEST_ONREASON, w);
+				s.Close();
+				return;
+			}
+			s.LoggedIn = true;
+			s.CharacterId = a.LastCharacterId;
+			if (s.Character == null && s.World.Characters.Count > 0)
+			{
+				s.CharacterId = s.World.Characters[0].CharacterId;
+			}
+			s.Send(Protocol.SV_LOGIN_REQUEST_RESULT_OK, new FrameWriter());
+		}
+
+		// CL_HEARTBEAT_NOTIFY (no body) -> SV_HEARTBEAT_RESPONSE (no body)
+		private static void heartbeat(Session s, FrameReader r)
+		{
+			s.Send(Protocol.SV_HEARTBEAT_RESPONSE, new FrameWriter());
+		}
+	}
+}

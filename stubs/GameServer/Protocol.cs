@@ -1,0 +1,77 @@
+// Stands in for the game server: the message ids it reads and writes (values copied from src/misaRex/PROTOCOL_ID.cs).
+namespace ServerStandIn
+{
+	public static class Protocol
+	{
+		// log-in and connection
+		public const int CL_LOGIN_REQUEST = 65539;
+		public const int SV_LOGIN_REQUEST_RESULT_OK = 65552;
+		public const int SV_LOGOUT_REQUEST_ONREASON = 65542;
+		public const int CL_HEARTBEAT_NOTIFY = 65568;
+		public const int SV_HEARTBEAT_RESPONSE = 65569;
+
+		// characters
+		public const int CL_CHARACTER_LIST_REQUEST2 = 65594;
+		public const int SV_CHARACTER_LIST_NOTIFY2 = 65595;
+
+		// items
+		public const int CL_ITEMLIST_REQUEST = 134689;
+		public const int CL_ITEM_COMMAND_NOTIFY = 134704;
+		public const int CL_BULK_ITEM_COMMAND_NOTIFY = 1179648;
+		public const int SV_SYNC_ITEMDATA_LIST_NOTIFY = 851969;
+		public const int SV_SYNC_ITEMDATA_OPERATION_NOTIFY = 851970;
+
+		// jobs
+		public const int CL_JOB_CHANGE_LIST_REQUEST = 172033;
+		public const int SV_JOB_CHANGE_LIST_RESULT = 172034;
+		public const int CL_JOB_SKILL_LIST_REQUEST = 172037;
+		public const int SV_JOB_SKILL_LIST_RESULT = 172038;
+
+		// gacha
+		public const int CL_ITEM_GACHA_INFO_REQUEST = 1114113;
+		public const int SV_ITEM_GACHA_INFO_REQUEST_ANSWER = 1114114;
+		public const int CL_ITEM_GACHA_LIST_REQUEST = 1114116;
+		public const int SV_ITEM_GACHA_LIST_REQUEST_ANSWER = 1114117;
+		public const int CL_ITEM_GACHA_PLAY_REQUEST = 1114129;
+		public const int SV_ITEM_GACHA_PLAY_REQUEST_ANSWER = 1114130;
+		public const int SV_ITEM_GACHA_PLAY_RESPONSE = 1114131;
+		public const int CL_ITEM_GACHA_PLAY_RESPONSE_ANSWER = 1114132;
+		public const int CL_ITEM_GACHA_BONUS_GET_ITEM_REQUEST = 1114145;
+		public const int SV_ITEM_GACHA_BONUS_GET_ITEM_REQUEST_ANSWER = 1114146;
+		public const int SV_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE = 1114147;
+		public const int CL_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE_ANSWER = 1114148;
+		public const int SV_ITEM_GACHA_BADGE_INFO_NOTIFY = 1114151;
+		public const int CL_ITEM_GACHA_BADGE_INFO_REQUEST = 1114152;
+		public const int SV_GACHA_TUTORIAL_STATUS_NOTIFY = 1118208;
+		public const int CL_GACHA_TUTORIAL_STATUS_RESPONSE = 1118209;
+
+		// party recruits
+		public const int CL_PARTY_RECRUIT_LIST_REQUEST = 1310720;
+		public const int SV_PARTY_RECRUIT_LIST_REQUEST_ANSWER = 1310721;
+		public const int CL_PARTY_RECRUIT_INFO_REQUEST = 1310736;
+		public const int SV_PARTY_RECRUIT_INFO_REQUEST_ANSWER = 1310737;
+		public const int SV_PARTY_RECRUIT_INFO_NOTIFY = 1310738;
+		public const int CL_PARTY_RECRUIT_JOIN_REQUEST = 1310752;
+		public const int SV_PARTY_RECRUIT_JOIN_REQUEST_ANSWER = 1310753;
+		public const int CL_PARTY_RECRUIT_AUTO_JOIN_REQUEST = 1310768;
+		public const int SV_PARTY_RECRUIT_AUTO_JOIN_REQUEST_ANSWER = 1310769;
+		public const int CL_PARTY_RECRUIT_START_REQUEST = 1310800;
+		public const int SV_PARTY_RECRUIT_START_REQUEST_ANSWER = 1310801;
+		public const int CL_PARTY_RECRUIT_STOP_REQUEST = 1310803;
+		public const int SV_PARTY_RECRUIT_STOP_REQUEST_ANSWER = 1310804;
+		public const int CL_PARTY_RECRUIT_EDIT_REQUEST = 1310816;
+		public const int SV_PARTY_RECRUIT_EDIT_REQUEST_ANSWER = 1310817;
+		public const int CL_PARTY_RECRUIT_MEMBER_READY_REQUEST = 1310832;
+		public const int SV_PARTY_RECRUIT_MEMBER_READY_REQUEST_ANSWER = 1310833;
+		public const int SV_PARTY_RECRUIT_WARP_START_NOTIFY = 1310848;
+		public const int CL_PARTY_RECRUIT_CONDITION_DATA_REQUEST = 1310864;
+		public const int SV_PARTY_RECRUIT_CONDITION_DATA_NOTIFY = 1310865;
+		public const int SV_PARTY_RECRUIT_LEAVE_NOTIFY = 1310880;
+		public const int CL_PARTY_RECRUIT_LEAVE_REQUEST = 1310881;
+		public const int SV_PARTY_RECRUIT_LEAVE_REQUEST_ANSWER = 1310882;
+		public const int CL_PARTY_RECRUIT_OWNER_READY_REQUEST = 1310896;
+		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
+		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
+		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
+	}
+}

@@ -1,0 +1,387 @@
+// Stands in for the game server: the world it holds, read from a JSON file (System.Text.Json).
+// Names in the file are the field names below, any case (e.g. "characterId"). Fields left out keep the
+// defaults written here. The server changes this state in memory as it applies commands; it never writes
+// the file back.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace ServerStandIn
+{
+	public class World
+	{
+		public Account Account = new Account();
+		public List<Character> Characters = new List<Character>();
+		public Dictionary<string, List<JobSkill>> JobSkills = new Dictionary<string, List<JobSkill>>();	// class id -> skills
+		public List<Gacha> Gachas = new List<Gacha>();
+		public List<Recruit> Recruits = new List<Recruit>();
+		public RecruitConditions RecruitConditions = new RecruitConditions();
+		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+
+		public static World Load(string path)
+		{
+			JsonSerializerOptions opt = new JsonSerializerOptions
+			{
+				IncludeFields = true,
+				PropertyNameCaseInsensitive = true,
+				ReadCommentHandling = JsonCommentHandling.Skip,
+				AllowTrailingCommas = true,
+			};
+			World w = JsonSerializer.Deserialize<World>(File.ReadAllText(path), opt);
+			w.m_nextItemId = 1;
+			foreach (Character c in w.Characters)
+			{
+				foreach (Item it in c.Items)
+				{
+					if (it.Id >= w.m_nextItemId)
+					{
+						w.m_nextItemId = it.Id + 1;
+					}
+				}
+			}
+			w.m_nextRecruitId = 1;
+			foreach (Recruit r in w.Recruits)
+			{
+				if (r.ElapsedSec >= 0)
+				{
+					r.Started = System.DateTime.Now.AddSeconds(-r.ElapsedSec);
+				}
+				if (r.RecruitId >= w.m_nextRecruitId)
+				{
+					w.m_nextRecruitId = r.RecruitId + 1;
+				}
+			}
+			return w;
+		}
+
+		private long m_nextItemId;
+		private int m_nextRecruitId;
+
+		public long NewItemId() { return m_nextItemId++; }
+		public int NewRecruitId() { return m_nextRecruitId++; }
+
+		public Character FindCharacter(int characterId)
+		{
+			return Characters.Find(c => c.CharacterId == characterId);
+		}
+
+		public Recruit FindRecruit(int recruitId)
+		{
+			return Recruits.Find(r => r.RecruitId == recruitId);
+		}
+
+		// the recruit the character is a member of (null: none)
+		public Recruit FindRecruitOf(int characterId)
+		{
+			return Recruits.Find(r => r.Members.Exists(m => m.CharacterId == characterId));
+		}
+
+		public Gacha FindGacha(int gachaType, string gachaId)
+		{
+			if (!string.IsNullOrEmpty(gachaId))
+			{
+				return Gachas.Find(g => g.GachaId == gachaId);
+			}
+			return Gachas.Find(g => g.GachaType == gachaType);
+		}
+
+		public GachaUser GachaUserOf(Gacha g)
+		{
+			GachaUser u;
+			if (!Account.GachaUsers.TryGetValue(g.GachaId, out u))
+			{
+				u = new GachaUser();
+				Account.GachaUsers[g.GachaId] = u;
+			}
+			return u;
+		}
+	}
+
+	public class Account
+	{
+		public string GameUid = "";
+		public int TrialCount;
+		public int SlotMax = 4;
+		public int LastCharacterId;					// 0: the first character
+		public string Hash = "";
+		public LoginRefusal LoginRefusal;			// set: the log-in is refused
+		public Dictionary<string, GachaUser> GachaUsers = new Dictionary<string, GachaUser>();	// gacha id -> user data
+		public int GachaTutorialState;
+	}
+
+	// SV_LOGOUT_REQUEST_ONREASON: reason = TJL.ITJLState.ERROR_REASON (4 account, 5 maintenance, 6 no game server)
+	public class LoginRefusal
+	{
+		public int Reason = 4;
+		public int MainteStart;		// UNIX seconds (maintenance only)
+		public int MainteEnd;
+	}
+
+	public class Character
+	{
+		public int CharacterId;
+		public string Name = "";
+		public string NameId = "";
+		public int Level = 1;
+		public int Exp;
+		public int Sex;
+		public int ClassId;
+		public int Face;
+		public int HairType;
+		public int HairColor;
+		public List<CharaEquip> Equips = new List<CharaEquip>();
+		public int ZoneId;
+		public string ZoneName = "";
+		public int GsId;
+		public int ZoneIdCM = -1;
+		public string ZoneNameCM = "";
+		public int GsIdCM = -1;
+		public int PlaySec;
+		public bool FreeTrial;
+		public bool ChallengeMap;
+		public int NeedChangeName;
+		public string ZoneImageUrl = "";
+		public int ZoneImageId;
+		public int ZoneImageIdCM;
+		// shown in a recruit's member list
+		public int MaxHP;
+		public int MaxMP;
+		public int Atk;
+		public int Def;
+		public int Matk;
+		public int ModelId;
+		public int ModelScale = 100;
+		public int PosX;
+		public int PosZ;
+		public List<int> Jobs = new List<int>();		// job ids it can change to
+		public List<Item> Items = new List<Item>();
+		public int ItemMax = 100;
+	}
+
+	// an equipment in the character list
+	public class CharaEquip
+	{
+		public int EquipPoint;
+		public int ModelId;
+		public int TexId;
+		public string AttachFile = "";
+		public int WeaponType;
+		public int EquipType;
+		public int ArmsId;
+		public int BodyId;
+		public int BackId;
+	}
+
+	// an item (ItemDataSet's fields); a null field is not sent
+	public class Item
+	{
+		public long Id;						// sync data id
+		public int ListType = 1;			// SyncItemManager.ItemListType (1 item box, 2 storage ...)
+		public int ItemSrcId;
+		public string Name = "";
+		public int Count = 1;
+		public int Category;
+		public int SlotType;
+		public int SyncFlags;
+		public int? StackMax;
+		public int? StackCnt;
+		public int? EquipPoint;
+		public int? EquipPointBit;
+		public int? AttachId;
+		public int? ModelId;
+		public int? TexNo;
+		public int? IconNo;
+		public string Comment;
+		public int? SellPrice;
+		public int? BuyPrice;
+		public int? WeaponType;
+		public int? EquipType;
+		public int? Rank;
+		public int? LockState;
+		public int? LimitLevel;
+		public int? LimitClassBit;
+		public int? Atk;
+		public int? Def;
+		public int? PayItemId;
+		public int? SortIdx;
+
+		public Item Copy()
+		{
+			return (Item)MemberwiseClone();
+		}
+	}
+
+	public class JobSkill
+	{
+		public int Id;
+		public string Name = "";
+		public string Exposition = "";
+		public int IconId = 1;
+	}
+
+	public class Gacha
+	{
+		public int GachaType = 1;			// ItemGachaManager.GachaType
+		public string GachaId = "";
+		public string Name = "";
+		public string GiftText = "";
+		public string PublicTo = "";		// "yyyy/MM/dd HH:mm:ss"
+		public string LImagePath = "";
+		public string SImagePath = "";
+		public string AppImagePath = "";
+		public string SiteDetailPageUrl = "";
+		public int Price;
+		public int TicketRatePoint;
+		public bool EnableStar;
+		public bool CanFreePlay;
+		public string CanFreePlayDateTo = "";
+		public bool CanSecondHalf;
+		public string CanSecondHalfDateTo = "";
+		public int BonusStarCost = 10;		// silver stars for one bonus exchange
+		public List<GachaBulk> Bulk = new List<GachaBulk>();
+		public List<GachaAppExt> AppExt = new List<GachaAppExt>();
+		public List<Prize> Prizes = new List<Prize>();
+		public List<int> GeneralTicketIds = new List<int>();
+	}
+
+	public class GachaBulk
+	{
+		public int Amount;
+		public int DiscountPrice;
+	}
+
+	public class GachaAppExt
+	{
+		public string DataText = "";
+		public string ImagePath = "";
+		public string Description = "";
+	}
+
+	public class Prize
+	{
+		public int PayItemId;
+		public string GachaItemId = "";
+		public int Type = 1;				// ItemGachaDataSet.PrizeItemType
+		public string Name = "";
+		public string Description = "";
+		public bool BonusOnly;				// only got by a silver-star exchange
+		public Item Item;					// what the player gets (null: nothing in the item box)
+	}
+
+	public class GachaUser
+	{
+		public int FreePlayStatus = 2;		// ItemGachaDataSet.FreePlayStatus (0 first free, 1 second half, 2 normal)
+		public string FreePlayExpireDate = "";
+		public int CanBonusExchange;
+		public int SilverStarNum;
+		public int GoldStarNum;
+		public int GrandTotal;				// plays so far
+		public List<string> Got = new List<string>();		// gacha item ids got
+		public List<GachaTicket> Tickets = new List<GachaTicket>();
+	}
+
+	public class GachaTicket
+	{
+		public int Type = 6;				// ItemGachaDataSet.TicketType
+		public int Num;
+		public string ExpireDate = "";
+	}
+
+	public class Recruit
+	{
+		public int RecruitId;
+		public int RecruitType = 1;			// PartyRecruitManager.RecruitType
+		public string RecruitName = "";
+		public int RecruitNumber;
+		public int OwnerId;
+		public int LvFilterMin = 1;
+		public int LvFilterMax = 99;
+		public int ZoneId;
+		public string ZoneName = "";
+		public int QuestId;
+		public string QuestName = "";
+		public int TowerId;
+		public string TowerName = "";
+		public int ConditionFlags;
+		public string Comment = "";
+		public string Password = "";
+		public int State = 1;				// RecruitState: 1 recruiting, 2 stopped
+		public int QuestState;
+		public bool OwnerReady;
+		public int ElapsedSec = -1;			// seconds since it started, at load (-1: not started)
+		public int TimeoutSec;
+		public string TowerInfo = "";
+		public List<RecruitMember> Members = new List<RecruitMember>();
+
+		// set by the server: when it started (from elapsedSec at load), whether the owner has departed
+		[System.Text.Json.Serialization.JsonIgnore]
+		public System.DateTime Started = System.DateTime.MinValue;
+	}
+
+	public class RecruitMember
+	{
+		public int CharacterId;
+		public string Name = "";
+		public string NameId = "";
+		public int ClassId;
+		public int Level = 1;
+		public int MaxHP;
+		public int MaxMP;
+		public int Atk;
+		public int Def;
+		public int Matk;
+		public int ZoneId;
+		public string ZoneName = "";
+		public int PosX;
+		public int PosZ;
+		public bool Onmap = true;
+		public bool HidePos;
+		public bool Ready;
+		public bool EnableWarp;
+		public bool Warped;
+		public int ModelId;
+		public int ModelScale = 100;
+		public int FaceNo;
+		public int HairType;
+		public int HairColor;
+		public List<MemberEquip> Equips = new List<MemberEquip>();
+	}
+
+	public class MemberEquip
+	{
+		public int AttachId;
+		public int ModelId;
+		public int TexId;
+		public int WeaponType;
+		public int EquipType;
+	}
+
+	public class RecruitConditions
+	{
+		public List<ConditionZone> Zones = new List<ConditionZone>();
+		public List<ConditionQuest> Quests = new List<ConditionQuest>();
+		public List<ConditionTower> Towers = new List<ConditionTower>();
+	}
+
+	public class ConditionZone
+	{
+		public int ZoneId;
+		public string ZoneName = "";
+	}
+
+	public class ConditionQuest
+	{
+		public int QuestId;
+		public string QuestName = "";
+		public string ZoneName = "";
+		public int LvMin = 1;
+	}
+
+	public class ConditionTower
+	{
+		public int TowerId;
+		public string Name = "";
+		public int MinLevel = 1;
+		public int RecommendLevel = 1;
+	}
+}
