@@ -40,6 +40,7 @@ namespace ServerStandIn
 			JobHandlers.Register(this);
 			GachaHandlers.Register(this);
 			RecruitHandlers.Register(this);
+			StatusHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

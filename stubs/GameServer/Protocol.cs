@@ -45,6 +45,16 @@ namespace ServerStandIn
 		public const int SV_GACHA_TUTORIAL_STATUS_NOTIFY = 1118208;
 		public const int CL_GACHA_TUTORIAL_STATUS_RESPONSE = 1118209;
 
+		// skill tree, achievements, profile comment
+		public const int CL_SKILL_TREE_INFO_REQUEST = 1507330;
+		public const int SV_SKILL_TREE_INFO_NOTIFY = 1507331;
+		public const int CL_ACHIEVEMENT_REWARD_REQUEST = 1376258;
+		public const int SV_ACHIEVEMENT_REWARD_RESULT = 1376259;
+		public const int SV_ACHIEVEMENT_LIST_NOTIFY = 1376256;
+		public const int CL_ACHIEVEMENT_ACCEPT_REWARD_REQUEST = 1376260;
+		public const int CV_UPDATE_PLAYER_COMMENT_REQUEST = 1646592;
+		public const int SV_UPDATE_PLAYER_COMMENT_RESULT = 1646593;
+
 		// party recruits
 		public const int CL_PARTY_RECRUIT_LIST_REQUEST = 1310720;
 		public const int SV_PARTY_RECRUIT_LIST_REQUEST_ANSWER = 1310721;

@@ -156,6 +156,51 @@ namespace ServerStandIn
 		public List<int> Jobs = new List<int>();		// job ids it can change to
 		public List<Item> Items = new List<Item>();
 		public int ItemMax = 100;
+		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
+		public List<Achievement> Achievements = new List<Achievement>();
+		public string PlayerComment = "";
+	}
+
+	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
+	public class ClassSkillTree
+	{
+		public int ClassId;
+		public int TotalPoint;
+		public int LeftPoint;
+		public int SkillRank;
+		public bool SkillTreeMode = true;
+		public List<SkillState> Skills = new List<SkillState>();
+		public List<int> Quests = new List<int>();				// quest ids done
+		public int MaxSuccessionSkillNum;
+		public List<int> SuccessionSkills = new List<int>();
+	}
+
+	public class SkillState
+	{
+		public int BaseSkillId;
+		public int Level;
+		public int SkillId;
+		public int SuccessionClassBit;
+	}
+
+	public class Achievement
+	{
+		public int AchievementId;
+		public string Title = "";
+		public int Category;
+		public string Description = "";
+		public string Hint = "";
+		public List<RewardItem> RewardItems = new List<RewardItem>();
+		public int RewardPoint;
+		public int Status = 1;					// CAchievementWindow.AchievementStatus: 1 active, 2 achieved, 3 reward taken
+		public int ProgressMax = 1;
+		public int ProgressNum;
+	}
+
+	public class RewardItem
+	{
+		public string Name = "";
+		public int Num = 1;
 	}
 
 	// an equipment in the character list
