@@ -99,7 +99,6 @@ namespace ServerStandIn
 
 	public class Account
 	{
-		public string GameUid = "";
 		public int TrialCount;
 		public int SlotMax = 4;
 		public int LastCharacterId;					// 0: the first character
