@@ -237,6 +237,12 @@ namespace misaRex
 			BULK_ADD_POINT = 2,
 		}
 
+		// 申し込み系のコマンド
+		private const int ACTION_COMMAND_PARTY = 1048576;
+		private const int PARTY_COMMAND_INVITE = 1;
+		private const int TRADE_COMMAND_REQUEST = 1;
+		private const int FRIEND_COMMAND_INVITE = 1;
+
 		// スキルツリー要求のコマンド
 		private const int SKILL_TREE_COMMAND_BULK_UNLOCK = 1;
 
@@ -312,6 +318,77 @@ namespace misaRex
 		private bool end()
 		{
 			return m_tjl.writeEnd();
+		}
+
+		// CL_ZONE_CHANGE_REQUEST_RESULT_OK: int zoneId (ゾーン移動要求への了解)
+		public bool clientZoneChangeRequestResultOk(int zoneId)
+		{
+			if (!begin(CL_ZONE_CHANGE_REQUEST_RESULT_OK)) return false;
+			m_tjl.writeInt32(zoneId);
+			return end();
+		}
+
+		// CL_GET_PCSTATUS_NOTIFY8: int characterId
+		public bool clientGetPcStatusNotify8(int characterId)
+		{
+			if (!begin(CL_GET_PCSTATUS_NOTIFY8)) return false;
+			m_tjl.writeInt32(characterId);
+			return end();
+		}
+
+		// CL_PASSIVE_SKILL_LIST_REQUEST: 本体なし
+		public bool clientPassiveSkillListRequest()
+		{
+			if (!begin(CL_PASSIVE_SKILL_LIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_MATCHING_AREA_LIST_REQUEST: 本体なし
+		public bool clientPartyMatchingAreaListRequest()
+		{
+			if (!begin(CL_PARTY_MATCHING_AREA_LIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_PARTY_MATCHING_JOIN_REQUEST: int type, int contentId
+		public bool clientPartyMatchingJoinRequest(int type, int contentId)
+		{
+			if (!begin(CL_PARTY_MATCHING_JOIN_REQUEST)) return false;
+			m_tjl.writeInt32(type);
+			m_tjl.writeInt32(contentId);
+			return end();
+		}
+
+		// CL_PARTY_MATCHING_WITHDRAW_REQUEST: 本体なし
+		public bool clientPartyMatchingWithdrawRequest()
+		{
+			if (!begin(CL_PARTY_MATCHING_WITHDRAW_REQUEST)) return false;
+			return end();
+		}
+
+		// パーティーへの誘い: CL_ACTION_COMMAND_NOTIFY のパーティーコマンド (1048576)、param1 = 1 (誘う), param2 = 相手のキャラクターID
+		public bool clientPartyInviteRequest(int characterId)
+		{
+			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
+			return clientActionCommandNotify(gds.m_myPos, gds.getJumpCounter(), ACTION_COMMAND_PARTY, PARTY_COMMAND_INVITE, characterId, new String(string.Empty));
+		}
+
+		// CL_TRADE_COMMAND_NOTIFY2: int command (1: 申し込み), int characterId
+		public bool clientTradeRequest(int characterId)
+		{
+			if (!begin(CL_TRADE_COMMAND_NOTIFY2)) return false;
+			m_tjl.writeInt32(TRADE_COMMAND_REQUEST);
+			m_tjl.writeInt32(characterId);
+			return end();
+		}
+
+		// CL_FRIEND_COMMAND_NOTIFY: int command (1: 申請), int characterId
+		public bool clientFriendInviteRequest(int characterId)
+		{
+			if (!begin(CL_FRIEND_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32(FRIEND_COMMAND_INVITE);
+			m_tjl.writeInt32(characterId);
+			return end();
 		}
 
 		// CL_CHARACTER_LIST_REQUEST2: bool challengeMap
