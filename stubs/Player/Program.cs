@@ -39,7 +39,10 @@ namespace Player
 
 		public Session(TextWriter output) { m_out = output; }
 
-		/// <summary>The first scene: "UI Root" with UIRoot and its camera (UICamera), the main camera, "GameLoop".</summary>
+		/// <summary>
+		/// The first scene: "UI Root" with UIRoot, its camera (UICamera) and the resolution settings that the WL
+		/// helpers look for by name, the main camera, and "GameLoop".
+		/// </summary>
 		public void LoadFirstScene()
 		{
 			GameObject root = new GameObject("UI Root");
@@ -55,6 +58,9 @@ namespace Player
 			cam.cullingMask = 1 << root.layer;
 			cam.clearFlags = CameraClearFlags.Depth;
 			uiCamera.AddComponent<UICamera>();
+			GameObject settings = new GameObject("WLResolutionSettings");
+			settings.transform.SetParent(root.transform, false);
+			settings.AddComponent<WLResolutionSettings>();
 			GameObject main = new GameObject("Main Camera");
 			main.tag = "MainCamera";
 			main.AddComponent<Camera>().cullingMask = ~(1 << root.layer);
