@@ -82,7 +82,7 @@ namespace Player
 					case "text": Text(arg); break;
 					case "key": Key(arg); break;
 					case "size": Size(arg); break;
-					case "screen": m_out.Write(Screen()); break;
+					case "screen": m_out.Write(PrintScreen()); break;
 					case "quit": Ended = true; break;
 					default: m_out.WriteLine("unknown command: " + parts[0]); break;
 				}
@@ -186,7 +186,7 @@ namespace Player
 		}
 
 		/// <summary>Every active object under "UI Root", indented, with what it shows.</summary>
-		public static string Screen()
+		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
 			GameObject root = GameObject.Find("UI Root");
