@@ -15,6 +15,7 @@ namespace Player
 		public static int Main(string[] args)
 		{
 			TextReader input = Console.In;
+			UnityEngine.Debug.output = Console.Error;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length) Application.persistentDataPath = Path.GetFullPath(args[++i]);
@@ -71,6 +72,7 @@ namespace Player
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) return;
+			int exceptions = UnityEngine.Debug.exceptionCount;
 			string[] parts = line.Split(new[] { ' ' }, 2);
 			string arg = parts.Length > 1 ? parts[1].Trim() : "";
 			try
@@ -92,6 +94,8 @@ namespace Player
 				m_out.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
 				UnityEngine.Debug.LogException(e);
 			}
+			if (UnityEngine.Debug.exceptionCount > exceptions)
+				m_out.WriteLine("scripts threw " + (UnityEngine.Debug.exceptionCount - exceptions) + " exception(s) (see the log)");
 		}
 
 		public void Frames(int n)

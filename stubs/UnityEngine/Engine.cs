@@ -123,13 +123,14 @@ namespace UnityEngine
 			IEnumerator routine = result as IEnumerator;
 			if (routine != null) StartCoroutine((MonoBehaviour)c, routine);
 		}
+		/// <summary>A script's message; as in Unity, an exception it throws is logged and the frame goes on.</summary>
 		static object Invoke(MethodInfo m, object target, object[] args)
 		{
 			try { return m.Invoke(target, args); }
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				Debug.LogException(e.InnerException);
+				return null;
 			}
 		}
 		internal static bool Send(Component c, string method, object value, bool hasValue)
@@ -192,7 +193,10 @@ namespace UnityEngine
 			while (c.m_stack.Count > 0)
 			{
 				IEnumerator top = c.m_stack.Peek();
-				if (!top.MoveNext()) { c.m_stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); c.m_stack.Clear(); break; }
+				if (!more) { c.m_stack.Pop(); continue; }
 				object y = top.Current;
 				IEnumerator nested = y as IEnumerator;
 				if (nested != null && !(y is CustomYieldInstruction)) { c.m_stack.Push(nested); continue; }
@@ -395,6 +399,29 @@ namespace UnityEngine
 				return copy;
 			}
 			return value;
+		}
+
+		/// <summary>
+		/// As Unity's serializer leaves them: a serialized string is never null, nor an array or list (empty), nor a field
+		/// of a [Serializable] class (a new one, filled the same way).
+		/// </summary>
+		internal static void InitSerializedFields(object target, int depth)
+		{
+			if (depth > 7) return;
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
+			{
+				if (f.GetValue(target) != null) continue;
+				Type ft = f.FieldType;
+				if (ft == typeof(string)) f.SetValue(target, "");
+				else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object value = Activator.CreateInstance(ft);
+					InitSerializedFields(value, depth + 1);
+					f.SetValue(target, value);
+				}
+			}
 		}
 
 		static bool IsObjectType(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }

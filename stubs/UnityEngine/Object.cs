@@ -155,6 +155,7 @@ namespace UnityEngine
 			c.m_gameObject = this;
 			m_components.Add(c);
 			if (isPlaceholder) Engine.FillSerializedFields(c);
+			Engine.InitSerializedFields(c, 0);
 			Engine.ComponentAdded(c);
 			return c;
 		}

@@ -180,7 +180,9 @@ namespace UnityEngine
 		public static void Log(object message) { output.WriteLine(message); }
 		public static void LogWarning(object message) { output.WriteLine("warning: " + message); }
 		public static void LogError(object message) { output.WriteLine("error: " + message); }
-		public static void LogException(Exception e) { output.WriteLine("exception: " + e); }
+		public static void LogException(Exception e) { output.WriteLine("exception: " + e); exceptionCount++; }
+		/// <summary>How many exceptions the scripts have thrown (the player reports them).</summary>
+		public static int exceptionCount { get; private set; }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
