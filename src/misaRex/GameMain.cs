@@ -95,6 +95,8 @@ namespace misaRex
 			m_iGDS.m_partyRecruitManager.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_jobChangeWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_userActionLog = new UserActionLog();
+			m_iGDS.m_opening = new COpening();
+			m_iGDS.m_opening.initialize();
 			m_iGDS.m_ItemWindow = new CItemWindow();
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
 			m_iGDS.m_accountDataTransferWindow = new CAccountDataTransferWindow();
