@@ -200,7 +200,31 @@ namespace Player
 		static void Print(Transform t, int depth, StringBuilder sb)
 		{
 			if (!t.gameObject.activeSelf) return;
-			sb.Append(' ', depth * 2).Append(t.name);
+			sb.Append(' ', depth * 2).Append(t.name).Append(Shows(t));
+			sb.Append('\n');
+			List<Transform> children = new List<Transform>(Children(t));
+			for (int i = 0; i < children.Count; i++)
+			{
+				// A run of blank siblings numbered from one name (a placeholder's array) prints as one line.
+				int end = i;
+				while (IsBlankLeaf(children[i]) && end + 1 < children.Count && IsBlankLeaf(children[end + 1])
+					&& BaseName(children[end + 1].name) == BaseName(children[i].name) && BaseName(children[i].name) != children[i].name) end++;
+				if (end - i >= 2)
+				{
+					sb.Append(' ', (depth + 1) * 2).Append(children[i].name).Append(" ... ").Append(children[end].name)
+						.Append(" (").Append(end - i + 1).Append(" blank)\n");
+					i = end;
+					continue;
+				}
+				Print(children[i], depth + 1, sb);
+			}
+		}
+		static string BaseName(string name) { return name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'); }
+		static bool IsBlankLeaf(Transform t) { return t.gameObject.activeSelf && t.childCount == 0 && Shows(t).Length == 0; }
+		/// <summary>What the object shows: its label's text, sprite, input value, toggle, button and bar state.</summary>
+		static string Shows(Transform t)
+		{
+			StringBuilder sb = new StringBuilder();
 			UILabel label = t.Existing<UILabel>();
 			if (label != null && label.enabled && label.text.Length > 0) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 			UISprite sprite = t.Existing<UISprite>();
@@ -213,8 +237,7 @@ namespace Player
 			if (button != null && !button.isEnabled) sb.Append(" (disabled)");
 			UIProgressBar bar = t.Existing<UIProgressBar>();
 			if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture));
-			sb.Append('\n');
-			foreach (Transform c in t) Print(c, depth + 1, sb);
+			return sb.ToString();
 		}
 	}
 }

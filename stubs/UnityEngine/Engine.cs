@@ -435,15 +435,45 @@ namespace UnityEngine
 			{
 				Type ft = f.FieldType;
 				object value = f.GetValue(c);
-				if (ft.IsArray && IsObjectType(ft.GetElementType()))
+				if (ft.IsArray)
 				{
-					Array arr = (Array)value ?? Array.CreateInstance(ft.GetElementType(), PLACEHOLDER_ARRAY_LENGTH);
+					Type et = ft.GetElementType();
+					Array arr = (Array)value;
+					if (arr == null || arr.Length == 0) arr = Array.CreateInstance(et, PLACEHOLDER_ARRAY_LENGTH);
 					for (int i = 0; i < arr.Length; i++)
-						if (arr.GetValue(i) == null) arr.SetValue(BlankElement(go, f.Name, i, ft.GetElementType()), i);
+						if (arr.GetValue(i) == null) arr.SetValue(BlankElement(go, f.Name, i, et), i);
 					f.SetValue(c, arr);
 				}
-				else if (value == null && IsObjectType(ft)) f.SetValue(c, Blank(go, f.Name, ft));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+				{
+					IList list = (IList)value ?? (IList)Activator.CreateInstance(ft);
+					Type et = ft.GetGenericArguments()[0];
+					for (int i = list.Count; i < PLACEHOLDER_ARRAY_LENGTH; i++) list.Add(BlankElement(go, f.Name, i, et));
+					f.SetValue(c, list);
+				}
+				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+		}
+		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
+		static object BlankValue(GameObject owner, string name, Type type)
+		{
+			if (IsObjectType(type)) return Blank(owner, name, type);
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+				Object asset = (Object)Activator.CreateInstance(type);
+				asset.name = name;
+				return asset;
+			}
+			if (type.IsValueType) return Activator.CreateInstance(type);
+			if (type == typeof(string)) return "";
+			if (type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object value = Activator.CreateInstance(type);
+				InitSerializedFields(value, 1);
+				return value;
+			}
+			return null;
 		}
 		/// <summary>
 		/// An array's element: under a child named after the field, a holder per index ("field0"...), which is the
@@ -451,6 +481,7 @@ namespace UnityEngine
 		/// </summary>
 		static object BlankElement(GameObject owner, string field, int index, Type type)
 		{
+			if (!IsObjectType(type)) return BlankValue(owner, field + index, type);
 			if (IsPrefabName(field)) return Blank(owner, field + index, type);
 			Transform group = owner.transform.FindExisting(field);
 			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
