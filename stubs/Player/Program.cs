@@ -205,7 +205,7 @@ namespace Player
 			List<Transform> children = new List<Transform>(Children(t));
 			for (int i = 0; i < children.Count; i++)
 			{
-				// A run of blank siblings numbered from one name (a placeholder's array) prints as one line.
+				// A run of siblings numbered from one name that show nothing (a placeholder's array) prints as one line.
 				int end = i;
 				while (IsBlankLeaf(children[i]) && end + 1 < children.Count && IsBlankLeaf(children[end + 1])
 					&& BaseName(children[end + 1].name) == BaseName(children[i].name) && BaseName(children[i].name) != children[i].name) end++;
@@ -220,7 +220,12 @@ namespace Player
 			}
 		}
 		static string BaseName(string name) { return name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'); }
-		static bool IsBlankLeaf(Transform t) { return t.gameObject.activeSelf && t.childCount == 0 && Shows(t).Length == 0; }
+		static bool IsBlankLeaf(Transform t)
+		{
+			if (!t.gameObject.activeSelf || Shows(t).Length > 0) return false;
+			foreach (Transform c in t) if (c.gameObject.activeSelf && !IsBlankLeaf(c)) return false;
+			return true;
+		}
 		/// <summary>What the object shows: its label's text, sprite, input value, toggle, button and bar state.</summary>
 		static string Shows(Transform t)
 		{

@@ -482,12 +482,12 @@ namespace UnityEngine
 		static object BlankElement(GameObject owner, string field, int index, Type type)
 		{
 			if (!IsObjectType(type)) return BlankValue(owner, field + index, type);
-			if (IsPrefabName(field)) return Blank(owner, field + index, type);
+			if (IsPrefabName(field)) return Blank(owner, field + index, type, true);
 			Transform group = owner.transform.FindExisting(field);
 			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
 			GameObject holder = BlankChild(container, field + index);
 			if (type == typeof(GameObject)) return holder;
-			return Blank(holder, type.Name, type);
+			return Blank(holder, type.Name, type, true);
 		}
 		static bool IsPrefabName(string name)
 		{
@@ -500,8 +500,13 @@ namespace UnityEngine
 			blank.transform.SetParent(owner.transform, false);
 			return blank;
 		}
-		static object Blank(GameObject owner, string name, Type type)
+		static object Blank(GameObject owner, string name, Type type, bool element = false)
 		{
+			// A single reference to the component that owns this part of the prefab points back at it, not at a new one.
+			if (!element && type != typeof(GameObject) && type != typeof(Transform))
+				for (Transform t = owner.transform; t != null; t = t.parent)
+					foreach (Component existing in t.gameObject.m_components)
+						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
 			GameObject blank = IsPrefabName(name) ? Resources.Placeholder(name) : BlankChild(owner, name);
 			if (type == typeof(GameObject)) return blank;
 			if (type.IsAbstract || type.IsInterface) return null;
