@@ -20,6 +20,7 @@ namespace Player
 			{
 				if (args[i] == "--data" && i + 1 < args.Length) Application.persistentDataPath = Path.GetFullPath(args[++i]);
 				else if (args[i] == "--log" && i + 1 < args.Length) UnityEngine.Debug.output = new StreamWriter(args[++i]) { AutoFlush = true };
+				else if (args[i] == "--resources" && i + 1 < args.Length) UnityEngine.Resources.root = Path.GetFullPath(args[++i]);
 				else input = new StreamReader(args[i]);
 			}
 			Session session = new Session(Console.Out);
