@@ -8,7 +8,7 @@
  * ZONEINITIALIZE。作成は CREATE_CHARA (GameDataSet.m_charaMakeWindow)、削除は DELETE_CONFIRM1～4 → DELETE_*。
  *
  * 受信 (すべてビッグエンディアン、CHARASEL2 のときだけ):
- *   SV_LOGIN_REQUEST_RESULT_OK      : int32 体験版の上限レベル (-1: 上限なし), int32 上限経験値, int32 件数,
+ *   SV_LOGIN_REQUEST_RESULT_OK      : int32 体験版の上限レベル (-1: 上限なし), int32 上限経験値, int32 コースフラグ, int32 件数,
  *                                     件数分 {string モデル情報のリソースID, bin16 ハッシュ, int8 URLなら1}
  *   SV_CHARACTER_LIST_NOTIFY2       : CharacterListManager.makeCharaSelList の読む形
  *   SV_CHARACTER_DELETE_RESULT      : int32 結果 (0: 削除した), string メッセージ
@@ -2348,6 +2348,7 @@ namespace mainMode
 					}
 					m_iGDS.m_trialLimitLevel = binAdp.readInt32();
 					m_iGDS.m_trialLimitExp = binAdp.readInt32();
+					m_iGDS.setCourseFlags(binAdp.readInt32());
 					int num = binAdp.readInt32();
 					ResourceIdDataSet[] list = new ResourceIdDataSet[num];
 					for (int i = 0; i < num; i++)

@@ -21,6 +21,7 @@ namespace mainMode
 		private CharaPosManager m_charaPosManager;
 		private DrawObjectManager m_drawObjectManager;
 		private EKOPlayerCharacter m_myModel;
+		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
 
 		public void cleanUp()
 		{
@@ -46,7 +47,7 @@ namespace mainMode
 			{
 				m_iGDS.m_gameMenu = new GameMenu();
 			}
-			m_iGDS.m_gameMenu.UpdateMenuWindow();
+			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
 		}
 

@@ -8,6 +8,7 @@ namespace mainMode
 	/// ゾーンログイン前のモード (キャラクターを選んだ後)。サーバからのゾーン移動要求
 	/// (SV_ZONE_CHANGE_REQUEST: int32 ゾーンID, String マップ名, int32 ゾーンサーバID, float x, y, z, 向き) を待ち、
 	/// 受け取ったゾーンと位置を GameDataSet に入れて ZONELOGIN へ進む。
+	/// 要求はキャラクター選択の結果のすぐ後に来ることがあるので、GameMain が起動時に作って CHARASEL2 でも受ける。
 	/// </summary>
 	public class ModeZoneInitialize : PROTOCOL_ID, IMainMode, IRecvMessageObserver
 	{
@@ -16,18 +17,21 @@ namespace mainMode
 		private GameStartBackgroundDraw m_gsbd;
 		private bool m_received;
 
+		public void registerRecvMessage(RecvMessage rm)
+		{
+			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.CHARASEL2, "ModeZoneInitialize");
+			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.ZONEINITIALIZE, "ModeZoneInitialize");
+		}
+
 		public void cleanUp()
 		{
-			m_iGDS = (GameDataSet)m_im.getInstance(INSTANCEID.GAMEDATASET);
 			m_gsbd = (GameStartBackgroundDraw)m_im.getInstance(INSTANCEID.GAMESTART_BACKGROUND_DRAW);
-			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
-			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.ZONEINITIALIZE, "ModeZoneInitialize");
-			m_received = false;
 			m_gsbd.showConnectInfo(true);
 		}
 
 		public void recvMessage(int protocolId, BinaryAdapter binAdp)
 		{
+			m_iGDS = (GameDataSet)m_im.getInstance(INSTANCEID.GAMEDATASET);
 			m_iGDS.m_zoneId = binAdp.readInt32();
 			m_iGDS.m_mapName = binAdp.readString();
 			m_iGDS.m_gsId = binAdp.readInt32();
@@ -88,6 +92,7 @@ namespace mainMode
 
 		public void exit()
 		{
+			m_received = false;
 		}
 
 		public void rotateSetting()

@@ -566,6 +566,7 @@ namespace misaRex
 
 		public bool isPayMember()					{ return m_courseFlags != COURSE_FLAG_FREE; }
 		public bool isWLFreeMember()				{ return m_courseFlags == COURSE_FLAG_FREE; }
+		public void setCourseFlags(int courseFlags)	{ m_courseFlags = courseFlags; }
 		public bool isEnableTrade()					{ return m_enableTrade; }
 		public bool isEnableTradeUI()				{ return m_enableTradeUI; }
 		public bool isEnableItemIconDetail()		{ return m_enableItemIconDetail; }

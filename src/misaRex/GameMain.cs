@@ -37,6 +37,7 @@ namespace misaRex
 
 		private GameDataSet.GAMEMODE m_gameMode = GameDataSet.GAMEMODE.INIT;
 		private IMainMode m_mode;
+		private ModeZoneInitialize m_zoneInitialize = new ModeZoneInitialize();
 
 		/// <summary>アプリのフッター</summary>
 		public CAppFooter m_appFooter = new CAppFooter();
@@ -112,6 +113,7 @@ namespace misaRex
 
 			ModeCharaSel2 charaSel = new ModeCharaSel2();
 			m_im.setInstance(INSTANCEID.GAMEMODE_CHARASEL2, charaSel);
+			m_zoneInitialize.registerRecvMessage(m_recvMessage);
 
 			m_iGDS.setGameMode(GameDataSet.GAMEMODE.CONNECT_ACCOUNT, "GameMain.initialize()");
 		}
@@ -180,7 +182,7 @@ namespace misaRex
 			case GameDataSet.GAMEMODE.CONNECT_ACCOUNT:	return new ModeConnectAccount();
 			case GameDataSet.GAMEMODE.NEWS:				return new ModeNews();
 			case GameDataSet.GAMEMODE.CHARASEL2:		return (ModeCharaSel2)m_im.getInstance(INSTANCEID.GAMEMODE_CHARASEL2);
-			case GameDataSet.GAMEMODE.ZONEINITIALIZE:	return new ModeZoneInitialize();
+			case GameDataSet.GAMEMODE.ZONEINITIALIZE:	return m_zoneInitialize;
 			case GameDataSet.GAMEMODE.ZONELOGIN:		return new ModeZoneLogin();
 			case GameDataSet.GAMEMODE.MAIN:
 				ModeGameMain main = (ModeGameMain)m_im.getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);

@@ -2,9 +2,8 @@
 // handler registered for its protocol id (one dispatch table). Handlers run one at a time under Lock, so they
 // may read and change World freely.
 //
-// Extension point: SetHandler(protocolId, handler) adds or replaces the handler of a request. Character create,
-// delete and select and the zone entry are not handled here; whoever adds them registers their handlers the same
-// way (a select handler sets Session.CharacterId, which the other handlers use as "my character").
+// Extension point: SetHandler(protocolId, handler) adds or replaces the handler of a request (a select handler sets
+// Session.CharacterId, which the other handlers use as "my character").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +35,7 @@ namespace ServerStandIn
 		{
 			LoginHandlers.Register(this);
 			CharacterHandlers.Register(this);
+			EntryHandlers.Register(this);
 			ItemHandlers.Register(this);
 			JobHandlers.Register(this);
 			GachaHandlers.Register(this);

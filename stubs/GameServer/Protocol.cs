@@ -13,6 +13,19 @@ namespace ServerStandIn
 		// characters
 		public const int CL_CHARACTER_LIST_REQUEST2 = 65594;
 		public const int SV_CHARACTER_LIST_NOTIFY2 = 65595;
+		public const int CL_CHARACTER_CREATE_REQUEST = 65586;
+		public const int SV_CHARACTER_CREATE_RESULT = 65587;
+		public const int CL_CHARACTER_DELETE_REQUEST = 65588;
+		public const int SV_CHARACTER_DELETE_RESULT = 65589;
+		public const int CL_CHARACTER_SELECT_REQUEST = 65590;
+		public const int SV_CHARACTER_SELECT_RESULT = 65591;
+		public const int CL_CHARACTER_CHANGE_NAME_REQUEST = 65592;
+		public const int SV_CHARACTER_CHANGE_NAME_RESULT = 65593;
+
+		// zone entry
+		public const int SV_ZONE_CHANGE_REQUEST = 65543;
+		public const int CL_ZONE_CHANGE_REQUEST_RESULT_OK = 65544;
+		public const int SV_ZONE_IN_NOTIFY = 131076;
 
 		// items
 		public const int CL_ITEMLIST_REQUEST = 134689;

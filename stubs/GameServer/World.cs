@@ -100,6 +100,9 @@ namespace ServerStandIn
 	public class Account
 	{
 		public int TrialCount;
+		public int CourseFlags;						// GameDataSet.COURSE_FLAG_*: 0 a free member
+		public int TrialLimitLevel = -1;			// a trial member's top level (-1: none)
+		public int TrialLimitExp;
 		public int SlotMax = 4;
 		public int LastCharacterId;					// 0: the first character
 		public string Hash = "";

@@ -115,6 +115,7 @@ namespace Player
 		void Tap(string path)
 		{
 			GameObject go = Find(path);
+			if (go == null && InvokeHandler(path)) return;
 			if (go == null) { m_out.WriteLine("no object at " + path); return; }
 			Vector3 pos = ScreenPosition(go);
 			if (!UICamera.Tap(go, pos)) m_out.WriteLine("nothing took the tap on " + path);
@@ -146,6 +147,29 @@ namespace Player
 			bool portrait = Screen.height > Screen.width;
 			Screen.orientation = portrait ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
 			Input.deviceOrientation = portrait ? DeviceOrientation.Portrait : DeviceOrientation.LandscapeLeft;
+		}
+
+		/// <summary>
+		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public parameterless
+		/// Tap* or OnClick* method of a component at PATH, as NGUI's button would; `screen` lists them in angle brackets.
+		/// </summary>
+		bool InvokeHandler(string path)
+		{
+			int slash = path.LastIndexOf('/');
+			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
+			if (go == null) return false;
+			string handler = path.Substring(slash + 1);
+			foreach (Component c in go.GetComponents<Component>())
+				foreach (System.Reflection.MethodInfo m in Handlers(c))
+					if (m.Name == handler) { m.Invoke(c, null); return true; }
+			return false;
+		}
+		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c)
+		{
+			if (!(c is MonoBehaviour) || c.GetType().Assembly == typeof(Component).Assembly) yield break;
+			foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+				if ((m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+					yield return m;
 		}
 
 		/// <summary>
@@ -206,7 +230,7 @@ namespace Player
 			List<Transform> children = new List<Transform>(Children(t));
 			for (int i = 0; i < children.Count; i++)
 			{
-				// A run of siblings numbered from one name that show nothing (a placeholder's array) prints as one line.
+				// A run of siblings numbered from one name that show no text (a placeholder's array) prints as one line.
 				int end = i;
 				while (IsBlankLeaf(children[i]) && end + 1 < children.Count && IsBlankLeaf(children[end + 1])
 					&& BaseName(children[end + 1].name) == BaseName(children[i].name) && BaseName(children[i].name) != children[i].name) end++;
@@ -223,12 +247,12 @@ namespace Player
 		static string BaseName(string name) { return name.TrimEnd('0', '1', '2', '3', '4', '5', '6', '7', '8', '9'); }
 		static bool IsBlankLeaf(Transform t)
 		{
-			if (!t.gameObject.activeSelf || Shows(t).Length > 0) return false;
+			if (!t.gameObject.activeSelf || Shows(t, false).Length > 0) return false;
 			foreach (Transform c in t) if (c.gameObject.activeSelf && !IsBlankLeaf(c)) return false;
 			return true;
 		}
 		/// <summary>What the object shows: its label's text, sprite, input value, toggle, button and bar state.</summary>
-		static string Shows(Transform t)
+		static string Shows(Transform t, bool handlers = true)
 		{
 			StringBuilder sb = new StringBuilder();
 			UILabel label = t.Existing<UILabel>();
@@ -243,6 +267,9 @@ namespace Player
 			if (button != null && !button.isEnabled) sb.Append(" (disabled)");
 			UIProgressBar bar = t.Existing<UIProgressBar>();
 			if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture));
+			if (handlers)
+				foreach (Component c in t.gameObject.m_components)
+					foreach (System.Reflection.MethodInfo m in Handlers(c)) sb.Append(" <").Append(m.Name).Append('>');
 			return sb.ToString();
 		}
 	}

@@ -1,5 +1,4 @@
-// Stands in for the game server: the account's character list. Character create, delete and select are not here
-// (see GameServer.SetHandler).
+// Stands in for the game server: the account's character list (create, delete and select: EntryHandlers).
 namespace ServerStandIn
 {
 	public static class CharacterHandlers
