@@ -222,7 +222,7 @@ namespace misaRex
 			makeItemList();
 			renewModel();
 			m_control.enableViewModel(true);
-			m_control.changeCharaViewNormal(true);
+			m_control.changeCharaViewNormal(false);
 			m_control.setWaitMessage(null);
 			notify(GameDataSet.ACCOUNT_ACTION_TYPE_CREATE_CHARA, 0);
 			changeDispMode(CharaMakeControl.DispMode.Top);

@@ -125,6 +125,7 @@ namespace Player
 		{
 			int space = arg.IndexOf(' ');
 			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
+			if (path == "GUI") { GUI.Type(value); return; }
 			GameObject go = Find(path);
 			UIInput input = go == null ? null : go.GetComponentInChildren<UIInput>();
 			if (input == null) { m_out.WriteLine("no input at " + path); return; }
@@ -150,8 +151,9 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public parameterless
-		/// Tap* or OnClick* method of a component at PATH, as NGUI's button would; `screen` lists them in angle brackets.
+		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public Tap* or OnClick*
+		/// method (no parameter, or the button's GameObject) of a component at PATH, as NGUI's button would; `screen`
+		/// lists them in angle brackets.
 		/// </summary>
 		bool InvokeHandler(string path)
 		{
@@ -161,14 +163,15 @@ namespace Player
 			string handler = path.Substring(slash + 1);
 			foreach (Component c in go.GetComponents<Component>())
 				foreach (System.Reflection.MethodInfo m in Handlers(c))
-					if (m.Name == handler) { m.Invoke(c, null); return true; }
+					if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c)
 		{
 			if (!(c is MonoBehaviour) || c.GetType().Assembly == typeof(Component).Assembly) yield break;
 			foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-				if ((m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+				if ((m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.ReturnType == typeof(void)
+					&& (m.GetParameters().Length == 0 || (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject))))
 					yield return m;
 		}
 

@@ -487,7 +487,13 @@ namespace UnityEngine
 			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
 			GameObject holder = BlankChild(container, field + index);
 			if (type == typeof(GameObject)) return holder;
-			return Blank(holder, type.Name, type, true);
+			object element = Blank(holder, type.Name, type, true);
+			// An item of a prefab's list knows its place there: its serialized int "...Index" field holds it.
+			if (element != null)
+				foreach (FieldInfo f in SerializedFields(type))
+					if (f.FieldType == typeof(int) && f.Name.EndsWith("Index", StringComparison.Ordinal) && (int)f.GetValue(element) == 0)
+						f.SetValue(element, index);
+			return element;
 		}
 		static bool IsPrefabName(string name)
 		{
@@ -507,9 +513,16 @@ namespace UnityEngine
 				for (Transform t = owner.transform; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
-			GameObject blank = IsPrefabName(name) ? Resources.Placeholder(name) : BlankChild(owner, name);
-			if (type == typeof(GameObject)) return blank;
 			if (type.IsAbstract || type.IsInterface) return null;
+			if (IsPrefabName(name))
+			{
+				GameObject asset = Resources.Placeholder(name);
+				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
+			}
+			GameObject blank = BlankChild(owner, name);
+			if (type == typeof(GameObject)) return blank;
+			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
+			if (!element) blank = BlankChild(blank, type.Name);
 			return blank.GetComponent(type);
 		}
 	}

@@ -151,6 +151,9 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			if (type == typeof(Transform)) return m_transform;
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type t in req.m_types)
+					if (Existing(t) == null) AddComponent(t);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
 			m_components.Add(c);
@@ -174,9 +177,10 @@ namespace UnityEngine
 			return null;
 		}
 		/// <summary>The stand-ins' own lookup: a component that is there, never a blank one.</summary>
-		internal T Existing<T>() where T : class
+		internal T Existing<T>() where T : class { return Existing(typeof(T)) as T; }
+		internal Component Existing(Type type)
 		{
-			foreach (Component c in m_components) if (c is T && !c.m_destroyed) return c as T;
+			foreach (Component c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			return null;
 		}
 		public T[] GetComponents<T>() { return Engine.Collect<T>(this, false, true, false); }

@@ -188,13 +188,32 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
-	/// <summary>Unity's immediate-mode GUI, drawn only inside OnGUI: nothing is drawn, so no field is edited and no
-	/// button is pressed.</summary>
+	/// <summary>
+	/// Unity's immediate-mode GUI: nothing is drawn. What the player types (Type) goes into the next text field that
+	/// the code shows, and the next button is pressed after it, as a keyboard's text and its return would.
+	/// </summary>
 	public static class GUI
 	{
-		public static string TextField(Rect position, string text, int maxLength) { return text; }
-		public static string TextArea(Rect position, string text) { return text; }
-		public static bool Button(Rect position, string text) { return false; }
+		static string s_typed;
+		static bool s_submit;
+		/// <summary>The player's hook: text for the GUI's text field, then its button.</summary>
+		public static void Type(string text) { s_typed = text; }
+		public static string TextField(Rect position, string text, int maxLength) { return Take(text); }
+		public static string TextArea(Rect position, string text) { return Take(text); }
+		static string Take(string text)
+		{
+			if (s_typed == null) return text;
+			text = s_typed;
+			s_typed = null;
+			s_submit = true;
+			return text;
+		}
+		public static bool Button(Rect position, string text)
+		{
+			bool pressed = s_submit;
+			s_submit = false;
+			return pressed;
+		}
 	}
 
 	public class TextAsset : Object
@@ -278,8 +297,14 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { }
-		public RequireComponent(Type type, Type type2) { } }
+	/// <summary>AddComponent adds the required components first, when the object lacks them.</summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public readonly Type[] m_types;
+		public RequireComponent(Type type) { m_types = new[] { type }; }
+		public RequireComponent(Type type, Type type2) { m_types = new[] { type, type2 }; }
+	}
 	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 }
 
