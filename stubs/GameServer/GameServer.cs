@@ -27,6 +27,7 @@ namespace ServerStandIn
 		public readonly object Lock = new object();
 		public World World { get; private set; }
 		public int Port { get; private set; }
+		public Web Web { get; private set; }
 
 		// where the server writes what it receives and sends (null: nowhere)
 		public TextWriter Log = Console.Out;
@@ -52,9 +53,19 @@ namespace ServerStandIn
 			}
 		}
 
-		// loads the world and listens on 127.0.0.1:port (0: a free port; Port tells which)
-		public void Start(int port, string worldPath)
+		// loads the world and listens on 127.0.0.1:port (0: a free port; Port tells which), and the web on webPort
+		// (0: a free one; Web.Port tells which)
+		public void Start(int port, string worldPath, int webPort = 0)
 		{
+			if (webPort == 0)
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				webPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			Web = new Web(this);
+			Web.Start(webPort);
 			World = World.Load(worldPath);
 			m_listener = new TcpListener(IPAddress.Loopback, port);
 			m_listener.Start();
@@ -74,6 +85,7 @@ namespace ServerStandIn
 				return;
 			}
 			m_running = false;
+			Web.Stop();
 			m_listener.Stop();
 			m_acceptThread.Join();
 			foreach (Session s in Sessions())

@@ -1,7 +1,8 @@
 // Stands in for the game server: the console program.
 //   dotnet run --project stubs/GameServer -- WORLD.json [--port N]
 // Listens on 127.0.0.1 at the port of the client's settings (src/Resources/settings.json, copied beside this
-// program), or at N; 0 takes a free port. Runs until Ctrl+C.
+// program), or at N; 0 takes a free port; and serves the web at the address of src/Resources/web.json.
+// Runs until Ctrl+C.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -44,8 +45,14 @@ namespace ServerStandIn
 				}
 			}
 
+			string web = Path.Combine(AppContext.BaseDirectory, "web.json");
+			int webPort;
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(web)))
+			{
+				webPort = new Uri(doc.RootElement.GetProperty("web").GetString()).Port;
+			}
 			GameServer server = new GameServer();
-			server.Start(port, worldPath);
+			server.Start(port, worldPath, webPort);
 			ManualResetEvent quit = new ManualResetEvent(false);
 			Action<PosixSignalContext> onSignal = ctx =>
 			{

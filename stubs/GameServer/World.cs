@@ -12,6 +12,7 @@ namespace ServerStandIn
 	{
 		public Account Account = new Account();
 		public List<Character> Characters = new List<Character>();
+		public List<GameServerInfo> Servers = new List<GameServerInfo>();	// the server list (the web's GetServerState)
 		public Dictionary<string, List<JobSkill>> JobSkills = new Dictionary<string, List<JobSkill>>();	// class id -> skills
 		public List<Gacha> Gachas = new List<Gacha>();
 		public List<Recruit> Recruits = new List<Recruit>();
@@ -95,6 +96,15 @@ namespace ServerStandIn
 			}
 			return u;
 		}
+	}
+
+	public class GameServerInfo
+	{
+		public string Id = "1";
+		public string Name = "";
+		public int State = 1;		// 0 setting up, 1 playable, 2 full
+		public int Ppct;			// how full, in percent
+		public int WorldId = 1;
 	}
 
 	public class Account

@@ -27,6 +27,7 @@ namespace Game.Tests
 			Server = new ServerStandIn.GameServer { Log = null };
 			Server.Start(0, Path.Combine(Bin, "world.json"));
 			File.WriteAllText(Path.Combine(resources, "settings.json"), "{\"host\": \"127.0.0.1\", \"port\": " + Server.Port + "}");
+			File.WriteAllText(Path.Combine(resources, "web.json"), "{\"web\": \"http://127.0.0.1:" + Server.Web.Port + "\"}");
 		}
 
 		/// <summary>Runs the commands (one a line) and keeps what the player printed and what the scripts logged.</summary>
