@@ -134,6 +134,8 @@ namespace misaRex
 			keyInput();
 			m_inputTextManager.proceed();
 			m_itemGachaManager.proceed(Time.deltaTime);
+			miveVan.ResPoolUnity.getCommonPool().proceed(Time.deltaTime);
+			miveVan.DownloadResourceInfoManager.getInstance().proceed(Time.deltaTime);
 
 			m_mode.proceed();
 			m_mode.keyEventProceed();

@@ -19,7 +19,12 @@ namespace Player
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--data" && i + 1 < args.Length) Application.persistentDataPath = Path.GetFullPath(args[++i]);
-				else if (args[i] == "--log" && i + 1 < args.Length) UnityEngine.Debug.output = new StreamWriter(args[++i]) { AutoFlush = true };
+				else if (args[i] == "--log" && i + 1 < args.Length)
+				{
+					string log = Path.GetFullPath(args[++i]);
+					Directory.CreateDirectory(Path.GetDirectoryName(log));
+					UnityEngine.Debug.output = new StreamWriter(log) { AutoFlush = true };
+				}
 				else if (args[i] == "--resources" && i + 1 < args.Length) UnityEngine.Resources.root = Path.GetFullPath(args[++i]);
 				else input = new StreamReader(args[i]);
 			}
@@ -103,7 +108,11 @@ namespace Player
 		{
 			for (int i = 0; i < n && i < MAX_FRAMES_A_COMMAND && !Ended; i++)
 			{
+				// A frame lasts its 1/30 s of real time, as on a device: the server's replies come in real time.
+				long started = System.Diagnostics.Stopwatch.GetTimestamp();
 				Engine.RunFrame();
+				TimeSpan left = TimeSpan.FromSeconds(Time.STEP) - System.Diagnostics.Stopwatch.GetElapsedTime(started);
+				if (left > TimeSpan.Zero) System.Threading.Thread.Sleep(left);
 				if (Application.quitRequested)
 				{
 					Ended = true;

@@ -430,9 +430,12 @@ namespace UnityEngine
 		internal static void FillSerializedFields(Component c)
 		{
 			GameObject go = c.gameObject;
-			if (go.m_autoDepth >= PLACEHOLDER_MAX_DEPTH || c.GetType().Assembly == typeof(Engine).Assembly) return;
+			if (go.m_autoDepth >= PLACEHOLDER_MAX_DEPTH) return;
+			bool standIn = c.GetType().Assembly == typeof(Engine).Assembly;
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
+				// The stand-in's own parts get only the parts they name as serialized (a slider its bar widgets).
+				if (standIn && !(f.IsDefined(typeof(SerializeField), true) && typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 				Type ft = f.FieldType;
 				object value = f.GetValue(c);
 				if (ft.IsArray)

@@ -93,6 +93,7 @@ namespace UnityEngine
 		public static void AddTouch(Touch t) { s_touches.Add(t); }
 		internal static void EndFrame()
 		{
+			s_up.Clear();
 			foreach (KeyCode k in s_down) s_up.Add(k);
 			s_down.Clear();
 			s_buttonsDown.Clear();

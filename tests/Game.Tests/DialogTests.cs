@@ -8,10 +8,8 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class DialogTests
 	{
-		const string SCROLL_FAULT = "Stand-in fault: UIScrollView.panel (stubs/NGUI/Interaction.cs:484) is null on a placeholder's scroll view, which NGUI gives a UIPanel; UIScrollView.ResetPosition throws";
-		const string SLIDER_FAULT = "Stand-in fault: UIProgressBar.foregroundWidget (stubs/NGUI/Interaction.cs:293) has no serialized field, so a placeholder's slider has none; NumSelectWindow.minNum throws in Awake and init";
 
-		static UILabel Label(GameObject go, string path) { return go.transform.Find(path).GetComponent<UILabel>(); }
+		static UILabel Label(GameObject go, string path) { return go.transform.Find(path).GetComponentInChildren<UILabel>(); }
 
 		/// <summary>The newest object of that name under UI Root (the game may have its own).</summary>
 		static GameObject Last(string name)
@@ -62,7 +60,7 @@ namespace Game.Tests
 			Assert.Equal(DialogWindow.Status.Close, got[1]);
 		}
 
-		[Fact(Skip = SCROLL_FAULT)]
+		[Fact]
 		public void DialogScrollWindowShowsItsTextAndAnswersItsButton()
 		{
 			GameObject go = EngineScene.Open("prefabs/ekoNGUI/DialogScrollWindow");
@@ -145,7 +143,7 @@ namespace Game.Tests
 			Assert.True(boxes[0] == null && boxes[1] == null && boxes[2] == null);
 		}
 
-		[Fact(Skip = SCROLL_FAULT)]
+		[Fact]
 		public void SimpleModalDialogOpensWithItsTweenAndCloses()
 		{
 			GameObject go = NGUITools.AddChild(EngineScene.UiRoot(), (GameObject)Resources.Load("prefabs/ekoNGUI/SimpleModalDialog"));
@@ -155,7 +153,7 @@ namespace Game.Tests
 			Assert.Equal(Vector3.one * 0.1f, window.localScale);
 			EngineScene.Frames(10);
 			Assert.Equal(Vector3.one, window.localScale);
-			Assert.Equal("Skills of the classic style", go.transform.Find("m_message").GetComponent<UILabel>().text);
+			Assert.Equal("Skills of the classic style", Label(go, "m_message").text);
 			dlg.TapButton();
 			Assert.True(dlg.IsClose);
 			Assert.False(go.transform.Find("m_mask").gameObject.activeSelf);
@@ -167,7 +165,7 @@ namespace Game.Tests
 			Assert.False(go.activeSelf);
 		}
 
-		[Fact(Skip = SLIDER_FAULT)]
+		[Fact]
 		public void NumSelectWindowStepsWhileHeldUpToTheMaxAndAnswersTheCount()
 		{
 			GameObject go = EngineScene.Open("prefabs/ekoNGUI/NumSelectWindow");
@@ -188,7 +186,7 @@ namespace Game.Tests
 			Assert.False(go.activeSelf);
 		}
 
-		[Fact(Skip = SLIDER_FAULT)]
+		[Fact]
 		public void NumSelectWindowTakesATypedCountWithinOneAndTheMax()
 		{
 			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();

@@ -52,7 +52,7 @@ namespace Game.Tests
 			Assert.True(landscape.activeSelf && !portrait.activeSelf);
 		}
 
-		[Fact(Skip = "Stand-in fault: UICamera raises onScreenResize in Update (stubs/NGUI/Interaction.cs:142), NGUI in LateUpdate; it comes before WLResolutionSettings.Update has taken the new size, so WLUISetScale keeps the old scale")]
+		[Fact]
 		public void SetScaleFollowsTheTurnedScreen()
 		{
 			GameObject scaled = EngineScene.Open("prefabs/ekoNGUI/ScaledWindow");

@@ -102,7 +102,7 @@ namespace Game.Tests
 			Assert.Equal(new byte[] { 4, 5, 6 }, c.getByteArray());
 		}
 
-		[Fact(Skip = "Fault: GameMain.proceed (src/misaRex/GameMain.cs:122) never calls ResPoolUnity.getCommonPool().proceed nor DownloadResourceInfoManager.getInstance().proceed, so the program frees nothing after 5 s or 15 s")]
+		[Fact]
 		public void TheGameLoopDrivesThePools()
 		{
 			EngineScene.UiRoot();
