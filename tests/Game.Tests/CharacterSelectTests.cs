@@ -89,6 +89,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PickingAServerOfAnotherWorldLogsInThere()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run("frames 60\ntap " + Select + "/TapChangeServer\nframes 20\n"
+					+ "tap UI Root/ServerList(Clone)/m_grid/UIGrid/ServerListItem(Clone)[1]/OnClickItem\nframes 60\nscreen");
+				Assert.Contains("SELECT -> CONNECT_RELOGIN", run.Log);
+				Assert.Contains("m_serverName0\n        UILabel \"Borealis\"", screen);
+				Assert.DoesNotContain("ServerList(Clone)", screen);
+			}
+		}
+
+		[Fact]
 		public void StartingWithACharacterEntersTheGame()
 		{
 			using (PlayerRun run = new PlayerRun(true))
