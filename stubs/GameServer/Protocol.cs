@@ -9,6 +9,7 @@ namespace ServerStandIn
 		public const int SV_LOGOUT_REQUEST_ONREASON = 65542;
 		public const int CL_HEARTBEAT_NOTIFY = 65568;
 		public const int SV_HEARTBEAT_RESPONSE = 65569;
+		public const int CL_ACCOUNT_ACTION_NOTIFY = 65596;
 
 		// characters
 		public const int CL_CHARACTER_LIST_REQUEST2 = 65594;

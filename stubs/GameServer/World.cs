@@ -110,6 +110,7 @@ namespace ServerStandIn
 	public class Account
 	{
 		public int TrialCount;
+		public bool ChallengeMap;					// the account may play the DragonTower mode
 		public int CourseFlags;						// GameDataSet.COURSE_FLAG_*: 0 a free member
 		public int TrialLimitLevel = -1;			// a trial member's top level (-1: none)
 		public int TrialLimitExp;

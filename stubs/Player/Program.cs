@@ -160,9 +160,9 @@ namespace Player
 		}
 
 		/// <summary>
-		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public Tap* or OnClick*
-		/// method (no parameter, or the button's GameObject) of a component at PATH, as NGUI's button would; `screen`
-		/// lists them in angle brackets.
+		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public method (no
+		/// parameter, or the button's GameObject) of a component at PATH, as NGUI's button would; `screen` lists the
+		/// Tap* and OnClick* ones in angle brackets.
 		/// </summary>
 		bool InvokeHandler(string path)
 		{
@@ -171,15 +171,16 @@ namespace Player
 			if (go == null) return false;
 			string handler = path.Substring(slash + 1);
 			foreach (Component c in go.GetComponents<Component>())
-				foreach (System.Reflection.MethodInfo m in Handlers(c))
+				foreach (System.Reflection.MethodInfo m in Handlers(c, false))
 					if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
 			return false;
 		}
-		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c)
+		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)
 		{
 			if (!(c is MonoBehaviour) || c.GetType().Assembly == typeof(Component).Assembly) yield break;
 			foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-				if ((m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.ReturnType == typeof(void)
+				if ((!named || m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.ReturnType == typeof(void)
+					&& m.DeclaringType.Assembly != typeof(Component).Assembly
 					&& (m.GetParameters().Length == 0 || (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject))))
 					yield return m;
 		}

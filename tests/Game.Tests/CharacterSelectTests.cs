@@ -102,6 +102,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheModeSwitchTellsTheServerAndRelistsThenExitEndsTheGame()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				System.IO.StringWriter serverLog = new System.IO.StringWriter();
+				run.Server.Log = System.IO.TextWriter.Synchronized(serverLog);
+				string output = run.Run("frames 60\ntap " + Select + "/ChangeGameMode\nframes 60\nscreen\n"
+					+ "tap " + Select + "/TapExit\nframes 10\ntap " + Select + "/TapExitYes\nframes 30");
+				Assert.Contains("account action 23", serverLog.ToString());
+				Assert.Contains("SELECT -> LOAD", run.Log);
+				Assert.Contains("m_modeSwitchLabel0\n        UILabel \"チャレンジマップモード\"", output);
+				Assert.Contains("CHARASEL2 -> APP_EXIT", run.Log);
+				Assert.EndsWith("the game quit\n", output);
+			}
+		}
+
+		[Fact]
 		public void StartingWithACharacterEntersTheGame()
 		{
 			using (PlayerRun run = new PlayerRun(true))

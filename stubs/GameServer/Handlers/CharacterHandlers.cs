@@ -8,15 +8,15 @@ namespace ServerStandIn
 			server.SetHandler(Protocol.CL_CHARACTER_LIST_REQUEST2, characterList);
 		}
 
-		// CL_CHARACTER_LIST_REQUEST2: bool challengeMap -> SV_CHARACTER_LIST_NOTIFY2 (CharacterBody)
+		// CL_CHARACTER_LIST_REQUEST2: bool challengeMap (the mode shown) -> SV_CHARACTER_LIST_NOTIFY2 (CharacterBody)
 		private static void characterList(Session s, FrameReader r)
 		{
-			bool challengeMap = r.Bool();
-			s.Send(Protocol.SV_CHARACTER_LIST_NOTIFY2, CharacterBody(s.World, challengeMap));
+			r.Bool();
+			s.Send(Protocol.SV_CHARACTER_LIST_NOTIFY2, CharacterBody(s.World));
 		}
 
 		// SV_CHARACTER_LIST_NOTIFY2, in the order of CharacterListManager.makeCharaSelList:
-		//   int resultCode (0), String message, int trialCount, int8 challengeMap, int num, int slotMax,
+		//   int resultCode (0), String message, int trialCount, int8 challengeMap (the account's), int num, int slotMax,
 		//   num x { int characterId, String name, int level, int exp, int sex, int classId, int face, int hairType,
 		//     int hairColor, int equipNum, equipNum x { int equipPoint, int modelId, int texId, String attachFile,
 		//     int16 weaponType, int16 equipType, int armsId, int bodyId, int backId },
@@ -25,11 +25,11 @@ namespace ServerStandIn
 		//     int zoneImageId, int zoneImageIdCM, int eventId, int partsType, int transformNum, int itemId,
 		//     int itemNum, int serialNo (the last six 0) },
 		//   int lastCharacterId, String8 hash
-		public static FrameWriter CharacterBody(World world, bool challengeMap)
+		public static FrameWriter CharacterBody(World world)
 		{
 			Account a = world.Account;
 			FrameWriter w = new FrameWriter();
-			w.I32(0).Str("").I32(a.TrialCount).Bool(challengeMap);
+			w.I32(0).Str("").I32(a.TrialCount).Bool(a.ChallengeMap);
 			w.I32(world.Characters.Count).I32(a.SlotMax);
 			foreach (Character c in world.Characters)
 			{

@@ -7,6 +7,7 @@ namespace ServerStandIn
 		{
 			server.SetHandler(Protocol.CL_LOGIN_REQUEST, login);
 			server.SetHandler(Protocol.CL_HEARTBEAT_NOTIFY, heartbeat);
+			server.SetHandler(Protocol.CL_ACCOUNT_ACTION_NOTIFY, accountAction);
 		}
 
 		// CL_LOGIN_REQUEST: String rpgkAuthSid, gameUid, siteUid, baseUid, int platformType, String platformString,
@@ -49,6 +50,14 @@ namespace ServerStandIn
 				s.CharacterId = s.World.Characters[0].CharacterId;
 			}
 			s.Send(Protocol.SV_LOGIN_REQUEST_RESULT_OK, new FrameWriter().I32(a.TrialLimitLevel).I32(a.TrialLimitExp).I32(a.CourseFlags).I32(0));
+		}
+
+		// CL_ACCOUNT_ACTION_NOTIFY: int type (GameDataSet.ACCOUNT_ACTION_TYPE_*; 23 the Normal / DragonTower switch),
+		//   int characterId, ... (no answer): the server keeps a log of them
+		private static void accountAction(Session s, FrameReader r)
+		{
+			int type = r.I32();
+			s.Server.Trace("#" + s.No + " account action " + type + " (character " + r.I32() + ")");
 		}
 
 		// CL_HEARTBEAT_NOTIFY (no body) -> SV_HEARTBEAT_RESPONSE (no body)
