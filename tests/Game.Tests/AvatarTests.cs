@@ -50,8 +50,8 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void TheAvatarShowsThePictureAtItsUrlOrTheDefaultWhenThereIsNone()
+		/// <summary>Runs body with the game loop going (GetContentManager loads in its coroutines) and the web at url.</summary>
+		static void WithGameAndWeb(Action<string> body)
 		{
 			EngineScene.UiRoot();
 			GameObject loop = new GameObject("GameLoop");
@@ -61,6 +61,21 @@ namespace Game.Tests
 			try
 			{
 				EngineScene.Frames(1);
+				body(url);
+			}
+			finally
+			{
+				web.Stop();
+				UnityEngine.Object.Destroy(loop);
+				EngineScene.Frames(1);
+			}
+		}
+
+		[Fact]
+		public void TheAvatarShowsThePictureAtItsUrlOrTheDefaultWhenThereIsNone()
+		{
+			WithGameAndWeb(url =>
+			{
 				GameObject go = EngineScene.Open("prefabs/ekoNGUI/PlayerStatus/Avatar");
 				AvatarControl avatar = go.GetComponent<AvatarControl>();
 				UITexture texture = go.transform.Find("m_texture").GetComponentInChildren<UITexture>();
@@ -79,26 +94,14 @@ namespace Game.Tests
 				FramesUntil(() => !loading.activeSelf);
 				Assert.True(texture.enabled);
 				Assert.Same(byDefault, texture.mainTexture);
-			}
-			finally
-			{
-				web.Stop();
-				UnityEngine.Object.Destroy(loop);
-				EngineScene.Frames(1);
-			}
+			});
 		}
 
 		[Fact]
-		public void TheImageCacheLoadsOnceAndKeepsThePicture()
+		public void TheImageCacheKeepsALoadedPictureAndMarksAFailedOne()
 		{
-			EngineScene.UiRoot();
-			GameObject loop = new GameObject("GameLoop");
-			loop.AddComponent<GameLoop>();
-			string url;
-			HttpListener web = Serve(out url);
-			try
+			WithGameAndWeb(url =>
 			{
-				EngineScene.Frames(1);
 				misaRex.DownloadImageCache cache = new misaRex.DownloadImageCache();
 				Assert.Equal(misaRex.DownloadImageCache.LoadState.NOT_FOUND, cache.getLoadState(url + "avatar.png"));
 				Assert.True(cache.loadImage(url + "avatar.png", FilterMode.Bilinear, false));
@@ -106,13 +109,8 @@ namespace Game.Tests
 				FramesUntil(() => { cache.proceed(); return cache.getLoadState(url + "avatar.png") != misaRex.DownloadImageCache.LoadState.LOADING && cache.getLoadState(url + "none.png") != misaRex.DownloadImageCache.LoadState.LOADING; });
 				Assert.Equal(40, cache.findTexture(url + "avatar.png").width);
 				Assert.Null(cache.findTexture(url + "none.png"));
-			}
-			finally
-			{
-				web.Stop();
-				UnityEngine.Object.Destroy(loop);
-				EngineScene.Frames(1);
-			}
+				Assert.Equal(misaRex.DownloadImageCache.LoadState.ERROR, cache.getLoadState(url + "none.png"));
+			});
 		}
 	}
 }
