@@ -42,5 +42,32 @@ namespace Game.Tests
 			Assert.Equal(1f, model.getTransform().m[0], 3);
 			Object.Destroy(view.transform.parent.gameObject);
 		}
+
+		[Fact]
+		public void AStatusWindowShowsAnotherPlayersModelAndItsViewTurnsIt()
+		{
+			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
+			if (im.getInstance(misaRex.INSTANCEID.GAMEDATASET) == null) im.setInstance(misaRex.INSTANCEID.GAMEDATASET, new misaRex.GameDataSet());
+			GameObject go = EngineScene.Open("prefabs/ekoNGUI/PlayerStatus/CharaRender");
+			CharaRenderWindow window = go.GetComponent<CharaRenderWindow>();
+			window.initialize();
+			misaRex.PlayerDataSet other = new misaRex.PlayerDataSet();
+			other.m_characterId = 2002;
+			other.m_sex = 1;
+			window.setViewModel(other);
+			CharaViewRender render = go.GetComponentInChildren<CharaViewRender>(true);
+			EKOPlayerCharacter model = render.getViewModel();
+			Assert.True(model.isModelCreated());
+			Assert.Equal("CItemSimpleWindow", model.findLinkModel().gameObject.name);
+
+			GameObject view = EngineScene.Open("prefabs/ekoNGUI/PlayerStatus/CharaView");
+			view.GetComponent<CharaViewControl>().SetCharaViewRender(render);
+			window.dispEnable = true;
+			view.SendMessage("OnSlide", new Vector2(-30f * miveVan.LayoutObject.ScreenDpiRate, 0f));
+			EngineScene.Frames(1);
+			Assert.Equal(-30f, render.m_rotModel.y, 3);
+			Object.Destroy(go.transform.parent.gameObject);
+			Object.Destroy(view.transform.parent.gameObject);
+		}
 	}
 }
