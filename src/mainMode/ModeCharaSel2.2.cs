@@ -9,7 +9,8 @@
  *
  * 受信 (すべてビッグエンディアン、CHARASEL2 のときだけ):
  *   SV_LOGIN_REQUEST_RESULT_OK      : int32 体験版の上限レベル (-1: 上限なし), int32 上限経験値, int32 コースフラグ, int32 件数,
- *                                     件数分 {string モデル情報のリソースID, bin16 ハッシュ, int8 URLなら1}
+ *                                     件数分 {string モデル情報のリソースID, bin16 ハッシュ, int8 URLなら1},
+ *                                     int32 OP_BOOT_PARAM のビット (GameDataSet.setBootParam)
  *   SV_CHARACTER_LIST_NOTIFY2       : CharacterListManager.makeCharaSelList の読む形
  *   SV_CHARACTER_DELETE_RESULT      : int32 結果 (0: 削除した), string メッセージ
  *   SV_CHARACTER_SELECT_RESULT      : int32 結果 (0: 始められる), string メッセージ
@@ -2359,6 +2360,7 @@ namespace mainMode
 						list[i] = new ResourceIdDataSet(resourceId, hash, 0, isUrl);
 					}
 					m_iGDS.m_loginResourceIdDataSet = list;
+					m_iGDS.setBootParam(binAdp.readInt32());
 				}
 				break;
 			case PROTOCOL_ID.SV_CHARACTER_LIST_NOTIFY2:

@@ -567,6 +567,24 @@ namespace misaRex
 		public bool isPayMember()					{ return m_courseFlags != COURSE_FLAG_FREE; }
 		public bool isWLFreeMember()				{ return m_courseFlags == COURSE_FLAG_FREE; }
 		public void setCourseFlags(int courseFlags)	{ m_courseFlags = courseFlags; }
+
+		/// <summary>OP_BOOT_PARAM の ON/OFF ビット (ログインの結果で届く)。下位から 交換所, 交換所ボタン, アイテム情報アイコン,
+		/// お留守番ボックス, チャットバルーン, ガチャ (着せ替え, スペシャル, 福引, レア福引), パーティー募集, スキルツリー, ステータス配分</summary>
+		public void setBootParam(int bits)
+		{
+			m_enableTrade = (bits & 1) != 0;
+			m_enableTradeUI = (bits & 2) != 0;
+			m_enableItemIconDetail = (bits & 4) != 0;
+			m_enablePhyllisView = (bits & 8) != 0;
+			m_enableChatBalloonUI = (bits & 16) != 0;
+			m_enableItemGachaDressUp = (bits & 32) != 0;
+			m_enableItemGachaSpecial = (bits & 64) != 0;
+			m_enableItemGachaLottery = (bits & 128) != 0;
+			m_enableItemGachaRareLottery = (bits & 256) != 0;
+			m_enablePartyRecruit = (bits & 512) != 0;
+			m_enableSkillTree = (bits & 1024) != 0;
+			m_enableStatAllocation = (bits & 2048) != 0;
+		}
 		public bool isEnableTrade()					{ return m_enableTrade; }
 		public bool isEnableTradeUI()				{ return m_enableTradeUI; }
 		public bool isEnableItemIconDetail()		{ return m_enableItemIconDetail; }

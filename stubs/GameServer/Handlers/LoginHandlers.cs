@@ -13,7 +13,7 @@ namespace ServerStandIn
 		// CL_LOGIN_REQUEST: String rpgkAuthSid, gameUid, siteUid, baseUid, int platformType, String platformString,
 		//   platformUid, userAgent, tty, locale, appId, appVer, osVer, uuid, int worldId, channelId, gsId
 		// -> SV_LOGIN_REQUEST_RESULT_OK: int trialLimitLevel, int trialLimitExp, int courseFlags, int 0 (no model-info
-		//    resources), or, when the world's account has a loginRefusal,
+		//    resources), int bootParam (the feature switches: GameDataSet.setBootParam), or, when the world's account has a loginRefusal,
 		//    SV_LOGOUT_REQUEST_ONREASON: int reason [, int mainteStart, int mainteEnd (reason 5)] and the connection closes.
 		// Any account logs in as the world's account; my character is the account's last one (else the first).
 		private static void login(Session s, FrameReader r)
@@ -49,7 +49,7 @@ namespace ServerStandIn
 			{
 				s.CharacterId = s.World.Characters[0].CharacterId;
 			}
-			s.Send(Protocol.SV_LOGIN_REQUEST_RESULT_OK, new FrameWriter().I32(a.TrialLimitLevel).I32(a.TrialLimitExp).I32(a.CourseFlags).I32(0));
+			s.Send(Protocol.SV_LOGIN_REQUEST_RESULT_OK, new FrameWriter().I32(a.TrialLimitLevel).I32(a.TrialLimitExp).I32(a.CourseFlags).I32(0).I32(a.BootParam));
 		}
 
 		// CL_ACCOUNT_ACTION_NOTIFY: int type (GameDataSet.ACCOUNT_ACTION_TYPE_*; 23 the Normal / DragonTower switch),
