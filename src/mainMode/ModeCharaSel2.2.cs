@@ -365,8 +365,6 @@ namespace mainMode
 				m_iGDS.m_opening.draw(m_iGraphics);
 			}
 			m_msUnderDialog.Draw(m_iGraphics, false, 0, 0);
-			m_msWaitDialog.Draw(m_iGraphics, true, 0, 0);
-			m_msInfoDialog.Draw(m_iGraphics, true, 0, 0);
 			GuiManager.setColor(drawLib.Graphics.getColorOfRGB(255, 255, 255));
 			GuiManager.drawString(m_VersionInfoString, 4, LayoutObject.VirtualScrHeight - 20, 10);
 			GuiManager.popSetting(push);
@@ -418,8 +416,6 @@ namespace mainMode
 				m_modelCharaCreate = null;
 			}
 			m_msUnderDialog.Close();
-			m_msWaitDialog.Close();
-			m_msInfoDialog.Close();
 			unuseImageHolders();
 			m_multiKeyInput.cleanup();
 		}
@@ -451,12 +447,10 @@ namespace mainMode
 				m_PaperFrame.setSize(LayoutObject.VirtualScrWidth, LayoutObject.VirtualScrHeight);
 			}
 			m_msUnderDialog.rotateSetting((int)LayoutObject.getCenterPositionX(240, true), LayoutObject.VirtualScrHeight - 40, false);
-			m_msWaitDialog.SetScreenCenterPos_Default(0, 0);
-			m_msInfoDialog.SetScreenCenterPos_Default(0, 0);
 		}
 
 		// ------------------------------------------------
-		// ダイアログ (NGUI のメッセージボックス。同じ文を描画用の UI_MessageDialog にも入れる)
+		// ダイアログ (NGUI のメッセージボックス)
 
 		private void showWait(int msgId)
 		{
@@ -465,11 +459,6 @@ namespace mainMode
 			m_msgBox = new MessageBox4();
 			m_msgBox.Show(null, msg.ToString());
 			m_msgBox.ShowKuruKuru(true);
-			m_msWaitDialog.Clear(0);
-			m_msWaitDialog.SetString(msg);
-			m_msWaitDialog.SetCalcSize((wrap.String)null, 0, 0);
-			m_msWaitDialog.setCenterPos();
-			m_msWaitDialog.Open();
 		}
 
 		private void showInfo(wrap.String msg)
@@ -477,11 +466,6 @@ namespace mainMode
 			closeDialog();
 			m_msgBox = new MessageBox4();
 			m_msgBox.Show(Util.getGameMessage(MSG_OK).ToString(), msg.ToString());
-			m_msInfoDialog.Clear(0);
-			m_msInfoDialog.SetString(msg);
-			m_msInfoDialog.SetCalcSize((wrap.String)null, 0, 0);
-			m_msInfoDialog.setCenterPos();
-			m_msInfoDialog.Open();
 		}
 
 		private void showYesNo(wrap.String msg, wrap.String yes, wrap.String no)
@@ -489,11 +473,6 @@ namespace mainMode
 			closeDialog();
 			m_yesNoBox = new MessageBox2();
 			m_yesNoBox.Show(yes.ToString(), no.ToString(), msg.ToString());
-			m_msInfoDialog.Clear(0);
-			m_msInfoDialog.SetString(msg);
-			m_msInfoDialog.SetCalcSize((wrap.String)null, 0, 0);
-			m_msInfoDialog.setCenterPos();
-			m_msInfoDialog.Open();
 		}
 
 		private void closeDialog()
@@ -508,8 +487,6 @@ namespace mainMode
 				m_yesNoBox.Release();
 				m_yesNoBox = null;
 			}
-			m_msWaitDialog.Close();
-			m_msInfoDialog.Close();
 		}
 
 		// お知らせのボタンが押された (押されたら閉じる)
@@ -546,7 +523,6 @@ namespace mainMode
 		// アカウントの行動を知らせる (GameDataSet.ACCOUNT_ACTION_TYPE_*)
 		private void notifyAccountAction(int type, int characterId)
 		{
-			m_accountActionNotify_NowCmpNo = type;
 			m_sendMessage.clientAccountActionNotify(type, characterId, new wrap.String(), 0, 0, 0, new wrap.String(), new wrap.String());
 		}
 
@@ -610,11 +586,7 @@ namespace mainMode
 		// 一覧を取り直したあと: 選択画面を作り直す
 		private void recreateCharacterSelectControl()
 		{
-			if (m_charaView != null)
-			{
-				m_charaView.delLinkCharaView();
-				m_charaView = null;
-			}
+			unlinkCharaView();
 			if (m_charaSelectControl != null)
 			{
 				Object.Destroy(m_charaSelectControl.gameObject);
@@ -730,17 +702,23 @@ namespace mainMode
 			else
 			{
 				m_charaSelectControl.SetConnectIdLabel(null);
-				if (m_charaView != null)
-				{
-					m_charaView.delLinkCharaView();
-					m_charaView = null;
-				}
+				unlinkCharaView();
 				m_charaSelectControl.EnableViewModel(false);
 			}
 			m_charaSelectControl.SetStartButtonLabel(Util.getGameMessage(sel != null ? MSG_START : MSG_CREATE).ToString());
 			CharaSelData csd = m_clm.getCharaSelData();
 			m_charaSelectControl.EnableModeSwitch((csd != null && csd.m_isChallengeMap) || m_iGDS.isChallengeMapMode());
 			updateServerUI();
+		}
+
+		// 選んでいるキャラクターの表示を画面から外す
+		private void unlinkCharaView()
+		{
+			if (m_charaView != null)
+			{
+				m_charaView.delLinkCharaView();
+				m_charaView = null;
+			}
 		}
 
 		// 選んだスロットのモデルを出す (スロットごとに一度作る)
@@ -821,11 +799,7 @@ namespace mainMode
 		/// <summary>モデルを作り直す (オプションで高解像度テクスチャを切り替えたとき)</summary>
 		public void renewAllCharacterModel()
 		{
-			if (m_charaView != null)
-			{
-				m_charaView.delLinkCharaView();
-				m_charaView = null;
-			}
+			unlinkCharaView();
 			cleanUpModelCharaSelect();
 			if (getCharaSelOne(m_selectIndex) != null && m_charaSelectControl != null)
 			{
@@ -883,11 +857,7 @@ namespace mainMode
 				m_charaSelectControl.SetReloadUI();
 			}
 			m_reloadControl = true;
-			if (m_charaView != null)
-			{
-				m_charaView.delLinkCharaView();
-				m_charaView = null;
-			}
+			unlinkCharaView();
 			cleanUpModelCharaSelect();
 			showWait(MSG_LOADING);
 			if (m_ac.isConnected())
@@ -917,7 +887,6 @@ namespace mainMode
 		{
 			closeDialog();
 			m_retryDlInfo = 0;
-			m_errDlInfo = false;
 
 			// 作ったキャラクターで始める
 			if (m_createCharacterId != -1)
@@ -928,7 +897,6 @@ namespace mainMode
 				{
 					CharaSelOne one = getCharaSelOne(index);
 					m_createCharacterName = one.m_name;
-					m_createCharacterClassId = one.m_classId;
 					m_selectIndex = index;
 					gotoModeSelect(false, false);
 					startBySelectCharacter(index);
@@ -1023,10 +991,8 @@ namespace mainMode
 		/// </summary>
 		private void startBySelectCharacterPrev()
 		{
-			int[] data = m_iGDS.m_charaMakeWindow.getCreateData();
 			m_isCharacterCreated = true;
 			m_createCharacterId = m_iGDS.m_charaMakeWindow.resultCharaId;
-			m_createCharacterClassId = data[4];
 			m_lastSelectCharacterId = m_createCharacterId;
 			GameMain.getInstance().setAppFooter(false);
 			startReloadCharaList();
@@ -1157,11 +1123,7 @@ namespace mainMode
 				m_charaSelectControl.SetReloadUI();
 			}
 			m_reloadControl = true;
-			if (m_charaView != null)
-			{
-				m_charaView.delLinkCharaView();
-				m_charaView = null;
-			}
+			unlinkCharaView();
 			cleanUpModelCharaSelect();
 			m_clm.detachAutoConnect();
 			m_ac.cleanup();
@@ -1280,7 +1242,6 @@ namespace mainMode
 				}
 				else
 				{
-					m_errDlInfo = true;
 					m_forceDownloadInfo = true;
 					m_dmim.cencelLoad();
 					setError(Util.getGameMessage(MSG_LOAD_ERROR), false);
@@ -1613,16 +1574,34 @@ namespace mainMode
 
 		private void proceedOfChangeNameConnectMode()
 		{
+			sendWhenConnected(() => m_sendMessage.clientCharacterChangeNameRequest(m_lastSelectCharacterId, m_changeName),
+				CHRSEL_MODE.CHANGE_NAME_WAIT, CHRSEL_MODE.CHANGE_NAME_CONNECT_WAIT, "ModeCharaSel2.CHANGE_NAME", setChangeNameResult);
+		}
+
+		private void proceedOfChangeNameConnectWaitMode()
+		{
+			waitConnection(CHRSEL_MODE.CHANGE_NAME_CONNECT, setChangeNameResult);
+		}
+
+		private void proceedOfChangeNameWaitMode()
+		{
+			waitResult(PROTOCOL_ID.SV_CHARACTER_CHANGE_NAME_RESULT, setChangeNameResult);
+		}
+
+		// つながっていれば要求を送って waitMode へ (送れなければ result(false, null))、でなければつなぎ直して connectWaitMode へ
+		private void sendWhenConnected(System.Func<bool> send, CHRSEL_MODE waitMode, CHRSEL_MODE connectWaitMode, string from,
+				System.Action<bool, wrap.String> result)
+		{
 			if (m_ac.isConnected())
 			{
 				m_resultProtocol = -1;
-				if (!m_sendMessage.clientCharacterChangeNameRequest(m_lastSelectCharacterId, m_changeName))
+				if (!send())
 				{
-					setChangeNameResult(false, null);
+					result(false, null);
 					return;
 				}
 				m_requestTime = wrap.JavaSystem.currentTimeMillisStatic();
-				setMode(CHRSEL_MODE.CHANGE_NAME_WAIT);
+				setMode(waitMode);
 			}
 			else
 			{
@@ -1630,34 +1609,36 @@ namespace mainMode
 				{
 					m_ac.cleanup();
 				}
-				m_clm.startAutoConnect("ModeCharaSel2.CHANGE_NAME");
-				setMode(CHRSEL_MODE.CHANGE_NAME_CONNECT_WAIT);
+				m_clm.startAutoConnect(from);
+				setMode(connectWaitMode);
 			}
 		}
 
-		private void proceedOfChangeNameConnectWaitMode()
+		// つながったら connectMode に戻って送る (つながらなければ result(false, 接続エラー))
+		private void waitConnection(CHRSEL_MODE connectMode, System.Action<bool, wrap.String> result)
 		{
 			if (m_clm.isAutoConnectError())
 			{
 				m_clm.detachAutoConnect();
-				setChangeNameResult(false, Util.getGameMessage(MSG_CONNECT_NG));
+				result(false, Util.getGameMessage(MSG_CONNECT_NG));
 			}
 			else if (m_ac.isConnected())
 			{
-				setMode(CHRSEL_MODE.CHANGE_NAME_CONNECT);
+				setMode(connectMode);
 			}
 		}
 
-		private void proceedOfChangeNameWaitMode()
+		// 結果 (int32 結果, string メッセージ) を待って result に渡す。時間切れ・切断は接続エラー
+		private void waitResult(int protocol, System.Action<bool, wrap.String> result)
 		{
-			if (m_resultProtocol == PROTOCOL_ID.SV_CHARACTER_CHANGE_NAME_RESULT)
+			if (m_resultProtocol == protocol)
 			{
 				m_resultProtocol = -1;
-				setChangeNameResult(m_resultCode == 0, (m_resultMessage.length > 0) ? m_resultMessage : null);
+				result(m_resultCode == 0, (m_resultMessage.length > 0) ? m_resultMessage : null);
 			}
 			else if (wrap.JavaSystem.currentTimeMillisStatic() - m_requestTime > REQUEST_TIMEOUT || m_ac.isError())
 			{
-				setChangeNameResult(false, Util.getGameMessage(MSG_CONNECT_NG));
+				result(false, Util.getGameMessage(MSG_CONNECT_NG));
 			}
 		}
 
@@ -1723,52 +1704,18 @@ namespace mainMode
 
 		private void proceedOfCharacterDeleteConnectMode()
 		{
-			if (m_ac.isConnected())
-			{
-				m_resultProtocol = -1;
-				if (!m_sendMessage.clientCharacterDeleteRequest(m_deleteCharacterId))
-				{
-					setDeleteResult(false, null);
-					return;
-				}
-				m_requestTime = wrap.JavaSystem.currentTimeMillisStatic();
-				setMode(CHRSEL_MODE.DELETE_WAIT);
-			}
-			else
-			{
-				if (m_ac.isError())
-				{
-					m_ac.cleanup();
-				}
-				m_clm.startAutoConnect("ModeCharaSel2.DELETE");
-				setMode(CHRSEL_MODE.DELETE_CONNECT_WAIT);
-			}
+			sendWhenConnected(() => m_sendMessage.clientCharacterDeleteRequest(m_deleteCharacterId),
+				CHRSEL_MODE.DELETE_WAIT, CHRSEL_MODE.DELETE_CONNECT_WAIT, "ModeCharaSel2.DELETE", setDeleteResult);
 		}
 
 		private void proceedOfCharacterDeleteConnectWaitMode()
 		{
-			if (m_clm.isAutoConnectError())
-			{
-				m_clm.detachAutoConnect();
-				setDeleteResult(false, Util.getGameMessage(MSG_CONNECT_NG));
-			}
-			else if (m_ac.isConnected())
-			{
-				setMode(CHRSEL_MODE.DELETE_CONNECT);
-			}
+			waitConnection(CHRSEL_MODE.DELETE_CONNECT, setDeleteResult);
 		}
 
 		private void proceedOfCharacterDeleteWaitMode()
 		{
-			if (m_resultProtocol == PROTOCOL_ID.SV_CHARACTER_DELETE_RESULT)
-			{
-				m_resultProtocol = -1;
-				setDeleteResult(m_resultCode == 0, (m_resultMessage.length > 0) ? m_resultMessage : null);
-			}
-			else if (wrap.JavaSystem.currentTimeMillisStatic() - m_requestTime > REQUEST_TIMEOUT || m_ac.isError())
-			{
-				setDeleteResult(false, Util.getGameMessage(MSG_CONNECT_NG));
-			}
+			waitResult(PROTOCOL_ID.SV_CHARACTER_DELETE_RESULT, setDeleteResult);
 		}
 
 		// 削除の結果を4つめのウィンドウに出す (message が null なら決まった文)
@@ -1966,7 +1913,6 @@ namespace mainMode
 			m_lastSelServerID = info.m_serverId;
 			GameDataSet.m_GameServerName = info.m_serverName;
 			m_selectedServerCondition = info.m_state;
-			m_selectedServerPnumPct = info.m_ppct;
 			m_iGDS.m_worldId = info.m_worldId;
 		}
 
@@ -2313,7 +2259,6 @@ namespace mainMode
 				{
 					// 読めなかった: 次はモデル情報から読み直す
 					belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_RES, "ModeCharaSel2: common resource error " + idList[i].getId());
-					m_errDlInfo = true;
 					m_forceDownloadInfo = true;
 					if (m_mode == CHRSEL_MODE.DLRES_WAIT)
 					{

@@ -18,12 +18,10 @@ namespace miveVan
 		private static string path(string kind, string resourceId)
 		{
 			string dir = Path.Combine(Application.persistentDataPath, "cache", kind);
-			StringBuilder sb = new StringBuilder();
 			using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
 			{
-				foreach (byte b in md5.ComputeHash(Encoding.UTF8.GetBytes(resourceId ?? ""))) sb.Append(b.ToString("x2"));
+				return Path.Combine(dir, util.Util.makeStringFromMD5(md5.ComputeHash(Encoding.UTF8.GetBytes(resourceId ?? ""))));
 			}
-			return Path.Combine(dir, sb.ToString());
 		}
 
 		private static void write(string kind, byte[] data, string hash, string resourceId, long expireTicks)

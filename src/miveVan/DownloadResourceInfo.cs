@@ -180,11 +180,7 @@ namespace miveVan
 		// MD5 の16進文字列 (小文字)
 		public String getHashString()
 		{
-			byte[] h = bytehash;
-			if (h == null) return new String("");
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in h) sb.Append(b.ToString("x2"));
-			return new String(sb.ToString());
+			return new String(util.Util.makeStringFromMD5(bytehash));
 		}
 
 		public DownloadResourceInfoManager manager { get; set; }

@@ -75,7 +75,7 @@ namespace util
 			{
 				if (loginIdList[i] == null
 					|| !saved[i].getId().equals(loginIdList[i].getId())
-					|| hashString(saved[i].getHash()) != hashString(loginIdList[i].getHash()))
+					|| Util.makeStringFromMD5(saved[i].getHash()) != Util.makeStringFromMD5(loginIdList[i].getHash()))
 				{
 					return false;
 				}
@@ -201,32 +201,16 @@ namespace util
 				{
 					continue;
 				}
-				sb.Append(ids.getId()).Append('\t').Append(hashString(ids.getHash())).Append('\t')
+				sb.Append(ids.getId()).Append('\t').Append(Util.makeStringFromMD5(ids.getHash())).Append('\t')
 					.Append(ids.getVersion()).Append('\t').Append(ids.isUrl() ? "1" : "0").Append('\n');
 			}
 			PlayerPrefs.SetString(key, sb.ToString());
 		}
 
-		private static string hashString(byte[] hash)
-		{
-			StringBuilder sb = new StringBuilder();
-			if (hash != null)
-			{
-				foreach (byte b in hash)
-				{
-					sb.Append(b.ToString("x2"));
-				}
-			}
-			return sb.ToString();
-		}
-
 		private static byte[] hashBytes(string hex)
 		{
 			byte[] hash = new byte[hex.Length / 2];
-			for (int i = 0; i < hash.Length; i++)
-			{
-				hash[i] = System.Convert.ToByte(hex.Substring(i * 2, 2), 16);
-			}
+			Util.makeMD5FromString(hash, new wrap.String(hex));
 			return hash;
 		}
 	}

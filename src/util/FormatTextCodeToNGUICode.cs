@@ -44,7 +44,7 @@ namespace util
 					}
 					break;
 				case 'c':
-					if (i + 7 < s.Length + 1 && string.Compare(s, i + 1, "default", 0, 7, true) == 0)
+					if (i + 7 < s.Length && string.Compare(s, i + 1, "default", 0, 7, true) == 0)
 					{
 						if (colorOpen)
 						{
@@ -53,7 +53,7 @@ namespace util
 						}
 						i += 7;
 					}
-					else if (i + 6 < s.Length + 1)
+					else if (i + 6 < s.Length)
 					{
 						if (colorOpen)
 						{

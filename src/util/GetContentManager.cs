@@ -17,10 +17,6 @@ namespace util
 	/// </summary>
 	public class GetContentManager : IGetContentManager
 	{
-		// 要求の種類
-		public const int TYPE_URI = 1;
-
-
 		// 取得したデータの種類
 		public const int MIME_OTHER = 0;
 		public const int MIME_IMAGE = 3;
@@ -72,13 +68,7 @@ namespace util
 			else
 			{
 				yield return null;
-				int slash = path.LastIndexOf('/');
-				int dot = path.LastIndexOf('.');
-				TextAsset asset = Resources.Load<TextAsset>((dot > slash) ? path.Substring(0, dot) : path);
-				if (asset != null)
-				{
-					data = asset.bytes;
-				}
+				data = ResourceManager.loadResourceBytes(path);
 			}
 			if (!m_requests.Remove(key))
 			{

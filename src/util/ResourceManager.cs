@@ -75,7 +75,7 @@ namespace util
 				{
 					continue;
 				}
-				wrap.String hash = hashString(ids.getHash());
+				wrap.String hash = new wrap.String(Util.makeStringFromMD5(ids.getHash()));
 				if (!forceLoad)
 				{
 					req.m_datas[i] = drim.findDownloadResourceInfo(ids.getId(), hash, req.m_owner);
@@ -92,7 +92,7 @@ namespace util
 				}
 				else
 				{
-					req.m_datas[i] = drim.createDownloadResourceInfo(ids.getId(), loadResourceBytes(ids.getId().ToString()), hash, req.m_owner);
+					req.m_datas[i] = drim.createDownloadResourceInfo(ids.getId(), loadResourceBytes(ids.getId().ToString()) ?? new byte[0], hash, req.m_owner);
 				}
 			}
 
@@ -129,14 +129,14 @@ namespace util
 			}
 		}
 
-		// Resources 下のリソースの中身 (拡張子を除いたパスで読む。書かれていないアセットは空)
-		private static byte[] loadResourceBytes(string path)
+		// Resources 下のリソースの中身 (拡張子を除いたパスで読む。無ければ null)
+		internal static byte[] loadResourceBytes(string path)
 		{
 			int slash = path.LastIndexOf('/');
 			int dot = path.LastIndexOf('.');
 			string name = (dot > slash) ? path.Substring(0, dot) : path;
 			TextAsset asset = Resources.Load<TextAsset>(name);
-			return (asset != null) ? asset.bytes : new byte[0];
+			return (asset != null) ? asset.bytes : null;
 		}
 
 		private IEnumerator loadUrl(Request req, int index, wrap.String hash)
@@ -167,20 +167,6 @@ namespace util
 			{
 				req.m_observer.resourcesReady(req.m_requestId, req.m_idList, req.m_datas);
 			}
-		}
-
-		// ハッシュの16進文字列 (ハッシュがなければ空)
-		private static wrap.String hashString(byte[] hash)
-		{
-			StringBuilder sb = new StringBuilder();
-			if (hash != null)
-			{
-				foreach (byte b in hash)
-				{
-					sb.Append(b.ToString("x2"));
-				}
-			}
-			return new wrap.String(sb.ToString());
 		}
 	}
 }

@@ -105,6 +105,20 @@ namespace util
 			return new wrap.String(Uri.EscapeDataString(str.ToString()));
 		}
 
+		// ハッシュのバイト列を16進文字列 (小文字) にする (null なら空)
+		public static string makeStringFromMD5(byte[] hash)
+		{
+			StringBuilder sb = new StringBuilder();
+			if (hash != null)
+			{
+				foreach (byte b in hash)
+				{
+					sb.Append(b.ToString("x2"));
+				}
+			}
+			return sb.ToString();
+		}
+
 		// 16進文字列のハッシュ (MD5 なら32文字) をバイト列 dst に書き込む
 		public static void makeMD5FromString(byte[] dst, wrap.String hexString)
 		{

@@ -205,10 +205,6 @@ namespace ServerStandIn
 		public readonly GameServer Server;
 		public readonly int No;
 		public bool LoggedIn;
-		public string GameUid = "";
-		public int WorldId;
-		public int ChannelId;
-		public int GsId;
 		public int CharacterId;			// my character (set at the log-in to the account's last one)
 
 		// item lists sent to this client: list type -> sync session id and send count
@@ -258,7 +254,7 @@ namespace ServerStandIn
 			{
 				while (readFully(head, 4))
 				{
-					int len = (head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3];
+					int len = new FrameReader(head, 0, 4).I32();
 					if (len < 4)
 					{
 						Server.Trace("#" + No + " bad frame length " + len);
@@ -269,7 +265,7 @@ namespace ServerStandIn
 					{
 						break;
 					}
-					int id = (frame[0] << 24) | (frame[1] << 16) | (frame[2] << 8) | frame[3];
+					int id = new FrameReader(frame, 0, 4).I32();
 					Server.Trace("#" + No + " got " + id + " (" + (len - 4) + " bytes)");
 					Server.Dispatch(this, id, frame, 4, len - 4);
 				}

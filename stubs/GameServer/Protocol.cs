@@ -56,7 +56,6 @@ namespace ServerStandIn
 		public const int CL_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE_ANSWER = 1114148;
 		public const int SV_ITEM_GACHA_BADGE_INFO_NOTIFY = 1114151;
 		public const int CL_ITEM_GACHA_BADGE_INFO_REQUEST = 1114152;
-		public const int SV_GACHA_TUTORIAL_STATUS_NOTIFY = 1118208;
 		public const int CL_GACHA_TUTORIAL_STATUS_RESPONSE = 1118209;
 
 		// skill tree, achievements, profile comment

@@ -77,8 +77,6 @@ namespace ServerStandIn
 	{
 		private readonly MemoryStream m_ms = new MemoryStream();
 
-		public int Length { get { return (int)m_ms.Length; } }
-
 		private FrameWriter Put(long v, int bytes)
 		{
 			for (int i = bytes - 1; i >= 0; i--)
@@ -109,14 +107,6 @@ namespace ServerStandIn
 		public FrameWriter Str(string s) { return PutString(s, 4); }
 		public FrameWriter Str8(string s) { return PutString(s, 1); }
 		public FrameWriter Str16(string s) { return PutString(s, 2); }
-
-		// int16 length + bytes
-		public FrameWriter Bin16(byte[] b)
-		{
-			Put(b.Length, 2);
-			m_ms.Write(b, 0, b.Length);
-			return this;
-		}
 
 		public FrameWriter Bytes(byte[] b)
 		{

@@ -66,6 +66,16 @@ namespace ServerStandIn
 			return Characters.Find(c => c.CharacterId == characterId);
 		}
 
+		// the account's last character, else the first (-1: none)
+		public int LastCharacterId()
+		{
+			if (FindCharacter(Account.LastCharacterId) != null)
+			{
+				return Account.LastCharacterId;
+			}
+			return Characters.Count > 0 ? Characters[0].CharacterId : -1;
+		}
+
 		public Recruit FindRecruit(int recruitId)
 		{
 			return Recruits.Find(r => r.RecruitId == recruitId);

@@ -7,13 +7,10 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class LayoutTests
 	{
-		/// <summary>What the player's `size W H` does, then two frames.</summary>
+		/// <summary>The player's `size W H`, then two frames.</summary>
 		static void Size(int w, int h)
 		{
-			Screen.width = w;
-			Screen.height = h;
-			Screen.orientation = h > w ? ScreenOrientation.Portrait : ScreenOrientation.LandscapeLeft;
-			Input.deviceOrientation = h > w ? DeviceOrientation.Portrait : DeviceOrientation.LandscapeLeft;
+			new Player.Session(System.IO.TextWriter.Null).Run("size " + w + " " + h);
 			EngineScene.Frames(2);
 		}
 

@@ -14,7 +14,6 @@ namespace Game.Tests
 		static readonly string Bin = AppContext.BaseDirectory;
 		public readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		public ServerStandIn.GameServer Server;
-		public string Output;
 		public string Log;
 
 		public PlayerRun(bool withServer)
@@ -42,14 +41,15 @@ namespace Game.Tests
 			foreach (string a in new[] { Path.Combine(Bin, "Player.dll"), "--data", Path.Combine(Dir, "data"),
 				"--resources", Path.Combine(Dir, "Resources"), "--log", log, script })
 				psi.ArgumentList.Add(a);
+			string output;
 			using (Process p = Process.Start(psi))
 			{
-				Output = p.StandardOutput.ReadToEnd();
+				output = p.StandardOutput.ReadToEnd();
 				p.StandardError.ReadToEnd();
 				if (!p.WaitForExit(120000)) p.Kill();
 			}
 			Log = File.Exists(log) ? File.ReadAllText(log) : "";
-			return Output;
+			return output;
 		}
 
 		public void Dispose()

@@ -51,12 +51,7 @@ namespace ServerStandIn
 					w.I32(0);
 				}
 			}
-			int last = a.LastCharacterId;
-			if (world.FindCharacter(last) == null)
-			{
-				last = world.Characters.Count > 0 ? world.Characters[0].CharacterId : -1;
-			}
-			w.I32(last).Str8(a.Hash);
+			w.I32(world.LastCharacterId()).Str8(a.Hash);
 			return w;
 		}
 	}

@@ -299,13 +299,6 @@ namespace ServerStandIn
 			s.World.Account.GachaTutorialState = r.I32();
 		}
 
-		// SV_GACHA_TUTORIAL_STATUS_NOTIFY: int8 state (GachaTutorialStatus.State), from the account.
-		// Nothing here sends it; the zone entry's handler may.
-		public static FrameWriter TutorialStatusBody(World world)
-		{
-			return new FrameWriter().I8(world.Account.GachaTutorialState);
-		}
-
 		// user data: int8 freePlayStatus, String freePlayExpireDate, int canBonusExchange, int silverStarNum,
 		//   int goldStarNum, int grandTotal, int16 n x String gachaItemId (got),
 		//   int16 n x { int8 ticketType, int ticketNum, String expireDate }

@@ -156,19 +156,16 @@ namespace ServerStandIn
 			st.SendCount = 1;
 			s.ItemSync[listType] = st;
 
-			int allCrc = 0;
 			FrameWriter recs = new FrameWriter();
 			recs.I8(OP_CLEAR_LIST);
 			foreach (Item it in items)
 			{
 				int crc;
-				byte[] rec = Record(it, out crc);
-				allCrc = unchecked(allCrc + crc);
-				recs.I8(OP_ALL).Long(it.Id).Bytes(rec);
+				recs.I8(OP_ALL).Long(it.Id).Bytes(Record(it, out crc));
 			}
 			FrameWriter w = new FrameWriter();
 			w.I32(33).I8(listType).I32(reqNo).I32(st.SyncSessionId).I32(st.SendCount).I32(0);
-			w.I24(c.ItemMax).I24(items.Count).I24(0).I24(items.Count + 1).I32(allCrc);
+			w.I24(c.ItemMax).I24(items.Count).I24(0).I24(items.Count + 1).I32(ListCrc(items));
 			w.Bytes(recs.ToArray());
 			return w;
 		}
@@ -199,6 +196,14 @@ namespace ServerStandIn
 				w.I8(OP_ALL).Long(it.Id).Bytes(Record(it, out crc));
 			}
 			List<Item> items = c.Items.FindAll(x => x.ListType == listType);
+			w.I8(OP_CHECK_CRC).I32(8).I32(items.Count).I32(ListCrc(items));
+			w.I8(OP_END);
+			s.Send(Protocol.SV_SYNC_ITEMDATA_OPERATION_NOTIFY, w);
+		}
+
+		// the list's check: the sum of its records' CRCs
+		private static int ListCrc(List<Item> items)
+		{
 			int allCrc = 0;
 			foreach (Item it in items)
 			{
@@ -206,9 +211,7 @@ namespace ServerStandIn
 				Record(it, out crc);
 				allCrc = unchecked(allCrc + crc);
 			}
-			w.I8(OP_CHECK_CRC).I32(8).I32(items.Count).I32(allCrc);
-			w.I8(OP_END);
-			s.Send(Protocol.SV_SYNC_ITEMDATA_OPERATION_NOTIFY, w);
+			return allCrc;
 		}
 
 		// items as SyncItemManager.analyzeSyncItemDataStream reads them: one record a slot (ALL, or NOP for none),

@@ -18,19 +18,6 @@ namespace ServerStandIn
 		// Any account logs in as the world's account; my character is the account's last one (else the first).
 		private static void login(Session s, FrameReader r)
 		{
-			r.Str();
-			s.GameUid = r.Str();
-			r.Str();
-			r.Str();
-			r.I32();
-			for (int i = 0; i < 9; i++)
-			{
-				r.Str();
-			}
-			s.WorldId = r.I32();
-			s.ChannelId = r.I32();
-			s.GsId = r.I32();
-
 			Account a = s.World.Account;
 			if (a.LoginRefusal != null)
 			{
@@ -44,11 +31,7 @@ namespace ServerStandIn
 				return;
 			}
 			s.LoggedIn = true;
-			s.CharacterId = a.LastCharacterId;
-			if (s.Character == null && s.World.Characters.Count > 0)
-			{
-				s.CharacterId = s.World.Characters[0].CharacterId;
-			}
+			s.CharacterId = s.World.LastCharacterId();
 			s.Send(Protocol.SV_LOGIN_REQUEST_RESULT_OK, new FrameWriter().I32(a.TrialLimitLevel).I32(a.TrialLimitExp).I32(a.CourseFlags).I32(0).I32(a.BootParam));
 		}
 

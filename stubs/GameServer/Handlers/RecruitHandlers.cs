@@ -167,19 +167,12 @@ namespace ServerStandIn
 			Character me = s.Character;
 			if (me == null || s.World.FindRecruitOf(me.CharacterId) != null)
 			{
-				skipEdit(r);
 				s.Send(Protocol.SV_PARTY_RECRUIT_START_REQUEST_ANSWER, new FrameWriter().I32(SRR_ERROR).I32(0));
 				return;
 			}
-			Recruit x = new Recruit();
-			x.RecruitId = s.World.NewRecruitId();
-			x.RecruitNumber = x.RecruitId;
-			x.OwnerId = me.CharacterId;
+			Recruit x = newRecruit(s.World, me);
 			readEdit(r, x, s.World);
-			x.State = STATE_REQUESTED;
-			x.Started = DateTime.Now;
 			x.Members.Add(memberOf(me));
-			s.World.Recruits.Add(x);
 			s.Send(Protocol.SV_PARTY_RECRUIT_START_REQUEST_ANSWER, new FrameWriter().I32(SRR_OK).I32(x.RecruitId));
 			notifyMembers(s, x);
 		}
@@ -191,7 +184,6 @@ namespace ServerStandIn
 			Recruit x = ownRecruit(s);
 			if (x == null)
 			{
-				skipEdit(r);
 				s.Send(Protocol.SV_PARTY_RECRUIT_EDIT_REQUEST_ANSWER, new FrameWriter().I32(SRR_ERROR));
 				return;
 			}
@@ -295,21 +287,10 @@ namespace ServerStandIn
 				&& y.Members.Count < MEMBER_MAX && y.Password.Length == 0);
 			if (x == null)
 			{
-				x = new Recruit();
-				x.RecruitId = s.World.NewRecruitId();
-				x.RecruitNumber = x.RecruitId;
+				x = newRecruit(s.World, me);
 				x.RecruitType = type;
 				x.QuestId = questId;
-				ConditionQuest q = s.World.RecruitConditions.Quests.Find(y => y.QuestId == questId);
-				if (q != null)
-				{
-					x.QuestName = q.QuestName;
-					x.ZoneName = q.ZoneName;
-				}
-				x.OwnerId = me.CharacterId;
-				x.State = STATE_REQUESTED;
-				x.Started = DateTime.Now;
-				s.World.Recruits.Add(x);
+				namePlaces(x, s.World);
 			}
 			x.Members.Add(memberOf(me));
 			s.Send(Protocol.SV_PARTY_RECRUIT_AUTO_JOIN_REQUEST_ANSWER, new FrameWriter().I32(JRR_OK).I32(x.RecruitId));
@@ -373,7 +354,12 @@ namespace ServerStandIn
 			x.RecruitName = r.Str();
 			x.Comment = r.Str();
 			x.Password = r.Str();
-			// the names of the places, from the choices
+			namePlaces(x, world);
+		}
+
+		// the names of the recruit's places, from the choices
+		private static void namePlaces(Recruit x, World world)
+		{
 			RecruitConditions c = world.RecruitConditions;
 			ConditionZone z = c.Zones.Find(y => y.ZoneId == x.ZoneId);
 			ConditionQuest q = c.Quests.Find(y => y.QuestId == x.QuestId);
@@ -383,15 +369,17 @@ namespace ServerStandIn
 			x.TowerName = t != null ? t.Name : "";
 		}
 
-		private static void skipEdit(FrameReader r)
+		// a new recruit of the owner's, recruiting
+		private static Recruit newRecruit(World world, Character owner)
 		{
-			for (int i = 0; i < 7; i++)
-			{
-				r.I32();
-			}
-			r.Str();
-			r.Str();
-			r.Str();
+			Recruit x = new Recruit();
+			x.RecruitId = world.NewRecruitId();
+			x.RecruitNumber = x.RecruitId;
+			x.OwnerId = owner.CharacterId;
+			x.State = STATE_REQUESTED;
+			x.Started = DateTime.Now;
+			world.Recruits.Add(x);
+			return x;
 		}
 
 		private static RecruitMember memberOf(Character c)
