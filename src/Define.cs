@@ -11,9 +11,9 @@ public static class Define
 			SUCCEED					= 10400,	// 成功
 			TAKEOVER_FINISH			= 10401,	// 引き継ぎ完了
 			ACCOUNT_CONN_ERROR		= 10402,	// 通信エラー
-			YESNO_NO				= 10403,	// いいえ
+			YESNO_NO				= 689,	// いいえ
 			TAKEOVER_CHK_ASSOCIATE	= 10404,	// 連携の確認
-			YESNO_CANCEL			= 10405,	// キャンセル
+			YESNO_CANCEL			= 44,	// キャンセル
 			YESNO_EXECUTE			= 10406,	// 実行
 			TAKEOVER_LINKING_FAILED	= 10407,	// 連携失敗
 		}

@@ -1037,7 +1037,7 @@ public class DressUpGachaTopControl : DressUpGachaBaseControl {
 
                         dlg.transform.localPosition = new Vector3(0f, -160f, 0f);
 
-                        dr.SetMessage(msg.ToString());
+                        dr.SetMessage(msg);
 
                         WLUITools.SetDimmerColor(dlg);
 

@@ -317,7 +317,7 @@ public class EquipTopControl : MonoBehaviour
 					// 指輪破壊率表示
 					if (equip != null && equip.isRing())
 					{
-						string disp = Util.getGameMessage(920).ToString() + ":";
+						string disp = Util.getGameMessage(920) + ":";
 						disp += "" + equip.nBrokenRate + "%";
 						int brColor = gameDataSet.m_ItemWindow.getBrokenRateColor(equip.nBrokenRate);
 						pfItem.setMessage(disp, brColor);

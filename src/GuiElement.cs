@@ -65,9 +65,7 @@ public class GuiElement
 	{
 		SpriteObject obj = new SpriteObject(name);
 		obj.name = name;
-		obj.setUV(GuiImage.getX(image), GuiImage.getY(image));
-		obj.setWH(GuiImage.getW(image), GuiImage.getH(image));
-		obj.renderer = GuiManager.GetUiImage(GuiImage.getImageFileNo(image)).renderer;
+		GuiManager.setImage(obj, image);
 		return obj;
 	}
 }

@@ -152,12 +152,18 @@ public class GuiManager
 	private SpriteObject sprite(GuiImageIndex.IMAGE_NO no, int x, int y, int pri, int anc, float scale)
 	{
 		SpriteObject s = m_spritePool.alloc(no.ToString());
+		setImage(s, no);
+		s.setScale(scale, scale);
+		return place(s, x, y, s.w * scale, s.h * scale, pri, anc, true, m_parent);
+	}
+
+	// スプライトに画像 (シートの中の位置と大きさ) を付ける
+	public static void setImage(SpriteObject s, GuiImageIndex.IMAGE_NO no)
+	{
 		s.setWH(GuiImage.getW(no), GuiImage.getH(no));
 		wrap.Image sheet = GetUiImage(GuiImage.getImageFileNo(no));
 		s.renderer = sheet == null ? null : sheet.renderer;
 		s.setUV(GuiImage.getX(no), GuiImage.getY(no));
-		s.setScale(scale, scale);
-		return place(s, x, y, s.w * scale, s.h * scale, pri, anc, true, m_parent);
 	}
 
 	public static SpriteObject drawImage(GuiImageIndex.IMAGE_NO no, int x, int y, int pri)

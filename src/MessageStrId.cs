@@ -1,7 +1,7 @@
 // メッセージID (int にして Util.getGameMessage に渡す)
 public enum MessageStrId
 {
-	CMN_BTN_OK										= 10000,
+	CMN_BTN_OK										= 20,
 	CMN_BTN_RESTORE									= 10001,
 	CMN_BTN_UPDATE									= 10002,
 	CMN_MSG_FAILED									= 10003,

@@ -89,15 +89,22 @@ namespace drawLib
 			return (uint)IMAGE_NO.ITEM_ICON_GOLD_COIN_SMALL;
 		}
 
-		// レア度の印のスプライト名 (レア度がなければ空)
-		public static string getRareSpriteName(int rareId)
+		// レアID (1:N ... 11:EX、0はなし) -> 印の番号 (0～10)。レア度がなければ -1
+		public static int getRareImageId(int rareId)
 		{
 			int imageId = rareId - 1;
 			if (imageId < 0 || imageId >= IMAGE_NO.ITEM_RARE_MARK_MAX - IMAGE_NO.ITEM_RARE_MARK_START)
 			{
-				return string.Empty;
+				return -1;
 			}
-			return (IMAGE_NO.ITEM_RARE_MARK_START + imageId).ToString();
+			return imageId;
+		}
+
+		// レア度の印のスプライト名 (レア度がなければ空)
+		public static string getRareSpriteName(int rareId)
+		{
+			int imageId = getRareImageId(rareId);
+			return (imageId < 0) ? string.Empty : (IMAGE_NO.ITEM_RARE_MARK_START + imageId).ToString();
 		}
 
 		// クラスのアイコンのスプライト名 (範囲外なら空)
@@ -119,8 +126,8 @@ namespace drawLib
 			}
 			GuiManager.drawImage(IMAGE_NO.ICON_OTHER_BASE2, x, y, prio);
 			GuiManager.drawImage((IMAGE_NO)getItemIconNo(gds, ids, useDressUp, isThumbnail), x, y, prio + 1);
-			int rare = ids.nRareId - 1;
-			if (rare >= 0 && rare < IMAGE_NO.ITEM_RARE_MARK_MAX - IMAGE_NO.ITEM_RARE_MARK_START)
+			int rare = getRareImageId(ids.nRareId);
+			if (rare >= 0)
 			{
 				GuiManager.drawImage(IMAGE_NO.ITEM_RARE_MARK_START + rare, x, y, prio + 2);
 			}

@@ -776,7 +776,7 @@ namespace mainMode
 					table[i] = info;
 				}
 			}
-			CCharaMakeWindow.makeCharaModel(m_iGDS, model, sex, face, hairType, hairColor, classId, table, hiReso, label);
+			m_iGDS.makeCharaModel(model, sex, face, hairType, hairColor, classId, table, hiReso, label);
 		}
 
 		// スロットごとのモデルを捨てる

@@ -1,8 +1,6 @@
 using System.Globalization;
 using TJL;
 using belmelin;
-using LitJson;
-using UnityEngine;
 
 using String = wrap.String;
 
@@ -40,7 +38,6 @@ namespace misaRex
 			CONNECTED,		// ログイン済み
 		}
 
-		private const string SETTINGS_FILE = "settings";	// Resources/settings.json
 
 		private USE_CONNECT m_useConnect = USE_CONNECT.OFF;
 		private CONNECT_STATE m_state = CONNECT_STATE.NONE;
@@ -154,18 +151,9 @@ namespace misaRex
 
 		private void startConnect(ITJL tjl)
 		{
-			string host;
-			int port;
-			TextAsset settings = Resources.Load<TextAsset>(SETTINGS_FILE);
-			try
+			string host = BootOption.getHost();
+			if (host == null)
 			{
-				JsonData data = JsonMapper.ToObject(settings.text);
-				host = (string)data["host"];
-				port = (int)data["port"];
-			}
-			catch (System.Exception e)
-			{
-				Utilwl3d.log(4, "AutoConnect: cannot read Resources/" + SETTINGS_FILE + ".json: " + e.Message);
 				m_state = CONNECT_STATE.CONNECT_ERROR;
 				return;
 			}
@@ -173,7 +161,7 @@ namespace misaRex
 			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
 			int gsId = m_useAliveGsId ? 0 : gds.m_gsId;
 			String empty = new String(string.Empty);
-			tjl.connectReqTcp(new String(host), empty, empty, port,
+			tjl.connectReqTcp(new String(host), empty, empty, gds.m_connectionTCPPort,
 				empty, gds.getGameUid(), empty, empty,
 				0, empty, empty, empty,
 				empty, new String(CultureInfo.CurrentCulture.Name), empty, new String("" + util.AppInfo.appVersion), empty, empty,

@@ -379,23 +379,13 @@ namespace misaRex
 			{
 				return true;
 			}
-			GameObject uiRoot = GameObject.Find("UI Root");
-			if (uiRoot == null)
-			{
-				belmelin.Utilwl3d.log(4, "[CAdventureNoteWindow]UI Root Not Found!");
-				return false;
-			}
-			Object prefab = Resources.Load(PREFAB_QUEST_WINDOW);
+			GameObject prefab = Resources.Load(PREFAB_QUEST_WINDOW) as GameObject;
 			if (prefab == null)
 			{
 				belmelin.Utilwl3d.log(4, PREFAB_QUEST_WINDOW + " load error!");
 				return false;
 			}
-			m_windowObj = (GameObject)Object.Instantiate(prefab);
-			m_windowObj.transform.parent = uiRoot.transform;
-			m_windowObj.transform.localPosition = Vector3.zero;
-			m_windowObj.transform.localRotation = Quaternion.identity;
-			m_windowObj.transform.localScale = Vector3.one;
+			m_windowObj = WLUITools.OpenPrefab(null, prefab, false);
 			m_windowControl = m_windowObj.GetComponent<QuestWindowControl>();
 			m_windowControl.listener = this;
 			m_windowControl.loadPrefab();

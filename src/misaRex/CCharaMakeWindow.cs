@@ -21,10 +21,6 @@ namespace misaRex
 	{
 		private const string PREFAB = "prefabs/ekoNGUI/CharaMake/CharaMake";
 
-		// GameDataSet.createMyCharacter2 と同じ人型モデル
-		private const int MODEL_ID_MALE = 50000;
-		private const int MODEL_ID_FEMALE = 50001;
-
 		// 選べる顔・髪型・髪の色 (マスターデータはこの断片に無いので、画面に並べる数と色をここに持つ)
 		private const int FACE_NUM = 6;
 		private const int HAIR_TYPE_NUM = 6;
@@ -145,18 +141,6 @@ namespace misaRex
 				return MSG_NAME_TOO_LONG;
 			}
 			return 0;
-		}
-
-		/// <summary>見た目からモデルを作り直す (ModeCharaSel2 のキャラクター表示と共通)</summary>
-		public static void makeCharaModel(GameDataSet gds, EKOPlayerCharacter model, int sex, int face, int hairType, int hairColor, int classId,
-			EKOPlayerCharacter.EquipItemInfo[] equip, bool hiReso, string label)
-		{
-			model.create();
-			gds.createHumanModel(model, (sex == GameDataSet.SEX_TYPE_MALE) ? MODEL_ID_MALE : MODEL_ID_FEMALE, equip, hiReso, new String(label), 1.0f, 1.0f);
-			model.setFace(face);
-			model.setHair(hairType, hairColor);
-			int texId = GameDataSet.getClassTextureNo(classId);
-			model.setBaseTexture(texId, texId);
 		}
 
 		// ------------------------------------------------
@@ -473,7 +457,7 @@ namespace misaRex
 			{
 				return;
 			}
-			makeCharaModel(m_iGDS, m_model, m_sex, m_face, m_hairType, m_hairColor, JOB_CLASS_ID[m_jobIndex], null,
+			m_iGDS.makeCharaModel(m_model, m_sex, m_face, m_hairType, m_hairColor, JOB_CLASS_ID[m_jobIndex], null,
 				GameDataSet.isUseHiResoMode(), "CharaMake");
 			m_control.attachModel(m_model);
 		}

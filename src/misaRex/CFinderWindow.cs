@@ -112,17 +112,12 @@ namespace misaRex
 			case VIEW.RESULT:	path = PREFAB_FINDER_RESULT_WINDOW; break;
 			case VIEW.MESSAGE:	path = PREFAB_FINDER_MESSAGE_BOX; break;
 			}
-			Object prefab = Resources.Load(path);
-			GameObject uiRoot = GameObject.Find("UI Root");
-			if (prefab == null || uiRoot == null)
+			GameObject prefab = Resources.Load(path) as GameObject;
+			if (prefab == null)
 			{
 				return;
 			}
-			m_viewObj = (GameObject)Object.Instantiate(prefab);
-			m_viewObj.transform.parent = uiRoot.transform;
-			m_viewObj.transform.localPosition = Vector3.zero;
-			m_viewObj.transform.localRotation = Quaternion.identity;
-			m_viewObj.transform.localScale = Vector3.one;
+			m_viewObj = WLUITools.OpenPrefab(null, prefab, false);
 			m_view = view;
 			switch (view)
 			{

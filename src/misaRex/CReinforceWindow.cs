@@ -17,12 +17,7 @@ namespace misaRex
 		// レアID (1:N ... 11:EX、0はなし) -> 印の番号 (0～10)。レア度がなければ -1
 		public int getRareImageId(int rareId)
 		{
-			int imageId = rareId - 1;
-			if (imageId < 0 || imageId >= GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_MAX - GuiImageIndex.IMAGE_NO.ITEM_RARE_MARK_START)
-			{
-				return -1;
-			}
-			return imageId;
+			return drawLib.DrawItemUtility.getRareImageId(rareId);
 		}
 	}
 }

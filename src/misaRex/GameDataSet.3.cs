@@ -1496,16 +1496,23 @@ namespace misaRex
 			EKOPlayerCharacter chara = new EKOPlayerCharacter();
 			chara.setAsync(true);
 			chara.setAsyncNoWait(true);
-			chara.create();
 			EKOPlayerCharacter.EquipItemInfo[] equip = EKOPlayerCharacter.createEquipItemInfoTable();
 			makeEquipInfo(equip, mergeDressUpLinkItemDataSet(m_itemList), m_myStatus, false, false, true);
-			int modelId = (m_myStatus.GetSexIndex() == SEX_TYPE_MALE) ? 50000 : 50001;
-			createHumanModel(chara, modelId, equip, isUseHiResoMode(), new String("MyCharacter"), 1.0f, 1.0f);
-			chara.setFace(m_myStatus.GetFace());
-			chara.setHair(m_myStatus.GetHairType(), m_myStatus.GetHairColor());
-			int texId = getClassTextureNo(m_myStatus.GetClassID());
-			chara.setBaseTexture(texId, texId);
+			makeCharaModel(chara, m_myStatus.GetSexIndex(), m_myStatus.GetFace(), m_myStatus.GetHairType(), m_myStatus.GetHairColor(),
+				m_myStatus.GetClassID(), equip, isUseHiResoMode(), "MyCharacter");
 			return chara;
+		}
+
+		/// <summary>見た目 (性別、顔、髪、職業、装備) からモデルを作り直す (自キャラ、キャラクター作成と選択の表示)</summary>
+		public void makeCharaModel(EKOPlayerCharacter model, int sex, int face, int hairType, int hairColor, int classId,
+			EKOPlayerCharacter.EquipItemInfo[] equip, bool hiReso, string label)
+		{
+			model.create();
+			createHumanModel(model, (sex == SEX_TYPE_MALE) ? 50000 : 50001, equip, hiReso, new String(label), 1.0f, 1.0f);
+			model.setFace(face);
+			model.setHair(hairType, hairColor);
+			int texId = getClassTextureNo(classId);
+			model.setBaseTexture(texId, texId);
 		}
 
 		// ------------------------------------------------
