@@ -10,27 +10,28 @@ namespace misaRex
 
 		public static int getDefaultStartTCPPort()
 		{
-			JsonData port = getSetting("port");
+			JsonData port = getSetting(SETTINGS_FILE, "port");
 			return (port != null) ? (int)port : 0;
 		}
 
 		// 読めなければ null
 		public static string getHost()
 		{
-			JsonData host = getSetting("host");
+			JsonData host = getSetting(SETTINGS_FILE, "host");
 			return (host != null) ? (string)host : null;
 		}
 
-		private static JsonData getSetting(string key)
+		// Resources/file.json の key の値 (読めなければ null)
+		public static JsonData getSetting(string file, string key)
 		{
-			TextAsset settings = Resources.Load<TextAsset>(SETTINGS_FILE);
+			TextAsset settings = Resources.Load<TextAsset>(file);
 			try
 			{
 				return JsonMapper.ToObject(settings.text)[key];
 			}
 			catch (System.Exception e)
 			{
-				belmelin.Utilwl3d.log(4, "BootOption: cannot read " + key + " of Resources/" + SETTINGS_FILE + ".json: " + e.Message);
+				belmelin.Utilwl3d.log(4, "BootOption: cannot read " + key + " of Resources/" + file + ".json: " + e.Message);
 				return null;
 			}
 		}

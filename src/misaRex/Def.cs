@@ -40,8 +40,8 @@ namespace misaRex
 		// ログの種類 (Utilwl3d.log のレベル)
 		public static class LOG_TYPE
 		{
-			public const int ERROR			= 4;	// Utilwl3d.LOG_ERROR
-			public const int PROGRAM_ERROR	= 4;	// Utilwl3d.LOG_ERROR
+			public const int ERROR			= belmelin.Utilwl3d.LOG_ERROR;
+			public const int PROGRAM_ERROR	= belmelin.Utilwl3d.LOG_ERROR;
 		}
 
 		// 効果音の優先度 (CSEManager のチャンネル)

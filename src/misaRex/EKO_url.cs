@@ -1,5 +1,4 @@
 using LitJson;
-using UnityEngine;
 
 namespace misaRex
 {
@@ -52,16 +51,8 @@ namespace misaRex
 			{
 				return s_base;
 			}
-			s_base = string.Empty;
-			TextAsset settings = Resources.Load<TextAsset>(SETTINGS_FILE);
-			try
-			{
-				s_base = ((string)JsonMapper.ToObject(settings.text)["web"]).TrimEnd('/');
-			}
-			catch (System.Exception e)
-			{
-				belmelin.Utilwl3d.log(4, "EKO_url: cannot read Resources/" + SETTINGS_FILE + ".json: " + e.Message);
-			}
+			JsonData web = BootOption.getSetting(SETTINGS_FILE, "web");
+			s_base = (web != null) ? ((string)web).TrimEnd('/') : string.Empty;
 			return s_base;
 		}
 	}

@@ -169,7 +169,7 @@ namespace misaRex
 		public SyncItemManager				m_syncItemManager;
 		public ekoParty.PartyRecruitManager	m_partyRecruitManager;
 		public UserActionLog				m_userActionLog;
-		public GuiMessage					m_MessageUI;
+		public GuiMessage					m_MessageUI = new GuiMessage();
 		public FinderInfo					m_finderInfo = new FinderInfo();
 		public ralleBex.ItemGachaBadgeInfo	m_gachaBadgeInfo = new ralleBex.ItemGachaBadgeInfo();
 		public CAutoSkill					m_autoSkill = new CAutoSkill();

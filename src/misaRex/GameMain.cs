@@ -100,7 +100,6 @@ namespace misaRex
 			m_iGDS.m_opening.initialize();
 			m_iGDS.m_ItemWindow = new CItemWindow();
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
-			m_iGDS.m_accountDataTransferWindow = new CAccountDataTransferWindow();
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
 			m_iGDS.m_partyWindow = new CPartyMemberWindow2();

@@ -17,10 +17,5 @@ namespace misaRex
 		{
 			return m_visibleMode;
 		}
-
-		public void setVisibleMode(MODE_VISIBLE mode)
-		{
-			m_visibleMode = mode;
-		}
 	}
 }

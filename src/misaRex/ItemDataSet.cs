@@ -30,12 +30,6 @@ namespace misaRex
 			}
 		}
 
-		// 装備部位名 (ITEM_EQUIP_SLOT_* 順)
-		private static readonly string[] EQUIP_POINT_NAME =
-		{
-			"", "右手", "左手", "頭", "胴", "脚", "背中", "肩", "指輪",
-		};
-
 		// 識別
 		public long		lItemId;					// アイテムID (= 同期データID)
 		public int		nItemSrcId;					// アイテム元ID
@@ -292,11 +286,11 @@ namespace misaRex
 		public String getEquipPointBitName(int equipPointBit)
 		{
 			int point = convEquipPoint(equipPointBit);
-			if (point <= 0 || point >= EQUIP_POINT_NAME.Length)
+			if (point <= 0 || point > 8)
 			{
 				return new String();
 			}
-			return new String(EQUIP_POINT_NAME[point]);
+			return util.Util.getGameMessage(550 + point - 1);	// 装備部位名 (右手 ... 指輪)
 		}
 
 		// ---- ドレスアップリンク ----

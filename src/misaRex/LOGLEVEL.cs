@@ -3,6 +3,6 @@ namespace misaRex
 	// ログのレベル (Utilwl3d.log に渡す)
 	public static class LOGLEVEL
 	{
-		public const int ERROR = 4;		// Utilwl3d.LOG_ERROR
+		public const int ERROR = belmelin.Utilwl3d.LOG_ERROR;
 	}
 }

@@ -241,7 +241,7 @@ namespace misaRex
 			{
 				icon = 0;
 			}
-			return (GuiImageIndex.IMAGE_NO)(210000 + icon);
+			return GuiImageIndex.IMAGE_NO.SKILL_ICON_START + icon;
 		}
 
 		// ---- 使用可否 ----

@@ -9,7 +9,6 @@ namespace misaRex
 	/// </summary>
 	public class SyncItemDataList
 	{
-		private SyncItemManager.ItemListType	m_itemListType;
 		private List<SyncItemDataSet>			m_list = new List<SyncItemDataSet>();		// 確定したリスト
 		private List<SyncItemDataSet>			m_editList;									// 編集中のリスト (編集中以外は null)
 		private int								m_syncSessionId;
@@ -21,10 +20,7 @@ namespace misaRex
 
 		public SyncItemDataList(SyncItemManager.ItemListType itemListType)
 		{
-			m_itemListType = itemListType;
 		}
-
-		public SyncItemManager.ItemListType getItemListType()	{ return m_itemListType; }
 
 		// 中身、編集状態、順番情報をすべて消す
 		public void clearList()
