@@ -11,8 +11,6 @@ public class TextureArrayUnity
 
 	public static TextureArrayUnity getCommon() { return s_common; }
 
-	public void add(Texture tex) { if (tex != null && !m_textures.Contains(tex)) m_textures.Add(tex); }
-
 	public void destroyAll()
 	{
 		foreach (Texture tex in m_textures) Object.Destroy(tex);

@@ -29,11 +29,6 @@ public class TutorialStatusData
 		return m_stateList.TryGetValue(type, out state) ? state : State.NONE;
 	}
 
-	public void setState(Type type, State state)
-	{
-		m_stateList[type] = state;
-	}
-
 	public bool isFinished(Type type)
 	{
 		return getState(type) == State.FINISHED;

@@ -46,12 +46,12 @@ namespace belmelin
 			else Debug.Log(s);
 		}
 
-		// 各モジュールのログ種別 (enum) も受ける。数値をレベルとして扱う
+		// 各モジュールのログ種別 (enum) も受ける。数値をレベルとして扱う (エラーの種別はどれも LOG_ERROR)
 		public static void log(Enum level, object msg)
 		{
 			int lv = Convert.ToInt32(level);
 			string s = "[" + level + "] " + msg;
-			if (lv >= LOG_ERROR || level.ToString().ToUpperInvariant().Contains("ERROR")) Debug.LogError(s);
+			if (lv >= LOG_ERROR) Debug.LogError(s);
 			else Debug.Log(s);
 		}
 
@@ -113,7 +113,7 @@ namespace belmelin
 		}
 
 		// 半角文字 (ASCII と半角カナ) は0.5文字、それ以外は1文字
-		private static bool isHankaku(char c) { return c < 0x80 || (c >= 0xFF61 && c <= 0xFF9F); }
+		internal static bool isHankaku(char c) { return c < 0x80 || (c >= 0xFF61 && c <= 0xFF9F); }
 
 		// 全角換算の文字数 (端数は切り上げ)
 		public static int countZenkaku(string s)

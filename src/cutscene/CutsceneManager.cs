@@ -11,22 +11,6 @@ namespace cutscene
 		private GameObject		m_sequence = null;					// 再生中のシーケンス
 		private CutsceneTimeout	m_timeout = new CutsceneTimeout();	// 再生の終了時刻
 
-		/// <summary>
-		/// シーケンスのプレハブを読み込んで再生する (再生中のものは止める)
-		/// </summary>
-		public bool Play(string path, long playTimeMillis)
-		{
-			Stop();
-			GameObject prefab = Resources.Load(path) as GameObject;
-			if (prefab == null)
-			{
-				return false;
-			}
-			m_sequence = (GameObject)Object.Instantiate(prefab);
-			m_timeout.Start(playTimeMillis);
-			return true;
-		}
-
 		public void Stop()
 		{
 			if (m_sequence != null)

@@ -5,7 +5,7 @@ namespace dradeVik
 {
 	/// <summary>
 	/// 描画オブジェクト(キャラクター・モンスター・NPC)の管理: グループIDとキャラクターIDで引き、
-	/// 選択中(ターゲット)のオブジェクトと表示設定を持つ。描画は無い。
+	/// 選択中(ターゲット)のオブジェクトを答える。描画は無い。
 	/// </summary>
 	public class DrawObjectManager
 	{
@@ -13,39 +13,6 @@ namespace dradeVik
 
 		private int		m_selectGroupId = -1;		// 選択中のグループID (-1:無し)
 		private int		m_selectCharacterId = -1;	// 選択中のキャラクターID
-
-		// 表示設定 (オプション)
-		private int		m_charaCreateMax = 0;		// モデルを作るキャラクターの最大数
-		private bool	m_dispEquipOther = true;	// 他人の装備を表示する
-		private bool	m_showShadow = true;		// 影を出す
-		private bool	m_dispSilhouette = true;	// 隠れたキャラクターのシルエットを出す
-
-		/// <summary>
-		/// オブジェクトを登録する (同じグループ・IDのものは置き換える)
-		/// </summary>
-		public void addObject(DrawObjectManagerObject obj)
-		{
-			deleteObject(obj.m_characterGroupId, obj.m_characterId);
-			m_charaList.Add(obj);
-		}
-
-		/// <summary>
-		/// オブジェクトを消す (選択中なら選択も外す)
-		/// </summary>
-		public void deleteObject(int groupId, int characterId)
-		{
-			m_charaList.RemoveAll(o => o.m_characterGroupId == groupId && o.m_characterId == characterId);
-			if (groupId == m_selectGroupId && characterId == m_selectCharacterId)
-			{
-				setSelect(-1, -1);
-			}
-		}
-
-		public void setSelect(int groupId, int characterId)
-		{
-			m_selectGroupId = groupId;
-			m_selectCharacterId = characterId;
-		}
 
 		/// <summary>
 		/// 選択中のオブジェクト (無ければ null)
@@ -94,22 +61,18 @@ namespace dradeVik
 
 		public void setCharaCreateMax(int max)
 		{
-			m_charaCreateMax = max;
 		}
 
 		public void setDispEquipOther(bool disp)
 		{
-			m_dispEquipOther = disp;
 		}
 
 		public void setShowShadow(bool show)
 		{
-			m_showShadow = show;
 		}
 
 		public void setDispSilhouette(bool disp)
 		{
-			m_dispSilhouette = disp;
 		}
 
 		/// <summary>

@@ -11,11 +11,6 @@ namespace drawLib
 		{
 		}
 
-		public int getBBoxWidth(wrap.String s)
-		{
-			return base.getBBoxWidth(s == null ? null : s.ToString());
-		}
-
 		// 1行の幅が maxWidth を超えないよう改行を入れる (もとの改行はそのまま)
 		public string insertCR(string s, int maxWidth)
 		{

@@ -10,10 +10,7 @@ namespace drawLib
 		// path は Resources 下のパス (拡張子は付いていてもよい)
 		public bool loadImage(wrap.String path)
 		{
-			string p = path.ToString();
-			int dot = p.LastIndexOf('.');
-			if (dot > p.LastIndexOf('/')) p = p.Substring(0, dot);
-			UnityEngine.Texture2D tex = UnityEngine.Resources.Load<UnityEngine.Texture2D>(p);
+			UnityEngine.Texture2D tex = UnityEngine.Resources.Load<UnityEngine.Texture2D>(util.ResourceManager.resourcePath(path.ToString()));
 			m_image = tex == null ? null : new wrap.Image(tex);
 			return m_image != null;
 		}

@@ -27,10 +27,6 @@ namespace drawLib
 		private const int DECIDE_BUTTON_W = 160;
 		private const int DECIDE_BUTTON_H = 56;
 
-		// 試着中のプレビューに着せている装備
-		private EKOPlayerCharacter.EquipItemInfo[] m_dispEquipInfo;
-		private int m_dispEquipInfoCount = 0;
-
 		//======================================================= 一覧と選択
 
 		// 今のリストモードで表示している一覧
@@ -680,27 +676,14 @@ namespace drawLib
 			return true;
 		}
 
-		/// <summary>プレビューに今の自分の装備を着せ直す</summary>
+		/// <summary>プレビューに今の自分の装備を着せ直す (プレビューのモデルは無いので何もしない)</summary>
 		private void renewCharaModelEquip()
 		{
-			EKOPlayerCharacter.EquipItemInfo[] table = EKOPlayerCharacter.createEquipItemInfoTable();
-			m_iGDS.makeEquipInfo(table, m_iGDS.m_itemList, m_iGDS.m_myStatus, false, true, true);
-			int count = 0;
-			foreach (EKOPlayerCharacter.EquipItemInfo info in table)
-			{
-				if (info != null)
-				{
-					count++;
-				}
-			}
-			renewCharaModelEquip(table, count);
 		}
 
-		/// <summary>プレビューにinfoの装備(有効なものcount個)を着せる</summary>
+		/// <summary>プレビューにinfoの装備(有効なものcount個)を着せる (プレビューのモデルは無いので何もしない)</summary>
 		private void renewCharaModelEquip(EKOPlayerCharacter.EquipItemInfo[] info, int count)
 		{
-			m_dispEquipInfo = info;
-			m_dispEquipInfoCount = count;
 		}
 	}
 }

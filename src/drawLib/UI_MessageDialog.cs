@@ -22,8 +22,6 @@ namespace drawLib
 		private const int BUTTON_HEIGHT		= 44;	// ボタンの高さ
 		private const int BUTTON_SPACE		= 8;	// ボタンの間隔
 		private const int BUTTON_MIN_WIDTH	= 160;	// ボタンの最小幅
-		private const int LINE_HEIGHT		= 24;	// フォントが無いときの行の高さ
-		private const int CHAR_WIDTH		= 12;	// フォントが無いときの文字幅
 
 		private bool	m_open = false;
 		private int		m_frameType = 0;			// 枠の種類(Clearの引数)
@@ -287,14 +285,12 @@ namespace drawLib
 
 		private static int textWidth(string s)
 		{
-			FontObject font = GuiManager.defaultFont;
-			return (font != null) ? font.getBBoxWidth(s) : s.Length * CHAR_WIDTH;
+			return GuiManager.defaultFont.getBBoxWidth(s);
 		}
 
 		private static int lineHeight()
 		{
-			FontObject font = GuiManager.defaultFont;
-			return (font != null) ? font.getHeight() + 4 : LINE_HEIGHT;
+			return GuiManager.defaultFont.getHeight() + 4;
 		}
 	}
 }

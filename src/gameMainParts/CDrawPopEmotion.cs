@@ -20,23 +20,6 @@ namespace gameMainParts
 		private List<PopEmotion> m_popList = new List<PopEmotion>();
 
 		/// <summary>
-		/// 感情を表示する (同じ種類・キャラクターの表示中のものは置き換える)
-		/// </summary>
-		public void addEmotion(int type, int characterId, int emotionId, long dispTime)
-		{
-			PopEmotion pop = find(type, characterId);
-			if (pop == null)
-			{
-				pop = new PopEmotion();
-				pop.m_type = type;
-				pop.m_characterId = characterId;
-				m_popList.Add(pop);
-			}
-			pop.m_emotionId = emotionId;
-			pop.m_endTime = wrap.JavaSystem.currentTimeMillisStatic() + dispTime;
-		}
-
-		/// <summary>
 		/// キャラクターに表示中の、指定の種類の感情IDを返す (無ければ 0)
 		/// </summary>
 		public int getEmotionOne(int type, int characterId)

@@ -1,9 +1,7 @@
 /*
  * 今いるステージの情報と、ミニマップ・ワールドマップの状態を持つ。
- * ワールドマップのデータ(ワープ地点の一覧、ワープ費用、今いるワールドエリア)はサーバーの
- * エリアワープメニューのデータから setWorldMapData で受け取る。ワールドマップ(WorldMapControl)と
- * ミニマップのワープ一覧(MiniMapWarpControl)を開き、その操作を受けて、選ばれたワープ先を
- * getWarpRequest で渡す。
+ * ワールドマップのデータ(ワープ地点の一覧、ワープ費用、今いるワールドエリア)は WorldMapControl が読み、
+ * ワールドマップ(WorldMapControl)とミニマップのワープ一覧(MiniMapWarpControl)の操作を受ける。
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,19 +78,6 @@ namespace gameMainParts
 		private WorldMap.WorldMapControl	m_worldMap = null;
 		private MiniMapWarpControl		m_warpList = null;
 		private WorldMapAreaData		m_selectArea = null;	// ワープ一覧で選んでいる地点
-		private WorldMapAreaData		m_warpRequest = null;	// ワープボタンで決まったワープ先
-
-		/// <summary>
-		/// ワールドマップのデータを受け取る
-		/// </summary>
-		public void setWorldMapData(int warpCost, int worldAreaId, List<WorldMapArea> areaList, wrap.Vector areaDataList)
-		{
-			m_warpCost = warpCost;
-			m_worldMapPlayerInfo = new WorldMapPlayerInfo();
-			m_worldMapPlayerInfo.m_worldAreaId = worldAreaId;
-			m_worldMapAreaList = areaList;
-			m_worldMapAreaDataList = areaDataList;
-		}
 
 		public List<WorldMapArea> WorldMapAreaList
 		{
@@ -150,54 +135,6 @@ namespace gameMainParts
 		//--------------------------------------------------------------
 		// ワールドマップ
 		//--------------------------------------------------------------
-
-		/// <summary>
-		/// ワールドマップを開く
-		/// </summary>
-		public void openWorldMap()
-		{
-			if (isWorldMapOpened())
-			{
-				return;
-			}
-			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WORLDMAP) as GameObject);
-			m_worldMap = obj.GetComponent<WorldMap.WorldMapControl>();
-		}
-
-		/// <summary>
-		/// ミニマップのワープ一覧を開く (今いるワールドエリアの地点)
-		/// </summary>
-		public void openWarpList()
-		{
-			if (isWorldMapOpened() || m_worldMapPlayerInfo == null)
-			{
-				return;
-			}
-			misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
-
-			m_warpListElements = new wrap.Vector();
-			int currentIndex = -1;
-			for (int i = 0; i < m_worldMapAreaDataList.size(); i++)
-			{
-				WorldMapAreaData data = (WorldMapAreaData)m_worldMapAreaDataList.elementAt(i);
-				if (data.m_worldAreaId != m_worldMapPlayerInfo.m_worldAreaId)
-				{
-					continue;
-				}
-				m_warpListElements.addElement(data);
-				if (data.m_samePlace)
-				{
-					currentIndex = data.m_index;
-				}
-			}
-			rotateSetting();
-			m_selectArea = null;
-
-			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WARPLIST) as GameObject);
-			m_warpList = obj.GetComponent<MiniMapWarpControl>();
-			m_warpList.SetParam(m_warpCost, (int)gds.m_myStatus.GetMoney(), currentIndex,
-								gds.m_myStatus.GetTrackingMenuAreaWarpId(), m_warpListElements);
-		}
 
 		/// <summary>
 		/// ワールドマップかワープ一覧を開いているか (閉じ終わったワールドマップはここで片付ける)
@@ -297,22 +234,11 @@ namespace gameMainParts
 		}
 
 		/// <summary>
-		/// ワープボタン: ワープ先を決めてマップを閉じる
+		/// ワープボタン: マップを閉じる
 		/// </summary>
 		public void TapWarpButtonInWorldMap(WorldMapAreaData data)
 		{
-			m_warpRequest = data;
 			TapCloseButtonInWorldMap();
-		}
-
-		/// <summary>
-		/// 決まったワープ先を受け取る (無ければ null; 受け取ると消える)
-		/// </summary>
-		public WorldMapAreaData getWarpRequest()
-		{
-			WorldMapAreaData req = m_warpRequest;
-			m_warpRequest = null;
-			return req;
 		}
 	}
 }

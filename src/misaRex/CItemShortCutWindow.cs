@@ -3,7 +3,7 @@ using util;
 namespace misaRex
 {
 	/// <summary>
-	/// アイテムショートカット (GameDataSet.m_itemShortCutWindow): 8個の枠に登録したアイテム (アイテムIDと元ID) と、
+	/// アイテムショートカット (GameDataSet.m_itemShortCutWindow): 8個の枠に登録したアイテム (アイテムID) と、
 	/// ショートカットからのアイテムの使用。使用の判定はアイテム画面の「使う」と同じ
 	/// (使用制限、アカウントバフの上限、対象の種類) で、通れば clientItemCommandNotify (使う) を送る。
 	/// </summary>
@@ -12,7 +12,6 @@ namespace misaRex
 		public const int SLOT_NUM = 8;
 
 		private long[]	m_itemId = new long[SLOT_NUM];		// 枠のアイテムID (0: なし)
-		private int[]	m_itemSrcId = new int[SLOT_NUM];	// 枠のアイテム元ID
 
 		/// <summary>枠 no のアイテムID (空きか範囲外なら 0)</summary>
 		public long UnityItemIdGet(int no)
@@ -32,7 +31,6 @@ namespace misaRex
 				return;
 			}
 			m_itemId[no] = itemId;
-			m_itemSrcId[no] = (itemId == 0L) ? 0 : itemSrcId;
 		}
 
 		/// <summary>ショートカットのアイテムを使う (対象が要るアイテムは選んでいる対象に使う)</summary>

@@ -2,7 +2,7 @@ namespace misaRex
 {
 	/// <summary>
 	/// アイテムウインドウ (簡易モード、ItemWindowControl の画面) の窓口。
-	/// 別のウインドウへ移ったあと戻る先 (戻り作業) を持ち、resetReturnWork で消す。
+	/// 別のウインドウへ移ったあと戻る先 (戻り作業) は持たないので、resetReturnWork は何もしない。
 	/// </summary>
 	public class CItemSimpleWindow
 	{
@@ -29,13 +29,9 @@ namespace misaRex
 			void notFoundItemError();
 		}
 
-		// 戻り作業: 別のウインドウから戻るときに開き直す画面のアイテムID (-1 はなし)
-		private long m_returnItemId = -1;
-
 		// 戻り作業を消す (戻らずに閉じる)
 		public void resetReturnWork()
 		{
-			m_returnItemId = -1;
 		}
 	}
 }

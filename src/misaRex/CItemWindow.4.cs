@@ -145,14 +145,11 @@ namespace misaRex
 		public const int MID_CTG_ITEM_EQUIP_DU				= 517;
 		public const int MID_CTG_ITEM_USE_ERROR_SIZE		= 518;
 		public const int MID_CTG_ITEM_USE_ERROR_BUFF_LINE	= 519;
-		public const int MID_CTG_ITEM_USE_ERROR_LIMIT		= 520;
 		public const int MID_CTG_ITEM_REPAIR_DIALOG			= 600;
 		public const int MID_CTG_ITEM_EXCHANGE				= 700;
-		public const int MID_ITEM_EQUIP_MENU				= 230;
 		public const int MID_ITEM_EQUIP_POINT				= 231;
 		public const int MID_ITEM_EQUIP_ON					= 232;
 		public const int MID_ITEM_EQUIP_OFF					= 233;
-		public const int MID_ITEM_EQUIP_INFO				= 300;
 		public const int MID_CTG_ITEM_DU_COMP_SI			= 3000;
 		public const int MID_CTG_ITEM_DU_SEP_EXEC			= 3001;
 		public const int MID_CTG_DU_COMP_ITEM_SELECT		= 3002;
@@ -184,7 +181,6 @@ namespace misaRex
 		public const int ITEM_DRESS_UP_COMMAND_ID_SEP		= 1;
 
 		// カテゴリ番号: 上位バイトはアイテムのカテゴリ、下位バイトは部位 (0xff は全部)
-		public const int CATEGORY_REPAIR					= 1024;
 		public const int DELIVERYBOX_CATEGORY				= 2048;
 
 		// コマンドの結果待ち

@@ -1,13 +1,11 @@
 namespace misaRex
 {
 	/// <summary>
-	/// パーティ参加要請の状態: 要請を受けているか (m_inviteRequest、受信側が入れる) と、
-	/// 回答メニューを出している最中か。
+	/// パーティ参加要請の状態: 要請を受けているか (m_inviteRequest、受信側が入れる)。
 	/// </summary>
 	public class CPartyManageInfo
 	{
 		public bool		m_inviteRequest = false;		// 参加要請を受けている
-		private bool	m_inviteResultMenu = false;		// 回答メニューを出している
 
 		public bool isInviteRequest()
 		{
@@ -17,7 +15,6 @@ namespace misaRex
 		/// <summary>回答メニューを出す/閉じる。閉じたら要請は済み</summary>
 		public void setInviteResultMenu(bool flag)
 		{
-			m_inviteResultMenu = flag;
 			if (!flag)
 			{
 				m_inviteRequest = false;

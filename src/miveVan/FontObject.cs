@@ -21,7 +21,7 @@ namespace miveVan
 		{
 			if (s == null) return 0;
 			int w = 0;
-			foreach (char c in s) w += (c < 0x80 || (c >= 0xFF61 && c <= 0xFF9F)) ? size / 2 : size;
+			foreach (char c in s) w += belmelin.Utilwl3d.isHankaku(c) ? size / 2 : size;
 			return w;
 		}
 	}

@@ -53,31 +53,9 @@ namespace miveVan
 		}
 	}
 
-	/// <summary>位置を今の場所から (x, y) へ time 秒で動かす。</summary>
-	public class LayoutAnimation_Position : LayoutAnimation
+	/// <summary>位置のアニメーションの種類 (ReleaseAnimation で外す種類として名前だけ使う。作られることは無い)。</summary>
+	public abstract class LayoutAnimation_Position : LayoutAnimation
 	{
-		private readonly float m_time, m_toX, m_toY;
-		private float m_elapsed, m_fromX, m_fromY;
-
-		public LayoutAnimation_Position(float time, float x, float y)
-		{
-			m_time = time;
-			m_toX = x;
-			m_toY = y;
-		}
-
-		internal override bool proceed(float dt)
-		{
-			if (m_elapsed == 0f)
-			{
-				m_fromX = m_target.x;
-				m_fromY = m_target.y;
-			}
-			m_elapsed += dt;
-			float t = m_time > 0f ? Mathf.Clamp01(m_elapsed / m_time) : 1f;
-			m_target.setPosition(Mathf.Lerp(m_fromX, m_toX, t), Mathf.Lerp(m_fromY, m_toY, t));
-			return t < 1f;
-		}
 	}
 
 	/// <summary>

@@ -132,11 +132,16 @@ namespace util
 		// Resources 下のリソースの中身 (拡張子を除いたパスで読む。無ければ null)
 		internal static byte[] loadResourceBytes(string path)
 		{
+			TextAsset asset = Resources.Load<TextAsset>(resourcePath(path));
+			return (asset != null) ? asset.bytes : null;
+		}
+
+		// Resources.Load に渡すパス: 最後の名前に付いた拡張子を除く
+		internal static string resourcePath(string path)
+		{
 			int slash = path.LastIndexOf('/');
 			int dot = path.LastIndexOf('.');
-			string name = (dot > slash) ? path.Substring(0, dot) : path;
-			TextAsset asset = Resources.Load<TextAsset>(name);
-			return (asset != null) ? asset.bytes : null;
+			return (dot > slash) ? path.Substring(0, dot) : path;
 		}
 
 		private IEnumerator loadUrl(Request req, int index, wrap.String hash)

@@ -29,11 +29,6 @@ namespace wrap
 			value = new System.String(chars);
 		}
 
-		public String(char[] chars, int offset, int count)
-		{
-			value = new System.String(chars, offset, count);
-		}
-
 		public int length
 		{
 			get { return value.Length; }

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 
 namespace wrap
@@ -12,18 +11,9 @@ namespace wrap
 		{
 		}
 
-		public Vector(int capacity) : base(capacity)
-		{
-		}
-
 		public int size()
 		{
 			return Count;
-		}
-
-		public bool isEmpty()
-		{
-			return Count == 0;
 		}
 
 		public void addElement(object o)
@@ -36,44 +26,14 @@ namespace wrap
 			return this[index];
 		}
 
-		public void setElementAt(object o, int index)
-		{
-			this[index] = o;
-		}
-
-		public void insertElementAt(object o, int index)
-		{
-			Insert(index, o);
-		}
-
 		public void removeElementAt(int index)
 		{
 			RemoveAt(index);
 		}
 
-		public bool removeElement(object o)
-		{
-			return Remove(o);
-		}
-
 		public void removeAllElements()
 		{
 			Clear();
-		}
-
-		public bool contains(object o)
-		{
-			return Contains(o);
-		}
-
-		public int indexOf(object o)
-		{
-			return IndexOf(o);
-		}
-
-		public object firstElement()
-		{
-			return this[0];
 		}
 
 		public object lastElement()
@@ -112,19 +72,9 @@ namespace wrap
 			return key != null && ContainsKey(key);
 		}
 
-		public int size()
-		{
-			return Count;
-		}
-
 		public void clear()
 		{
 			Clear();
-		}
-
-		public ICollection keys()
-		{
-			return new List<object>(Keys);
 		}
 	}
 

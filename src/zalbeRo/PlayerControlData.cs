@@ -1,10 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace zalbeRo
 {
 	/// <summary>
-	/// 自キャラ操作の設定と状態: スワイプの設定、カメラ、タッチを取り消す部品の登録
+	/// 自キャラ操作の設定と状態: スワイプの設定、カメラ
 	/// </summary>
 	public class PlayerControlData
 	{
@@ -15,7 +14,6 @@ namespace zalbeRo
 		private gameMainParts.CameraController	m_cameraData;
 		private bool	m_useSwipeAdjustForDPI = false;
 		private float	m_swipeConvertSpeed = 1.0f;
-		private List<ITouchCheckMessage> m_touchCheckList = new List<ITouchCheckMessage>();
 
 		public PlayerControlData(gameMainParts.CameraController cameraData)
 		{
@@ -71,29 +69,10 @@ namespace zalbeRo
 		}
 
 		/// <summary>
-		/// タッチを取り消すか問い合わせる部品を登録する
+		/// タッチを取り消すか問い合わせる部品を登録する (問い合わせる側が無いので何もしない)
 		/// </summary>
 		public void addTouchCheckMessage(ITouchCheckMessage message)
 		{
-			if (!m_touchCheckList.Contains(message))
-			{
-				m_touchCheckList.Add(message);
-			}
-		}
-
-		/// <summary>
-		/// 登録した部品のどれかがタッチの取り消しを求めているか
-		/// </summary>
-		public bool isTouchCheck()
-		{
-			foreach (ITouchCheckMessage m in m_touchCheckList)
-			{
-				if (m.touchCheck())
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		/// <summary>
