@@ -25,8 +25,6 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	[SerializeField] float mFactor;
@@ -46,15 +44,13 @@ public abstract class UITweener : MonoBehaviour
 	}
 	public AnimationOrTween.Direction direction { get { return mAmountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
 
-	void Reset() { mStarted = false; }
 	void Start() { Update(); }
 	void Update()
 	{
-		float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
+		float now = Time.unscaledTime;
 		if (!mStarted) { mStarted = true; mStartTime = now + delay; }
 		if (now < mStartTime) return;
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		mFactor += amountPerDelta * delta;
+		mFactor += amountPerDelta * Time.unscaledDeltaTime;
 		if (style == Style.Loop) { if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor); }
 		else if (style == Style.PingPong)
 		{
@@ -216,19 +212,15 @@ public class TweenTransform : UITweener
 	}
 }
 
-/// <summary>Plays the tweens on its target (or its own object) forward or back.</summary>
+/// <summary>Plays the tweens on its own object forward or back.</summary>
 public class UIPlayTween : MonoBehaviour
 {
-	public GameObject tweenTarget;
-	public int tweenGroup;
 	public bool includeChildren;
 	public void Play(bool forward)
 	{
-		GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
+		UITweener[] tweens = includeChildren ? GetComponentsInChildren<UITweener>() : GetComponents<UITweener>();
 		foreach (UITweener tw in tweens)
 		{
-			if (tw.tweenGroup != tweenGroup) continue;
 			if (!tw.gameObject.activeSelf) tw.gameObject.SetActive(true);
 			tw.Play(forward);
 		}

@@ -223,7 +223,6 @@ public static class NGUIText
 /// <summary>A label; text is measured as if each character were half the font size wide (a full-width one, the font size).</summary>
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
 	[SerializeField] string mText = "";
@@ -242,14 +241,11 @@ public class UILabel : UIWidget
 	public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
 	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 	public Vector2 effectDistance { get { return mEffectDistance; } set { mEffectDistance = value; } }
-	public Effect effectStyle { get; set; }
 	public Color gradientTop { get { return mGradientTop; } set { mGradientTop = value; } }
 	public Color gradientBottom { get { return mGradientBottom; } set { mGradientBottom = value; } }
 	public bool applyGradient { get { return mApplyGradient; } set { mApplyGradient = value; } }
 	public int spacingX { get { return mSpacingX; } set { mSpacingX = value; } }
-	public int spacingY { get { return mSpacingY; } set { mSpacingY = value; } }
 	public NGUIText.Alignment alignment { get { return mAlignment; } set { mAlignment = value; } }
-	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
 
 	float CharWidth(char c) { return (c > 0xFF ? mFontSize : mFontSize * 0.5f) + mSpacingX; }
 	float LineWidth(string line) { float w = 0f; foreach (char c in line) w += CharWidth(c); return w; }
@@ -351,20 +347,14 @@ public class UIPanel : UIRect
 			return new Vector3[] { t.TransformPoint(new Vector3(x0, y0)), t.TransformPoint(new Vector3(x0, y1)), t.TransformPoint(new Vector3(x1, y1)), t.TransformPoint(new Vector3(x1, y0)) };
 		}
 	}
-	internal void ClipMoved() { if (onClipMove != null) onClipMove(this); }
 }
 
 /// <summary>The root of the UI: scales its children so that the screen is activeHeight units high.</summary>
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
-	public Scaling scalingStyle = Scaling.Constrained;
-	public int manualWidth = 1280;
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 
-	public int activeHeight { get { return scalingStyle == Scaling.Flexible ? Mathf.Clamp(Screen.height, minimumHeight, maximumHeight) : manualHeight; } }
+	public int activeHeight { get { return manualHeight; } }
 	public float pixelSizeAdjustment { get { return Screen.height <= 0 ? 1f : (float)activeHeight / Screen.height; } }
 	public static float GetPixelSizeAdjustment(GameObject go)
 	{

@@ -115,14 +115,7 @@ namespace UnityEngine
 			s_methods[key] = found;
 			return found;
 		}
-		internal static void Call(Component c, string method)
-		{
-			MethodInfo m = FindMethod(c.GetType(), method, false);
-			if (m == null) return;
-			object result = Invoke(m, c, null);
-			IEnumerator routine = result as IEnumerator;
-			if (routine != null) StartCoroutine((MonoBehaviour)c, routine);
-		}
+		internal static void Call(Component c, string method) { Send(c, method, null, false); }
 		/// <summary>A script's message; as in Unity, an exception it throws is logged and the frame goes on.</summary>
 		static object Invoke(MethodInfo m, object target, object[] args)
 		{
@@ -155,16 +148,11 @@ namespace UnityEngine
 		// ---- coroutines and Invoke ----
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { m_routine = routine, m_owner = owner };
+			Coroutine c = new Coroutine { m_owner = owner };
 			c.m_stack.Push(routine);
 			s_coroutines.Add(c);
 			Step(c);
 			return c;
-		}
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
-		{
-			foreach (Coroutine c in s_coroutines.ToArray())
-				if (c.m_owner == owner && which(c)) { c.m_done = true; s_coroutines.Remove(c); }
 		}
 		static void StepCoroutines(bool endOfFrame)
 		{
@@ -294,13 +282,6 @@ namespace UnityEngine
 		static void AddOfType(GameObject go, Type type, List<Component> list)
 		{
 			foreach (Component c in go.m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) list.Add(c);
-		}
-		internal static Transform TransformOf(Object o)
-		{
-			GameObject go = o as GameObject;
-			if (go != null) return go.transform;
-			Component c = o as Component;
-			return c != null ? c.transform : null;
 		}
 
 		// ---- serialized fields: Instantiate's copy and the placeholders' blanks ----

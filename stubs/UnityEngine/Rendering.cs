@@ -28,7 +28,6 @@ namespace UnityEngine
 		/// <summary>The camera being drawn: outside drawing, as in Unity, none.</summary>
 		public static Camera current { get { return null; } }
 		public static Camera[] allCameras { get { return s_cameras.FindAll(c => c && c.isActiveAndEnabled).ToArray(); } }
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		public float fieldOfView { get; set; } = 60f;
 		public bool orthographic { get; set; }
@@ -96,13 +95,9 @@ namespace UnityEngine
 		public Material(Material source) { shader = source.shader; foreach (var kv in source.m_properties) m_properties[kv.Key] = kv.Value; }
 		public Material() { }
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return Get("_MainTex_ST", Vector2.one); } set { m_properties["_MainTex_ST"] = value; } }
 		T Get<T>(string key, T fallback) { object v; return m_properties.TryGetValue(key, out v) ? (T)v : fallback; }
-		public bool HasProperty(string name) { return m_properties.ContainsKey(name); }
 		public void SetColor(string name, Color c) { m_properties[name] = c; }
 		public Color GetColor(string name) { return Get(name, Color.white); }
 		public void SetFloat(string name, float f) { m_properties[name] = f; }
@@ -110,7 +105,6 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture t) { m_properties[name] = t; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_properties[name + "_Offset"] = offset; }
-		public Vector2 GetTextureOffset(string name) { return Get(name + "_Offset", Vector2.zero); }
 	}
 
 	public class Texture : Object
@@ -119,7 +113,6 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -130,8 +123,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 		void Resize(int w, int h) { width = w; height = h; m_pixels = new Color[w * h]; }
-		public void SetPixel(int x, int y, Color c) { m_pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return m_pixels[y * width + x]; }
 		public void Apply() { }
 		public Color[] GetPixels(int miplevel) { return (Color[])m_pixels.Clone(); }
 		/// <summary>Reads the size from a PNG or JPEG header; the pixels themselves are not decoded.</summary>
@@ -154,7 +145,6 @@ namespace UnityEngine
 		}
 		static int BigEndian(byte[] d, int o) { return (d[o] << 24) | (d[o + 1] << 16) | (d[o + 2] << 8) | d[o + 3]; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 
 	public class RenderTexture : Texture
@@ -163,13 +153,11 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; }
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public int depth { get; set; }
-		public int antiAliasing { get; set; } = 1;
 		public bool useMipMap { get; set; }
 		public bool generateMips { get; set; }
 		public bool isCreated { get; private set; }
 		public bool Create() { isCreated = true; return true; }
 		public void Release() { isCreated = false; }
-		public bool IsCreated() { return isCreated; }
 	}
 
 	public class Mesh : Object
@@ -220,12 +208,9 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public int sortingOrder { get; set; }
-		public MaterialPropertyBlock propertyBlock { get; private set; }
-		public void SetPropertyBlock(MaterialPropertyBlock block) { propertyBlock = block; }
+		public void SetPropertyBlock(MaterialPropertyBlock block) { }
 	}
 
 	/// <summary>Per-renderer material values.</summary>
@@ -253,7 +238,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 	public class MeshCollider : Collider
 	{
@@ -333,17 +317,12 @@ namespace UnityEngine
 	{
 		public string functionName;
 		public float time;
-		public int intParameter;
-		public string stringParameter;
 	}
 
 	public class AnimationClip : Object
 	{
-		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
-		public AnimationEvent[] events { get { return m_events.ToArray(); } }
-		public void AddEvent(AnimationEvent e) { m_events.Add(e); }
+		public void AddEvent(AnimationEvent e) { }
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 30f;
 		public WrapMode wrapMode { get; set; }
 	}
 
@@ -368,8 +347,6 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return m_states.Exists(s => s.enabled); } }
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
-		public void AddClip(AnimationClip c, string name) { m_states.Add(new AnimationState { clip = c, name = name }); }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 		public int GetClipCount() { return m_states.Count; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
@@ -402,27 +379,17 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal int m_hash;
 		public float normalizedTime { get; internal set; }
-		public bool IsName(string name) { return m_hash == Animator.StringToHash(name); }
 	}
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 		public float speed { get; set; } = 1f;
 		public string currentState { get; private set; }
-		public bool playback { get; private set; }
 		public void Play(string stateName) { currentState = stateName; }
-		public void StartPlayback() { playback = true; }
-		public static int StringToHash(string name) { return name.GetHashCode(); }
-		public void SetTrigger(string name) { m_parameters[name] = true; }
-		public void ResetTrigger(string name) { m_parameters.Remove(name); }
-		public void SetBool(string name, bool value) { m_parameters[name] = value; }
-		public bool GetBool(string name) { object v; return m_parameters.TryGetValue(name, out v) && (bool)v; }
-		public void SetInteger(string name, int value) { m_parameters[name] = value; }
-		public void SetFloat(string name, float value) { m_parameters[name] = value; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { m_hash = currentState == null ? 0 : StringToHash(currentState) }; }
+		public void StartPlayback() { }
+		public void SetTrigger(string name) { }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
 	}
 
 	public class AssetBundle : Object
@@ -447,16 +414,12 @@ namespace UnityEngine
 		public float time { get; set; }
 		public void Play() { isPlaying = clip != null; time = 0f; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	/// <summary>Immediate-mode drawing: nothing is drawn.</summary>
 	public static class GL
 	{
 		public static void Vertex(Vector3 v) { }
-		public static void Vertex3(float x, float y, float z) { }
-		public static void TexCoord(Vector3 v) { }
 		public static void TexCoord2(float x, float y) { }
 		public static void Color(Color c) { }
 	}

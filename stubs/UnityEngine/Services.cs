@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get { return STEP; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance()
@@ -51,23 +50,19 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-		public static int sleepTimeout { get; set; }
-		public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	/// <summary>Keys, mouse and touches as the player's commands give them; held for one frame.</summary>
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
 		static readonly HashSet<string> s_buttonsDown = new HashSet<string>();
 		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		static readonly List<Touch> s_touches = new List<Touch>();
@@ -77,7 +72,7 @@ namespace UnityEngine
 		public static Touch[] touches { get { return s_touches.ToArray(); } }
 		public static int touchCount { get { return s_touches.Count; } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
-		public static bool GetKey(KeyCode key) { return s_held.Contains(key) || s_down.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
@@ -86,18 +81,13 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) { return s_buttonsDown.Contains(name); }
 		public static float GetAxis(string name) { float v; return s_axes.TryGetValue(name, out v) ? v : 0f; }
 
-		/// <summary>The player's hooks: a key pressed for one frame, a button, an axis, a touch.</summary>
+		/// <summary>The player's hook: a key pressed for one frame.</summary>
 		public static void PressKey(KeyCode key) { s_down.Add(key); }
-		public static void PressButton(string name) { s_buttonsDown.Add(name); }
-		public static void SetAxis(string name, float value) { s_axes[name] = value; }
-		public static void AddTouch(Touch t) { s_touches.Add(t); }
 		internal static void EndFrame()
 		{
 			s_up.Clear();
 			foreach (KeyCode k in s_down) s_up.Add(k);
 			s_down.Clear();
-			s_buttonsDown.Clear();
-			s_touches.Clear();
 		}
 	}
 
@@ -120,15 +110,11 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
 		public static bool quitRequested { get; private set; }
 		public static void Quit() { quitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public static class PlayerPrefs
@@ -150,20 +136,11 @@ namespace UnityEngine
 				return s_values;
 			}
 		}
-		/// <summary>Drops what was read, so that the next read takes the file of the current data path.</summary>
-		public static void Reload() { s_values = null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 		public static int GetInt(string key, int defaultValue = 0) { string s; int v; return Values.TryGetValue(key, out s) && int.TryParse(s, out v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string s; float v;
-			return Values.TryGetValue(key, out s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-		}
 		public static string GetString(string key, string defaultValue = "") { string s; return Values.TryGetValue(key, out s) ? s : defaultValue; }
 		public static void Save()
 		{
@@ -179,14 +156,11 @@ namespace UnityEngine
 		/// <summary>Where the log goes; the player sends it to standard error.</summary>
 		public static TextWriter output = TextWriter.Null;
 		public static void Log(object message) { output.WriteLine(message); }
-		public static void LogWarning(object message) { output.WriteLine("warning: " + message); }
 		public static void LogError(object message) { output.WriteLine("error: " + message); }
 		public static void LogException(Exception e) { output.WriteLine("exception: " + e); exceptionCount++; }
 		/// <summary>How many exceptions the scripts have thrown (the player reports them).</summary>
 		public static int exceptionCount { get; private set; }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	/// <summary>
@@ -293,11 +267,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	/// <summary>AddComponent adds the required components first, when the object lacks them.</summary>
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
@@ -314,12 +285,11 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
 	{
-		static Scene s_active = new Scene { name = "Main", buildIndex = 0 };
+		static Scene s_active = new Scene { name = "Main" };
 		public static Scene GetActiveScene() { return s_active; }
 	}
 }

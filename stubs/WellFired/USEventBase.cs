@@ -8,8 +8,6 @@ namespace WellFired
 {
 	public abstract class USEventBase : MonoBehaviour
 	{
-		public float FireTime;
-		public float Duration;
 		public GameObject AffectedObject { get; set; }
 		public abstract void FireEvent();
 		public abstract void ProcessEvent(float runningTime);
@@ -18,15 +16,13 @@ namespace WellFired
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class USequencerEventAttribute : Attribute
 	{
-		public string EventPath { get; private set; }
-		public USequencerEventAttribute(string eventPath) { EventPath = eventPath; }
+		public USequencerEventAttribute(string eventPath) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class USequencerFriendlyNameAttribute : Attribute
 	{
-		public string FriendlyName { get; private set; }
-		public USequencerFriendlyNameAttribute(string friendlyName) { FriendlyName = friendlyName; }
+		public USequencerFriendlyNameAttribute(string friendlyName) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
