@@ -150,13 +150,6 @@ public class TweenRotation : UITweener
 	public Vector3 from, to;
 	public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
 	protected override void OnUpdate(float f, bool finished) { value = Quaternion.Euler(from * (1f - f) + to * f); }
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation t = Begin<TweenRotation>(go, duration);
-		t.from = t.value.eulerAngles; t.to = rot.eulerAngles;
-		if (duration <= 0f) { t.Sample(1f, true); t.enabled = false; }
-		return t;
-	}
 }
 
 /// <summary>Tweens a UIRect's alpha (a widget or a panel).</summary>
@@ -187,13 +180,6 @@ public class TweenColor : UITweener
 		set { UIWidget w = this.Existing<UIWidget>(); if (w != null) w.color = value; }
 	}
 	protected override void OnUpdate(float f, bool finished) { value = Color.Lerp(from, to, f); }
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor t = Begin<TweenColor>(go, duration);
-		t.from = t.value; t.to = color;
-		if (duration <= 0f) { t.Sample(1f, true); t.enabled = false; }
-		return t;
-	}
 }
 
 /// <summary>Moves, turns and scales this transform from one transform's to another's.</summary>
@@ -215,11 +201,9 @@ public class TweenTransform : UITweener
 /// <summary>Plays the tweens on its own object forward or back.</summary>
 public class UIPlayTween : MonoBehaviour
 {
-	public bool includeChildren;
 	public void Play(bool forward)
 	{
-		UITweener[] tweens = includeChildren ? GetComponentsInChildren<UITweener>() : GetComponents<UITweener>();
-		foreach (UITweener tw in tweens)
+		foreach (UITweener tw in GetComponents<UITweener>())
 		{
 			if (!tw.gameObject.activeSelf) tw.gameObject.SetActive(true);
 			tw.Play(forward);

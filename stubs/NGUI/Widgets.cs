@@ -98,19 +98,17 @@ public class UIWidget : UIRect
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 	public virtual int width { get { return mWidth; } set { mWidth = Math.Max(value, 2); } }
 	public virtual int height { get { return mHeight; } set { mHeight = Math.Max(value, 2); } }
-	public Vector2 pivotOffset
+	/// <summary>Where the pivot lies in the rectangle: 0..1 from the left, 0..1 from the bottom.</summary>
+	internal static Vector2 PivotOffset(Pivot pivot)
 	{
-		get
-		{
-			int p = (int)mPivot;
-			return new Vector2(p % 3 * 0.5f, 1f - p / 3 * 0.5f);
-		}
+		int p = (int)pivot;
+		return new Vector2(p % 3 * 0.5f, 1f - p / 3 * 0.5f);
 	}
 	public Vector4 drawingDimensions
 	{
 		get
 		{
-			Vector2 o = pivotOffset;
+			Vector2 o = PivotOffset(mPivot);
 			float x0 = -o.x * mWidth, y0 = -o.y * mHeight;
 			return new Vector4(x0, y0, x0 + mWidth, y0 + mHeight);
 		}
@@ -130,7 +128,7 @@ public class UIWidget : UIRect
 	public void SetDimensions(int w, int h) { width = w; height = h; }
 	public void SetRect(float x, float y, float w, float h)
 	{
-		Vector2 o = pivotOffset;
+		Vector2 o = PivotOffset(mPivot);
 		width = Mathf.RoundToInt(w); height = Mathf.RoundToInt(h);
 		transform.localPosition = new Vector3(x + o.x * w, y + o.y * h, transform.localPosition.z);
 	}
@@ -170,7 +168,6 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 	public enum Flip { Nothing, Horizontally, Vertically, Both }
 	[SerializeField] protected Flip mFlip = Flip.Nothing;
 	[SerializeField] protected float mFillAmount = 1f;

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public void Call(string method, params object[] args) { throw NoJava(); }
 		public T CallStatic<T>(string method, params object[] args) { throw NoJava(); }
 		public void CallStatic(string method, params object[] args) { throw NoJava(); }
-		public T Get<T>(string field) { throw NoJava(); }
 		public T GetStatic<T>(string field) { throw NoJava(); }
 		public void Dispose() { }
 	}
@@ -73,7 +72,6 @@ namespace UnityEngine
 		public bool isDone { get { return m_task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public byte[] bytes { get { return m_bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
 		public void Dispose() { }
 	}
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: cameras, renderers, meshes, materials, textures, particles, animation, audio and
-// physics. Data holders only: what is set is kept, Play/Stop/Emit change a state, nothing is drawn.
+// physics. Data holders only: what is set is kept (a setter whose value nothing reads keeps nothing), Play/Stop
+// change a state, nothing is drawn.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -91,8 +91,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; foreach (var kv in source.m_properties) m_properties[kv.Key] = kv.Value; }
 		public Material() { }
 		public Shader shader { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
@@ -100,8 +98,6 @@ namespace UnityEngine
 		T Get<T>(string key, T fallback) { object v; return m_properties.TryGetValue(key, out v) ? (T)v : fallback; }
 		public void SetColor(string name, Color c) { m_properties[name] = c; }
 		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetFloat(string name, float f) { m_properties[name] = f; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 		public void SetTexture(string name, Texture t) { m_properties[name] = t; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_properties[name + "_Offset"] = offset; }
@@ -151,13 +147,11 @@ namespace UnityEngine
 	{
 		public static RenderTexture active { get; set; }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; }
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public int depth { get; set; }
 		public bool useMipMap { get; set; }
 		public bool generateMips { get; set; }
 		public bool isCreated { get; private set; }
 		public bool Create() { isCreated = true; return true; }
-		public void Release() { isCreated = false; }
 	}
 
 	public class Mesh : Object
@@ -169,7 +163,6 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
 		public void SetTriangles(int[] indices, int submesh) { triangles = indices; }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -197,9 +190,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh m_mesh;
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { if (m_mesh == null) m_mesh = sharedMesh ?? new Mesh(); return m_mesh; } set { m_mesh = value; sharedMesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -209,23 +200,18 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		public void SetPropertyBlock(MaterialPropertyBlock block) { }
 	}
 
 	/// <summary>Per-renderer material values.</summary>
 	public class MaterialPropertyBlock
 	{
-		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
-		public void SetColor(string name, Color c) { m_values[name] = c; }
-		public void SetFloat(string name, float f) { m_values[name] = f; }
-		public void SetVector(string name, Vector4 v) { m_values[name] = v; }
-		public void Clear() { m_values.Clear(); }
+		public void SetColor(string name, Color c) { }
+		public void SetVector(string name, Vector4 v) { }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 		public bool updateWhenOffscreen { get; set; }
 	}
 
@@ -252,17 +238,13 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// <summary>Nothing is simulated: no ray meets a collider.</summary>
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
 	}
@@ -280,30 +262,20 @@ namespace UnityEngine
 			public bool enabled { get { return m_system.m_emission; } set { m_system.m_emission = value; } }
 			public MinMaxCurve rate { get { return m_system.m_rate; } set { m_system.m_rate = value; } }
 		}
-		public struct MainModule
-		{
-			internal ParticleSystem m_system;
-			public float duration { get { return m_system.duration; } }
-			public bool loop { get { return m_system.loop; } set { m_system.loop = value; } }
-		}
 		internal bool m_emission = true;
 		internal MinMaxCurve m_rate = new MinMaxCurve(10f);
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }
 		public int particleCount { get; private set; }
-		public float duration { get; set; } = 1f;
-		public bool loop { get; set; }
 		public float startLifetime { get; set; } = 1f;
 		public float startSize { get; set; } = 1f;
 		public float time { get; set; }
 		public EmissionModule emission { get { return new EmissionModule { m_system = this }; } }
-		public MainModule main { get { return new MainModule { m_system = this }; } }
 		public void Play() { isPlaying = true; time = 0f; }
 		public void Play(bool withChildren) { Play(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Stop(bool withChildren) { Stop(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = false; }
 		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { if (m_emission) particleCount += count; }
 		public bool IsAlive() { return isPlaying || particleCount > 0; }
 		public bool IsAlive(bool withChildren)
 		{
@@ -323,7 +295,6 @@ namespace UnityEngine
 	{
 		public void AddEvent(AnimationEvent e) { }
 		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public class AnimationState
@@ -333,21 +304,17 @@ namespace UnityEngine
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
 		public WrapMode wrapMode { get; set; }
 		public bool enabled { get; set; }
-		public float weight { get; set; }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> m_states = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
-		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return m_states.Exists(s => s.enabled); } }
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
-		public int GetClipCount() { return m_states.Count; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
@@ -357,15 +324,7 @@ namespace UnityEngine
 			s.enabled = true; s.time = 0f;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public void Stop() { foreach (AnimationState o in m_states) o.enabled = false; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
 		public void Rewind() { foreach (AnimationState o in m_states) o.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
-		public IEnumerator GetEnumerator() { return m_states.GetEnumerator(); }
 		void Update()
 		{
 			foreach (AnimationState s in m_states)
@@ -398,18 +357,13 @@ namespace UnityEngine
 		public Object[] LoadAllAssets() { return m_assets.ToArray(); }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public int priority { get; set; } = 128;
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 		public void Play() { isPlaying = clip != null; time = 0f; }
