@@ -25,8 +25,6 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	[SerializeField] float mFactor;
@@ -46,15 +44,13 @@ public abstract class UITweener : MonoBehaviour
 	}
 	public AnimationOrTween.Direction direction { get { return mAmountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
 
-	void Reset() { mStarted = false; }
 	void Start() { Update(); }
 	void Update()
 	{
-		float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
+		float now = Time.unscaledTime;
 		if (!mStarted) { mStarted = true; mStartTime = now + delay; }
 		if (now < mStartTime) return;
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		mFactor += amountPerDelta * delta;
+		mFactor += amountPerDelta * Time.unscaledDeltaTime;
 		if (style == Style.Loop) { if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor); }
 		else if (style == Style.PingPong)
 		{
@@ -154,13 +150,6 @@ public class TweenRotation : UITweener
 	public Vector3 from, to;
 	public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
 	protected override void OnUpdate(float f, bool finished) { value = Quaternion.Euler(from * (1f - f) + to * f); }
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation t = Begin<TweenRotation>(go, duration);
-		t.from = t.value.eulerAngles; t.to = rot.eulerAngles;
-		if (duration <= 0f) { t.Sample(1f, true); t.enabled = false; }
-		return t;
-	}
 }
 
 /// <summary>Tweens a UIRect's alpha (a widget or a panel).</summary>
@@ -191,13 +180,6 @@ public class TweenColor : UITweener
 		set { UIWidget w = this.Existing<UIWidget>(); if (w != null) w.color = value; }
 	}
 	protected override void OnUpdate(float f, bool finished) { value = Color.Lerp(from, to, f); }
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor t = Begin<TweenColor>(go, duration);
-		t.from = t.value; t.to = color;
-		if (duration <= 0f) { t.Sample(1f, true); t.enabled = false; }
-		return t;
-	}
 }
 
 /// <summary>Moves, turns and scales this transform from one transform's to another's.</summary>
@@ -216,19 +198,13 @@ public class TweenTransform : UITweener
 	}
 }
 
-/// <summary>Plays the tweens on its target (or its own object) forward or back.</summary>
+/// <summary>Plays the tweens on its own object forward or back.</summary>
 public class UIPlayTween : MonoBehaviour
 {
-	public GameObject tweenTarget;
-	public int tweenGroup;
-	public bool includeChildren;
 	public void Play(bool forward)
 	{
-		GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-		foreach (UITweener tw in tweens)
+		foreach (UITweener tw in GetComponents<UITweener>())
 		{
-			if (tw.tweenGroup != tweenGroup) continue;
 			if (!tw.gameObject.activeSelf) tw.gameObject.SetActive(true);
 			tw.Play(forward);
 		}

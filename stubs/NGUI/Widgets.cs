@@ -98,19 +98,17 @@ public class UIWidget : UIRect
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 	public virtual int width { get { return mWidth; } set { mWidth = Math.Max(value, 2); } }
 	public virtual int height { get { return mHeight; } set { mHeight = Math.Max(value, 2); } }
-	public Vector2 pivotOffset
+	/// <summary>Where the pivot lies in the rectangle: 0..1 from the left, 0..1 from the bottom.</summary>
+	internal static Vector2 PivotOffset(Pivot pivot)
 	{
-		get
-		{
-			int p = (int)mPivot;
-			return new Vector2(p % 3 * 0.5f, 1f - p / 3 * 0.5f);
-		}
+		int p = (int)pivot;
+		return new Vector2(p % 3 * 0.5f, 1f - p / 3 * 0.5f);
 	}
 	public Vector4 drawingDimensions
 	{
 		get
 		{
-			Vector2 o = pivotOffset;
+			Vector2 o = PivotOffset(mPivot);
 			float x0 = -o.x * mWidth, y0 = -o.y * mHeight;
 			return new Vector4(x0, y0, x0 + mWidth, y0 + mHeight);
 		}
@@ -130,7 +128,7 @@ public class UIWidget : UIRect
 	public void SetDimensions(int w, int h) { width = w; height = h; }
 	public void SetRect(float x, float y, float w, float h)
 	{
-		Vector2 o = pivotOffset;
+		Vector2 o = PivotOffset(mPivot);
 		width = Mathf.RoundToInt(w); height = Mathf.RoundToInt(h);
 		transform.localPosition = new Vector3(x + o.x * w, y + o.y * h, transform.localPosition.z);
 	}
@@ -170,7 +168,6 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 	public enum Flip { Nothing, Horizontally, Vertically, Both }
 	[SerializeField] protected Flip mFlip = Flip.Nothing;
 	[SerializeField] protected float mFillAmount = 1f;
@@ -223,7 +220,6 @@ public static class NGUIText
 /// <summary>A label; text is measured as if each character were half the font size wide (a full-width one, the font size).</summary>
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline, Outline8 }
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
 	[SerializeField] string mText = "";
@@ -242,14 +238,11 @@ public class UILabel : UIWidget
 	public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
 	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
 	public Vector2 effectDistance { get { return mEffectDistance; } set { mEffectDistance = value; } }
-	public Effect effectStyle { get; set; }
 	public Color gradientTop { get { return mGradientTop; } set { mGradientTop = value; } }
 	public Color gradientBottom { get { return mGradientBottom; } set { mGradientBottom = value; } }
 	public bool applyGradient { get { return mApplyGradient; } set { mApplyGradient = value; } }
 	public int spacingX { get { return mSpacingX; } set { mSpacingX = value; } }
-	public int spacingY { get { return mSpacingY; } set { mSpacingY = value; } }
 	public NGUIText.Alignment alignment { get { return mAlignment; } set { mAlignment = value; } }
-	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
 
 	float CharWidth(char c) { return (c > 0xFF ? mFontSize : mFontSize * 0.5f) + mSpacingX; }
 	float LineWidth(string line) { float w = 0f; foreach (char c in line) w += CharWidth(c); return w; }
@@ -351,20 +344,14 @@ public class UIPanel : UIRect
 			return new Vector3[] { t.TransformPoint(new Vector3(x0, y0)), t.TransformPoint(new Vector3(x0, y1)), t.TransformPoint(new Vector3(x1, y1)), t.TransformPoint(new Vector3(x1, y0)) };
 		}
 	}
-	internal void ClipMoved() { if (onClipMove != null) onClipMove(this); }
 }
 
 /// <summary>The root of the UI: scales its children so that the screen is activeHeight units high.</summary>
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
-	public Scaling scalingStyle = Scaling.Constrained;
-	public int manualWidth = 1280;
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 
-	public int activeHeight { get { return scalingStyle == Scaling.Flexible ? Mathf.Clamp(Screen.height, minimumHeight, maximumHeight) : manualHeight; } }
+	public int activeHeight { get { return manualHeight; } }
 	public float pixelSizeAdjustment { get { return Screen.height <= 0 ? 1f : (float)activeHeight / Screen.height; } }
 	public static float GetPixelSizeAdjustment(GameObject go)
 	{

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public void Call(string method, params object[] args) { throw NoJava(); }
 		public T CallStatic<T>(string method, params object[] args) { throw NoJava(); }
 		public void CallStatic(string method, params object[] args) { throw NoJava(); }
-		public T Get<T>(string field) { throw NoJava(); }
 		public T GetStatic<T>(string field) { throw NoJava(); }
 		public void Dispose() { }
 	}
@@ -72,17 +71,12 @@ namespace UnityEngine
 		}
 		public bool isDone { get { return m_task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public byte[] bytes { get { return m_bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
 		public void Dispose() { }
 	}
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-		public static string deviceModel { get { return "desktop"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 	}
 

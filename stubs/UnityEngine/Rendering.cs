@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: cameras, renderers, meshes, materials, textures, particles, animation, audio and
-// physics. Data holders only: what is set is kept, Play/Stop/Emit change a state, nothing is drawn.
+// physics. Data holders only: what is set is kept (a setter whose value nothing reads keeps nothing), Play/Stop
+// change a state, nothing is drawn.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,7 +28,6 @@ namespace UnityEngine
 		/// <summary>The camera being drawn: outside drawing, as in Unity, none.</summary>
 		public static Camera current { get { return null; } }
 		public static Camera[] allCameras { get { return s_cameras.FindAll(c => c && c.isActiveAndEnabled).ToArray(); } }
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		public float fieldOfView { get; set; } = 60f;
 		public bool orthographic { get; set; }
@@ -92,25 +91,16 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; foreach (var kv in source.m_properties) m_properties[kv.Key] = kv.Value; }
 		public Material() { }
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return Get("_MainTex_ST", Vector2.one); } set { m_properties["_MainTex_ST"] = value; } }
 		T Get<T>(string key, T fallback) { object v; return m_properties.TryGetValue(key, out v) ? (T)v : fallback; }
-		public bool HasProperty(string name) { return m_properties.ContainsKey(name); }
 		public void SetColor(string name, Color c) { m_properties[name] = c; }
 		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetFloat(string name, float f) { m_properties[name] = f; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 		public void SetTexture(string name, Texture t) { m_properties[name] = t; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_properties[name + "_Offset"] = offset; }
-		public Vector2 GetTextureOffset(string name) { return Get(name + "_Offset", Vector2.zero); }
 	}
 
 	public class Texture : Object
@@ -119,7 +109,6 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 	}
 
 	public class Texture2D : Texture
@@ -130,8 +119,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
 		public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
 		void Resize(int w, int h) { width = w; height = h; m_pixels = new Color[w * h]; }
-		public void SetPixel(int x, int y, Color c) { m_pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) { return m_pixels[y * width + x]; }
 		public void Apply() { }
 		public Color[] GetPixels(int miplevel) { return (Color[])m_pixels.Clone(); }
 		/// <summary>Reads the size from a PNG or JPEG header; the pixels themselves are not decoded.</summary>
@@ -154,22 +141,17 @@ namespace UnityEngine
 		}
 		static int BigEndian(byte[] d, int o) { return (d[o] << 24) | (d[o + 1] << 16) | (d[o + 2] << 8) | d[o + 3]; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active { get; set; }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; this.depth = depth; }
-		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.ARGB32) { }
 		public int depth { get; set; }
-		public int antiAliasing { get; set; } = 1;
 		public bool useMipMap { get; set; }
 		public bool generateMips { get; set; }
 		public bool isCreated { get; private set; }
 		public bool Create() { isCreated = true; return true; }
-		public void Release() { isCreated = false; }
-		public bool IsCreated() { return isCreated; }
 	}
 
 	public class Mesh : Object
@@ -181,7 +163,6 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
 		public void SetTriangles(int[] indices, int submesh) { triangles = indices; }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -209,9 +190,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh m_mesh;
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { if (m_mesh == null) m_mesh = sharedMesh ?? new Mesh(); return m_mesh; } set { m_mesh = value; sharedMesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -220,27 +199,19 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-		public Material[] sharedMaterials { get { return m_materials; } set { m_materials = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public int sortingOrder { get; set; }
-		public MaterialPropertyBlock propertyBlock { get; private set; }
-		public void SetPropertyBlock(MaterialPropertyBlock block) { propertyBlock = block; }
+		public void SetPropertyBlock(MaterialPropertyBlock block) { }
 	}
 
 	/// <summary>Per-renderer material values.</summary>
 	public class MaterialPropertyBlock
 	{
-		readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
-		public void SetColor(string name, Color c) { m_values[name] = c; }
-		public void SetFloat(string name, float f) { m_values[name] = f; }
-		public void SetVector(string name, Vector4 v) { m_values[name] = v; }
-		public void Clear() { m_values.Clear(); }
+		public void SetColor(string name, Color c) { }
+		public void SetVector(string name, Vector4 v) { }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 		public bool updateWhenOffscreen { get; set; }
 	}
 
@@ -253,7 +224,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 	public class MeshCollider : Collider
 	{
@@ -268,17 +238,13 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// <summary>Nothing is simulated: no ray meets a collider.</summary>
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
 	}
@@ -296,30 +262,20 @@ namespace UnityEngine
 			public bool enabled { get { return m_system.m_emission; } set { m_system.m_emission = value; } }
 			public MinMaxCurve rate { get { return m_system.m_rate; } set { m_system.m_rate = value; } }
 		}
-		public struct MainModule
-		{
-			internal ParticleSystem m_system;
-			public float duration { get { return m_system.duration; } }
-			public bool loop { get { return m_system.loop; } set { m_system.loop = value; } }
-		}
 		internal bool m_emission = true;
 		internal MinMaxCurve m_rate = new MinMaxCurve(10f);
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }
 		public int particleCount { get; private set; }
-		public float duration { get; set; } = 1f;
-		public bool loop { get; set; }
 		public float startLifetime { get; set; } = 1f;
 		public float startSize { get; set; } = 1f;
 		public float time { get; set; }
 		public EmissionModule emission { get { return new EmissionModule { m_system = this }; } }
-		public MainModule main { get { return new MainModule { m_system = this }; } }
 		public void Play() { isPlaying = true; time = 0f; }
 		public void Play(bool withChildren) { Play(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Stop(bool withChildren) { Stop(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = false; }
 		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { if (m_emission) particleCount += count; }
 		public bool IsAlive() { return isPlaying || particleCount > 0; }
 		public bool IsAlive(bool withChildren)
 		{
@@ -333,18 +289,12 @@ namespace UnityEngine
 	{
 		public string functionName;
 		public float time;
-		public int intParameter;
-		public string stringParameter;
 	}
 
 	public class AnimationClip : Object
 	{
-		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
-		public AnimationEvent[] events { get { return m_events.ToArray(); } }
-		public void AddEvent(AnimationEvent e) { m_events.Add(e); }
+		public void AddEvent(AnimationEvent e) { }
 		public float length { get; set; } = 1f;
-		public float frameRate { get; set; } = 30f;
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public class AnimationState
@@ -354,23 +304,17 @@ namespace UnityEngine
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public float normalizedTime { get { return length == 0f ? 0f : time / length; } set { time = value * length; } }
 		public WrapMode wrapMode { get; set; }
 		public bool enabled { get; set; }
-		public float weight { get; set; }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> m_states = new List<AnimationState>();
 		public AnimationClip clip { get; set; }
-		public bool playAutomatically { get; set; } = true;
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return m_states.Exists(s => s.enabled); } }
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
-		public void AddClip(AnimationClip c, string name) { m_states.Add(new AnimationState { clip = c, name = name }); }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
-		public int GetClipCount() { return m_states.Count; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
@@ -380,15 +324,7 @@ namespace UnityEngine
 			s.enabled = true; s.time = 0f;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public void Stop() { foreach (AnimationState o in m_states) o.enabled = false; }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
 		public void Rewind() { foreach (AnimationState o in m_states) o.time = 0f; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-		public void Sample() { }
-		public IEnumerator GetEnumerator() { return m_states.GetEnumerator(); }
 		void Update()
 		{
 			foreach (AnimationState s in m_states)
@@ -402,27 +338,17 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal int m_hash;
 		public float normalizedTime { get; internal set; }
-		public bool IsName(string name) { return m_hash == Animator.StringToHash(name); }
 	}
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
 		public float speed { get; set; } = 1f;
 		public string currentState { get; private set; }
-		public bool playback { get; private set; }
 		public void Play(string stateName) { currentState = stateName; }
-		public void StartPlayback() { playback = true; }
-		public static int StringToHash(string name) { return name.GetHashCode(); }
-		public void SetTrigger(string name) { m_parameters[name] = true; }
-		public void ResetTrigger(string name) { m_parameters.Remove(name); }
-		public void SetBool(string name, bool value) { m_parameters[name] = value; }
-		public bool GetBool(string name) { object v; return m_parameters.TryGetValue(name, out v) && (bool)v; }
-		public void SetInteger(string name, int value) { m_parameters[name] = value; }
-		public void SetFloat(string name, float value) { m_parameters[name] = value; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { m_hash = currentState == null ? 0 : StringToHash(currentState) }; }
+		public void StartPlayback() { }
+		public void SetTrigger(string name) { }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
 	}
 
 	public class AssetBundle : Object
@@ -431,32 +357,23 @@ namespace UnityEngine
 		public Object[] LoadAllAssets() { return m_assets.ToArray(); }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public int priority { get; set; } = 128;
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
 		public void Play() { isPlaying = clip != null; time = 0f; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	/// <summary>Immediate-mode drawing: nothing is drawn.</summary>
 	public static class GL
 	{
 		public static void Vertex(Vector3 v) { }
-		public static void Vertex3(float x, float y, float z) { }
-		public static void TexCoord(Vector3 v) { }
 		public static void TexCoord2(float x, float y) { }
 		public static void Color(Color c) { }
 	}
