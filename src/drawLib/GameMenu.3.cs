@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using miveVan;
+using ci = misaRex.ConstParameter.COMMAND_ID;
 
 namespace drawLib
 {
@@ -91,35 +92,46 @@ public partial class GameMenu
 
 	// キー(KeyMapperの番号)
 	private const int KEY_SELECT = 20;
+	// 操作方法の画面(OperationHelpWindowControl)
+	private const string PREFAB_OPERATION_HELP = "prefabs/ekoNGUI/OperationHelp/OperationHelpWindow";
 	// スキル使用のアクションコマンド
 	private const int ACTION_COMMAND_SKILL = 65542;
 
 	//======================================================= メニューの項目
 
-	/// <summary>
-	/// メニューの元データを作る(一度だけ)。最上位の「メニュー」の下に、ショートカットメニューの
-	/// 各機能を並べる。作れればtrue。
-	/// </summary>
+	// メニューの項目: 最上位の「メニュー」の下に、各画面を開くコマンドを並べる
+	private static GameMenu.MenuData command(int id, string name, misaRex.ConstParameter.COMMAND_ID commandId)
+	{
+		return new GameMenu.MenuData(id, name, 0, 0, (int)commandId, CLASS_ALL, -1, 0, string.Empty, -1, string.Empty);
+	}
+
+	/// <summary>メニューの元データを作る(一度だけ)。作れればtrue。</summary>
 	private bool loadBaseMenuData()
 	{
 		if (m_menuBaseData != null)
 		{
 			return true;
 		}
-		System.Collections.Generic.List<GameMenu.MenuData> list = new System.Collections.Generic.List<GameMenu.MenuData>();
-		list.Add(new GameMenu.MenuData(0, "ﾒﾆｭｰ", -1, 1, -1, CLASS_ALL, -1, 0, string.Empty, -1, string.Empty));
-		for (int id = 0; id < SHORTCUT_ID_END; id++)
-		{
-			GuiImageIndex.IMAGE_NO icon = SHORTCUT_MENU_ICON_TBL[id][0];
-			// 開閉アイコンはメニュー項目ではない
-			if (id == SHORTCUT_ID_ICONOPEN || id == SHORTCUT_ID_ICONCLOSE || icon == GuiImageIndex.IMAGE_NO.MENU_ICON_END)
-			{
-				continue;
-			}
-			list.Add(new GameMenu.MenuData(id + 1, string.Empty, 0, 0, id, CLASS_ALL, -1, 0, string.Empty, (int)icon, string.Empty));
-		}
-		m_menuBaseData = list.ToArray();
-		return m_menuBaseData.Length > 0;
+		m_menuBaseData = new GameMenu.MenuData[] {
+			new GameMenu.MenuData(0, "ﾒﾆｭｰ", -1, 1, -1, CLASS_ALL, -1, 0, string.Empty, -1, string.Empty),
+			command(1,	"ｱｲﾃﾑ",			ci.ITEM),
+			command(2,	"装備",			ci.EQUIP),
+			command(3,	"ﾄﾞﾚｽｱｯﾌﾟ",		ci.DRESSUP),
+			command(4,	"ｽﾃｰﾀｽ",		ci.STATUS),
+			command(5,	"ｽｷﾙ",			ci.SKILL),
+			command(6,	"ｽｷﾙﾂﾘｰ",		ci.SKILL_TREE),
+			command(7,	"ｽｷﾙ一覧",		ci.SKILL_LIST),
+			command(8,	"恩恵",			ci.PASSIVE),
+			command(9,	"ｽﾃｰﾀｽ振り分け",	ci.STAT_ALLOCATION),
+			command(10,	"ﾊﾟｰﾃｨ",		ci.PARTY),
+			command(11,	"ﾊﾟｰﾃｨ募集",	ci.PARTY_RECRUIT),
+			command(12,	"ﾌｧｲﾝﾀﾞｰ",		ci.FINDER),
+			command(13,	"冒険の書",		ci.QUEST),
+			command(14,	"達成",			ci.ACHIEVEMENT),
+			command(15,	"防衛戦",		ci.DEFENSIVE_WAR),
+			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
+		};
+		return true;
 	}
 
 	/// <summary>今の階層(m_topMenuRoot)の、今の職業で使える項目を並べ直す</summary>
@@ -156,6 +168,201 @@ public partial class GameMenu
 	{
 		m_menuListBase.parent = m_guiBase;
 		m_menuListBase.setPosition(MENU_BUTTON_X, MENU_BUTTON_Y + GuiImage.getH(GuiImageIndex.IMAGE_NO.PLAYER_STATUS_BAR_RECT));
+	}
+
+	//======================================================= メニュー(メニューキーかソフトキー1で開く)
+
+	// キー(KeyMapperの番号)
+	private const int KEY_DOWN = 0;
+	private const int KEY_UP = 3;
+	private const int KEY_CLEAR = 21;
+	private const int KEY_MENU = 35;
+	private const int KEY_ESCAPE = 37;
+
+	private misaRex.IExclusiveLayer m_menuOpenedLayer;	// メニューから開いた画面(閉じたらメニューに戻るかを見る)
+	private int m_menuOpenedCursor;						// その画面を開いた項目
+
+	/// <summary>メニューを開いている</summary>
+	public bool isMainMenuOpen()
+	{
+		return m_subWindowCase == MENUSUB_CASE_MAIN;
+	}
+
+	/// <summary>メニューを最上位から開く(cursor: 選ぶ項目)</summary>
+	public void openMainMenu(int cursor = 0)
+	{
+		m_subWindowCase = MENUSUB_CASE_MAIN;
+		m_menuStack.removeAllElements();
+		m_topMenuRoot = 0;
+		buildMenu();
+		if (cursor < m_menuData.Length)
+		{
+			m_nowCursorSelectMenu = cursor;
+		}
+		logMenuCursor();
+	}
+
+	/// <summary>メニューを閉じる</summary>
+	public void closeMainMenu()
+	{
+		m_subWindowCase = MENUSUB_CASE_INIT;
+		m_menuStack.removeAllElements();
+		m_topMenuRoot = 0;
+	}
+
+	// 選んでいる項目を記録に出す(メニューは描画の代役が描かないので、これが画面の代わり)
+	private void logMenuCursor()
+	{
+		if (m_nowCursorSelectMenu >= 0 && m_nowCursorSelectMenu < m_menuData.Length)
+		{
+			belmelin.Utilwl3d.log(2, "GameMenu: menu " + (m_nowCursorSelectMenu + 1) + "/" + m_menuData.Length + " " + m_menuData[m_nowCursorSelectMenu].m_name);
+		}
+	}
+
+	/// <summary>
+	/// メニューのキー操作。画面(排他ウィンドウ)もスキルウィンドウも開いていないとき、メニューキーかソフトキー1で開き、
+	/// 上下で選んで決定で実行(下の階層なら降りる)、戻るキーで1段戻るか閉じる。
+	/// </summary>
+	public void keyEventProceed()
+	{
+		if (m_iGDS.isOpen_ExclusiveWindow() || m_skillWindowObj != null)
+		{
+			return;
+		}
+		bool softKey1 = m_iGDS.checkAndSet_SoftKey1(m_keyInput, isMainMenuOpen() ? misaRex.GameDataSet.SOFTKEY_LABEL_CLOSE : misaRex.GameDataSet.SOFTKEY_LABEL_MENU);
+		if (!isMainMenuOpen())
+		{
+			if (softKey1 || m_keyInput.oneCheckKey(KEY_MENU))
+			{
+				openMainMenu();
+			}
+			return;
+		}
+		if (m_menuData.Length > 0 && m_keyInput.repeatCheckKey(KEY_UP))
+		{
+			m_nowCursorSelectMenu = (m_nowCursorSelectMenu + m_menuData.Length - 1) % m_menuData.Length;
+			logMenuCursor();
+		}
+		else if (m_menuData.Length > 0 && m_keyInput.repeatCheckKey(KEY_DOWN))
+		{
+			m_nowCursorSelectMenu = (m_nowCursorSelectMenu + 1) % m_menuData.Length;
+			logMenuCursor();
+		}
+		else if (m_keyInput.oneCheckKey(KEY_SELECT))
+		{
+			selectMenu();
+		}
+		else if (softKey1 || m_keyInput.oneCheckKey(KEY_MENU))
+		{
+			closeMainMenu();
+		}
+		else if (m_keyInput.oneCheckKey(KEY_ESCAPE) || m_keyInput.oneCheckKey(KEY_CLEAR))
+		{
+			GameMenu.MenuPushData back = popMenu();
+			if (back == null)
+			{
+				closeMainMenu();
+				return;
+			}
+			m_topMenuRoot = back.m_menuRoot;
+			buildMenu();
+			m_nowCursorSelectMenu = back.m_cursor;
+			m_dispTopPos = back.m_dispTop;
+			logMenuCursor();
+		}
+	}
+
+	// 選んでいる項目を実行する: 下の階層を持つなら降り、コマンドならその画面を開く
+	private void selectMenu()
+	{
+		if (m_nowCursorSelectMenu < 0 || m_nowCursorSelectMenu >= m_menuData.Length || !m_menuEnable[m_nowCursorSelectMenu])
+		{
+			return;
+		}
+		GameMenu.MenuData data = m_menuData[m_nowCursorSelectMenu];
+		if (data.m_limitLevel >= 0 && m_iGDS.m_myStatus != null && m_iGDS.m_myStatus.GetLevel() < data.m_limitLevel)
+		{
+			return;
+		}
+		if (data.m_type == 1)
+		{
+			pushMenu(new GameMenu.MenuPushData(m_topMenuRoot, m_nowCursorSelectMenu, m_dispTopPos));
+			m_topMenuRoot = data.m_id;
+			buildMenu();
+			logMenuCursor();
+			return;
+		}
+		int cursor = m_nowCursorSelectMenu;
+		if (execCommand((ci)data.m_commandId))
+		{
+			m_menuOpenedLayer = m_iGDS.getCurrentExclusiveLayer();
+			m_menuOpenedCursor = cursor;
+		}
+	}
+
+	// 画面を開く(開けたらtrue)。開けたらメニューは閉じる
+	private bool execCommand(ci command)
+	{
+		misaRex.GameDataSet gds = m_iGDS;
+		bool opened = false;
+		switch (command)
+		{
+		case ci.ITEM:			opened = gds.openItemWindow(0); break;
+		case ci.EQUIP:			opened = gds.openItemWindow(1); break;
+		case ci.DRESSUP:		opened = gds.openItemWindow(8); break;
+		case ci.STATUS:			opened = gds.openPlayerStatusWindow(0); break;
+		case ci.SKILL:
+			closeMainMenu();
+			openSkillWindow();
+			return false;
+		case ci.SKILL_TREE:		opened = openLayer(gds.m_skillTreeWindow, 0); break;
+		case ci.SKILL_LIST:		opened = openLayer(gds.m_skillListWindow, 0); break;
+		case ci.PASSIVE:		opened = openLayer(gds.m_passiveWindow, 0); break;
+		case ci.STAT_ALLOCATION:
+			gds.m_statAllocationWindow.initialize();
+			opened = openLayer(gds.m_statAllocationWindow, 0);
+			break;
+		case ci.PARTY:			opened = openLayer(gds.m_partyWindow, 0); break;
+		case ci.PARTY_RECRUIT:	opened = openLayer(gds.m_partyRecruitWindow, 0); break;
+		case ci.FINDER:			opened = openLayer(gds.m_finderWindow, 0); break;
+		case ci.QUEST:			opened = openLayer(gds.m_adventureNoteWindow, misaRex.CAdventureNoteWindow.OPEN_PARAM_FROM_MENU); break;
+		case ci.ACHIEVEMENT:	opened = openLayer(gds.m_achievementWindow, misaRex.CAchievementWindow.ACHIEVEMENT_MODE_NORMAL); break;
+		case ci.DEFENSIVE_WAR:
+			gds.m_defensiveWarWindow.initialize();
+			opened = openLayer(gds.m_defensiveWarWindow, 0);
+			break;
+		case ci.OPTION:
+			gds.m_optionWindow.cleanup();
+			gds.m_optionWindow.initMenu(true);
+			opened = openLayer(gds.m_optionWindow, 0);
+			break;
+		}
+		if (opened)
+		{
+			closeMainMenu();
+		}
+		return opened;
+	}
+
+	// 画面を排他ウィンドウとして開く(今の画面は閉じる)
+	private bool openLayer(misaRex.IExclusiveLayer layer, int param)
+	{
+		return layer != null && m_iGDS.changeExclusiveLayer(layer, layer.getType(), true, param);
+	}
+
+	// メニューから開いた画面が閉じた: 画面がメニューに戻ると言えば、開いた項目を選んだメニューに戻る
+	private void checkReturnMenu()
+	{
+		if (m_menuOpenedLayer == null || m_menuOpenedLayer.isOpenLayer())
+		{
+			return;
+		}
+		misaRex.IExclusiveLayer closed = m_menuOpenedLayer;
+		m_menuOpenedLayer = null;
+		if (closed.isReturnMenu() && !m_iGDS.isOpen_ExclusiveWindow())
+		{
+			openMainMenu(m_menuOpenedCursor);
+		}
 	}
 
 	//======================================================= 予約スキル
@@ -327,7 +534,15 @@ public partial class GameMenu
 			gds.changeExclusiveLayer(gds.m_partyRecruitRequestWaitWindow, gds.m_partyRecruitRequestWaitWindow.getType(), true);
 			break;
 		case SHORTCUT_ID_OPERATION_NAVI:
-			gds.changeExclusiveLayer(gds.m_operationNaviWindow, gds.m_operationNaviWindow.getType(), true);
+			WLUITools.OpenPrefab(null, (GameObject)Resources.Load(PREFAB_OPERATION_HELP)).SetActive(true);
+			break;
+		case SHORTCUT_ID_FINDER:
+			openLayer(gds.m_finderWindow, 0);
+			break;
+		case SHORTCUT_ID_DEFENSIVE_WAR01:
+		case SHORTCUT_ID_DEFENSIVE_WAR02:
+			gds.m_defensiveWarWindow.initialize();
+			openLayer(gds.m_defensiveWarWindow, 0);
 			break;
 		default:
 			// 鍛錬・自動パーティ・ボス・防衛戦・支援確認・称号・ファインダーは、
@@ -353,16 +568,71 @@ public partial class GameMenu
 			{
 				useSelectSkill();
 			}
-			// 選択・戻る・閉じる・スキルツリーのどれでもスキルウィンドウは閉じる
+			// 選択・戻る・閉じる・スキルツリーのどれでもスキルウィンドウは閉じる。
+			// 行き先は m_nowCursorSelectMenu: -1 メニューへ戻る、-2 閉じるだけ、-3 スキルツリー
 			closeSkillWindow();
 			m_iGDS.shortcutMoveFlag = false;
+			if (m_nowCursorSelectMenu == -3)
+			{
+				openLayer(m_iGDS.m_skillTreeWindow, 0);
+			}
+			else if (m_nowCursorSelectMenu == -1)
+			{
+				openMainMenu();
+			}
 		}
 
+		checkReturnMenu();
+		updateHud();
 		updateCursorAnimInfo(m_shortcutCursorAnimInfo);
 		if (m_guiShortcutButton != null)
 		{
 			updateTrackingQuestInfoCursor();
 			updateSpriteTime();
+		}
+	}
+
+	// HUDの部品を出すか(画面もメニューもスキルウィンドウも開いていないとき)と、ショートカットメニューに並べるアイコン
+	private void updateHud()
+	{
+		bool disp = !m_iGDS.isOpen_ExclusiveWindow() && !isMainMenuOpen() && m_skillWindowObj == null;
+		if (m_shortcutControl != null)
+		{
+			m_shortcutControl.dispFlag = disp;
+		}
+		if (m_actionButtonControl != null)
+		{
+			m_actionButtonControl.dispFlag = disp;
+		}
+		if (m_shortcutMenuControl != null)
+		{
+			m_shortcutMenuControl.dispFlag = disp;
+			for (int id = 0; id < SHORTCUT_ID_END; id++)
+			{
+				m_shortcutMenuControl.updateList(id, isShortcutMenuEnable(id));
+			}
+		}
+	}
+
+	// ショートカットメニューにそのアイコンを出すか: 開く画面があり、その機能が今使えるもの
+	private bool isShortcutMenuEnable(int id)
+	{
+		misaRex.GameDataSet gds = m_iGDS;
+		switch (id)
+		{
+		case SHORTCUT_ID_GACHA:				return gds.isEnableItemGachaDressUp();
+		case SHORTCUT_ID_ADVNOTE:			return gds.m_adventureNoteWindow != null;
+		case SHORTCUT_ID_ACHIEVEMENT:		return gds.m_achievementWindow != null;
+		case SHORTCUT_ID_DELIVERYBOX:		return gds.m_deliveryBoxWindow != null;
+		case SHORTCUT_ID_ITEMSHOP:			return gds.m_itemVendorWindow != null;
+		case SHORTCUT_ID_BOOK:				return gds.m_BookWindow != null;
+		case SHORTCUT_ID_FINDER:			return gds.m_finderWindow != null;
+		case SHORTCUT_ID_PARTY_WANTED:		return gds.isEnablePartyRecruit();
+		case SHORTCUT_ID_DEFENSIVE_WAR01:	return gds.m_defensiveWarTimeLeft01 > 0;
+		case SHORTCUT_ID_DEFENSIVE_WAR02:	return gds.m_defensiveWarTimeLeft02 > 0;
+		case SHORTCUT_ID_SALE_SHOP:			return gds.m_saleShopTimer > 0 && gds.m_payItemVendorWindow != null;
+		case SHORTCUT_ID_OPERATION_NAVI:	return gds.m_myStatus != null && gds.m_myStatus.GetLevel() < OPERATION_NAVI_LIMIT_LEVEL;
+		default:							return false;
 		}
 	}
 

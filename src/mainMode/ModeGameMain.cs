@@ -47,6 +47,7 @@ namespace mainMode
 			{
 				m_iGDS.m_gameMenu = new GameMenu();
 			}
+			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
 		}
@@ -71,6 +72,7 @@ namespace mainMode
 
 		public void keyEventProceed()
 		{
+			m_iGDS.m_gameMenu.keyEventProceed();
 		}
 
 		public void draw()
@@ -84,6 +86,8 @@ namespace mainMode
 
 		public void exit()
 		{
+			m_iGDS.m_gameMenu.closeMainMenu();
+			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
 			m_myModel.destroy();
 			m_myModel = null;
 		}

@@ -18,6 +18,12 @@ namespace misaRex
 		public const int ICON_COLLECTION	= 4;
 		public const int ICON_ETC			= 5;
 
+		// アイコンの絵 (ICON_* の順)
+		private static readonly GuiImageIndex.IMAGE_NO[] ICON_SPRITE = {
+			GuiImageIndex.IMAGE_NO.APPFOOTER_ADV, GuiImageIndex.IMAGE_NO.APPFOOTER_FRIEND, GuiImageIndex.IMAGE_NO.APPFOOTER_SHOP,
+			GuiImageIndex.IMAGE_NO.APPFOOTER_GACHA, GuiImageIndex.IMAGE_NO.APPFOOTER_COLLECTION, GuiImageIndex.IMAGE_NO.APPFOOTER_ETC,
+		};
+
 		private FooterControl m_control;
 		private bool m_visible;
 		private bool m_enable = true;
@@ -31,6 +37,18 @@ namespace misaRex
 				GameObject obj = WLUITools.OpenPrefab(null, (GameObject)Resources.Load(PREFAB_FOOTER));
 				m_control = obj.GetComponent<FooterControl>();
 				m_control.init();
+				// アイコンはグリッドの子 (FooterIcon0～5、番号がアイコンの番号)。絵を付けてタップを受け取る
+				foreach (UIGrid grid in obj.GetComponentsInChildren<UIGrid>(true))
+				{
+					for (int i = 0; i < ICON_SPRITE.Length; i++)
+					{
+						grid.transform.Find("FooterIcon" + i);
+					}
+				}
+				for (int i = 0; i < ICON_SPRITE.Length; i++)
+				{
+					m_control.setItem(i, ICON_SPRITE[i].ToString(), string.Empty, 0);
+				}
 			}
 			if (m_control != null)
 			{

@@ -8,7 +8,10 @@ namespace misaRex
 	/// </summary>
 	public class CMainUI
 	{
+		private const string PREFAB_MAIN_UI = "prefabs/ekoNGUI/MainUI/MainUI";
+
 		public ShortcutManager2	m_shortcutManager2;		// ショートカットバーの登録内容
+		public GameObject		m_mainUIObj;			// HUDのプレハブを置いたもの
 		public CameraDrag		m_cameraDrag;			// カメラ回転のドラッグ
 		public CameraDrag		m_zoomDrag;				// カメラズームのドラッグ
 		public UIWidget			m_itemMenuButton;		// アイテムメニューのボタン (拾ったアイテムが飛んでいく先)
@@ -16,6 +19,51 @@ namespace misaRex
 		public CMainUI()
 		{
 			m_shortcutManager2 = ShortcutManager2.getInstance();
+		}
+
+		/// <summary>
+		/// HUDのプレハブを UI Root の下に置き、部品をメニュー (GameMenu) とここに渡す。
+		/// 部品はプレハブの中の名前で探す (ショートカットバーの枠は ShortcutItem0～7)。
+		/// </summary>
+		public void create(drawLib.GameMenu menu)
+		{
+			if (m_mainUIObj != null)
+			{
+				return;
+			}
+			m_mainUIObj = WLUITools.OpenPrefab(null, (GameObject)Resources.Load(PREFAB_MAIN_UI));
+			Transform hud = m_mainUIObj.transform;
+			menu.m_shortcutControl = hud.Find("Shortcut").GetComponent<ShortcutControl>();
+			for (int i = 0; i < ShortcutManager2.SLOT_NUM; i++)
+			{
+				menu.m_shortcutControl.transform.Find("ShortcutItem" + i).GetComponent<ShortcutItem>();
+			}
+			menu.m_shortcutMenuControl = hud.Find("ShortcutMenu").GetComponent<ShortcutMenuControl>();
+			menu.m_actionButtonControl = hud.Find("ActionButton").GetComponent<ActionButtonControl>();
+			menu.m_autoRunControl = hud.Find("AutoRun").GetComponent<AutoRunControl>();
+			hud.Find("AutoRun/m_iconObj").GetComponent<AutoRunIcon>();
+			hud.Find("CameraSwitch").GetComponent<CameraSwitch>();
+			m_cameraDrag = hud.Find("CameraDrag/Drag").GetComponent<CameraDrag>();
+			m_zoomDrag = hud.Find("ZoomDrag/Drag").GetComponent<CameraDrag>();
+			m_itemMenuButton = hud.Find("ItemButton/Icon").GetComponent<UISprite>();
+			hud.Find("ItemButton").GetComponent<ActionButtonSub>();
+		}
+
+		/// <summary>HUDを片付ける (ゲーム画面を出るとき)</summary>
+		public void destroy(drawLib.GameMenu menu)
+		{
+			if (m_mainUIObj != null)
+			{
+				Object.Destroy(m_mainUIObj);
+			}
+			m_mainUIObj = null;
+			m_cameraDrag = null;
+			m_zoomDrag = null;
+			m_itemMenuButton = null;
+			menu.m_shortcutControl = null;
+			menu.m_shortcutMenuControl = null;
+			menu.m_actionButtonControl = null;
+			menu.m_autoRunControl = null;
 		}
 
 		/// <summary>画面が回った: 配置が変わるので、ドラッグ中のカメラ操作を終えて元の位置に戻す</summary>

@@ -2,7 +2,7 @@ namespace misaRex
 {
 	/// <summary>
 	/// ショートカットバーの登録内容: パレット (4個) ごとに 8 個の枠があり、
-	/// 枠にはアイテム (元ID) かスキル (スキルID) を登録する。表示中のパレットを持ち、
+	/// 枠にはアイテム (固有ID) かスキル (スキルID) を登録する。表示中のパレットを持ち、
 	/// 登録内容はキャラクターごとに PlayerPrefs へ保存する。
 	/// </summary>
 	public class ShortcutManager2
@@ -25,7 +25,7 @@ namespace misaRex
 		public class ShortcutData
 		{
 			public int							m_type;			// TYPE_*
-			public int							m_id;			// アイテム元ID または スキルID
+			public int							m_id;			// アイテム固有ID または スキルID
 			public GuiImageIndex.IMAGE_NO		m_icon = GuiImageIndex.IMAGE_NO.NOSUBSTANCE_START;
 			public bool							m_enable;
 			public bool							m_infoDispFlag;
@@ -144,15 +144,22 @@ namespace misaRex
 		}
 
 		// ---- 検索 ----
-		// 登録されている位置 {パレット, 枠}。なければ null
-		private int[] find(int type, int id)
+		// 登録されている位置 {パレット, 枠}。なければ null (itemSrcId: アイテムなら元IDでも探す)
+		private int[] find(int type, int id, int itemSrcId = -1)
 		{
 			load();
+			GameDataSet g = gds();
 			for (int p = 0; p < PALLET_NUM; p++)
 			{
 				for (int n = 0; n < SLOT_NUM; n++)
 				{
-					if (m_data[p, n].m_type == type && m_data[p, n].m_id == id)
+					ShortcutData d = m_data[p, n];
+					if (d.m_type != type)
+					{
+						continue;
+					}
+					ItemDataSet item = (itemSrcId < 0 || g == null) ? null : g.findItemDataSet(d.m_id);
+					if (d.m_id == id || (item != null && item.nItemSrcId == itemSrcId))
 					{
 						return new int[] { p, n };
 					}
@@ -161,7 +168,8 @@ namespace misaRex
 			return null;
 		}
 
-		public int[] getShortcutItem(int itemSrcId)		{ return find(TYPE_ITEM, itemSrcId); }
+		// そのアイテム (元ID、または特別な枠の番号) が登録されている位置
+		public int[] getShortcutItem(int itemSrcId)		{ return find(TYPE_ITEM, itemSrcId, itemSrcId); }
 		public int[] getShortcutSkill(int skillId)		{ return find(TYPE_SKILL, skillId); }
 
 		// ---- 登録 ----
@@ -171,11 +179,11 @@ namespace misaRex
 			{
 				return;
 			}
-			removeSame(TYPE_ITEM, itemDataSet.nItemSrcId);
+			removeSame(TYPE_ITEM, (int)itemDataSet.getItemId());
 			ShortcutData d = m_data[palletNo, no];
 			d.reset();
 			d.m_type = TYPE_ITEM;
-			d.m_id = itemDataSet.nItemSrcId;
+			d.m_id = (int)itemDataSet.getItemId();
 			GameDataSet g = gds();
 			GameOptionDataSet gop = (GameOptionDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEOPTIONDATASET);
 			d.m_icon = (GuiImageIndex.IMAGE_NO)drawLib.DrawItemUtility.getItemIconNo(g, itemDataSet, false, gop != null && gop.isThumbnail());

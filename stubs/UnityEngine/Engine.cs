@@ -413,8 +413,14 @@ namespace UnityEngine
 			GameObject go = c.gameObject;
 			if (go.m_autoDepth >= PLACEHOLDER_MAX_DEPTH) return;
 			bool standIn = c.GetType().Assembly == typeof(Engine).Assembly;
+			// A numbered part of a prefab ("ShortcutItem3") knows its number: its serialized int id or index field holds it.
+			int digits = 0;
+			while (digits < go.name.Length && char.IsDigit(go.name[go.name.Length - 1 - digits])) digits++;
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
+				if (digits > 0 && digits < go.name.Length && f.FieldType == typeof(int)
+					&& (f.Name == "m_id" || f.Name == "m_index" || f.Name.EndsWith("Index", StringComparison.Ordinal)))
+					f.SetValue(c, int.Parse(go.name.Substring(go.name.Length - digits)));
 				// The stand-in's own parts get only the parts they name as serialized (a slider its bar widgets).
 				if (standIn && !(f.IsDefined(typeof(SerializeField), true) && typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 				Type ft = f.FieldType;

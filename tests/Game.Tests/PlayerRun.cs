@@ -20,8 +20,13 @@ namespace Game.Tests
 		{
 			string resources = Path.Combine(Dir, "Resources");
 			Directory.CreateDirectory(resources);
-			foreach (string f in Directory.GetFiles(Path.Combine(Bin, "Resources")))
-				File.Copy(f, Path.Combine(resources, Path.GetFileName(f)));
+			string shipped = Path.Combine(Bin, "Resources");
+			foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(resources, Path.GetRelativePath(shipped, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(f, to);
+			}
 			if (!withServer) return;
 			Server = new ServerStandIn.GameServer { Log = null };
 			Server.Start(0, Path.Combine(Bin, "world.json"));
