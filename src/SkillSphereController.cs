@@ -384,6 +384,16 @@ public class SkillSphereController : MonoBehaviour {
 		
 	}
 	
+	//スフィアの位置 (Start で登録していない位置は m_transPosRoot の子 "層-番号" を探す)
+	Transform SpherePos(Vector2 v) {
+		Transform t;
+		if (!m_spherePosList.TryGetValue(v, out t)) {
+			t = m_transPosRoot.Find((v.x == 0 && v.y == 0) ? "Center" : (int)v.x + "-" + (int)v.y);
+			m_spherePosList.Add(v, t);
+		}
+		return t;
+	}
+
 	bool SetSphereParam() {
 		return SetSphereParam(true);
 	}
@@ -431,7 +441,7 @@ public class SkillSphereController : MonoBehaviour {
 					GameObject starItem;
 					if (start){
 						//アイコンを生成
-						starItem = NGUITools.AddChild(m_spherePosList[spherePos].gameObject, (GameObject)Resources.Load("prefabs/ekoNGUI/SkillSphere/SkillItem"));
+						starItem = NGUITools.AddChild(SpherePos(spherePos).gameObject, (GameObject)Resources.Load("prefabs/ekoNGUI/SkillSphere/SkillItem"));
 						UIDragScrollView scrollview = starItem.GetComponent<UIDragScrollView>();
 						scrollview.scrollView = m_view;
 						UIButton button = starItem.GetComponent<UIButton>();
@@ -474,16 +484,16 @@ public class SkillSphereController : MonoBehaviour {
 					GameObject parentObj;
 					if ( pair.Value.m_parentSkillID == 0){
 						//グループのトップのスキル
-						parentObj = m_spherePosList[new Vector2(0,0)].gameObject;
+						parentObj = SpherePos(new Vector2(0,0)).gameObject;
 					}else{
 						//同じグループの接続線
-						parentObj = m_spherePosList[m_skillItemList[pair.Value.m_parentSkillID].m_spherePos].gameObject;
+						parentObj = SpherePos(m_skillItemList[pair.Value.m_parentSkillID].m_spherePos).gameObject;
 					}
 
 					GameObject line = NGUITools.AddChild(parentObj,(GameObject)sphere);
 					//接続線を子のスフィアの方向へ回転させる
-					float adjacent = line.transform.position.x - m_spherePosList[pair.Value.m_spherePos].transform.position.x;
-					float opposite = line.transform.position.y - m_spherePosList[pair.Value.m_spherePos].transform.position.y;
+					float adjacent = line.transform.position.x - SpherePos(pair.Value.m_spherePos).transform.position.x;
+					float opposite = line.transform.position.y - SpherePos(pair.Value.m_spherePos).transform.position.y;
 					Vector3 vec = Vector3.zero;
 					vec.z = Mathf.Atan2( opposite, adjacent) * Mathf.Rad2Deg + 90;
 					line.transform.localEulerAngles = vec;
@@ -491,7 +501,7 @@ public class SkillSphereController : MonoBehaviour {
 						new ConnectLineWidgets( line,
 						                       (int)( Vector2.Distance(
 							parentObj.transform.localPosition,
-							m_spherePosList[pair.Value.m_spherePos].localPosition
+							SpherePos(pair.Value.m_spherePos).localPosition
 							) ),
 						                       0.0f						                      
 						                       );

@@ -33,4 +33,17 @@ public class TutorialStatusData
 	{
 		return getState(type) == State.FINISHED;
 	}
+
+	/// <summary>SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY: int8 件数, 件数分 {int8 種類, int8 状態}</summary>
+	public static TutorialStatusData recvTutorialStatusListNotify(util.BinaryAdapter binAdp)
+	{
+		TutorialStatusData data = new TutorialStatusData();
+		int num = binAdp.readInt8();
+		for (int i = 0; i < num; i++)
+		{
+			Type type = (Type)binAdp.readInt8();
+			data.m_stateList[type] = (State)binAdp.readInt8();
+		}
+		return data;
+	}
 }

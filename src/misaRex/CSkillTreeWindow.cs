@@ -11,10 +11,20 @@ using belmelin;
 using wrap;
 using util;
 using drawLib;
+using observer;
 
 namespace misaRex
 {
-    public class CSkillTreeWindow : PROTOCOL_ID, IExclusiveLayer
+    /// <summary>
+    /// 受信 (ビッグエンディアン、GameMain が registerRecvMessage で登録):
+    ///   SV_SKILL_TREE_DATA_NOTIFY: SkillTreeDataSet.recvSkillTreeDataNotify の形 -> GameDataSet.m_skillTreeData
+    ///   SV_SKILL_TREE_INFO_NOTIFY: SkillTreeStatus.recvSkillTreeInfoNotify の形 -> GameDataSet.m_skillTreeStatus
+    ///   SV_SKILL_TREE_COMMAND_RESULT: int32 リクエスト番号, int32 結果 (SkillTreeCommandResult、解放できたら OK_OPENED),
+    ///     int32 最後に解放したスキルID -> GameDataSet.m_skillTreeResult, m_skillTreeLastUnlockSkillId
+    ///   SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY: TutorialStatusData.recvTutorialStatusListNotify の形
+    ///     -> GameDataSet.m_characterTutorialStatus
+    /// </summary>
+    public class CSkillTreeWindow : PROTOCOL_ID, IExclusiveLayer, IRecvMessageObserver
 	{
 		private const int   TIMEOUT = 30000;				// @comment 通信タイムアウト
 
@@ -199,6 +209,54 @@ namespace misaRex
 
 		public void rotateSetting()
 		{
+		}
+
+		/// <summary>受信するメッセージを登録する</summary>
+		public void registerRecvMessage(RecvMessage rm)
+		{
+			// ツリーとチュートリアルの状態はゾーンに入ったときに届く
+			rm.addRecvProcMap(SV_SKILL_TREE_DATA_NOTIFY, this, GameDataSet.GAMEMODE.ZONELOGIN, "CSkillTreeWindow");
+			rm.addRecvProcMap(SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, this, GameDataSet.GAMEMODE.ZONELOGIN, "CSkillTreeWindow");
+			rm.addRecvProcMap(SV_SKILL_TREE_DATA_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CSkillTreeWindow");
+			rm.addRecvProcMap(SV_SKILL_TREE_INFO_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CSkillTreeWindow");
+			rm.addRecvProcMap(SV_SKILL_TREE_COMMAND_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CSkillTreeWindow");
+			rm.addRecvProcMap(SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CSkillTreeWindow");
+		}
+
+		public void recvMessage(int protocolType, BinaryAdapter binAdp)
+		{
+			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
+			switch (protocolType)
+			{
+			case SV_SKILL_TREE_DATA_NOTIFY:
+				gds.m_skillTreeData = SkillTreeDataSet.recvSkillTreeDataNotify(binAdp);
+				break;
+			case SV_SKILL_TREE_INFO_NOTIFY:
+				gds.m_skillTreeStatus = SkillTreeStatus.recvSkillTreeInfoNotify(binAdp);
+				break;
+			case SV_SKILL_TREE_COMMAND_RESULT:
+				binAdp.readInt32();
+				gds.m_skillTreeResult = binAdp.readInt32();
+				gds.m_skillTreeLastUnlockSkillId = binAdp.readInt32();
+				break;
+			case SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY:
+				gds.m_characterTutorialStatus = TutorialStatusData.recvTutorialStatusListNotify(binAdp);
+				break;
+			}
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+			recvMessage(protocolType, new BinaryAdapter(data, 0, dataLength));
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		/// <summary>

@@ -61,6 +61,10 @@ namespace ServerStandIn
 		// skill tree, achievements, profile comment
 		public const int CL_SKILL_TREE_INFO_REQUEST = 1507330;
 		public const int SV_SKILL_TREE_INFO_NOTIFY = 1507331;
+		public const int SV_SKILL_TREE_DATA_NOTIFY = 1507329;
+		public const int CL_SKILL_TREE_COMMAND_REQUEST = 1507332;
+		public const int SV_SKILL_TREE_COMMAND_RESULT = 1507333;
+		public const int SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY = 1769472;
 		public const int CL_ACHIEVEMENT_REWARD_REQUEST = 1376258;
 		public const int SV_ACHIEVEMENT_REWARD_RESULT = 1376259;
 		public const int SV_ACHIEVEMENT_LIST_NOTIFY = 1376256;

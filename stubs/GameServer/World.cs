@@ -18,6 +18,7 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		public List<SkillTreeClass> SkillTrees = new List<SkillTreeClass>();	// the skill trees by class (SV_SKILL_TREE_DATA_NOTIFY)
 
 		public static World Load(string path)
 		{
@@ -183,6 +184,7 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -197,6 +199,39 @@ namespace ServerStandIn
 		public List<int> Quests = new List<int>();				// quest ids done
 		public int MaxSuccessionSkillNum;
 		public List<int> SuccessionSkills = new List<int>();
+	}
+
+	// a class's skill tree: its groups (layout and skills by level) and the order the recommended set takes
+	public class SkillTreeClass
+	{
+		public int ClassId;
+		public List<SkillTreeGroup> Groups = new List<SkillTreeGroup>();
+		public List<int> Priority = new List<int>();			// skill ids
+	}
+
+	public class SkillTreeGroup
+	{
+		public int BaseSkillId;
+		public int ParentBaseSkillId;							// 0: hangs from the centre
+		public int Layer = 1;
+		public int Index;
+		public bool Succession;
+		public int PassiveType;									// SkillTreeDataSet.PassiveType
+		public List<TreeSkill> Skills = new List<TreeSkill>();	// level 1, 2...
+	}
+
+	public class TreeSkill
+	{
+		public int SkillId;
+		public string Name = "";
+		public string Exposition = "";
+		public int IconNo = 1;
+		public int SkillType = 1;								// SkillTreeDataSet.SkillType
+		public int TargetType;
+		public int NeedMp;
+		public int NeedPoint;
+		public int NeedSkillRank;
+		public List<int> NeedSkills = new List<int>();
 	}
 
 	public class SkillState

@@ -157,7 +157,9 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
-			return all.Length > 0 ? all[0] : default(T);
+			if (all.Length > 0) return all[0];
+			// On a placeholder the component asked for is added, as GetComponent does.
+			return isPlaceholder ? GetComponent<T>() : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect<T>(this, true, includeInactive, false); }

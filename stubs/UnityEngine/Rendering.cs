@@ -293,7 +293,8 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public void AddEvent(AnimationEvent e) { }
+		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) { m_events.Add(e); }
 		public float length { get; set; } = 1f;
 	}
 
@@ -311,7 +312,21 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		readonly List<AnimationState> m_states = new List<AnimationState>();
-		public AnimationClip clip { get; set; }
+		AnimationClip m_clip;
+		/// <summary>The default clip, with its state; a placeholder's (the prefab's, not written) is a blank one.</summary>
+		public AnimationClip clip
+		{
+			get
+			{
+				if (m_clip == null && gameObject != null && gameObject.isPlaceholder) clip = new AnimationClip { name = gameObject.name };
+				return m_clip;
+			}
+			set
+			{
+				m_clip = value;
+				if (value != null && this[value.name] == null) m_states.Add(new AnimationState { clip = value, name = value.name });
+			}
+		}
 		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return m_states.Exists(s => s.enabled); } }
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
@@ -330,7 +345,12 @@ namespace UnityEngine
 			foreach (AnimationState s in m_states)
 			{
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += Time.deltaTime * s.speed;
+				// the clip's events whose time is passed in this frame
+				if (s.clip != null)
+					foreach (AnimationEvent e in s.clip.m_events.ToArray())
+						if (e.time > from && e.time <= s.time) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 				if (s.time >= s.length && (s.wrapMode == WrapMode.Once || s.wrapMode == WrapMode.Default) && wrapMode != WrapMode.Loop) { s.enabled = false; s.time = 0f; }
 			}
 		}
@@ -345,10 +365,16 @@ namespace UnityEngine
 	{
 		public float speed { get; set; } = 1f;
 		public string currentState { get; private set; }
-		public void Play(string stateName) { currentState = stateName; }
+		// A played state runs from the frame it is played; its clip (the controller's, not written) lasts a second.
+		const float STATE_LENGTH = 1f;
+		float m_playedAt;
+		public void Play(string stateName) { currentState = stateName; m_playedAt = Time.time; }
 		public void StartPlayback() { }
 		public void SetTrigger(string name) { }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+		{
+			return new AnimatorStateInfo { normalizedTime = currentState == null ? 0f : (Time.time - m_playedAt) * speed / STATE_LENGTH };
+		}
 	}
 
 	public class AssetBundle : Object

@@ -96,6 +96,7 @@ namespace ServerStandIn
 		{
 			int zoneId = r.I32();
 			s.Send(Protocol.SV_ZONE_IN_NOTIFY, new FrameWriter().I32(s.CharacterId).I32(zoneId));
+			SkillHandlers.SendZoneEntry(s);	// the skill trees and the tutorial states
 		}
 
 		private static int Bits(float f)

@@ -1,0 +1,145 @@
+// Stands in for the game server: the skill trees (as SkillTreeDataSet reads them), unlocking skills in my
+// character's tree, and my character's tutorial states (as TutorialStatusData reads them).
+using System;
+using System.Collections.Generic;
+
+namespace ServerStandIn
+{
+	public static class SkillHandlers
+	{
+		// SkillTreeStatus.SkillTreeCommandResult
+		private const int OK_OPENED = 1;
+		private const int ERROR_NOT_ENOUGH_POINT = -2;
+		private const int ERROR_INVALID_SKILL_ID = -3;
+		private const int ERROR_INVALID_LEVEL = -4;
+		private const int ERROR_INVALID_CLASS_ID = -8;
+		private const int ERROR_UNUSED_SKILL_TREE = -9;
+
+		// TutorialStatusData
+		public const string TUTORIAL_SKILL_TREE = "1";
+		public const int TUTORIAL_FINISHED = 2;
+
+		public static void Register(GameServer server)
+		{
+			server.SetHandler(Protocol.CL_SKILL_TREE_COMMAND_REQUEST, skillTreeCommand);
+		}
+
+		// sent on zone entry: the skill trees and my character's tutorial states
+		public static void SendZoneEntry(Session s)
+		{
+			s.Send(Protocol.SV_SKILL_TREE_DATA_NOTIFY, SkillTreeDataBody(s.World));
+			if (s.Character != null)
+			{
+				s.Send(Protocol.SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, TutorialListBody(s.Character));
+			}
+		}
+
+		// SV_SKILL_TREE_DATA_NOTIFY: int timestamp, int8 classNum x { int8 classId, int16 groupNum x { int baseSkillId,
+		//   int parentBaseSkillId, int16 layer, int16 index, int8 succession, int8 passiveType, int8 maxLevel, maxLevel x
+		//   { int skillId, String8 name, int8 elementalCharge, int8 targetType, int8 subTargetType, int buffLine,
+		//   String16 exposition, int shortcutGroupId, int16 requestLevel, int8 effectType, int16 needMp, int16 needHp,
+		//   int iconNo, int8 skillType, int castingTime, int afterDownTime, int16 targetRange, int16 effectRange,
+		//   int8 attackAtCast, int8 succession, int8 passiveType, int8 level, int16 needPoint, int8 needSkillRank,
+		//   int16 n x int needSkillId, int16 n x { int questId, String8 title } } }, int16 n x int prioritySkillId }
+		public static FrameWriter SkillTreeDataBody(World world)
+		{
+			FrameWriter w = new FrameWriter();
+			w.I32((int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()).I8(world.SkillTrees.Count);
+			foreach (SkillTreeClass t in world.SkillTrees)
+			{
+				w.I8(t.ClassId).I16(t.Groups.Count);
+				foreach (SkillTreeGroup g in t.Groups)
+				{
+					w.I32(g.BaseSkillId).I32(g.ParentBaseSkillId).I16(g.Layer).I16(g.Index).Bool(g.Succession).I8(g.PassiveType).I8(g.Skills.Count);
+					for (int i = 0; i < g.Skills.Count; i++)
+					{
+						TreeSkill k = g.Skills[i];
+						w.I32(k.SkillId).Str8(k.Name).I8(0).I8(k.TargetType).I8(0).I32(0).Str16(k.Exposition).I32(0).I16(0).I8(0);
+						w.I16(k.NeedMp).I16(0).I32(k.IconNo).I8(k.SkillType).I32(0).I32(0).I16(0).I16(0).I8(0);
+						w.Bool(g.Succession).I8(g.PassiveType).I8(i + 1).I16(k.NeedPoint).I8(k.NeedSkillRank);
+						w.I16(k.NeedSkills.Count);
+						foreach (int id in k.NeedSkills)
+						{
+							w.I32(id);
+						}
+						w.I16(0);
+					}
+				}
+				w.I16(t.Priority.Count);
+				foreach (int id in t.Priority)
+				{
+					w.I32(id);
+				}
+			}
+			return w;
+		}
+
+		// SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY: int8 n x { int8 type, int8 state }
+		public static FrameWriter TutorialListBody(Character c)
+		{
+			FrameWriter w = new FrameWriter().I8(c.Tutorials.Count);
+			foreach (KeyValuePair<string, int> t in c.Tutorials)
+			{
+				w.I8(int.Parse(t.Key)).I8(t.Value);
+			}
+			return w;
+		}
+
+		// CL_SKILL_TREE_COMMAND_REQUEST: int reqNo, int command (1: bulk unlock), int classId, int n x { int skillId,
+		//   int level } -> each skill in turn is unlocked if it is the next level of its group and the class's left
+		//   points pay for it; the first that can't be stops the rest.
+		//   -> SV_SKILL_TREE_COMMAND_RESULT: int reqNo, int result (OK_OPENED, else the first refusal), int last
+		//   unlocked skill id (0: none); then SV_SKILL_TREE_INFO_NOTIFY. The first unlock finishes the tree's tutorial.
+		private static void skillTreeCommand(Session s, FrameReader r)
+		{
+			int reqNo = r.I32();
+			r.I32();
+			int classId = r.I32();
+			int n = r.I32();
+			Character c = s.Character;
+			ClassSkillTree state = c == null ? null : c.SkillTree.Find(t => t.ClassId == classId);
+			SkillTreeClass tree = s.World.SkillTrees.Find(t => t.ClassId == classId);
+			int result = (state == null || tree == null) ? ERROR_INVALID_CLASS_ID : !state.SkillTreeMode ? ERROR_UNUSED_SKILL_TREE : OK_OPENED;
+			int last = 0;
+			for (int i = 0; i < n; i++)
+			{
+				int skillId = r.I32();
+				int level = r.I32();
+				if (result != OK_OPENED)
+				{
+					continue;
+				}
+				SkillTreeGroup group = tree.Groups.Find(g => g.Skills.Exists(k => k.SkillId == skillId));
+				TreeSkill skill = group == null ? null : group.Skills.Find(k => k.SkillId == skillId);
+				SkillState have = group == null ? null : state.Skills.Find(k => k.BaseSkillId == group.BaseSkillId);
+				int now = have == null ? 0 : have.Level;
+				result = skill == null ? ERROR_INVALID_SKILL_ID
+					: (level != now + 1 || group.Skills.IndexOf(skill) != now) ? ERROR_INVALID_LEVEL
+					: skill.NeedPoint > state.LeftPoint ? ERROR_NOT_ENOUGH_POINT : OK_OPENED;
+				if (result != OK_OPENED)
+				{
+					continue;
+				}
+				if (have == null)
+				{
+					have = new SkillState { BaseSkillId = group.BaseSkillId };
+					state.Skills.Add(have);
+				}
+				have.Level = level;
+				have.SkillId = skillId;
+				state.LeftPoint -= skill.NeedPoint;
+				last = skillId;
+			}
+			s.Send(Protocol.SV_SKILL_TREE_COMMAND_RESULT, new FrameWriter().I32(reqNo).I32(result).I32(last));
+			if (c != null)
+			{
+				s.Send(Protocol.SV_SKILL_TREE_INFO_NOTIFY, StatusHandlers.SkillTreeInfoBody(c));
+				if (last != 0 && !(c.Tutorials.ContainsKey(TUTORIAL_SKILL_TREE) && c.Tutorials[TUTORIAL_SKILL_TREE] == TUTORIAL_FINISHED))
+				{
+					c.Tutorials[TUTORIAL_SKILL_TREE] = TUTORIAL_FINISHED;
+					s.Send(Protocol.SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, TutorialListBody(c));
+				}
+			}
+		}
+	}
+}
