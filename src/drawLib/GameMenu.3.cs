@@ -441,6 +441,8 @@ public partial class GameMenu
 		{
 			return;
 		}
+		// 今の職業のスキルを並べる
+		m_skillWindowControl.makeList();
 		if (m_menuNavi.mode == MenuNavi.Mode.SkillButton)
 		{
 			m_menuNavi.delAction(MenuNavi.Mode.SkillButton);

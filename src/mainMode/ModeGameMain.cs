@@ -11,8 +11,9 @@ namespace mainMode
 	/// ゲーム中 (MAIN) のモード。入場したゾーンの部品 (カメラ、自キャラの操作、ステージ、描画物の管理、
 	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
 	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
+	/// 入ったときに自キャラのステータスを求め、ステータス (SV_MY_PLSTATUS_NOTIFY5) とスキル一覧 (SV_SKILLLIST_NOTIFY3) を受ける。
 	/// </summary>
-	public class ModeGameMain : IMainMode
+	public class ModeGameMain : PROTOCOL_ID, IMainMode, observer.IRecvMessageObserver
 	{
 		private InstanceManager m_im = InstanceManager.getInstance();
 		private GameDataSet m_iGDS;
@@ -50,6 +51,39 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
+
+			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
+			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			rm.addRecvProcMap(SV_SKILLLIST_NOTIFY3, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
+		}
+
+		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+		{
+			switch (protocolType)
+			{
+			case SV_MY_PLSTATUS_NOTIFY5:
+				m_iGDS.m_myStatus.setStatus(binAdp);
+				break;
+			case SV_SKILLLIST_NOTIFY3:
+				m_iGDS.setSkillList(binAdp);
+				m_iGDS.m_gameMenu.m_shortcutControl.makeShortcut();
+				break;
+			}
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+			recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		public void start()

@@ -1347,6 +1347,42 @@ namespace misaRex
 			return m_skillListView == null ? 0 : m_skillListView.Length;
 		}
 
+		/// <summary>
+		/// 今の職業のスキル一覧 (SV_SKILLLIST_NOTIFY3) を読む: int16 個数、個数分 {int32 ID, string 名前, string 説明,
+		/// int32 アイコン番号, int8 種類, int8 効果の種類, int8 対象, int8 副対象, int32 射程, int32 消費MP, int32 消費属性チャージ,
+		/// int32 系統, int8 恩恵の種類, int8 スキル画面に出すか}
+		/// </summary>
+		public void setSkillList(BinaryAdapter ba)
+		{
+			int num = ba.readInt16();
+			List<SkillDataSet> all = new List<SkillDataSet>();
+			List<SkillDataSet> view = new List<SkillDataSet>();
+			for (int i = 0; i < num; i++)
+			{
+				SkillDataSet sds = new SkillDataSet();
+				sds.m_id = ba.readInt32();
+				sds.m_name = ba.readString();
+				sds.m_skillInfo = ba.readString();
+				sds.m_iconId = ba.readInt32();
+				sds.m_skillType = ba.readInt8();
+				sds.m_skillEffectType = ba.readInt8();
+				sds.m_targetType = ba.readInt8();
+				sds.m_subTargetType = ba.readInt8();
+				sds.m_targetRange = ba.readInt32();
+				sds.m_needMana = ba.readInt32();
+				sds.m_needEp = ba.readInt32();
+				sds.m_buffLine = ba.readInt32();
+				sds.m_inheritType = (SkillDataSet.InheritType)ba.readInt8();
+				all.Add(sds);
+				if (ba.readInt8() != 0)
+				{
+					view.Add(sds);
+				}
+			}
+			m_skillListAll = all.ToArray();
+			m_skillListView = view.ToArray();
+		}
+
 		public SkillDataSet[] getSkillViewList()
 		{
 			return m_skillListView;

@@ -175,6 +175,86 @@ namespace misaRex
 
 		// ------------------------------------------------
 
+		/// <summary>
+		/// ステータス通知 (SV_MY_PLSTATUS_NOTIFY5) の値を入れる: int16 個数、個数分 {int16 ステータスID (GameDataSet.SV_PLSTATUS_*),
+		/// 値}。値は名前・コメントの類が string、職業レベルが int8 職業 + int32 レベル、ほかは int32。知らないIDの値は読み飛ばす。
+		/// </summary>
+		public void setStatus(util.BinaryAdapter ba)
+		{
+			int num = ba.readInt16();
+			for (int i = 0; i < num; i++)
+			{
+				int id = ba.readInt16();
+				switch (id)
+				{
+				case GameDataSet.SV_PLSTATUS_NAME:				m_name = ba.readString(); break;
+				case GameDataSet.SV_PLSTATUS_NAME_ID:			m_nameId = ba.readString(); break;
+				case GameDataSet.SV_PLSTATUS_PLAYER_COMMENT:	m_playerComment = ba.readString(); break;
+				case GameDataSet.SV_PLSTATUS_MYPAGE_NICKNAME:
+				case GameDataSet.SV_PLSTATUS_MYPAGE_COMMENT:
+				case GameDataSet.SV_PLSTATUS_MYPAGE_AVATAR_IMG_URL:
+				case GameDataSet.SV_PLSTATUS_MYPAGE_MYPAGE_URL:	ba.readString(); break;
+				case GameDataSet.SV_PLSTATUS_JOB_LEVEL:
+					{
+						int classId = ba.readInt8();
+						int level = ba.readInt32();
+						if (classId < m_jobLevel.Length)
+						{
+							m_jobLevel[classId] = level;
+						}
+					}
+					break;
+				default:
+					setStatusValue(id, ba.readInt32());
+					break;
+				}
+			}
+		}
+
+		// 数値のステータスを入れる
+		private void setStatusValue(int id, int value)
+		{
+			switch (id)
+			{
+			case GameDataSet.SV_PLSTATUS_HP:					m_hp = value; break;
+			case GameDataSet.SV_PLSTATUS_MANA:					m_mp = value; break;
+			case GameDataSet.SV_PLSTATUS_LEVEL:					m_level = value; break;
+			case GameDataSet.SV_PLSTATUS_CONDITION:				m_condition = value; break;
+			case GameDataSet.SV_PLSTATUS_MONEY:					m_money = value; break;
+			case GameDataSet.SV_PLSTATUS_MAXHP:					m_maxHp = value; nMaxHP = value; break;
+			case GameDataSet.SV_PLSTATUS_MAXMANA:				m_maxMp = value; nMaxMana = value; break;
+			case GameDataSet.SV_PLSTATUS_NEXTEXP:				nNextLevel = value; break;
+			case GameDataSet.SV_PLSTATUS_NOWEXP:				nNowExp = value; break;
+			case GameDataSet.SV_PLSTATUS_CLASS:					m_classId = value; break;
+			case GameDataSet.SV_PLSTATUS_ATTACK:				m_atk = value; break;
+			case GameDataSet.SV_PLSTATUS_DEFENSE:				m_def = value; break;
+			case GameDataSet.SV_PLSTATUS_MATK:					m_matk = value; break;
+			case GameDataSet.SV_PLSTATUS_SEX:					m_sex = value; break;
+			case GameDataSet.SV_PLSTATUS_FACE:					m_face = value; break;
+			case GameDataSet.SV_PLSTATUS_HAIRTYPE:				m_hairType = value; break;
+			case GameDataSet.SV_PLSTATUS_HAIRCOLOR:				m_hairColor = value; break;
+			case GameDataSet.SV_PLSTATUS_STR:					nStrPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_VIT:					nVitPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_AGI:					nAgiPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_INT:					nIntPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_MND:					nMndPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_DEX:					nDexPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_SKILLLEVEL:			m_skillLevel = value; break;
+			case GameDataSet.SV_PLSTATUS_NOWSKILLEXP:			nNowSkillExp = value; break;
+			case GameDataSet.SV_PLSTATUS_NEXTSKILLEXP:			nNextSkillLevel = value; break;
+			case GameDataSet.SV_PLSTATUS_MENU_LEVEL:			nMenuLevel = value; break;
+			case GameDataSet.SV_PLSTATUS_MENU_SUB_LEVEL:		nMenuSubLevel = value; break;
+			case GameDataSet.SV_PLSTATUS_TOTAL_ST_POINT:		m_totalStPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_LEFT_ST_POINT:			m_leftStPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_TOTAL_SKILL_ST_POINT:	m_totalSkillStPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_LEFT_SKILL_ST_POINT:	m_leftSkillStPoint = value; break;
+			case GameDataSet.SV_PLSTATUS_HAS_JOB_BIT:			m_hasJobBit = value; break;
+			case GameDataSet.SV_PLSTATUS_CLASS_SAMODE_STATUS:	m_saModeStatusBit = value; break;
+			case GameDataSet.SV_PLSTATUS_CLASS_SAMODE_SKILL_TREE:	m_saModeSkillTreeBit = value; break;
+			case GameDataSet.SV_PLSTATUS_ELEMENTAL_CHARGE_MAX:	m_elementalChargeMax = value; break;
+			}
+		}
+
 		public int GetCharacterID()		{ return m_characterId; }
 		public String GetName()			{ return m_name; }
 		public String GetNameId()		{ return m_nameId; }

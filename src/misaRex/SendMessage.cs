@@ -336,6 +336,13 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_MY_PLSTATUS_REQUEST5: 本体なし (自キャラのステータスとスキル一覧を求める)
+		public bool clientMyPlStatusRequest5()
+		{
+			if (!begin(CL_MY_PLSTATUS_REQUEST5)) return false;
+			return end();
+		}
+
 		// CL_PASSIVE_SKILL_LIST_REQUEST: 本体なし
 		public bool clientPassiveSkillListRequest()
 		{

@@ -113,6 +113,16 @@ namespace misaRex
 			if (g != null && g.m_gameMenu != null && g.m_gameMenu.m_shortcutControl != null)
 			{
 				g.m_gameMenu.m_shortcutControl.setPalletNo(palletNo);
+			}
+			refresh();
+		}
+
+		// ショートカットバーの表示を登録内容に合わせる
+		private void refresh()
+		{
+			GameDataSet g = gds();
+			if (g != null && g.m_gameMenu != null && g.m_gameMenu.m_shortcutControl != null)
+			{
 				g.m_gameMenu.m_shortcutControl.makeShortcut();
 			}
 		}
@@ -188,6 +198,7 @@ namespace misaRex
 			GameOptionDataSet gop = (GameOptionDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEOPTIONDATASET);
 			d.m_icon = (GuiImageIndex.IMAGE_NO)drawLib.DrawItemUtility.getItemIconNo(g, itemDataSet, false, gop != null && gop.isThumbnail());
 			d.setInfoDispFlag();
+			refresh();
 		}
 
 		public void setShortcutSkill(int palletNo, int no, SkillDataSet skillDataSet)
@@ -203,6 +214,7 @@ namespace misaRex
 			d.m_id = skillDataSet.getId();
 			d.m_icon = skillIcon(skillDataSet);
 			d.setInfoDispFlag();
+			refresh();
 		}
 
 		// 空いている最初の枠 (表示中のパレットから) にスキルを登録する。登録済みなら何もしない

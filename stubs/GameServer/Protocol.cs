@@ -28,6 +28,12 @@ namespace ServerStandIn
 		public const int CL_ZONE_CHANGE_REQUEST_RESULT_OK = 65544;
 		public const int SV_ZONE_IN_NOTIFY = 131076;
 
+		// in game: my status and skills, action commands
+		public const int CL_MY_PLSTATUS_REQUEST5 = 134897;
+		public const int SV_MY_PLSTATUS_NOTIFY5 = 134898;
+		public const int SV_SKILLLIST_NOTIFY3 = 134791;
+		public const int CL_ACTION_COMMAND_NOTIFY = 131840;
+
 		// items
 		public const int CL_ITEMLIST_REQUEST = 134689;
 		public const int CL_ITEM_COMMAND_NOTIFY = 134704;

@@ -183,6 +183,14 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)
+		public int Money;
+		public int Hp = 100;
+		public int Mp = 50;
+		public int StPointTotal;
+		public int StPointLeft;
+		public int SkillPointTotal;
+		public int SkillPointLeft;
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -286,6 +294,17 @@ namespace ServerStandIn
 		public string Name = "";
 		public string Exposition = "";
 		public int IconId = 1;
+		// as the skill list in game (SV_SKILLLIST_NOTIFY3) tells them
+		public int SkillType = 1;		// 1: a battle skill
+		public int EffectType;
+		public int TargetType = 3;		// 3: no target needed
+		public int SubTargetType;
+		public int Range = -1;			// -1: any distance
+		public int Mana;
+		public int Ep;
+		public int BuffLine;
+		public int InheritType;
+		public bool View = true;		// listed in the skill window
 	}
 
 	public class Gacha

@@ -443,6 +443,28 @@ namespace UnityEngine
 				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+			if (!standIn) FillListItems(c);
+		}
+
+		/// <summary>
+		/// A part that fills a fixed array of its items from its list's children (a private Item[8] and a grid) finds them
+		/// there: the grid (or table) of a placeholder gets that many numbered items ("Item0"...), holding the item's component.
+		/// </summary>
+		static void FillListItems(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				Array items = f.GetValue(c) as Array;
+				Type et = f.FieldType.GetElementType();
+				if (items == null || items.Length == 0 || f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(et)) continue;
+				foreach (FieldInfo lf in SerializedFields(c.GetType()))
+				{
+					Component list = lf.GetValue(c) as Component;
+					if (list == null || !(list is UIWidgetContainer) || list.transform.childCount > 0) continue;
+					for (int i = 0; i < items.Length; i++) BlankChild(list.gameObject, et.Name + i).GetComponent(et);
+					break;
+				}
+			}
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
 		static object BlankValue(GameObject owner, string name, Type type)
@@ -496,6 +518,22 @@ namespace UnityEngine
 			blank.transform.SetParent(owner.transform, false);
 			return blank;
 		}
+		/// <summary>
+		/// A part that looks for another of its owner's parts above it (it keeps a private reference of that part's type,
+		/// as a wrap content does its scroll view) sits inside that part, when the owner has it already.
+		/// </summary>
+		static GameObject InsidePart(GameObject owner, Type type)
+		{
+			if (!typeof(Component).IsAssignableFrom(type)) return null;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Transform)) continue;
+				foreach (Component part in owner.GetComponentsInChildren<Component>(true))
+					if (f.FieldType.IsInstanceOfType(part) && part.gameObject != owner && !part.m_destroyed) return part.gameObject;
+			}
+			return null;
+		}
+
 		static object Blank(GameObject owner, string name, Type type, bool element = false)
 		{
 			// A single reference to the component that owns this part of the prefab points back at it, not at a new one.
@@ -509,7 +547,7 @@ namespace UnityEngine
 				GameObject asset = Resources.Placeholder(name);
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
-			GameObject blank = BlankChild(owner, name);
+			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
 			if (type == typeof(GameObject)) return blank;
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
 			if (!element) blank = BlankChild(blank, type.Name);
