@@ -343,6 +343,11 @@ namespace mainMode
 				break;
 			case CHRSEL_MODE.OPTION:
 				m_optionWindow.keyEventProceed(m_multiKeyInput);
+				if (m_multiKeyInput.oneCheckKey(KEY_ESCAPE))
+				{
+					// 戻るキーで閉じる (閉じると設定が保存される)
+					m_optionWindow.closeLayer();
+				}
 				break;
 			case CHRSEL_MODE.ACCOUNT_DATA_TRANSFER:
 				m_iGDS.m_accountDataTransferWindow.keyEventProceed(m_multiKeyInput);
@@ -2113,6 +2118,7 @@ namespace mainMode
 			if (m_optionWindow == null)
 			{
 				m_optionWindow = new COptionWindow2();
+				m_gods.addObserver(m_optionWindow);
 			}
 			m_optionWindow.cleanup();
 			m_optionWindow.initMenu(false);

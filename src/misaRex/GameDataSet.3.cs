@@ -1536,5 +1536,20 @@ namespace misaRex
 		{
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
 		}
+
+		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
+
+		/// <summary>ゲーム中のオプション画面を開く (メニューに戻るボタン付き)</summary>
+		public bool openOptionWindow()
+		{
+			if (m_optionWindow == null)
+			{
+				m_optionWindow = new COptionWindow2();
+				((GameOptionDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEOPTIONDATASET)).addObserver(m_optionWindow);
+			}
+			m_optionWindow.cleanup();
+			m_optionWindow.initMenu(true);
+			return changeExclusiveLayer(m_optionWindow, m_optionWindow.getType(), true, 1);
+		}
 	}
 }

@@ -83,6 +83,9 @@ namespace misaRex
 			m_im.setInstance(INSTANCEID.VIBRATION_CTR, new CVibration());
 			m_im.setInstance(INSTANCEID.ONESECMESSAGEKEEPER, new OneSecMessageKeeper());
 			m_im.setInstance(INSTANCEID.GAMESTART_BACKGROUND_DRAW, new GameStartBackgroundDraw());
+			// オプション画面はキャラ選択からも表示・描画の設定を渡す (ゲーム中はゲームのモードが作り直す)
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_ATTACKKEEPANDEFFECT, new AttackKeepAndEffect());
+			m_im.setInstance(INSTANCEID.DRAWOBJECT_MANAGER, new dradeVik.DrawObjectManager());
 
 			CharacterListManager clm = new CharacterListManager();
 			m_im.setInstance(INSTANCEID.CHARACTER_LIST_MANAGER, clm);

@@ -1,9 +1,12 @@
+using System.Collections.Generic;
 using UnityEngine;
+using observer;
 
 namespace misaRex
 {
 	/// <summary>
-	/// ゲームオプション。作った時に UnityEngine.PlayerPrefs から読み、save() で書く。reset() は既定値、setLightweight() は軽量設定。
+	/// ゲームオプション。作った時に UnityEngine.PlayerPrefs から読み、save() で書いて観察者 (IGameOptionObserver) に知らせる。
+	/// reset() は既定値、setLightweight() は軽量設定。画面の向きの設定は画面 (WLResolutionSettings の回転オプション) に渡す。
 	/// </summary>
 	public class GameOptionDataSet
 	{
@@ -86,6 +89,8 @@ namespace misaRex
 		private bool	m_enablePlayed;			// 一度でも遊んだか
 		private string	m_lastServerSelected;	// 最後に選んだサーバー
 
+		private List<IGameOptionObserver> m_observers = new List<IGameOptionObserver>();
+
 		public GameOptionDataSet()
 		{
 			reset();
@@ -93,6 +98,28 @@ namespace misaRex
 			m_lastServerSelected = string.Empty;
 			m_httpChangeTime = 0L;
 			load();
+			applyScreenSetting();
+		}
+
+		public void addObserver(IGameOptionObserver obs)
+		{
+			if (!m_observers.Contains(obs))
+			{
+				m_observers.Add(obs);
+			}
+		}
+
+		// 画面の向き (0: 自動, 1: 横, 2: 縦) を画面の回転オプションにする
+		private void applyScreenSetting()
+		{
+			WLResolutionSettings reso = WLUITools.FindResolutionSettings();
+			if (reso == null)
+			{
+				return;
+			}
+			reso.rotateOption = m_screenSetting == 1 ? WLResolutionSettings.RotateOption.Landscape
+				: m_screenSetting == 2 ? WLResolutionSettings.RotateOption.Portrait : WLResolutionSettings.RotateOption.AutoRotate;
+			belmelin.Utilwl3d.log(2, "GameOptionDataSet: screenSetting=" + m_screenSetting + " rotateOption=" + reso.rotateOption);
 		}
 
 		// 既定値に戻す (遊んだ記録・サーバー・接続方式の変更時刻は残す)
@@ -307,6 +334,10 @@ namespace misaRex
 			saveBool("enablePlayed", m_enablePlayed);
 			PlayerPrefs.SetString(KEY + "lastServerSelected", m_lastServerSelected);
 			PlayerPrefs.Save();
+			foreach (IGameOptionObserver obs in m_observers.ToArray())
+			{
+				obs.optionUpdated();
+			}
 		}
 
 		private static bool loadBool(string name, bool def)
@@ -362,7 +393,7 @@ namespace misaRex
 		public int getSkillEffectTarget()					{ return m_skillEffectTarget; }
 		public void setSkillEffectTarget(int v)				{ m_skillEffectTarget = v; }
 		public int getScreenSetting()						{ return m_screenSetting; }
-		public void setScreenSetting(int v)					{ m_screenSetting = v; }
+		public void setScreenSetting(int v)					{ m_screenSetting = v; applyScreenSetting(); }
 		public bool isDispEquipOther()						{ return m_dispEquipOther; }
 		public void setDispEquipOther(bool b)				{ m_dispEquipOther = b; }
 		public bool isDrawShadow()							{ return m_drawShadow; }

@@ -161,8 +161,8 @@ namespace Player
 
 		/// <summary>
 		/// A button that the prefab (not written) wires to a handler: "PATH/Handler" calls the public method (no
-		/// parameter, or the button's GameObject) of a component at PATH, as NGUI's button would; `screen` lists the
-		/// Tap* and OnClick* ones in angle brackets.
+		/// parameter, or the button's GameObject or one of its components) of a script at PATH or the nearest above it,
+		/// as NGUI's button would; `screen` lists the Tap* and OnClick* ones in angle brackets.
 		/// </summary>
 		bool InvokeHandler(string path)
 		{
@@ -170,9 +170,15 @@ namespace Player
 			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
 			if (go == null) return false;
 			string handler = path.Substring(slash + 1);
-			foreach (Component c in go.GetComponents<Component>())
-				foreach (System.Reflection.MethodInfo m in Handlers(c, false))
-					if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
+			for (Transform t = go.transform; t != null; t = t.parent)
+				foreach (Component c in t.GetComponents<Component>())
+					foreach (System.Reflection.MethodInfo m in Handlers(c, false))
+						if (m.Name == handler)
+						{
+							System.Reflection.ParameterInfo[] ps = m.GetParameters();
+							m.Invoke(c, ps.Length == 0 ? null : new object[] { ps[0].ParameterType == typeof(GameObject) ? go : (object)go.GetComponent(ps[0].ParameterType) });
+							return true;
+						}
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)
@@ -181,7 +187,7 @@ namespace Player
 			foreach (System.Reflection.MethodInfo m in c.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
 				if ((!named || m.Name.StartsWith("Tap") || (m.Name.StartsWith("OnClick") && m.Name != "OnClick")) && m.ReturnType == typeof(void)
 					&& m.DeclaringType.Assembly != typeof(Component).Assembly
-					&& (m.GetParameters().Length == 0 || (m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(GameObject))))
+					&& (m.GetParameters().Length == 0 || (m.GetParameters().Length == 1 && (m.GetParameters()[0].ParameterType == typeof(GameObject) || typeof(Component).IsAssignableFrom(m.GetParameters()[0].ParameterType)))))
 					yield return m;
 		}
 

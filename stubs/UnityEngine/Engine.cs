@@ -465,11 +465,18 @@ namespace UnityEngine
 		/// </summary>
 		static object BlankElement(GameObject owner, string field, int index, Type type)
 		{
-			if (!IsObjectType(type)) return BlankValue(owner, field + index, type);
+			if (!IsObjectType(type))
+			{
+				object value = BlankValue(owner, field + index, type);
+				// A [Serializable] item's own parts (a button, its label) sit under its holder, as a component's do.
+				if (value != null && !type.IsValueType)
+					foreach (FieldInfo f in SerializedFields(type))
+						if (IsObjectType(f.FieldType) && f.GetValue(value) == null)
+							f.SetValue(value, Blank(Holder(owner, field, index), f.Name, f.FieldType, true));
+				return value;
+			}
 			if (IsPrefabName(field)) return Blank(owner, field + index, type, true);
-			Transform group = owner.transform.FindExisting(field);
-			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
-			GameObject holder = BlankChild(container, field + index);
+			GameObject holder = Holder(owner, field, index);
 			if (type == typeof(GameObject)) return holder;
 			object element = Blank(holder, type.Name, type, true);
 			// An item of a prefab's list knows its place there: its serialized int "...Index" field holds it.
@@ -478,6 +485,13 @@ namespace UnityEngine
 					if (f.FieldType == typeof(int) && f.Name.EndsWith("Index", StringComparison.Ordinal) && (int)f.GetValue(element) == 0)
 						f.SetValue(element, index);
 			return element;
+		}
+		static GameObject Holder(GameObject owner, string field, int index)
+		{
+			Transform group = owner.transform.FindExisting(field);
+			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
+			Transform holder = container.transform.FindExisting(field + index);
+			return holder != null ? holder.gameObject : BlankChild(container, field + index);
 		}
 		static bool IsPrefabName(string name)
 		{
@@ -497,6 +511,11 @@ namespace UnityEngine
 				for (Transform t = owner.transform; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it.
+			if (type == typeof(GameObject) && !element && name.IndexOf("owner", StringComparison.OrdinalIgnoreCase) >= 0)
+				for (Transform t = owner.transform.parent; t != null; t = t.parent)
+					foreach (Component existing in t.gameObject.m_components)
+						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{
