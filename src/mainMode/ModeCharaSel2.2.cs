@@ -2139,6 +2139,8 @@ namespace mainMode
 			{
 				m_iGDS.m_accountDataTransferWindow = new CAccountDataTransferWindow();
 				m_iGDS.m_accountDataTransferWindow.initialize();
+				// 移行コードとパスワードの入力を受ける
+				((InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_iGDS.m_accountDataTransferWindow);
 			}
 			if (m_iGDS.m_accountDataTransferWindow.openLayer((int)CAccountDataTransferWindow.MODE.CHARACTER_SELECT))
 			{

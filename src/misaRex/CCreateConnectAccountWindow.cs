@@ -161,6 +161,10 @@ namespace misaRex
 			m_im = InstanceManager.getInstance();
 			m_iGDS = (GameDataSet)m_im.getInstance(INSTANCEID.GAMEDATASET);
 			m_sendMessage = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
+			// 開発用 (Unity 単体) の接続先は設定 (Resources/web.json) のサーバー
+			connectApiDomains[2] = EKO_url.toWebServer(connectApiDomains[2]);
+			connectRelayApiDomains[2] = EKO_url.toWebServer(connectRelayApiDomains[2]);
+			ekoApiDomains[2] = EKO_url.toWebServer(ekoApiDomains[2]);
 		}
 		
 		public int getType()

@@ -20,6 +20,7 @@ namespace misaRex
 			MIGRATION_COOKIE,			// 引き継ぎ後: セッションの設定ページ
 			MIGRATION_LOGIN_TOP,		// 引き継ぎ後: ログインページ (&url= で次のページを渡す)
 			SERVER_STATE,				// サーバー一覧と各サーバーの状態 (ServerStateGetter)
+			MIGRATION_SET,				// 引き継ぎ後: 引き継いだ記録 (GameDataSet.strMigrationURL)
 		}
 
 		private const string SETTINGS_FILE = "web";
@@ -36,24 +37,24 @@ namespace misaRex
 			"/index_rpgk.php?branchId=Migration&leafId=SetCookie",
 			"/index_rpgk.php?branchId=Login&leafId=Top",
 			"/index_api.php?branchId=ServerApi&leafId=GetServerState",
+			"/index_rpgk.php?branchId=Migration&leafId=SetMigration",
 		};
-
-		private static string s_base;
 
 		public static wrap.String getAccess(ACCESS_INDEX index)
 		{
 			return new wrap.String(getBase() + PATHS[(int)index]);
 		}
 
+		/// <summary>url のサーバー (スキームとホスト) を設定のサーバーに置き換える (パスはそのまま)</summary>
+		public static wrap.String toWebServer(wrap.String url)
+		{
+			return new wrap.String(getBase() + new System.Uri(url.ToString()).PathAndQuery);
+		}
+
 		private static string getBase()
 		{
-			if (s_base != null)
-			{
-				return s_base;
-			}
 			JsonData web = BootOption.getSetting(SETTINGS_FILE, "web");
-			s_base = (web != null) ? ((string)web).TrimEnd('/') : string.Empty;
-			return s_base;
+			return (web != null) ? ((string)web).TrimEnd('/') : string.Empty;
 		}
 	}
 }

@@ -30,6 +30,8 @@ namespace misaRex
 				m_window = new CAccountDataTransferWindow();
 				m_window.initialize();
 				gds.m_accountDataTransferWindow = m_window;
+				// 移行コードとパスワードの入力を受ける
+				((util.InputTextManager)InstanceManager.getInstance().getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_window);
 			}
 			m_finish = !m_window.openLayer((int)CAccountDataTransferWindow.MODE.START_UP);
 		}

@@ -60,6 +60,8 @@ namespace misaRex
 			m_iGDS = new GameDataSet();
 			m_im.setInstance(INSTANCEID.GAMEDATASET, m_iGDS);
 			m_im.setInstance(INSTANCEID.GAMEOPTIONDATASET, new GameOptionDataSet());
+			// 引き継ぎ (キャラ選択の引き継ぎボタン) の記録先
+			m_iGDS.strMigrationURL = EKO_url.getAccess(EKO_url.ACCESS_INDEX.MIGRATION_SET);
 			m_im.setInstance(INSTANCEID.GRAPHICS, new Graphics());
 
 			TJLTcp2 tjl = new TJLTcp2();

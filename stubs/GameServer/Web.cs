@@ -24,6 +24,10 @@ namespace ServerStandIn
 			m_server = server;
 			// the leafId of the request's query names the API
 			m_handlers["GetServerState"] = serverState;
+			m_handlers["ManualRegisterFromApplication"] = registerAccount;
+			m_handlers["CreateMigrationKey"] = createMigrationKey;
+			m_handlers["GetMigrationData"] = getMigrationData;
+			m_handlers["SetMigration"] = setMigration;
 		}
 
 		public void Start(int port)
@@ -79,6 +83,72 @@ namespace ServerStandIn
 				list.Add(new Dictionary<string, object> { { "id", s.Id }, { "name", s.Name }, { "state", s.State }, { "ppct", s.Ppct }, { "worldId", s.WorldId } });
 			}
 			return JsonSerializer.Serialize(new Dictionary<string, object> { { "servers", list } });
+		}
+
+		// The sign-in and migration APIs take a form and answer an object that has the key "true" when they succeed,
+		// else {"code": n} (11 a field missing, 14 no such migration code, 19 no such session, 20 a wrong password).
+		private static System.Collections.Specialized.NameValueCollection form(HttpListenerRequest request)
+		{
+			using (System.IO.StreamReader r = new System.IO.StreamReader(request.InputStream, Encoding.UTF8))
+			{
+				return System.Web.HttpUtility.ParseQueryString(r.ReadToEnd());
+			}
+		}
+
+		private static string error(int code)
+		{
+			return JsonSerializer.Serialize(new Dictionary<string, object> { { "code", code } });
+		}
+
+		private static string signedIn(ConnectAccount a)
+		{
+			return JsonSerializer.Serialize(new Dictionary<string, object> { { "true", 1 }, { "sessionId", a.SessionId }, { "encId", a.AccountId }, { "encPw", a.Password } });
+		}
+
+		// ManualRegisterFromApplication (account_id, account_pw): makes a sign-in account with a new session
+		private string registerAccount(HttpListenerRequest request)
+		{
+			System.Collections.Specialized.NameValueCollection f = form(request);
+			if (string.IsNullOrEmpty(f["account_id"]) || string.IsNullOrEmpty(f["account_pw"])) return error(11);
+			ConnectAccount a = new ConnectAccount { AccountId = f["account_id"], Password = f["account_pw"], SessionId = Guid.NewGuid().ToString("N") };
+			m_server.World.ConnectAccounts.Add(a);
+			m_server.Trace("web: connect account " + a.AccountId);
+			return signedIn(a);
+		}
+
+		// CreateMigrationKey (connectSessionId, password): issues a migration code for the session's account
+		private string createMigrationKey(HttpListenerRequest request)
+		{
+			System.Collections.Specialized.NameValueCollection f = form(request);
+			ConnectAccount a = m_server.World.ConnectAccounts.Find(c => c.SessionId == f["connectSessionId"]);
+			if (a == null) return error(19);
+			// a code of a smartphone account holds '@' (the client tells the two kinds apart by it)
+			string n = Guid.NewGuid().ToString("N").ToUpperInvariant();
+			MigrationCode code = new MigrationCode { Key = n.Substring(0, 6) + "@" + n.Substring(6, 4), Password = f["password"] ?? "", SessionId = a.SessionId };
+			m_server.World.MigrationCodes.Add(code);
+			m_server.Trace("web: migration code " + code.Key);
+			return JsonSerializer.Serialize(new Dictionary<string, object> { { "true", 1 }, { "migrationKey", code.Key } });
+		}
+
+		// GetMigrationData (migrationKey, password): the code's account, once; the code's password must match
+		private string getMigrationData(HttpListenerRequest request)
+		{
+			System.Collections.Specialized.NameValueCollection f = form(request);
+			MigrationCode code = m_server.World.MigrationCodes.Find(c => c.Key == f["migrationKey"]);
+			if (code == null) return error(14);
+			if (code.Password != (f["password"] ?? "")) return error(20);
+			ConnectAccount a = m_server.World.ConnectAccounts.Find(c => c.SessionId == code.SessionId);
+			if (a == null) return error(19);
+			m_server.World.MigrationCodes.Remove(code);
+			m_server.Trace("web: migrated " + code.Key);
+			return signedIn(a);
+		}
+
+		// SetMigration: the client's record of a finished migration
+		private string setMigration(HttpListenerRequest request)
+		{
+			m_server.Trace("web: migration record " + form(request)["mig_key"]);
+			return JsonSerializer.Serialize(new Dictionary<string, object> { { "true", 1 } });
 		}
 	}
 }

@@ -18,6 +18,8 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
+		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 
 		public static World Load(string path)
 		{
@@ -106,6 +108,22 @@ namespace ServerStandIn
 			}
 			return u;
 		}
+	}
+
+	// a sign-in (connect) account of the web: its id and password, and the session it signs in to
+	public class ConnectAccount
+	{
+		public string AccountId = "";
+		public string Password = "";
+		public string SessionId = "";
+	}
+
+	// a migration code that a connect account issued, with the password it was issued with
+	public class MigrationCode
+	{
+		public string Key = "";
+		public string Password = "";
+		public string SessionId = "";
 	}
 
 	public class GameServerInfo

@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>I3: a migration code issued on one device and taken on another, with its password.</summary>
+	public class TransferTests
+	{
+		const string Window = "UI Root/TransferWindow(Clone)";
+		const string Dialogs = Window + "/m_windowObj/";
+		const string Create = Dialogs + "m_transferCreateDialogPrefab(Clone)/";
+		const string Exec = Dialogs + "m_transferExecDialogPrefab(Clone)/";
+
+		static string Input(string button, string text)
+		{
+			return "tap " + button + "\nframes 3\ntext GUI " + text + "\nframes 3\n";
+		}
+
+		static string TakeOver(string key, string password)
+		{
+			return "tap " + Dialogs + "m_topMenuDialogPrefab(Clone)/OnClickExecution\nframes 5\n"
+				+ Input(Exec + "OnClickKeyInput", key) + Input(Exec + "OnClickPasswordInput", password)
+				+ "tap " + Exec + "OnClickExecution\nframes 40\nscreen\ntap " + Window + "/m_dialogPrefab(Clone)/OnClickCenter\nframes 5\n";
+		}
+
+		[Fact]
+		public void ACodeIssuedWithAPasswordIsTakenOnlyWithThatPassword()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string start = "frames 60\ntap UI Root/CharaSelect(Clone)/TapTakeover\nframes 5\n";
+				// a password of a character that the rule refuses is not sent; a good one issues the code
+				string issued = run.Run(start + "tap " + Dialogs + "m_topMenuDialogPrefab(Clone)/OnClickTakeOver\nframes 5\n"
+					+ Input(Create + "OnClickPasswordInput", "abc-1") + "tap " + Create + "OnClickCreate\nframes 30\nscreen\n"
+					+ Input(Create + "OnClickPasswordInput", "Secret1") + "tap " + Create + "OnClickCreate\nframes 30\nscreen");
+				Assert.Contains("UILabel \"パスワードに使えない文字があります\"", issued);
+				Assert.Single(run.Server.World.MigrationCodes);
+				string key = run.Server.World.MigrationCodes[0].Key;
+				Assert.Contains("m_keyLabel\n          UILabel \"" + key + "\"", issued);
+
+				// another device: a wrong password is refused and the code stays; the right one takes the account
+				Directory.Delete(Path.Combine(run.Dir, "data"), true);
+				string taken = run.Run(start + TakeOver(key, "Wrong1") + TakeOver(key, "Secret1") + "frames 60");
+				Assert.Contains("m_messageLabel\n        UILabel \"(データ引き継ぎのエラーメッセージ", taken);
+				Assert.Contains("UILabel \"データの引き継ぎが完了しました\"", taken);
+				Assert.Empty(run.Server.World.MigrationCodes);
+				Assert.Contains("setGameMode: CHARASEL2 -> NEWS (ModeCharaSel2.makeBackToTitleMenu)", run.Log);
+			}
+		}
+	}
+
+	/// <summary>I4: a connect (sign-in) account made on the web part for the game that runs.</summary>
+	[Collection("engine")]
+	public class ConnectAccountTests
+	{
+		[Fact]
+		public void TheWindowMakesAConnectAccountAndTheGameTakesItsSession()
+		{
+			using (PlayerRun dirs = new PlayerRun(true))
+			{
+				string root = UnityEngine.Resources.root, data = Application.persistentDataPath;
+				UnityEngine.Resources.root = Path.Combine(dirs.Dir, "Resources");
+				Application.persistentDataPath = Path.Combine(dirs.Dir, "data");
+				EngineScene.UiRoot();
+				GameObject loop = new GameObject("GameLoop");
+				loop.AddComponent<GameLoop>();
+				try
+				{
+					EngineScene.Frames(1);
+					misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
+					misaRex.CCreateConnectAccountWindow window = new misaRex.CCreateConnectAccountWindow();
+					window.initialize();
+					Assert.True(gds.changeExclusiveLayer(window, window.getType(), true, (int)misaRex.CCreateConnectAccountWindow.MODE.AUTO_CREATE_ACCOUNT));
+					for (int i = 0; i < 300 && window.isOpenLayer(); i++)
+					{
+						EngineScene.Frames(1);
+						Thread.Sleep(5);
+					}
+					Assert.False(window.isOpenLayer());
+					Assert.True(window.isCreateNewAccount());
+					ServerStandIn.ConnectAccount made = dirs.Server.World.ConnectAccounts.Find(a => a.AccountId == window.genConnectID);
+					Assert.NotNull(made);
+					Assert.Equal(window.genConnectPW, made.Password);
+					Assert.Equal(made.SessionId, gds.m_connectSessionId);
+				}
+				finally
+				{
+					UnityEngine.Object.Destroy(loop);
+					EngineScene.Frames(1);
+					UnityEngine.Resources.root = root;
+					Application.persistentDataPath = data;
+				}
+			}
+		}
+	}
+}
