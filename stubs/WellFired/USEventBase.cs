@@ -1,6 +1,5 @@
 // Stand-in for the uSequencer's base types (namespace WellFired): a timeline event and its attributes. The
-// sequencer that fires the events is not part of the fragment: whoever plays the timeline calls FireEvent at
-// the event's fire time and ProcessEvent while it runs.
+// sequence (USSequencer.cs) calls FireEvent at the event's fire time and ProcessEvent while it runs.
 using System;
 using UnityEngine;
 
@@ -8,7 +7,13 @@ namespace WellFired
 {
 	public abstract class USEventBase : MonoBehaviour
 	{
-		public GameObject AffectedObject { get; set; }
+		/// <summary>The object the event works on (a scene keeps it with the event; a copy points at the copy's).</summary>
+		[SerializeField] private GameObject m_affectedObject;
+		public GameObject AffectedObject { get { return m_affectedObject; } set { m_affectedObject = value; } }
+		/// <summary>When the event fires, in seconds from the sequence's start.</summary>
+		public float FireTime;
+		/// <summary>How long it runs after it fires (seconds); 0 or less: it only fires.</summary>
+		public float Duration = -1f;
 		public abstract void FireEvent();
 		public abstract void ProcessEvent(float runningTime);
 	}
