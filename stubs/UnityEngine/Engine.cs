@@ -41,6 +41,7 @@ namespace UnityEngine
 				Send(inv.target, inv.method, null, false);
 			}
 			StepCoroutines(false);
+			ParticleSystem.StepAll();
 			foreach (Component c in s_behaviours.ToArray())
 				if (Runs(c) && s_started.Contains(c)) Call(c, "LateUpdate");
 			StepCoroutines(true);

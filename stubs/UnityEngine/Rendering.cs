@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: cameras, renderers, meshes, materials, textures, particles, animation, audio and
 // physics. Data holders only: what is set is kept (a setter whose value nothing reads keeps nothing), Play/Stop
-// change a state, nothing is drawn.
+// change a state (a playing particle system counts its particles as it emits them), nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -101,6 +101,7 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture t) { m_properties[name] = t; }
 		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 		public void SetTextureOffset(string name, Vector2 offset) { m_properties[name + "_Offset"] = offset; }
+		public Vector2 GetTextureOffset(string name) { return Get(name + "_Offset", Vector2.zero); }
 	}
 
 	public class Texture : Object
@@ -200,14 +201,19 @@ namespace UnityEngine
 		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { m_materials = new Material[] { value }; } }
 		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
-		public void SetPropertyBlock(MaterialPropertyBlock block) { }
+		readonly Dictionary<string, object> m_block = new Dictionary<string, object>();
+		public void SetPropertyBlock(MaterialPropertyBlock block) { m_block.Clear(); foreach (KeyValuePair<string, object> v in block.m_values) m_block[v.Key] = v.Value; }
+		public void GetPropertyBlock(MaterialPropertyBlock dest) { dest.m_values.Clear(); foreach (KeyValuePair<string, object> v in m_block) dest.m_values[v.Key] = v.Value; }
 	}
 
 	/// <summary>Per-renderer material values.</summary>
 	public class MaterialPropertyBlock
 	{
-		public void SetColor(string name, Color c) { }
-		public void SetVector(string name, Vector4 v) { }
+		internal readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+		public void SetColor(string name, Color c) { m_values[name] = c; }
+		public void SetVector(string name, Vector4 v) { m_values[name] = v; }
+		public Color GetColor(string name) { object v; return m_values.TryGetValue(name, out v) ? (Color)v : new Color(0f, 0f, 0f, 0f); }
+		public Vector4 GetVector(string name) { object v; return m_values.TryGetValue(name, out v) ? (Vector4)v : new Vector4(); }
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
@@ -217,7 +223,7 @@ namespace UnityEngine
 
 	public class Projector : Behaviour
 	{
-		public Material material { get; set; }
+		public Material material { get; set; } = new Material();
 		public float orthographicSize { get; set; }
 	}
 
@@ -264,9 +270,24 @@ namespace UnityEngine
 		}
 		internal bool m_emission = true;
 		internal MinMaxCurve m_rate = new MinMaxCurve(10f);
+		// Each frame a playing, emitting system gives off rate particles a second, each living startLifetime seconds.
+		static readonly List<ParticleSystem> s_systems = new List<ParticleSystem>();
+		readonly List<float> m_deaths = new List<float>();
+		float m_toEmit;
+		public ParticleSystem() { s_systems.Add(this); }
+		internal static void StepAll()
+		{
+			s_systems.RemoveAll(p => p.m_destroyed);
+			foreach (ParticleSystem p in s_systems.ToArray())
+			{
+				p.m_deaths.RemoveAll(t => t <= Time.time);
+				if (!p.isPlaying || !p.m_emission || !p.gameObject.activeInHierarchy) { p.m_toEmit = 0f; continue; }
+				for (p.m_toEmit += p.m_rate.constantMax * Time.deltaTime; p.m_toEmit >= 1f; p.m_toEmit -= 1f) p.m_deaths.Add(Time.time + p.startLifetime);
+			}
+		}
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }
-		public int particleCount { get; private set; }
+		public int particleCount { get { return m_deaths.Count; } }
 		public float startLifetime { get; set; } = 1f;
 		public float startSize { get; set; } = 1f;
 		public float time { get; set; }
@@ -275,7 +296,7 @@ namespace UnityEngine
 		public void Play(bool withChildren) { Play(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Stop(bool withChildren) { Stop(); if (withChildren) foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>()) p.isPlaying = false; }
-		public void Clear() { particleCount = 0; }
+		public void Clear() { m_deaths.Clear(); }
 		public bool IsAlive() { return isPlaying || particleCount > 0; }
 		public bool IsAlive(bool withChildren)
 		{
