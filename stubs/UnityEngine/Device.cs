@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the Android bridge (AndroidJavaClass, AndroidJavaObject), the web request
-// (WWW, WWWForm), the system info and the VR settings. The code reaches the Android bridge only on Android,
-// which this desktop build never is: a call there fails as it would on a machine without Java.
+// (WWW, WWWForm), the system info and the VR headset (none unless one is plugged in). The code reaches the
+// Android bridge only on Android, which this desktop build never is: a call there fails as it would on a
+// machine without Java.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -97,20 +98,27 @@ namespace UnityEngine
 namespace UnityEngine.VR
 {
 	public enum VRDeviceType { None, Oculus }
+	public enum VRNode { Head }
 
-	/// <summary>No headset on this machine.</summary>
+	/// <summary>Unity loads the headset's device while VR is on and a headset is there.</summary>
 	public static class VRSettings
 	{
 		public static bool enabled { get; set; }
-		public static VRDeviceType loadedDevice { get { return VRDeviceType.None; } set { } }
+		public static VRDeviceType loadedDevice { get { return enabled && VRDevice.isPresent ? VRDevice.type : VRDeviceType.None; } }
 	}
+	/// <summary>The head's pose, from where Recenter last put the origin.</summary>
 	public static class InputTracking
 	{
-		/// <summary>No headset: there is no tracking to recenter.</summary>
-		public static void Recenter() { }
+		static Vector3 s_center;
+		public static void Recenter() { s_center = VRDevice.headPosition; }
+		public static Vector3 GetLocalPosition(VRNode node) { return VRDevice.headPosition - s_center; }
 	}
+	/// <summary>The headset: this machine has none until the player's hook plugs one in (Connect) and moves it (headPosition).</summary>
 	public static class VRDevice
 	{
-		public static bool isPresent { get { return false; } }
+		public static bool isPresent { get { return type != VRDeviceType.None; } }
+		public static VRDeviceType type { get; private set; }
+		public static Vector3 headPosition { get; set; }
+		public static void Connect(VRDeviceType device) { type = device; }
 	}
 }

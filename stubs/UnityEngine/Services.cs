@@ -62,7 +62,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
-		static readonly HashSet<string> s_buttonsDown = new HashSet<string>();
 		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		static readonly List<Touch> s_touches = new List<Touch>();
 
@@ -76,7 +75,8 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetButtonDown(string name) { return s_buttonsDown.Contains(name); }
+		/// <summary>The input manager's buttons: Fire1 is the left mouse button or the pad's first button.</summary>
+		public static bool GetButtonDown(string name) { return name == "Fire1" && (GetKeyDown(KeyCode.Mouse0) || GetKeyDown(KeyCode.JoystickButton0)); }
 		public static float GetAxis(string name) { float v; return s_axes.TryGetValue(name, out v) ? v : 0f; }
 
 		/// <summary>The player's hook: a key pressed for one frame.</summary>
