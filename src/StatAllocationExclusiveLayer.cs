@@ -1,6 +1,11 @@
 using misaRex;
 
-public class StatAllocationExclusiveLayer : IExclusiveLayer
+/// <summary>
+/// 受信 (ビッグエンディアン、GameMain が registerRecvMessage で登録):
+///   SV_STAT_ALLOCATION_COMMAND_RESULT: int32 リクエスト番号, int32 コマンド (SendMessage.StatAllocationCommandId),
+///     int32 結果 (PlayerDataSet.StatAllocationResult) -> ResultStatAllocationCommand
+/// </summary>
+public class StatAllocationExclusiveLayer : IExclusiveLayer, observer.IRecvMessageObserver
 {
 	private InstanceManager m_im;
 	private GameDataSet m_iGDS;
@@ -144,6 +149,33 @@ public class StatAllocationExclusiveLayer : IExclusiveLayer
 			return true;
 		}
 
+		return false;
+	}
+
+	/// <summary>受信するメッセージを登録する</summary>
+	public void registerRecvMessage(RecvMessage rm)
+	{
+		rm.addRecvProcMap(PROTOCOL_ID.SV_STAT_ALLOCATION_COMMAND_RESULT, this, GameDataSet.GAMEMODE.MAIN, "StatAllocationExclusiveLayer");
+	}
+
+	public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+	{
+		binAdp.readInt32();
+		SendMessage.StatAllocationCommandId cmd = (SendMessage.StatAllocationCommandId)binAdp.readInt32();
+		ResultStatAllocationCommand((PlayerDataSet.StatAllocationResult)binAdp.readInt32(), cmd);
+	}
+
+	public void recvMessage(int protocolType, byte[] data, int dataLength)
+	{
+		recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
+	}
+
+	public void recvError(int protocolType, long requestId)
+	{
+	}
+
+	public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+	{
 		return false;
 	}
 

@@ -101,6 +101,7 @@ namespace misaRex
 			m_iGDS.m_partyRecruitManager.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_jobChangeWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_skillTreeWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_statAllocationWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_userActionLog = new UserActionLog();
 			m_iGDS.m_opening = new COpening();
 			m_iGDS.m_opening.initialize();

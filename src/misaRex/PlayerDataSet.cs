@@ -252,6 +252,24 @@ namespace misaRex
 			case GameDataSet.SV_PLSTATUS_CLASS_SAMODE_STATUS:	m_saModeStatusBit = value; break;
 			case GameDataSet.SV_PLSTATUS_CLASS_SAMODE_SKILL_TREE:	m_saModeSkillTreeBit = value; break;
 			case GameDataSet.SV_PLSTATUS_ELEMENTAL_CHARGE_MAX:	m_elementalChargeMax = value; break;
+			case GameDataSet.SV_PLSTATUS_STR_STPT_BASE:			m_ptBaseSTR = value; break;
+			case GameDataSet.SV_PLSTATUS_VIT_STPT_BASE:			m_ptBaseVIT = value; break;
+			case GameDataSet.SV_PLSTATUS_AGI_STPT_BASE:			m_ptBaseAGI = value; break;
+			case GameDataSet.SV_PLSTATUS_INT_STPT_BASE:			m_ptBaseINT = value; break;
+			case GameDataSet.SV_PLSTATUS_MND_STPT_BASE:			m_ptBaseMND = value; break;
+			case GameDataSet.SV_PLSTATUS_DEX_STPT_BASE:			m_ptBaseDEX = value; break;
+			case GameDataSet.SV_PLSTATUS_STR_ST_POINT:			m_ptSTR = value; break;
+			case GameDataSet.SV_PLSTATUS_VIT_ST_POINT:			m_ptVIT = value; break;
+			case GameDataSet.SV_PLSTATUS_AGI_ST_POINT:			m_ptAGI = value; break;
+			case GameDataSet.SV_PLSTATUS_INT_ST_POINT:			m_ptINT = value; break;
+			case GameDataSet.SV_PLSTATUS_MND_ST_POINT:			m_ptMND = value; break;
+			case GameDataSet.SV_PLSTATUS_DEX_ST_POINT:			m_ptDEX = value; break;
+			case GameDataSet.SV_PLSTATUS_STR_ST_BETTER_POINT:	m_ptBetterSTR = value; break;
+			case GameDataSet.SV_PLSTATUS_VIT_ST_BETTER_POINT:	m_ptBetterVIT = value; break;
+			case GameDataSet.SV_PLSTATUS_AGI_ST_BETTER_POINT:	m_ptBetterAGI = value; break;
+			case GameDataSet.SV_PLSTATUS_INT_ST_BETTER_POINT:	m_ptBetterINT = value; break;
+			case GameDataSet.SV_PLSTATUS_MND_ST_BETTER_POINT:	m_ptBetterMND = value; break;
+			case GameDataSet.SV_PLSTATUS_DEX_ST_BETTER_POINT:	m_ptBetterDEX = value; break;
 			}
 		}
 

@@ -43,6 +43,7 @@ namespace ServerStandIn
 			RecruitHandlers.Register(this);
 			StatusHandlers.Register(this);
 			SkillHandlers.Register(this);
+			StatHandlers.Register(this);
 			PlayerHandlers.Register(this);
 		}
 

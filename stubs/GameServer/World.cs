@@ -203,6 +203,10 @@ namespace ServerStandIn
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
 		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
+		public bool StatAllocation;					// the class allocates stat points (StatHandlers)
+		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (PlayerDataSet.StatusId)
+		public int[] StatAllocated = new int[6];
+		public int[] StatBetter = new int[6];		// recommended allocation at level 30
 		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)
 		public int Money;
 		public int Hp = 100;

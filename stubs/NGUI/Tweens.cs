@@ -185,7 +185,7 @@ public class TweenColor : UITweener
 /// <summary>Moves, turns and scales this transform from one transform's to another's.</summary>
 public class TweenTransform : UITweener
 {
-	public Transform from, to;
+	[SerializeField] public Transform from, to;	// a prefab's tween has both ends
 	protected override void OnUpdate(float f, bool finished)
 	{
 		if (to == null) return;

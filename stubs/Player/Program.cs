@@ -233,12 +233,17 @@ namespace Player
 			return cam != null ? cam.WorldToScreenPoint(world) : world;
 		}
 
-		/// <summary>Every active object under "UI Root", indented, with what it shows.</summary>
+		/// <summary>
+		/// Every active object under "UI Root", indented, with what it shows; then each other root that holds NGUI
+		/// widgets (a screen made of prefabs that bring their own UI root and camera).
+		/// </summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, 0, sb);
+			foreach (Transform t in Roots())
+				if (t.gameObject != root && t.GetComponentsInChildren<UIWidget>().Length > 0) Print(t, 0, sb);
 			return sb.ToString();
 		}
 		static void Print(Transform t, int depth, StringBuilder sb)

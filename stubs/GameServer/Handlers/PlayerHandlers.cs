@@ -49,6 +49,7 @@ namespace ServerStandIn
 				w.I16(v[0]).I32(v[1]);
 			}
 			s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, w);
+			StatHandlers.SendStatus(s);	// the skill rank, skill tree and stat allocation
 			s.Send(Protocol.SV_SKILLLIST_NOTIFY3, SkillListBody(s.World, c.ClassId));
 		}
 

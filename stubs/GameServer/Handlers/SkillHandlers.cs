@@ -89,7 +89,8 @@ namespace ServerStandIn
 		//   int level } -> each skill in turn is unlocked if it is the next level of its group and the class's left
 		//   points pay for it; the first that can't be stops the rest.
 		//   -> SV_SKILL_TREE_COMMAND_RESULT: int reqNo, int result (OK_OPENED, else the first refusal), int last
-		//   unlocked skill id (0: none); then SV_SKILL_TREE_INFO_NOTIFY. The first unlock finishes the tree's tutorial.
+		//   unlocked skill id (0: none); then SV_SKILL_TREE_INFO_NOTIFY, and after an unlock the left skill points
+		//   (StatHandlers.SendStatus). The first unlock finishes the tree's tutorial.
 		private static void skillTreeCommand(Session s, FrameReader r)
 		{
 			int reqNo = r.I32();
@@ -128,18 +129,32 @@ namespace ServerStandIn
 				have.Level = level;
 				have.SkillId = skillId;
 				state.LeftPoint -= skill.NeedPoint;
+				c.SkillPointLeft -= skill.NeedPoint;
 				last = skillId;
 			}
 			s.Send(Protocol.SV_SKILL_TREE_COMMAND_RESULT, new FrameWriter().I32(reqNo).I32(result).I32(last));
 			if (c != null)
 			{
 				s.Send(Protocol.SV_SKILL_TREE_INFO_NOTIFY, StatusHandlers.SkillTreeInfoBody(c));
-				if (last != 0 && !(c.Tutorials.ContainsKey(TUTORIAL_SKILL_TREE) && c.Tutorials[TUTORIAL_SKILL_TREE] == TUTORIAL_FINISHED))
+				if (last != 0)
 				{
-					c.Tutorials[TUTORIAL_SKILL_TREE] = TUTORIAL_FINISHED;
-					s.Send(Protocol.SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, TutorialListBody(c));
+					StatHandlers.SendStatus(s);
+					FinishTutorial(s, TUTORIAL_SKILL_TREE);
 				}
 			}
+		}
+
+		// marks my character's tutorial finished and tells the client, if it wasn't
+		public static void FinishTutorial(Session s, string type)
+		{
+			Character c = s.Character;
+			int state;
+			if (c.Tutorials.TryGetValue(type, out state) && state == TUTORIAL_FINISHED)
+			{
+				return;
+			}
+			c.Tutorials[type] = TUTORIAL_FINISHED;
+			s.Send(Protocol.SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY, TutorialListBody(c));
 		}
 	}
 }
