@@ -1,5 +1,8 @@
 // Stands in for the game server: my character's skill rank, the classes using the skill tree and the stat
-// allocation, and its stat points (as PlayerDataSet.setStatus reads them), and allocating stat points.
+// allocation, and its stat points (as PlayerDataSet.setStatus reads them), allocating stat points, and a character's
+// status page (as CPlayerStatusWindow reads it).
+using System.Collections.Generic;
+
 namespace ServerStandIn
 {
 	public static class StatHandlers
@@ -18,6 +21,48 @@ namespace ServerStandIn
 		public static void Register(GameServer server)
 		{
 			server.SetHandler(Protocol.CL_STAT_ALLOCATION_COMMAND_REQUEST, statAllocationCommand);
+			server.SetHandler(Protocol.CL_GET_PCSTATUS_NOTIFY8, pcStatus);
+		}
+
+		// CL_GET_PCSTATUS_NOTIFY8: int characterId -> SV_GET_PCSTATUS_RESULT8 (CPlayerStatusWindow's layout): a character
+		//   of the world, or a recruit's member, with what the world holds of it (the rest 0); result 1: no such one
+		private static void pcStatus(Session s, FrameReader r)
+		{
+			int id = r.I32();
+			Character c = s.World.FindCharacter(id);
+			Recruit recruit = s.World.FindRecruitOf(id);
+			RecruitMember m = (c != null || recruit == null) ? null : recruit.Members.Find(x => x.CharacterId == id);
+			FrameWriter w = new FrameWriter().I32(c != null || m != null ? 0 : 1).I32(id);
+			if (c == null && m == null)
+			{
+				s.Send(Protocol.SV_GET_PCSTATUS_RESULT8, w);
+				return;
+			}
+			w.Str(c != null ? c.Name : m.Name).Str(c != null ? c.NameId : m.NameId).Str("").Str(c != null ? c.PlayerComment : "").Str("");
+			w.I8(c != null ? c.ClassId : m.ClassId).I8(c != null ? c.Sex : 0).I8(c != null ? c.Face : m.FaceNo);
+			w.I8(c != null ? c.HairType : m.HairType).I8(c != null ? c.HairColor : m.HairColor);
+			w.I32(c != null ? c.ModelId : m.ModelId).I32(c != null ? c.ModelScale : m.ModelScale).I16(c != null ? c.Level : m.Level);
+			w.I32(c != null ? c.Exp : 0).I32(0).I16(0).I32(0).I32(0);
+			int maxHp = c != null ? c.MaxHP : m.MaxHP, maxMp = c != null ? c.MaxMP : m.MaxMP;
+			w.I32(c != null ? c.Hp : maxHp).I32(maxHp).I32(c != null ? c.Mp : maxMp).I32(maxMp);
+			w.I32(c != null ? c.Atk : m.Atk).I32(0).I32(c != null ? c.Def : m.Def).I32(0).I32(c != null ? c.Matk : m.Matk).I32(0);
+			foreach (int stat in new[] { 0, 1, 2, 3, 5, 4 })		// STR, VIT, AGI, INT, DEX, MND: x10 and the passive part
+			{
+				w.I32(c != null ? (c.StatBase[stat] + c.StatAllocated[stat]) * 10 : 0).I32(0);
+			}
+			for (int i = 0; i < 6 + 15 + 7; i++)				// guard ... casting speed, the resistances, the effect ranges
+			{
+				w.I32(0);
+			}
+			List<Item> equips = c != null ? c.Items.FindAll(it => it.EquipPoint > 0) : new List<Item>();
+			w.I8(equips.Count);
+			foreach (Item it in equips)
+			{
+				w.I32(it.EquipPoint.Value).Str(it.Name).Str("").I32(it.ItemSrcId).I32(it.AttachId ?? 0).I32(it.ModelId ?? 0);
+				w.I32(it.TexNo ?? 0).I32(it.WeaponType ?? 0).I32(it.EquipType ?? 0);
+			}
+			w.I16(0);
+			s.Send(Protocol.SV_GET_PCSTATUS_RESULT8, w);
 		}
 
 		// SV_MY_PLSTATUS_NOTIFY5 (as PlayerHandlers): the skill rank (the class's tree's), the classes whose skill tree is
