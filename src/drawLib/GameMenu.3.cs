@@ -331,11 +331,7 @@ public partial class GameMenu
 			gds.m_defensiveWarWindow.initialize();
 			opened = openLayer(gds.m_defensiveWarWindow, 0);
 			break;
-		case ci.OPTION:
-			gds.m_optionWindow.cleanup();
-			gds.m_optionWindow.initMenu(true);
-			opened = openLayer(gds.m_optionWindow, 0);
-			break;
+		case ci.OPTION:			opened = gds.openOptionWindow(); break;
 		}
 		if (opened)
 		{
