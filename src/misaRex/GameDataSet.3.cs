@@ -1581,6 +1581,8 @@ namespace misaRex
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
 		}
 
+		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
+
 		/// <summary>ゲーム中のオプション画面を開く (メニューに戻るボタン付き)</summary>
 		public bool openOptionWindow()
 		{
