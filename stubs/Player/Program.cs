@@ -132,7 +132,9 @@ namespace Player
 
 		void Text(string arg)
 		{
+			// the path ends at the first space after which an object is found ("UI Root" has a space)
 			int space = arg.IndexOf(' ');
+			while (space >= 0 && !arg.StartsWith("GUI ") && Find(arg.Substring(0, space)) == null) space = arg.IndexOf(' ', space + 1);
 			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
 			if (path == "GUI") { GUI.Type(value); return; }
 			GameObject go = Find(path);

@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		/// <summary>How many blank entries a placeholder's null array of objects gets.</summary>
 		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
+		/// <summary>How many blank items a placeholder's grid holds (a row of icons, as the shortcut bar's eight).</summary>
+		public const int PLACEHOLDER_GRID_LENGTH = 8;
 		const int PLACEHOLDER_MAX_DEPTH = 6;
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -508,11 +510,12 @@ namespace UnityEngine
 			GameObject holder = Holder(owner, field, index);
 			if (type == typeof(GameObject)) return holder;
 			object element = Blank(holder, type.Name, type, true);
-			// An item of a prefab's list knows its place there: its serialized int "...Index" field holds it.
+			// An item of a prefab's list knows its place there: its serialized int (or enum) "...Index" or m_index field holds it.
 			if (element != null)
 				foreach (FieldInfo f in SerializedFields(type))
-					if (f.FieldType == typeof(int) && f.Name.EndsWith("Index", StringComparison.Ordinal) && (int)f.GetValue(element) == 0)
-						f.SetValue(element, index);
+					if ((f.FieldType == typeof(int) || f.FieldType.IsEnum) && (f.Name == "m_index" || f.Name.EndsWith("Index", StringComparison.Ordinal))
+						&& Convert.ToInt32(f.GetValue(element)) == 0)
+						f.SetValue(element, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, index) : index);
 			return element;
 		}
 		static GameObject Holder(GameObject owner, string field, int index)
@@ -526,7 +529,7 @@ namespace UnityEngine
 		{
 			return name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0;
 		}
-		static GameObject BlankChild(GameObject owner, string name)
+		internal static GameObject BlankChild(GameObject owner, string name)
 		{
 			GameObject blank = new GameObject(name, false);
 			blank.m_autoDepth = owner.m_autoDepth + 1;
