@@ -130,6 +130,7 @@ public partial class GameMenu
 			command(14,	"達成",			ci.ACHIEVEMENT),
 			command(15,	"防衛戦",		ci.DEFENSIVE_WAR),
 			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
+			command(17,	"恩恵ｽｷﾙ",		ci.SUCCESSION_SKILL),
 		};
 		return true;
 	}
@@ -316,8 +317,9 @@ public partial class GameMenu
 			openSkillWindow();
 			return false;
 		case ci.SKILL_TREE:		opened = openLayer(gds.m_skillTreeWindow, 0); break;
-		case ci.SKILL_LIST:		opened = openLayer(gds.m_skillListWindow, 0); break;
+		case ci.SKILL_LIST:		opened = openLayer(gds.m_skillListWindow, -1); break;	// -1: no skill to jump to
 		case ci.PASSIVE:		opened = openLayer(gds.m_passiveWindow, 0); break;
+		case ci.SUCCESSION_SKILL:	opened = openLayer(gds.m_successionSkillWindow, 0); break;
 		case ci.STAT_ALLOCATION:
 			gds.m_statAllocationWindow.initialize();
 			opened = openLayer(gds.m_statAllocationWindow, 0);

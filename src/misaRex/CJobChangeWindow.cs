@@ -10,7 +10,7 @@ namespace misaRex
 	/// 受信 (ビッグエンディアン):
 	///   SV_JOB_CHANGE_LIST_RESULT: int32 件数, 件数分 {int32 職業ID}
 	///   SV_JOB_SKILL_LIST_RESULT : int32 職業ID, int32 件数, 件数分 {int32 スキルID, string 名前, string 説明, int32 アイコン番号}
-	/// 描画はリストの各行にアイコンと名前を置くだけ (画面への描画は ListSlide 側)。
+	/// 描画はリストの各行にアイコンと名前を置き、選んでいるスキルの説明をその下に置くだけ (画面への描画は ListSlide 側)。
 	/// </summary>
 	public class CJobChangeWindow : PROTOCOL_ID, IRecvMessageObserver
 	{
@@ -178,6 +178,14 @@ namespace misaRex
 				SkillListDataSet s = (SkillListDataSet)list.elementAt(i);
 				listSlide.imageDraw(i, GuiImageIndex.IMAGE_NO.SKILL_ICON_START + (s.m_iconId > 0 ? s.m_iconId - 1 : 0), 0, 0, 1);
 				listSlide.buttonMsg(i, s.m_name, (s.m_id == newSkillId) ? yellow : white, 70, 20, 0, 2, m_animScale);
+			}
+			// 選んでいるスキルの説明は、見えている最後の行の下に出す
+			if (m_skillExposition != null && listSlide.m_listSliderUD.disp_end > 0)
+			{
+				int x = 0, y = 0, w = 0, h = 0;
+				listSlide.getButtonRect(listSlide.m_listSliderUD.disp_end - 1, ref x, ref y, ref w, ref h);
+				GuiManager.setColor(white);
+				GuiManager.drawString(m_skillExposition, x, y + h + 8, 2);
 			}
 		}
 

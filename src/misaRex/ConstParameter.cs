@@ -21,6 +21,7 @@ namespace misaRex
 			ACHIEVEMENT,		// 達成
 			DEFENSIVE_WAR,		// 防衛戦
 			OPTION,				// オプション
+			SUCCESSION_SKILL,	// 恩恵スキル (引き継ぎスキル)
 		}
 	}
 }

@@ -225,6 +225,7 @@ namespace misaRex
 			m_partyRecruitWindow	= new CPartyRecruitWindow();
 			m_thumbnailImage		= new CThumbnailImage();
 			m_passiveWindow			= new CPassiveWindow();
+			m_successionSkillWindow	= new CSuccessionSkillWindow();
 			m_finderWindow			= new CFinderWindow();
 			m_ScreenShotControl		= new CScreenShotControl();
 			m_mergeFriendList		= new CMergeFriendList();
@@ -1564,6 +1565,7 @@ namespace misaRex
 		public CPartyRecruitWindow	m_partyRecruitWindow;	// パーティ募集一覧
 		public CThumbnailImage		m_thumbnailImage;		// アイテムのサムネイル画像
 		public CPassiveWindow		m_passiveWindow;		// 恩恵(パッシブスキル)画面
+		public CSuccessionSkillWindow	m_successionSkillWindow;	// 恩恵スキル (引き継ぎスキル) 画面
 		public CFinderWindow		m_finderWindow;			// ファインダー(コンテンツマッチング)画面
 		public CScreenShotControl	m_ScreenShotControl;	// 写真撮影モード
 		public CMergeFriendList		m_mergeFriendList;		// フレンド一覧 (ゲーム内 + SNS)

@@ -350,6 +350,21 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_SUCCESSION_SKILLLIST_REQUEST: 本体なし
+		public bool clientSuccessionSkillListRequest()
+		{
+			if (!begin(CL_SUCCESSION_SKILLLIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_SUCCESSION_SKILL_COMMAND_NOTIFY: int skillId (今の職業に付ける・外す)
+		public bool clientSuccessionSkillCommandNotify(int skillId)
+		{
+			if (!begin(CL_SUCCESSION_SKILL_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32(skillId);
+			return end();
+		}
+
 		// CL_PARTY_MATCHING_AREA_LIST_REQUEST: 本体なし
 		public bool clientPartyMatchingAreaListRequest()
 		{

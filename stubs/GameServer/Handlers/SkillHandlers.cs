@@ -1,5 +1,6 @@
 // Stands in for the game server: the skill trees (as SkillTreeDataSet reads them), unlocking skills in my
-// character's tree, and my character's tutorial states (as TutorialStatusData reads them).
+// character's tree, my character's tutorial states (as TutorialStatusData reads them), and the passive and the
+// succession skills it learned (as CPassiveWindow and CSuccessionSkillWindow read them).
 using System;
 using System.Collections.Generic;
 
@@ -22,6 +23,78 @@ namespace ServerStandIn
 		public static void Register(GameServer server)
 		{
 			server.SetHandler(Protocol.CL_SKILL_TREE_COMMAND_REQUEST, skillTreeCommand);
+			server.SetHandler(Protocol.CL_PASSIVE_SKILL_LIST_REQUEST, passiveList);
+			server.SetHandler(Protocol.CL_SUCCESSION_SKILLLIST_REQUEST, successionList);
+			server.SetHandler(Protocol.CL_SUCCESSION_SKILL_COMMAND_NOTIFY, successionCommand);
+		}
+
+		// my character's learned skills, by class: (class id, group, skill at its level)
+		private static List<Tuple<int, SkillTreeGroup, TreeSkill>> learned(World world, Character c)
+		{
+			List<Tuple<int, SkillTreeGroup, TreeSkill>> list = new List<Tuple<int, SkillTreeGroup, TreeSkill>>();
+			foreach (ClassSkillTree t in c.SkillTree)
+			{
+				SkillTreeClass tree = world.SkillTrees.Find(x => x.ClassId == t.ClassId);
+				foreach (SkillState k in t.Skills)
+				{
+					SkillTreeGroup g = tree == null ? null : tree.Groups.Find(x => x.BaseSkillId == k.BaseSkillId);
+					if (g != null && k.Level > 0 && k.Level <= g.Skills.Count)
+					{
+						list.Add(Tuple.Create(t.ClassId, g, g.Skills[k.Level - 1]));
+					}
+				}
+			}
+			return list;
+		}
+
+		// CL_PASSIVE_SKILL_LIST_REQUEST (no body) -> SV_PASSIVE_SKILL_LIST_NOTIFY: int result (0), int16 n x { int skillId,
+		//   String name, String exposition, int iconNo, int8 inheritType (SkillDataSet.InheritType: a succession skill is
+		//   automatic if its passive type is TRUE, else selectable), int8 classId }: the learned passive skills of every class
+		private static void passiveList(Session s, FrameReader r)
+		{
+			Character c = s.Character;
+			List<Tuple<int, SkillTreeGroup, TreeSkill>> list = c == null ? new List<Tuple<int, SkillTreeGroup, TreeSkill>>() : learned(s.World, c);
+			list.RemoveAll(x => x.Item2.PassiveType == 0);
+			FrameWriter w = new FrameWriter().I32(0).I16(list.Count);
+			foreach (Tuple<int, SkillTreeGroup, TreeSkill> x in list)
+			{
+				w.I32(x.Item3.SkillId).Str(x.Item3.Name).Str(x.Item3.Exposition).I32(x.Item3.IconNo);
+				w.I8(!x.Item2.Succession ? 0 : x.Item2.PassiveType == 1 ? 1 : 2).I8(x.Item1);
+			}
+			s.Send(Protocol.SV_PASSIVE_SKILL_LIST_NOTIFY, w);
+		}
+
+		// CL_SUCCESSION_SKILLLIST_REQUEST (no body) -> SV_SUCCESSION_SKILLLIST_RESULT: int16 n x { int skillId, String name,
+		//   String exposition, int iconNo, int8 equipped }: the succession skills learned in my character's other classes,
+		//   equipped if its class's tree holds them among its succession skills
+		private static void successionList(Session s, FrameReader r)
+		{
+			Character c = s.Character;
+			ClassSkillTree mine = c == null ? null : c.SkillTree.Find(t => t.ClassId == c.ClassId);
+			List<Tuple<int, SkillTreeGroup, TreeSkill>> list = c == null ? new List<Tuple<int, SkillTreeGroup, TreeSkill>>() : learned(s.World, c);
+			list.RemoveAll(x => !x.Item2.Succession || x.Item1 == c.ClassId);
+			FrameWriter w = new FrameWriter().I16(list.Count);
+			foreach (Tuple<int, SkillTreeGroup, TreeSkill> x in list)
+			{
+				w.I32(x.Item3.SkillId).Str(x.Item3.Name).Str(x.Item3.Exposition).I32(x.Item3.IconNo);
+				w.Bool(mine != null && mine.SuccessionSkills.Contains(x.Item3.SkillId));
+			}
+			s.Send(Protocol.SV_SUCCESSION_SKILLLIST_RESULT, w);
+		}
+
+		// CL_SUCCESSION_SKILL_COMMAND_NOTIFY: int skillId -> an equipped one is taken off; another is put on if the class
+		//   has room (maxSuccessionSkillNum); then the list again (successionList)
+		private static void successionCommand(Session s, FrameReader r)
+		{
+			int skillId = r.I32();
+			Character c = s.Character;
+			ClassSkillTree mine = c == null ? null : c.SkillTree.Find(t => t.ClassId == c.ClassId);
+			if (mine != null && !mine.SuccessionSkills.Remove(skillId) && mine.SuccessionSkills.Count < mine.MaxSuccessionSkillNum
+				&& learned(s.World, c).Exists(x => x.Item3.SkillId == skillId && x.Item2.Succession && x.Item1 != c.ClassId))
+			{
+				mine.SuccessionSkills.Add(skillId);
+			}
+			successionList(s, r);
 		}
 
 		// sent on zone entry: the skill trees and my character's tutorial states
