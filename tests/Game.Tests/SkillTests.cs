@@ -137,3 +137,55 @@ namespace Game.Tests
 		}
 	}
 }
+
+namespace Game.Tests
+{
+	/// <summary>The skill tree's condition for learning a skill (SkillSphereController.CheckCondition), on trees as the server sends them.</summary>
+	[Collection("engine")]
+	public class SkillConditionTests
+	{
+		[Fact]
+		public void ASkillNeedsItsRequiredSkillsLearnedAndTheSkillRank()
+		{
+			ServerStandIn.World world = new ServerStandIn.World();
+			ServerStandIn.SkillTreeClass tree = new ServerStandIn.SkillTreeClass();
+			ServerStandIn.SkillTreeGroup a = new ServerStandIn.SkillTreeGroup { BaseSkillId = 10 };
+			a.Skills.Add(new ServerStandIn.TreeSkill { SkillId = 10, Name = "A" });
+			ServerStandIn.SkillTreeGroup b = new ServerStandIn.SkillTreeGroup { BaseSkillId = 20, Index = 1 };
+			b.Skills.Add(new ServerStandIn.TreeSkill { SkillId = 20, Name = "B", NeedSkillRank = 2, NeedSkills = { 10 } });
+			tree.Groups.Add(a);
+			tree.Groups.Add(b);
+			world.SkillTrees.Add(tree);
+			ServerStandIn.Character c = new ServerStandIn.Character();
+			ServerStandIn.ClassSkillTree state = new ServerStandIn.ClassSkillTree();
+			c.SkillTree.Add(state);
+
+			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
+			object saved = im.getInstance(misaRex.INSTANCEID.GAMEDATASET);
+			misaRex.GameDataSet gds = new misaRex.GameDataSet();
+			im.setInstance(misaRex.INSTANCEID.GAMEDATASET, gds);
+			try
+			{
+				byte[] data = ServerStandIn.SkillHandlers.SkillTreeDataBody(world).ToArray();
+				gds.m_skillTreeData = SkillTreeDataSet.recvSkillTreeDataNotify(new util.BinaryAdapter(data, 0, data.Length));
+				bool[] results = new bool[3];
+				for (int i = 0; i < 3; i++)
+				{
+					// 0: A not learned, rank 2; 1: A learned, rank 1; 2: A learned, rank 2
+					state.Skills.Clear();
+					if (i > 0) state.Skills.Add(new ServerStandIn.SkillState { BaseSkillId = 10, Level = 1, SkillId = 10 });
+					gds.m_myStatus.m_skillLevel = i == 1 ? 1 : 2;
+					byte[] info = ServerStandIn.StatusHandlers.SkillTreeInfoBody(c).ToArray();
+					gds.m_skillTreeStatus = SkillTreeStatus.recvSkillTreeInfoNotify(new util.BinaryAdapter(info, 0, info.Length));
+					results[i] = SkillSphereController.CheckCondition(20);
+				}
+				Assert.Equal(new[] { false, false, true }, results);
+				Assert.True(SkillSphereController.CheckCondition(10));
+			}
+			finally
+			{
+				im.setInstance(misaRex.INSTANCEID.GAMEDATASET, saved);
+			}
+		}
+	}
+}
