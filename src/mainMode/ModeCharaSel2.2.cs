@@ -1065,6 +1065,7 @@ namespace mainMode
 			m_iGDS.m_myFace = one.m_face;
 			m_iGDS.m_myHairType = one.m_hairType;
 			m_iGDS.m_myHairColor = one.m_hairColor;
+			m_iGDS.m_myClass = one.m_classId;
 			m_iGDS.m_myStatus.m_characterId = one.m_characterId;
 			m_iGDS.m_myStatus.m_name = one.m_name;
 			m_iGDS.m_myStatus.m_classId = one.m_classId;
