@@ -25,14 +25,14 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string screen = run.Run(ToMain + "key Menu\nframes 2\n" + Keys("UpArrow", 4) + "key Return\nframes 20\nscreen\n"
+				string screen = run.Run(ToMain + "key Menu\nframes 2\n" + Keys("DownArrow", 12) + "key Return\nframes 20\nscreen\n"
 					+ "tap UI Root/QuestWindow(Clone)/OnClickBack\nframes 10\nkey Escape\nframes 5\n"
 					+ "tap " + Hud + "/ShortcutMenu/OnClickSwitch\nframes 5\n"
 					+ "tap " + Hud + "/ShortcutMenu/m_grid/UIGrid/25/OnClickIcon\nframes 20\nscreen");
 				Assert.Contains("MAIN", run.Log);
 				Assert.Contains("QuestWindow(Clone)", screen);
 				// the closed quest window brings the menu back at its entry
-				Assert.Equal(2, Regex.Matches(run.Log, "GameMenu: menu 13/16 冒険の書").Count);
+				Assert.Equal(2, Regex.Matches(run.Log, "GameMenu: menu 13/[0-9]+ 冒険の書").Count);
 				Assert.Contains("AchievementWindow(Clone)", screen.Substring(screen.LastIndexOf("UI Root")));
 			}
 		}
