@@ -92,8 +92,6 @@ public partial class GameMenu
 
 	// キー(KeyMapperの番号)
 	private const int KEY_SELECT = 20;
-	// 操作方法の画面(OperationHelpWindowControl)
-	private const string PREFAB_OPERATION_HELP = "prefabs/ekoNGUI/OperationHelp/OperationHelpWindow";
 	// スキル使用のアクションコマンド
 	private const int ACTION_COMMAND_SKILL = 65542;
 
@@ -532,7 +530,7 @@ public partial class GameMenu
 			gds.changeExclusiveLayer(gds.m_partyRecruitRequestWaitWindow, gds.m_partyRecruitRequestWaitWindow.getType(), true);
 			break;
 		case SHORTCUT_ID_OPERATION_NAVI:
-			WLUITools.OpenPrefab(null, (GameObject)Resources.Load(PREFAB_OPERATION_HELP)).SetActive(true);
+			openLayer(gds.m_operationNaviWindow, 0);
 			break;
 		case SHORTCUT_ID_FINDER:
 			openLayer(gds.m_finderWindow, 0);

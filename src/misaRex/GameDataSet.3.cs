@@ -234,6 +234,7 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
+			m_operationNaviWindow	= new COperationNaviWindow();
 		}
 
 		// ------------------------------------------------
