@@ -95,6 +95,7 @@ namespace mainMode
 			float frameTime = Time.deltaTime;
 			m_myCharacterController.proceed(frameTime);
 			m_charaPosManager.proceed(frameTime);
+			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
@@ -122,6 +123,7 @@ namespace mainMode
 		{
 			m_iGDS.m_gameMenu.closeMainMenu();
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
+			m_drawObjectManager.destroyNameBB();
 			m_myModel.destroy();
 			m_myModel = null;
 		}
