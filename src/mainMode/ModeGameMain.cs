@@ -23,6 +23,7 @@ namespace mainMode
 		private DrawObjectManager m_drawObjectManager;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
+		private CChatControl m_chat = new CChatControl();
 
 		public void cleanUp()
 		{
@@ -55,6 +56,10 @@ namespace mainMode
 			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
 			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
 			rm.addRecvProcMap(SV_SKILLLIST_NOTIFY3, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			m_chat.registerRecvMessage(rm);
+			m_iGDS.m_TradeManageInfo.cleanup();
+			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
 			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
 		}
 
@@ -108,11 +113,14 @@ namespace mainMode
 		public void keyEventProceed()
 		{
 			m_iGDS.m_gameMenu.keyEventProceed();
+			m_chat.keyEventProceed(m_multiKeyInput);
+			m_iGDS.m_TradeManageInfo.keyEventProceed(m_multiKeyInput);
 		}
 
 		public void draw()
 		{
 			m_myModel.draw();
+			m_iGDS.m_TradeManageInfo.draw((drawLib.Graphics)m_im.getInstance(INSTANCEID.GRAPHICS), false);
 		}
 
 		public void exitDraw(GameDataSet.GAMEMODE nextGameMode)
@@ -124,6 +132,8 @@ namespace mainMode
 			m_iGDS.m_gameMenu.closeMainMenu();
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
 			m_drawObjectManager.destroyNameBB();
+			m_iGDS.m_TradeManageInfo.destroy();
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;
 		}

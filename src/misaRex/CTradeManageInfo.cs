@@ -5,11 +5,21 @@
  * it otherwise. Callers poll isButtonPushed and resetButton, read the request through getters that
  * return defaults when nothing is pending, and end it with onCancel or clearRequest. cleanup must
  * run before draw, because it is the only place that fetches the game data set.
+ * The request comes as SV_TRADE_COMMAND_NOTIFY2: int command (1: request, 2: cancelled), int tradeId, and for a
+ * request int characterId, String name, String nameId. While the icon shows, pushing it or the select key asks
+ * whether to refuse (a dialog with the requester's name); refusing sends clientTradeRefuse and ends the request.
  */
 namespace misaRex
 {
-	public class CTradeManageInfo
+	public class CTradeManageInfo : PROTOCOL_ID, observer.IRecvMessageObserver
 	{
+		private const int TRADE_COMMAND_REQUEST = 1;
+		private const int KEY_SELECT = 20;
+		private const string PREFAB_DIALOG = "prefabs/ekoNGUI/Dialog/DialogWindow";
+		private const int MSG_REFUSE_QUESTION = 10700;	// <NAME>から交換の申し込みがあります。断りますか？
+		private const int MSG_YES = 688;
+		private const int MSG_NO = 689;
+		private UnityEngine.GameObject m_answerDialog;
 		private GameDataSet m_iGDS;
 		/// <summary>
 		/// Set by onRequest and cleared by onCancel, clearRequest or cleanup; it gates every getter
@@ -221,6 +231,70 @@ namespace misaRex
 
 		public void proceed(float flameTime)
 		{
+		}
+
+		public void registerRecvMessage(RecvMessage rm)
+		{
+			rm.addRecvProcMap(SV_TRADE_COMMAND_NOTIFY2, this, GameDataSet.GAMEMODE.MAIN, "CTradeManageInfo");
+		}
+
+		/// <summary>Each frame: the pushed icon, or the select key while it shows, asks whether to refuse.</summary>
+		public void keyEventProceed(util.MultiKeyInput mkeyInp)
+		{
+			if (!this.isRequest() || !this.isOpenKeyEnable() || this.m_answerDialog != null || this.m_iGDS.m_gameMenu.isMainMenuOpen())
+			{
+				return;
+			}
+			if (this.isButtonPushed() || mkeyInp.oneCheckKey(KEY_SELECT))
+			{
+				this.resetButton();
+				int tradeId = this.m_tradeId;
+				this.m_answerDialog = WLUITools.OpenPrefab(null, (UnityEngine.GameObject)UnityEngine.Resources.Load(PREFAB_DIALOG), false);
+				this.m_answerDialog.GetComponent<DialogWindow>().open(status => this.answer(status, tradeId),
+					util.Util.getGameMessage(MSG_REFUSE_QUESTION).ToString().Replace("<NAME>", this.m_targetName.ToString()),
+					util.Util.getGameMessage(MSG_YES).ToString(), util.Util.getGameMessage(MSG_NO).ToString(), false);
+			}
+		}
+
+		private void answer(DialogWindow.Status status, int tradeId)
+		{
+			UnityEngine.Object.Destroy(this.m_answerDialog);
+			this.m_answerDialog = null;
+			if (status == DialogWindow.Status.ClickButtonLeft && this.getTradeId() == tradeId)
+			{
+				((SendMessage)InstanceManager.getInstance().getInstance(INSTANCEID.SENDMESSAGE)).clientTradeRefuse(tradeId);
+				this.clearRequest();
+			}
+		}
+
+		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+		{
+			int command = binAdp.readInt32();
+			int tradeId = binAdp.readInt32();
+			if (command == TRADE_COMMAND_REQUEST)
+			{
+				int characterId = binAdp.readInt32();
+				wrap.String name = binAdp.readString();
+				this.onRequest(tradeId, characterId, name, binAdp.readString());
+			}
+			else
+			{
+				this.onCancel(tradeId);
+			}
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+			this.recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 	}
 }

@@ -176,6 +176,7 @@ namespace misaRex
 		public CAutoGreeting				m_autoGreeting = new CAutoGreeting();
 		public CSkillShortCutWindow			m_skillShortCutWindow = new CSkillShortCutWindow();
 		public CPartyManageInfo				m_PartyManageInfo = new CPartyManageInfo();
+		public CTradeManageInfo				m_TradeManageInfo = new CTradeManageInfo();
 		public CProgressBar					m_progBar = new CProgressBar();
 		// 呼び出し側が排他ウィンドウとしてだけ使う画面
 		public IExclusiveLayer				m_QuestWindow;
@@ -235,6 +236,7 @@ namespace misaRex
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
 			m_operationNaviWindow	= new COperationNaviWindow();
+			m_chatLog				= new drawLib.LogController();
 		}
 
 		// ------------------------------------------------
@@ -801,6 +803,12 @@ namespace misaRex
 			{
 				m_systemMessageLog.RemoveAt(0);
 			}
+		}
+
+		/// <summary>チャットログに発言 (名前: 本文) を追加する</summary>
+		public void addChatLog(String name, String text)
+		{
+			m_chatLog.addLog(new String(name.ToString() + ": " + text.ToString()), drawLib.Graphics.getColorOfRGB(255, 255, 255));
 		}
 
 		/// <summary>他人がロックしたモンスターを選んだときのメッセージ</summary>

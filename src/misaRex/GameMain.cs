@@ -21,9 +21,9 @@ namespace misaRex
 		// Unityのキー → ゲームのキー (KeyMapper の番号)
 		private static readonly KeyCode[] UNITY_KEYS = {
 			KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow,
-			KeyCode.Return, KeyCode.Backspace, KeyCode.Escape, KeyCode.Menu,
+			KeyCode.Return, KeyCode.Backspace, KeyCode.Escape, KeyCode.Menu, KeyCode.Tab,
 		};
-		private static readonly int[] GAME_KEYS = { 0, 1, 2, 3, 20, 21, 37, 35 };
+		private static readonly int[] GAME_KEYS = { 0, 1, 2, 3, 20, 21, 37, 35, 39 };
 
 		private static GameMain s_instance;
 

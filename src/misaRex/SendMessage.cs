@@ -241,6 +241,7 @@ namespace misaRex
 		private const int ACTION_COMMAND_PARTY = 1048576;
 		private const int PARTY_COMMAND_INVITE = 1;
 		private const int TRADE_COMMAND_REQUEST = 1;
+		private const int TRADE_COMMAND_REFUSE = 2;
 		private const int FRIEND_COMMAND_INVITE = 1;
 
 		// スキルツリー要求のコマンド
@@ -386,6 +387,23 @@ namespace misaRex
 			if (!begin(CL_TRADE_COMMAND_NOTIFY2)) return false;
 			m_tjl.writeInt32(TRADE_COMMAND_REQUEST);
 			m_tjl.writeInt32(characterId);
+			return end();
+		}
+
+		// CL_TRADE_COMMAND_NOTIFY2: int command (2: 断る), int tradeId (届いた申し込みの交換ID)
+		public bool clientTradeRefuse(int tradeId)
+		{
+			if (!begin(CL_TRADE_COMMAND_NOTIFY2)) return false;
+			m_tjl.writeInt32(TRADE_COMMAND_REFUSE);
+			m_tjl.writeInt32(tradeId);
+			return end();
+		}
+
+		// CL_CHAT_MESSAGE_REQUEST: String message (自由文チャットの1行)
+		public bool clientChatMessageRequest(String message)
+		{
+			if (!begin(CL_CHAT_MESSAGE_REQUEST)) return false;
+			m_tjl.writeString32(message);
 			return end();
 		}
 

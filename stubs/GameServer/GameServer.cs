@@ -43,6 +43,7 @@ namespace ServerStandIn
 			RecruitHandlers.Register(this);
 			StatusHandlers.Register(this);
 			PlayerHandlers.Register(this);
+			ChatTradeHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

@@ -102,5 +102,11 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
+
+		// chat and trade requests
+		public const int CL_CHAT_MESSAGE_REQUEST = 131586;
+		public const int SV_CHAT_MESSAGE_NOTIFY = 131585;
+		public const int CL_TRADE_COMMAND_NOTIFY2 = 152336;
+		public const int SV_TRADE_COMMAND_NOTIFY2 = 152344;
 	}
 }
