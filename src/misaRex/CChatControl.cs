@@ -22,11 +22,12 @@ namespace misaRex
 			rm.addRecvProcMap(SV_CHAT_MESSAGE_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CChatControl");
 		}
 
-		/// <summary>毎フレーム: 画面が開いていなければソフトキー2がチャット</summary>
+		/// <summary>毎フレーム: 画面が開いておらず入力中でなければ、ソフトキー2がチャット</summary>
 		public void keyEventProceed(MultiKeyInput mkeyInp)
 		{
 			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
-			if (!gds.isOpen_ExclusiveWindow() && gds.checkAndSet_SoftKey2(mkeyInp, GameDataSet.SOFTKEY_LABEL_FIXED_CHAT))
+			if (!gds.isOpen_ExclusiveWindow() && gds.checkAndSet_SoftKey2(mkeyInp, GameDataSet.SOFTKEY_LABEL_FIXED_CHAT)
+				&& GameMain.getInstance().imeGetInfo() != wrap.imeSystem.IME_TYPE_INPUT)
 			{
 				m_inputRequest = true;
 			}
