@@ -16,7 +16,7 @@ namespace misaRex
 		private const int TRADE_COMMAND_REQUEST = 1;
 		private const int KEY_SELECT = 20;
 		private const string PREFAB_DIALOG = "prefabs/ekoNGUI/Dialog/DialogWindow";
-		private const int MSG_REFUSE_QUESTION = 10700;	// <NAME>から交換の申し込みがあります。断りますか？
+		private const int MSG_REFUSE_QUESTION = 10450;	// <NAME>から交換の申し込みがあります。断りますか？
 		private const int MSG_YES = 688;
 		private const int MSG_NO = 689;
 		private UnityEngine.GameObject m_answerDialog;

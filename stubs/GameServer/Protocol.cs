@@ -23,6 +23,12 @@ namespace ServerStandIn
 		public const int CL_CHARACTER_CHANGE_NAME_REQUEST = 65592;
 		public const int SV_CHARACTER_CHANGE_NAME_RESULT = 65593;
 
+		// chat and trade requests
+		public const int CL_CHAT_MESSAGE_REQUEST = 131586;
+		public const int SV_CHAT_MESSAGE_NOTIFY = 131585;
+		public const int CL_TRADE_COMMAND_NOTIFY2 = 152336;
+		public const int SV_TRADE_COMMAND_NOTIFY2 = 152344;
+
 		// zone entry
 		public const int SV_ZONE_CHANGE_REQUEST = 65543;
 		public const int CL_ZONE_CHANGE_REQUEST_RESULT_OK = 65544;
@@ -102,11 +108,5 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
-
-		// chat and trade requests
-		public const int CL_CHAT_MESSAGE_REQUEST = 131586;
-		public const int SV_CHAT_MESSAGE_NOTIFY = 131585;
-		public const int CL_TRADE_COMMAND_NOTIFY2 = 152336;
-		public const int SV_TRADE_COMMAND_NOTIFY2 = 152344;
 	}
 }
