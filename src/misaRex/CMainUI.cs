@@ -43,11 +43,11 @@ namespace misaRex
 			menu.m_autoRunControl = hud.Find("AutoRun").GetComponent<AutoRunControl>();
 			hud.Find("AutoRun/m_iconObj").GetComponent<AutoRunIcon>();
 			hud.Find("CameraSwitch").GetComponent<CameraSwitch>();
+			hud.Find("ChatMenuBalloon").GetComponent<ChatMenuBalloon>();	// 入力中のチャットの吹き出し
 			m_cameraDrag = hud.Find("CameraDrag/Drag").GetComponent<CameraDrag>();
 			m_zoomDrag = hud.Find("ZoomDrag/Drag").GetComponent<CameraDrag>();
 			m_itemMenuButton = hud.Find("ItemButton/Icon").GetComponent<UISprite>();
 			hud.Find("ItemButton").GetComponent<ActionButtonSub>();
-			hud.Find("ChatMenuBalloon").GetComponent<ChatMenuBalloon>();	// 入力中のチャットの吹き出し
 		}
 
 		/// <summary>HUDを片付ける (ゲーム画面を出るとき)</summary>
