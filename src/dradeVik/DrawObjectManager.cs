@@ -117,11 +117,16 @@ namespace dradeVik
 			return bb;
 		}
 
-		/// <summary>キャラクターの頭上にチャットの吹き出しを出す (オプションで吹き出しを出さないときは出さない)</summary>
+		/// <summary>
+		/// キャラクター (自キャラか、持っている描画オブジェクト) の頭上にチャットの吹き出しを出す
+		/// (オプションで吹き出しを出さないときは出さない)
+		/// </summary>
 		public void startChatBalloon(int groupId, int characterId, wrap.String name, wrap.String text)
 		{
-			misaRex.GameOptionDataSet opt = (misaRex.GameOptionDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET);
-			if (!opt.isShowChatBalloon())
+			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
+			misaRex.GameOptionDataSet opt = (misaRex.GameOptionDataSet)im.getInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET);
+			bool mine = groupId == SORT_GROUP.FRONTCHARACTER && characterId == ((misaRex.GameDataSet)im.getInstance(misaRex.INSTANCEID.GAMEDATASET)).m_myCharacterId;
+			if (!opt.isShowChatBalloon() || (!mine && getObject(groupId, characterId) == null))
 			{
 				return;
 			}

@@ -35,7 +35,7 @@ namespace Game.Tests
 	public class ChatBalloonTests
 	{
 		[Fact]
-		public void ABalloonShowsForTheOptionsSecondsAndNotAtAllWhenTheOptionIsOff()
+		public void ABalloonShowsOverAKnownSpeakerForTheOptionsSecondsAndNotWhenTheOptionIsOff()
 		{
 			EngineScene.UiRoot();
 			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
@@ -46,6 +46,9 @@ namespace Game.Tests
 			opt.setShowChatBalloon(true);
 			opt.setSendBalloonShowSec(1);
 			dradeVik.DrawObjectManager dom = new dradeVik.DrawObjectManager();
+			// a speaker that is neither the own character nor one shown gets no board
+			dom.startChatBalloon(dradeVik.SORT_GROUP.FRONTCHARACTER, 8, new wrap.String("Dana"), new wrap.String("hi"));
+			Assert.Null(GameObject.Find("CharacterNameBB(Clone)"));
 			dom.startChatBalloon(dradeVik.SORT_GROUP.FRONTCHARACTER, 7, new wrap.String("Celia"), new wrap.String("hi"));
 			GameObject balloon = dom.getNameBB(dradeVik.SORT_GROUP.FRONTCHARACTER, 7).transform.Find("m_chatBalloonBase").gameObject;
 			EngineScene.Frames(25);
