@@ -45,6 +45,7 @@ namespace ServerStandIn
 			SkillHandlers.Register(this);
 			StatHandlers.Register(this);
 			PlayerHandlers.Register(this);
+			ChatTradeHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id
