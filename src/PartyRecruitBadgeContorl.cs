@@ -3,7 +3,7 @@ using ekoParty;
 
 /// <summary>
 /// クエストやタワー(paramId)に出ているパーティ募集の数をバッジで出す。
-/// 数はパーティ募集管理が持つ募集一覧から数える。
+/// 数はパーティ募集管理が受け取った種類ごとの募集数から読む。
 /// </summary>
 public class PartyRecruitBadgeContorl : MonoBehaviour
 {
@@ -54,27 +54,16 @@ public class PartyRecruitBadgeContorl : MonoBehaviour
 		}
 	}
 
-	// paramIdに一致する募集の数
+	// paramIdに出ている募集の数: 種類ごとの募集数 (PartyRecruitManager.getRecruitCount) の塔とクエストの数。
+	// 数は要求された種類だけ届く (ファインダーは塔の数を要求する)
 	private int countRecruit()
 	{
 		misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
-		if (gds == null || gds.m_partyRecruitManager == null || gds.m_partyRecruitManager.m_recruitList == null || m_paramId == 0)
+		if (gds == null || gds.m_partyRecruitManager == null || m_paramId == 0)
 		{
 			return 0;
 		}
-		int num = 0;
-		foreach (PartyRecruitManager.RecruitListInfo info in gds.m_partyRecruitManager.m_recruitList)
-		{
-			if (info == null)
-			{
-				continue;
-			}
-			if ((info.m_recruitType == PartyRecruitManager.RecruitType.RECRUIT_TYPE_QUEST && info.m_questId == m_paramId) ||
-				(info.m_recruitType == PartyRecruitManager.RecruitType.RECRUIT_TYPE_TOWER && info.m_towerId == m_paramId))
-			{
-				num++;
-			}
-		}
-		return num;
+		return gds.m_partyRecruitManager.getRecruitCount(PartyRecruitManager.RecruitType.RECRUIT_TYPE_TOWER, m_paramId)
+			+ gds.m_partyRecruitManager.getRecruitCount(PartyRecruitManager.RecruitType.RECRUIT_TYPE_QUEST, m_paramId);
 	}
 }

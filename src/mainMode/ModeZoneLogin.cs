@@ -31,6 +31,8 @@ namespace mainMode
 			m_iGDS.m_myCharacterId = binAdp.readInt32();
 			m_iGDS.m_zoneId = binAdp.readInt32();
 			m_zoneIn = true;
+			// 続けて届くもの (パーティ、フレンド) は MAIN で受ける
+			m_iGDS.setGameMode(GameDataSet.GAMEMODE.MAIN, "ModeZoneLogin.recvMessage()");
 		}
 
 		// 受信の他の形は使わない (SyncItemManager と同じ)

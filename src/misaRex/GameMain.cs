@@ -103,7 +103,10 @@ namespace misaRex
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
 			m_iGDS.m_partyWindow = new CPartyMemberWindow2();
+			m_iGDS.m_partyWindow.cleanup();
 			m_iGDS.m_partyWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_PartyManageInfo.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_mergeFriendList.registerRecvMessage(m_recvMessage);
 
 			m_itemGachaManager = new ralleBex.ItemGachaManager();
 			m_itemGachaManager.cleanup();

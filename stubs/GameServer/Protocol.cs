@@ -96,5 +96,18 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
+
+		// party, friends, finder
+		public const int SV_PARTY_STATUS_NOTIFY6 = 134910;
+		public const int SV_PARTY_INVITE_REQUEST = 168192;
+		public const int CL_PARTY_INVITE_RESULT = 168208;
+		public const int SV_FRIENDLIST2_NOTIFY = 134777;
+		public const int CL_PARTY_MATCHING_AREA_LIST_REQUEST = 168449;
+		public const int SV_PARTY_MATCHING_AREA_LIST_RESULT = 168450;
+		public const int CL_PARTY_MATCHING_JOIN_REQUEST = 168451;
+		public const int SV_PARTY_MATCHING_JOIN_RESULT = 168452;
+		public const int CL_PARTY_MATCHING_WITHDRAW_REQUEST = 168453;
+		public const int SV_PARTY_MATCHING_WITHDRAW_RESULT = 168454;
+		public const int SV_PARTY_MATCHING_STATUS_NOTIFY = 168455;
 	}
 }

@@ -18,6 +18,10 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		public List<Character> Players = new List<Character>();	// other players (party members, friends)
+		public Party Party = new Party();
+		public List<int> Friends = new List<int>();				// the friends' character ids (players)
+		public List<FinderContent> FinderContents = new List<FinderContent>();	// what the finder matches for
 
 		public static World Load(string path)
 		{
@@ -452,5 +456,28 @@ namespace ServerStandIn
 		public string Name = "";
 		public int MinLevel = 1;
 		public int RecommendLevel = 1;
+	}
+
+	public class Party
+	{
+		public int LeaderId;
+		public List<int> Members = new List<int>();		// character ids: the account's characters or players
+		public List<int> Invited = new List<int>();		// invited characters: each gets the invite when it enters a zone
+		public string InviteMessage = "";
+	}
+
+	public class FinderContent
+	{
+		public int ContentId;
+		public string Name = "";
+		public int Level = 1;				// recommended level
+		public int MapId;					// its background picture
+		public bool Available = true;
+		public bool Cleared;
+		public string Info = "";
+		public int Waiting;					// other players waiting for it (a party is 4)
+
+		[System.Text.Json.Serialization.JsonIgnore]
+		public List<int> Matching = new List<int>();	// the account's characters waiting for it
 	}
 }

@@ -224,7 +224,9 @@ namespace UnityEngine
 			if (found == null && type != typeof(TextAsset))
 			{
 				string name = path.Substring(path.LastIndexOf('/') + 1);
-				if (type == typeof(Object) || type == typeof(GameObject)) found = Placeholder(name);
+				// the map pictures (map2d/) are textures: a blank one
+				if (type == typeof(Object) && path.StartsWith("map2d/", StringComparison.Ordinal)) found = new Texture2D { name = name };
+				else if (type == typeof(Object) || type == typeof(GameObject)) found = Placeholder(name);
 				else if (typeof(Component).IsAssignableFrom(type)) found = Placeholder(name).GetComponent(type);
 				else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) { found = (Object)Activator.CreateInstance(type); found.name = name; }
 			}

@@ -91,11 +91,13 @@ namespace ServerStandIn
 				.I32(Bits(c.PosX)).I32(Bits(0)).I32(Bits(c.PosZ)).I32(Bits(0)));
 		}
 
-		// CL_ZONE_CHANGE_REQUEST_RESULT_OK: int zoneId -> SV_ZONE_IN_NOTIFY: int characterId, int zoneId
+		// CL_ZONE_CHANGE_REQUEST_RESULT_OK: int zoneId -> SV_ZONE_IN_NOTIFY: int characterId, int zoneId; then the party and
+		// the friends (PartyHandlers.ZoneIn)
 		private static void zoneChangeOk(Session s, FrameReader r)
 		{
 			int zoneId = r.I32();
 			s.Send(Protocol.SV_ZONE_IN_NOTIFY, new FrameWriter().I32(s.CharacterId).I32(zoneId));
+			PartyHandlers.ZoneIn(s);
 		}
 
 		private static int Bits(float f)
