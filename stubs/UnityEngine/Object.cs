@@ -157,7 +157,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
-			return all.Length > 0 ? all[0] : default(T);
+			// on a placeholder, one that is nowhere under it is added here, as GetComponent does
+			return all.Length > 0 ? all[0] : isPlaceholder ? GetComponent<T>() : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect<T>(this, true, includeInactive, false); }
