@@ -132,7 +132,9 @@ namespace Player
 
 		void Text(string arg)
 		{
+			// the path ends at the first space after which an object is found ("UI Root" has a space)
 			int space = arg.IndexOf(' ');
+			while (space >= 0 && !arg.StartsWith("GUI ") && Find(arg.Substring(0, space)) == null) space = arg.IndexOf(' ', space + 1);
 			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
 			if (path == "GUI") { GUI.Type(value); return; }
 			GameObject go = Find(path);
@@ -168,11 +170,28 @@ namespace Player
 		{
 			int slash = path.LastIndexOf('/');
 			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
-			if (go == null) return false;
 			string handler = path.Substring(slash + 1);
+			if (go == null) return slash > 0 && InvokeScriptHandler(path.Substring(0, slash), handler);
 			foreach (Component c in go.GetComponents<Component>())
 				foreach (System.Reflection.MethodInfo m in Handlers(c, false))
 					if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
+			return false;
+		}
+		/// <summary>
+		/// "PATH/Script/Handler": the unwritten prefab at PATH holds the game's script of that type: a placeholder gets
+		/// it (as the code's own GetComponent gives it) and its handler is called.
+		/// </summary>
+		static bool InvokeScriptHandler(string path, string handler)
+		{
+			int slash = path.LastIndexOf('/');
+			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
+			Type type = null;
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				type = type ?? a.GetType(path.Substring(slash + 1));
+			if (go == null || type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return false;
+			Component c = go.GetComponent(type);
+			foreach (System.Reflection.MethodInfo m in c == null ? new System.Reflection.MethodInfo[0] : Handlers(c, false))
+				if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)
