@@ -574,7 +574,7 @@ namespace misaRex
 		public void setCourseFlags(int courseFlags)	{ m_courseFlags = courseFlags; }
 
 		/// <summary>OP_BOOT_PARAM の ON/OFF ビット (ログインの結果で届く)。下位から 交換所, 交換所ボタン, アイテム情報アイコン,
-		/// お留守番ボックス, チャットバルーン, ガチャ (着せ替え, スペシャル, 福引, レア福引), パーティー募集, スキルツリー, ステータス配分</summary>
+		/// お留守番ボックス, チャットバルーン, ガチャ (着せ替え, スペシャル, 福引, レア福引), パーティー募集, スキルツリー, ステータス配分, パーティー操作</summary>
 		public void setBootParam(int bits)
 		{
 			m_enableTrade = (bits & 1) != 0;
@@ -589,6 +589,7 @@ namespace misaRex
 			m_enablePartyRecruit = (bits & 512) != 0;
 			m_enableSkillTree = (bits & 1024) != 0;
 			m_enableStatAllocation = (bits & 2048) != 0;
+			m_isPartyOperation = (bits & 4096) != 0;
 		}
 		public bool isEnableTrade()					{ return m_enableTrade; }
 		public bool isEnableTradeUI()				{ return m_enableTradeUI; }

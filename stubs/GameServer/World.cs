@@ -128,7 +128,7 @@ namespace ServerStandIn
 		public int CourseFlags;						// GameDataSet.COURSE_FLAG_*: 0 a free member
 		public int TrialLimitLevel = -1;			// a trial member's top level (-1: none)
 		public int TrialLimitExp;
-		public int BootParam;						// the feature switches, GameDataSet.setBootParam's bits (4095: all on)
+		public int BootParam;						// the feature switches, GameDataSet.setBootParam's bits (8191: all on)
 		public int SlotMax = 4;
 		public int LastCharacterId;					// 0: the first character
 		public string Hash = "";

@@ -442,8 +442,8 @@ namespace ServerStandIn
 		}
 
 		// detail: list info, int ownerId, int leaderId (the owner), int8 recruitState, int8 questState, int8 ownerReady,
-		//   int8 enableInvite (the viewer's level is in the range), int8 enableWarp, int8 warpReady (both: the owner
-		//   departed), int elapsedSec (-1: not started), int timeoutSec, int secondsToWarp (0 after the owner
+		//   int8 enableInvite (the viewer's level is in the range), int8 enableWarp (the owner departed), int8 warpReady
+		//   (every member is ready: the owner may depart), int elapsedSec (-1: not started), int timeoutSec, int secondsToWarp (0 after the owner
 		//   departed, else -1), String towerInfo, int16 n x member:
 		//   { int characterId, String name, String nameId, int classId, int level, int maxHP, int maxMP, int atk,
 		//   int def, int matk, int zoneId, String zoneName, int posX, int posZ, int8 onmap, int8 hidePos, int8 ready,
@@ -455,7 +455,7 @@ namespace ServerStandIn
 			bool invite = viewer != null && x.LvFilterMin <= viewer.Level && viewer.Level <= x.LvFilterMax;
 			int elapsed = x.Started == DateTime.MinValue ? -1 : (int)(DateTime.Now - x.Started).TotalSeconds;
 			w.I32(x.OwnerId).I32(x.OwnerId).I8(x.State).I8(x.QuestState).Bool(x.OwnerReady);
-			w.Bool(invite).Bool(x.OwnerReady).Bool(x.OwnerReady);
+			w.Bool(invite).Bool(x.OwnerReady).Bool(x.Members.TrueForAll(m => m.Ready));
 			w.I32(elapsed).I32(x.TimeoutSec).I32(x.OwnerReady ? 0 : -1).Str(x.TowerInfo);
 			w.I16(x.Members.Count);
 			foreach (RecruitMember m in x.Members)
