@@ -234,7 +234,6 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
-			m_optionWindow			= new COptionWindow2();
 		}
 
 		// ------------------------------------------------
@@ -1348,6 +1347,42 @@ namespace misaRex
 			return m_skillListView == null ? 0 : m_skillListView.Length;
 		}
 
+		/// <summary>
+		/// 今の職業のスキル一覧 (SV_SKILLLIST_NOTIFY3) を読む: int16 個数、個数分 {int32 ID, string 名前, string 説明,
+		/// int32 アイコン番号, int8 種類, int8 効果の種類, int8 対象, int8 副対象, int32 射程, int32 消費MP, int32 消費属性チャージ,
+		/// int32 系統, int8 恩恵の種類, int8 スキル画面に出すか}
+		/// </summary>
+		public void setSkillList(BinaryAdapter ba)
+		{
+			int num = ba.readInt16();
+			List<SkillDataSet> all = new List<SkillDataSet>();
+			List<SkillDataSet> view = new List<SkillDataSet>();
+			for (int i = 0; i < num; i++)
+			{
+				SkillDataSet sds = new SkillDataSet();
+				sds.m_id = ba.readInt32();
+				sds.m_name = ba.readString();
+				sds.m_skillInfo = ba.readString();
+				sds.m_iconId = ba.readInt32();
+				sds.m_skillType = ba.readInt8();
+				sds.m_skillEffectType = ba.readInt8();
+				sds.m_targetType = ba.readInt8();
+				sds.m_subTargetType = ba.readInt8();
+				sds.m_targetRange = ba.readInt32();
+				sds.m_needMana = ba.readInt32();
+				sds.m_needEp = ba.readInt32();
+				sds.m_buffLine = ba.readInt32();
+				sds.m_inheritType = (SkillDataSet.InheritType)ba.readInt8();
+				all.Add(sds);
+				if (ba.readInt8() != 0)
+				{
+					view.Add(sds);
+				}
+			}
+			m_skillListAll = all.ToArray();
+			m_skillListView = view.ToArray();
+		}
+
 		public SkillDataSet[] getSkillViewList()
 		{
 			return m_skillListView;
@@ -1539,13 +1574,27 @@ namespace misaRex
 		public CSkillListWindow		m_skillListWindow;		// スキル一覧と転職の画面
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
-		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
 		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
 
 		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
 		public bool openPlayerStatusWindow(int characterId)
 		{
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
+		}
+
+		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
+
+		/// <summary>ゲーム中のオプション画面を開く (メニューに戻るボタン付き)</summary>
+		public bool openOptionWindow()
+		{
+			if (m_optionWindow == null)
+			{
+				m_optionWindow = new COptionWindow2();
+				((GameOptionDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEOPTIONDATASET)).addObserver(m_optionWindow);
+			}
+			m_optionWindow.cleanup();
+			m_optionWindow.initMenu(true);
+			return changeExclusiveLayer(m_optionWindow, m_optionWindow.getType(), true, 1);
 		}
 	}
 }

@@ -60,6 +60,8 @@ namespace misaRex
 			m_iGDS = new GameDataSet();
 			m_im.setInstance(INSTANCEID.GAMEDATASET, m_iGDS);
 			m_im.setInstance(INSTANCEID.GAMEOPTIONDATASET, new GameOptionDataSet());
+			// 引き継ぎ (キャラ選択の引き継ぎボタン) の記録先
+			m_iGDS.strMigrationURL = EKO_url.getAccess(EKO_url.ACCESS_INDEX.MIGRATION_SET);
 			m_im.setInstance(INSTANCEID.GRAPHICS, new Graphics());
 
 			TJLTcp2 tjl = new TJLTcp2();
@@ -83,6 +85,9 @@ namespace misaRex
 			m_im.setInstance(INSTANCEID.VIBRATION_CTR, new CVibration());
 			m_im.setInstance(INSTANCEID.ONESECMESSAGEKEEPER, new OneSecMessageKeeper());
 			m_im.setInstance(INSTANCEID.GAMESTART_BACKGROUND_DRAW, new GameStartBackgroundDraw());
+			// オプション画面はキャラ選択からも表示・描画の設定を渡す (ゲーム中はゲームのモードが作り直す)
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_ATTACKKEEPANDEFFECT, new AttackKeepAndEffect());
+			m_im.setInstance(INSTANCEID.DRAWOBJECT_MANAGER, new dradeVik.DrawObjectManager());
 
 			CharacterListManager clm = new CharacterListManager();
 			m_im.setInstance(INSTANCEID.CHARACTER_LIST_MANAGER, clm);

@@ -22,6 +22,8 @@ namespace ServerStandIn
 		public Party Party = new Party();
 		public List<int> Friends = new List<int>();				// the friends' character ids (players)
 		public List<FinderContent> FinderContents = new List<FinderContent>();	// what the finder matches for
+		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
+		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 
 		public static World Load(string path)
 		{
@@ -112,6 +114,22 @@ namespace ServerStandIn
 		}
 	}
 
+	// a sign-in (connect) account of the web: its id and password, and the session it signs in to
+	public class ConnectAccount
+	{
+		public string AccountId = "";
+		public string Password = "";
+		public string SessionId = "";
+	}
+
+	// a migration code that a connect account issued, with the password it was issued with
+	public class MigrationCode
+	{
+		public string Key = "";
+		public string Password = "";
+		public string SessionId = "";
+	}
+
 	public class GameServerInfo
 	{
 		public string Id = "1";
@@ -187,6 +205,14 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)
+		public int Money;
+		public int Hp = 100;
+		public int Mp = 50;
+		public int StPointTotal;
+		public int StPointLeft;
+		public int SkillPointTotal;
+		public int SkillPointLeft;
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -290,6 +316,17 @@ namespace ServerStandIn
 		public string Name = "";
 		public string Exposition = "";
 		public int IconId = 1;
+		// as the skill list in game (SV_SKILLLIST_NOTIFY3) tells them
+		public int SkillType = 1;		// 1: a battle skill
+		public int EffectType;
+		public int TargetType = 3;		// 3: no target needed
+		public int SubTargetType;
+		public int Range = -1;			// -1: any distance
+		public int Mana;
+		public int Ep;
+		public int BuffLine;
+		public int InheritType;
+		public bool View = true;		// listed in the skill window
 	}
 
 	public class Gacha

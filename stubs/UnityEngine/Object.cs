@@ -157,7 +157,7 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
-			// on a placeholder, one that is nowhere under it is added here, as GetComponent does
+			// A placeholder gives what is asked for, as GetComponent does: the prefab had it somewhere in it.
 			return all.Length > 0 ? all[0] : isPlaceholder ? GetComponent<T>() : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
