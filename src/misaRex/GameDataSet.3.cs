@@ -223,6 +223,7 @@ namespace misaRex
 			m_PlayerStatusWindow	= new CPlayerStatusWindow();
 			m_itemShortCutWindow	= new CItemShortCutWindow();
 			m_partyRecruitWindow	= new CPartyRecruitWindow();
+			m_partyRecruitInfoWindow = m_partyRecruitRequestWaitWindow = new CPartyRecruitInfoWindow();
 			m_thumbnailImage		= new CThumbnailImage();
 			m_passiveWindow			= new CPassiveWindow();
 			m_finderWindow			= new CFinderWindow();

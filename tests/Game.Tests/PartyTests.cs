@@ -1,0 +1,178 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>G1-G14: party recruits, the party and the finder, in game against the server stand-in.</summary>
+	public class PartyTests
+	{
+		const string List = "UI Root/PartyRecruitListWindow(Clone)";
+		const string Search = List + "/m_prefabSearch(Clone)";
+		const string Register = List + "/m_prefabRegister(Clone)";
+		const string Detail = "UI Root/m_prefabDetail(Clone)";
+		const string Finder = "UI Root/FinderWindow(Clone)";
+		const string ShortcutMenu = "UI Root/MainUI(Clone)/ShortcutMenu";
+
+		/// <summary>Into the game, then the menu's entry n.</summary>
+		static string Menu(int n)
+		{
+			string s = InGameTests.ToMain + "key Menu\nframes 2\n";
+			for (int i = 1; i < n; i++) s += "key DownArrow\nframes 2\n";
+			return s + "key Return\nframes 20\n";
+		}
+
+		static string Item(int i) { return "tap " + List + "/m_wrapContent/WLUIVrWrapContent/item " + i + "/OnClickItem\nframes 10\n"; }
+
+		/// <summary>The recruit names in the list as it shows them.</summary>
+		static string Names(string screen)
+		{
+			return string.Join(",", Regex.Matches(screen, "m_labelName\n +UILabel \"([^\"]*)\"").Select(m => m.Groups[1].Value));
+		}
+
+		/// <summary>Registers a recruit (zone, anyone OK) from the list.</summary>
+		const string RegisterRecruit = "tap " + List + "/OnOpenRegister\nframes 2\n"
+			+ "tap " + Register + "/PartyRecruitRegisterControl/OnCancelName\nframes 3\n"
+			+ "tap " + Register + "/m_chkboxAlwaysOK/UIToggle\ntap " + Register + "/OnChangeCheckAlwaysOK\n"
+			+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 30\n";
+
+		static string Join(int item, string password)
+		{
+			return Item(item) + "tap " + Detail + "/OnClickInvite\nframes 2\ntap " + Detail + "/m_prefabMsxBoxTwo(Clone)/OnClickYes\nframes 2\n"
+				+ "text " + Detail + "/m_prefabInputDlg(Clone) " + password + "\ntap " + Detail + "/m_prefabInputDlg(Clone)/OnClickYes\nframes 10\n";
+		}
+
+		[Fact]
+		public void TheShortcutOpensTheListOfTheWorldsRecruitsWhichSorts()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string[] screens = run.Run(InGameTests.ToMain + "tap " + ShortcutMenu + "/OnClickSwitch\nframes 2\n"
+					+ "tap " + ShortcutMenu + "/m_grid/UIGrid/20/OnClickIcon\nframes 20\nscreen\n"
+					+ "tap " + List + "/SortDataByLevel\nframes 2\nscreen\ntap " + List + "/SortDataByMember\nframes 2\nscreen").Split("UI Root\n");
+				Assert.Equal("Cave hunt,Meadow stroll,Tower climb", Names(screens[1]));
+				Assert.Contains("UILabel \"Lv5～20\"", screens[1]);
+				Assert.Contains("UILabel \"初見歓迎\"", screens[1]);
+				Assert.Equal("Tower climb,Cave hunt,Meadow stroll", Names(screens[2]));
+				Assert.Equal("Meadow stroll,Cave hunt,Tower climb", Names(screens[3]));
+			}
+		}
+
+		[Fact]
+		public void ASearchByZoneNarrowsTheList()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + "tap " + List + "/OnOpenSearch\nframes 2\n"
+					+ "tap " + Search + "/PartyRecruitSearchControl/OnChangeType\nframes 3\n"
+					+ "tap " + Search + "/m_pplistType/WLUIPopupList\ntap " + Search + "/m_pplistType/WLUIPopupList/List/Item 2\n"
+					+ "tap " + Search + "/OnChangeType\nframes 2\ntap " + Search + "/OnClickYes\nframes 15\nscreen");
+				Assert.Equal("Meadow stroll", Names(screen));
+			}
+		}
+
+		[Fact]
+		public void ASearchByNameNarrowsTheList()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + "tap " + List + "/OnOpenSearch\nframes 2\n"
+					+ "tap " + Search + "/PartyRecruitSearchControl/OnChangeType\nframes 3\ntap " + Search + "/OnClickNo\nframes 5\n"
+					+ "text " + List + "/m_prefabInputBox(Clone) CAVE\ntap " + List + "/m_prefabInputBox(Clone)/OnClickYes\nframes 15\nscreen");
+				Assert.Equal("Cave hunt", Names(screen));
+			}
+		}
+
+		[Fact]
+		public void ARegisteredRecruitIsListedByTheServerAndItsDetailOpens()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + RegisterRecruit + "screen");
+				ServerStandIn.Recruit mine = run.Server.World.FindRecruitOf(1001);
+				Assert.Equal(1001, mine.OwnerId);
+				Assert.Equal(1, mine.ConditionFlags);
+				Assert.Equal(100, mine.ZoneId);
+				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Asterの募集", Names(screen.Substring(0, screen.IndexOf(Detail.Substring(8)))));
+				Assert.Contains("UILabel \"Asterの募集（募集主: Aster）\"", screen);
+			}
+		}
+
+		[Fact]
+		public void EditingTheRecruitChangesItOnTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + RegisterRecruit + "tap " + List + "/OnOpenEdit\nframes 3\n"
+					+ "tap " + Register + "/m_chkboxFirstLook/UIToggle\ntap " + Register + "/OnChangeCheckFirstLook\n"
+					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 20\nscreen");
+				Assert.Equal(3, run.Server.World.FindRecruitOf(1001).ConditionFlags);
+				Assert.Contains("UILabel \"誰でもOK\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));
+				Assert.Contains("UILabel \"初見歓迎\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));
+			}
+		}
+
+		[Fact]
+		public void TheDetailsShowTheMembersConditionsAndPasswordMark()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + Item(1) + "screen");
+				string detail = screen.Substring(screen.IndexOf(Detail.Substring(8)));
+				Assert.Contains("UILabel \"Meadow stroll（募集主: Dara）\"", detail);
+				Assert.Contains("m_labelName\n            UILabel \"Dara\"", detail);
+				Assert.Contains("m_labelName\n            UILabel \"Evan\"", detail);
+				Assert.Contains("UILabel \"まったり\"", detail);
+				Assert.Contains("m_sprKey\n      UISprite", detail);
+				Assert.Contains("m_btnInvite\n      UIButton\n", detail);
+			}
+		}
+
+		[Fact]
+		public void AWrongPasswordIsRefusedTheRightOneJoinsThenReadyAndLeaveReachTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				System.IO.StringWriter log = ServerLog(run);
+				string[] screens = run.Run(Menu(11) + Join(1, "sun") + "screen\ntap " + Detail + "/m_prefabMsgBox(Clone)/OnClickOk\nframes 5\n"
+					+ Join(1, "moon") + "tap " + Detail + "/OnClickMemberReady\nframes 10\nscreen\n"
+					+ "tap " + Detail + "/OnClickLeave\nframes 2\ntap " + Detail + "/m_prefabMsxBoxTwo(Clone)/OnClickYes\nframes 10").Split("UI Root\n");
+				Assert.Contains("m_prefabMsgBox(Clone)", screens[1]);
+				Assert.Contains("m_labelName\n            UILabel \"Aster\"", screens[2]);
+				Assert.Contains("m_btnLeave\n      UIButton\n", screens[2]);
+				Assert.Null(run.Server.World.FindRecruitOf(1001));
+				Assert.Equal(2, run.Server.World.FindRecruit(2).Members.Count);
+				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_MEMBER_READY_REQUEST, log.ToString());
+			}
+		}
+
+		[Fact]
+		public void TheOwnerDepartsOnceReadyAndTurnsRecruitingOffAndOn()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				System.IO.StringWriter log = ServerLog(run);
+				string recruiting = "tap " + Detail + "/m_swcRecruitRequest/WLUISwicthControl\ntap " + Detail + "/OnValueChange_RecruitRequest\nframes 10\n";
+				run.Run(Menu(11) + RegisterRecruit + "tap " + Detail + "/OnClickMemberReady\nframes 10\n"
+					+ "tap " + Detail + "/OnClickOwnerReady\nframes 5\ntap " + Detail + "/m_prefabMsxBoxTwo(Clone)/OnClickYes\nframes 10\n"
+					+ recruiting + recruiting);
+				ServerStandIn.Recruit mine = run.Server.World.FindRecruitOf(1001);
+				Assert.True(mine.Members[0].Ready);
+				Assert.True(mine.OwnerReady);
+				Assert.Contains("sent " + ServerStandIn.Protocol.SV_PARTY_RECRUIT_WARP_START_NOTIFY, log.ToString());
+				// off (stopped), then on again (recruiting)
+				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_STOP_REQUEST, log.ToString());
+				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_EDIT_REQUEST, log.ToString());
+				Assert.Equal(1, mine.State);
+			}
+		}
+
+		/// <summary>What the server stand-in receives and sends from now on.</summary>
+		static System.IO.StringWriter ServerLog(PlayerRun run)
+		{
+			System.IO.StringWriter log = new System.IO.StringWriter();
+			run.Server.Log = System.IO.TextWriter.Synchronized(log);
+			return log;
+		}
+	}
+}
