@@ -17,7 +17,12 @@ namespace Game.Tests
 		/// <summary>Into the game, then the menu's entry n.</summary>
 		static string Menu(int n)
 		{
-			string s = InGameTests.ToMain + "key Menu\nframes 2\n";
+			return InGameTests.ToMain + MenuKeys(n);
+		}
+
+		static string MenuKeys(int n)
+		{
+			string s = "key Menu\nframes 2\n";
 			for (int i = 1; i < n; i++) s += "key DownArrow\nframes 2\n";
 			return s + "key Return\nframes 20\n";
 		}
@@ -164,6 +169,98 @@ namespace Game.Tests
 				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_STOP_REQUEST, log.ToString());
 				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_EDIT_REQUEST, log.ToString());
 				Assert.Equal(1, mine.State);
+			}
+		}
+
+		[Fact]
+		public void ThePartyWindowShowsTheMembersTheServerSendsAndTheFriendListArrives()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				run.Server.World.Party.Invited.Clear();
+				run.Server.World.Party.Members.Add(1001);
+				string screen = run.Run(Menu(10) + "screen");
+				Assert.Contains("m_labelName\n            UILabel \"Aster\"", screen);
+				Assert.Contains("m_labelName\n            UILabel \"Corin\"", screen);
+				Assert.Contains("UILabel \"Harbor Town (100,-20)\"", screen);
+				Assert.Contains("UILabel \"ウィザード\"", screen);
+				Assert.Matches("UILabel \"Corin\"(\n .*)*m_leaderMark\n +m_memberAnchores2", screen);
+				Assert.DoesNotContain("no receiver protocolId=" + ServerStandIn.Protocol.SV_FRIENDLIST2_NOTIFY, run.Log);
+			}
+		}
+
+		[Fact]
+		public void AnAcceptedInviteJoinsThePartyOnTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string[] screens = run.Run(Menu(10) + "screen\ntap UI Root/PartyInviteConfirmDialog(Clone)/OnClickYes\nframes 20\n"
+					+ MenuKeys(10) + "screen").Split("UI Root\n");
+				Assert.Contains("UILabel \"Corin\\ninvites you\\nto a party.\"", screens[1]);
+				Assert.Equal(new[] { 2001, 2002, 1001 }, run.Server.World.Party.Members);
+				Assert.Empty(run.Server.World.Party.Invited);
+				Assert.Contains("m_labelName\n            UILabel \"Dara\"", screens[2]);
+			}
+		}
+
+		[Fact]
+		public void ARefusedInviteLeavesThePartyAsItWas()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				run.Run(Menu(10) + "tap UI Root/PartyInviteConfirmDialog(Clone)/OnClickNo\nframes 20");
+				Assert.Equal(new[] { 2001, 2002 }, run.Server.World.Party.Members);
+				Assert.Empty(run.Server.World.Party.Invited);
+			}
+		}
+
+		const string FloorOne = Finder + "/ObjLandScapePortrait/ObjLandScapePortrait0/List/Scroll View/Grid/FinderPanel(Clone)001";
+
+		/// <summary>Picks a content of the finder's list and starts its matching.</summary>
+		static string StartMatching(string panel)
+		{
+			return "tap " + panel + "/onChangeValue\ntap " + panel + "\ntap " + panel + "/onChangeValue\nframes 5\n"
+				+ "tap " + Finder + "/tapStartButton\nframes 5\ntap UI Root/MessageBox2(Clone)/Button0\nframes 20\n";
+		}
+
+		[Fact]
+		public void TheFinderListsItsContentWithTheTowersRecruitCountAndStartsMatching()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string[] screens = run.Run(InGameTests.ToMain + "tap " + ShortcutMenu + "/m_grid/UIGrid/17/OnClickIcon\nframes 20\nscreen\n"
+					+ StartMatching(FloorOne) + "screen").Split("UI Root\n");
+				Assert.Contains("UILabel \"Tower, floor 2\"", screens[1]);
+				// floor 1 has the one tower recruit, floor 2 none
+				Assert.Matches("UILabel \"Tower, floor 1\"(\n .*)*m_badgeNumber1Label\n +UILabel \"1\"(\n .*)*UILabel \"Tower, floor 2\"", screens[1]);
+				Assert.DoesNotMatch("UILabel \"Tower, floor 2\"(\n .*)*m_badgeNumber1Label\n +UILabel \"", screens[1]);
+				Assert.Contains("FinderResultWindow(Clone)", screens[2]);
+				Assert.Contains("NameLabel \"Tower, floor 1\"", screens[2]);
+				Assert.Equal(new[] { 1001 }, run.Server.World.FinderContents[0].Matching);
+			}
+		}
+
+		[Fact]
+		public void MatchingIsCancelledWhileWaiting()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(12) + StartMatching(FloorOne) + "tap UI Root/FinderResultWindow(Clone)/tapCancelButton\nframes 5\n"
+					+ "tap UI Root/MessageBox2(Clone)/Button0\nframes 20\nscreen");
+				Assert.Empty(run.Server.World.FinderContents[0].Matching);
+				Assert.DoesNotContain("Finder", screen);
+			}
+		}
+
+		[Fact]
+		public void MatchingThatMakesAPartyEndsTheWait()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(12) + StartMatching(FloorOne.Replace("001", "002")) + "frames 40\nscreen");
+				Assert.Contains("FinderMessageBox(Clone)", screen);
+				Assert.DoesNotContain("FinderResultWindow", screen);
+				Assert.Empty(run.Server.World.FinderContents[1].Matching);
 			}
 		}
 

@@ -11,6 +11,7 @@ namespace ServerStandIn
 		private const int MATCHING_SIZE = 4;		// players that make a party: the matching is then done
 		private const int MATCHING_STATUS_WAIT = 0;
 		private const int MATCHING_STATUS_MATCHED = 1;
+		private const int MATCHING_DELAY_MSEC = 1000;	// from the last join to the party made
 
 		public static void Register(GameServer server)
 		{
@@ -113,8 +114,8 @@ namespace ServerStandIn
 		}
 
 		// CL_PARTY_MATCHING_JOIN_REQUEST: int type, int contentId -> SV_PARTY_MATCHING_JOIN_RESULT: int result (0 waiting;
-		//   1 no such content, not available or already waiting), then SV_PARTY_MATCHING_STATUS_NOTIFY: int status, int
-		//   contentId: 1 (matched) when the players waiting for it make a party with me, else 0 (waiting)
+		//   1 no such content, not available or already waiting), then SV_PARTY_MATCHING_STATUS_NOTIFY: int status (0 waiting),
+		//   int contentId; when the players waiting for it make a party with me, a second later the same with status 1 (matched)
 		private static void matchingJoin(Session s, FrameReader r)
 		{
 			r.I32();
@@ -127,12 +128,21 @@ namespace ServerStandIn
 			}
 			c.Matching.Add(s.CharacterId);
 			s.Send(Protocol.SV_PARTY_MATCHING_JOIN_RESULT, new FrameWriter().I32(0));
-			bool matched = c.Waiting + c.Matching.Count >= MATCHING_SIZE;
-			if (matched)
+			s.Send(Protocol.SV_PARTY_MATCHING_STATUS_NOTIFY, new FrameWriter().I32(MATCHING_STATUS_WAIT).I32(contentId));
+			if (c.Waiting + c.Matching.Count >= MATCHING_SIZE)
 			{
-				c.Matching.Remove(s.CharacterId);
+				// the party is made a moment later, unless I withdraw first
+				System.Threading.Tasks.Task.Delay(MATCHING_DELAY_MSEC).ContinueWith(t =>
+				{
+					lock (s.Server.Lock)
+					{
+						if (c.Matching.Remove(s.CharacterId))
+						{
+							s.Send(Protocol.SV_PARTY_MATCHING_STATUS_NOTIFY, new FrameWriter().I32(MATCHING_STATUS_MATCHED).I32(contentId));
+						}
+					}
+				});
 			}
-			s.Send(Protocol.SV_PARTY_MATCHING_STATUS_NOTIFY, new FrameWriter().I32(matched ? MATCHING_STATUS_MATCHED : MATCHING_STATUS_WAIT).I32(contentId));
 		}
 
 		// CL_PARTY_MATCHING_WITHDRAW_REQUEST (no body) -> SV_PARTY_MATCHING_WITHDRAW_RESULT: int result (0 withdrawn, 1 not waiting)
