@@ -173,6 +173,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATowerRecruitsDetailOpensTheTowersInfo()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(Menu(11) + Item(2) + "tap " + Detail + "/OpenTowerInfo\nframes 5\nscreen");
+				string info = screen.Substring(screen.IndexOf("m_prefabTowerInfoDlg(Clone)"));
+				Assert.Contains("m_labelName\n        UILabel \"Tower, floor 1\"", info);
+				Assert.Contains("UILabel \"The gate\\nkeeper waits\\non floor 1.\"", info);
+				Assert.Contains("UILabel \"Tower climb（募集主: Fenn）\"", screen);
+			}
+		}
+
+		[Fact]
 		public void ThePartyWindowShowsTheMembersTheServerSendsAndTheFriendListArrives()
 		{
 			using (PlayerRun run = new PlayerRun(true))
