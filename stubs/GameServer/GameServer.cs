@@ -44,6 +44,7 @@ namespace ServerStandIn
 			StatusHandlers.Register(this);
 			SkillHandlers.Register(this);
 			StatHandlers.Register(this);
+			PartyHandlers.Register(this);
 			PlayerHandlers.Register(this);
 			ChatTradeHandlers.Register(this);
 		}

@@ -19,6 +19,10 @@ namespace ServerStandIn
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
 		public List<SkillTreeClass> SkillTrees = new List<SkillTreeClass>();	// the skill trees by class (SV_SKILL_TREE_DATA_NOTIFY)
+		public List<Character> Players = new List<Character>();	// other players (party members, friends)
+		public Party Party = new Party();
+		public List<int> Friends = new List<int>();				// the friends' character ids (players)
+		public List<FinderContent> FinderContents = new List<FinderContent>();	// what the finder matches for
 		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
 		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 
@@ -143,7 +147,7 @@ namespace ServerStandIn
 		public int CourseFlags;						// GameDataSet.COURSE_FLAG_*: 0 a free member
 		public int TrialLimitLevel = -1;			// a trial member's top level (-1: none)
 		public int TrialLimitExp;
-		public int BootParam;						// the feature switches, GameDataSet.setBootParam's bits (4095: all on)
+		public int BootParam;						// the feature switches, GameDataSet.setBootParam's bits (8191: all on)
 		public int SlotMax = 4;
 		public int LastCharacterId;					// 0: the first character
 		public string Hash = "";
@@ -528,5 +532,28 @@ namespace ServerStandIn
 		public string Name = "";
 		public int MinLevel = 1;
 		public int RecommendLevel = 1;
+	}
+
+	public class Party
+	{
+		public int LeaderId;
+		public List<int> Members = new List<int>();		// character ids: the account's characters or players
+		public List<int> Invited = new List<int>();		// invited characters: each gets the invite when it enters a zone
+		public string InviteMessage = "";
+	}
+
+	public class FinderContent
+	{
+		public int ContentId;
+		public string Name = "";
+		public int Level = 1;				// recommended level
+		public int MapId;					// its background picture
+		public bool Available = true;
+		public bool Cleared;
+		public string Info = "";
+		public int Waiting;					// other players waiting for it (a party is 4)
+
+		[System.Text.Json.Serialization.JsonIgnore]
+		public List<int> Matching = new List<int>();	// the account's characters waiting for it
 	}
 }

@@ -170,8 +170,8 @@ namespace Player
 		{
 			int slash = path.LastIndexOf('/');
 			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
-			if (go == null) return false;
 			string handler = path.Substring(slash + 1);
+			if (go == null) return slash > 0 && InvokeScriptHandler(path.Substring(0, slash), handler);
 			for (Transform t = go.transform; t != null; t = t.parent)
 				foreach (Component c in t.GetComponents<Component>())
 					foreach (System.Reflection.MethodInfo m in Handlers(c, false))
@@ -181,6 +181,23 @@ namespace Player
 							m.Invoke(c, ps.Length == 0 ? null : new object[] { ps[0].ParameterType == typeof(GameObject) ? go : (object)go.GetComponent(ps[0].ParameterType) });
 							return true;
 						}
+			return false;
+		}
+		/// <summary>
+		/// "PATH/Script/Handler": the unwritten prefab at PATH holds the game's script of that type: a placeholder gets
+		/// it (as the code's own GetComponent gives it) and its handler is called.
+		/// </summary>
+		static bool InvokeScriptHandler(string path, string handler)
+		{
+			int slash = path.LastIndexOf('/');
+			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
+			Type type = null;
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				type = type ?? a.GetType(path.Substring(slash + 1));
+			if (go == null || type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return false;
+			Component c = go.GetComponent(type);
+			foreach (System.Reflection.MethodInfo m in c == null ? new System.Reflection.MethodInfo[0] : Handlers(c, false))
+				if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)
