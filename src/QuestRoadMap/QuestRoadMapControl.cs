@@ -1,7 +1,7 @@
 /*
- * クエストのロードマップ画面。選んだ章のクエストを道でつないだ地図(RoadMapItem / RoadMapLine)を作る。
- * 地図の各クエストの位置は1つ前のクエストからの相対。
- * 章(SelectChapterItem)のタップで地図を作り直し、クエストのタップでそのクエストの詳細を開く。
+ * クエストのロードマップ画面。章の一覧(SelectChapterItem)と、選んだ章のクエストを道でつないだ地図
+ * (RoadMapItem / RoadMapLine)を作る。地図の各クエストの位置は1つ前のクエストからの相対。
+ * 章のタップで地図を作り直し、クエストのタップでそのクエストの詳細を開く。
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +14,9 @@ namespace QuestRoadMap
 		[SerializeField] private UIScrollView	m_scrollView;			// 地図のスクロールビュー
 		[SerializeField] private GameObject		m_mapRoot;				// 地図の項目を置く親
 		[SerializeField] private GameObject		m_roadMapItemPrefab;	// 地図の項目
+		[SerializeField] private UIScrollView	m_chapterScrollView;	// 章一覧のスクロールビュー
+		[SerializeField] private UIGrid			m_chapterGrid;			// 章一覧を並べる
+		[SerializeField] private GameObject		m_chapterItemPrefab;	// 章一覧の項目
 		[SerializeField] private GameObject		m_tutorialFinger;		// チュートリアルの指
 
 		private RoadMapData					m_data;
@@ -30,6 +33,19 @@ namespace QuestRoadMap
 
 		/// <summary>攻略対象の項目の位置(作り終えたらここが見えるようにスクロールする)</summary>
 		public Vector3 TargetItemPos { get; set; }
+
+		/// <summary>
+		/// ロードマップのデータで画面を作る。次に進めるクエストのある章を開く。
+		/// tutorialならその攻略対象にチュートリアルの指を出す。
+		/// </summary>
+		public void SetRoadMapData(RoadMapData data, bool tutorial)
+		{
+			m_data = data;
+			m_tutorial = tutorial;
+			m_chapterId = findChapterOf(data.m_nextQuestId);
+			makeChapterList();
+			makeMap();
+		}
 
 		/// <summary>チュートリアルの指を出す(消す)</summary>
 		public void SetTutorialFinger(bool disp, Vector3 pos)
@@ -65,6 +81,50 @@ namespace QuestRoadMap
 		{
 			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
 			gds.changeExclusiveLayer(gds.m_QuestWindow, gds.m_QuestWindow.getType(), true, questId);
+		}
+
+		// questIdのある章(無ければ先頭の章)
+		private int findChapterOf(int questId)
+		{
+			if (m_data.m_roadMapChapterList == null || m_data.m_roadMapChapterList.Count == 0)
+			{
+				return -1;
+			}
+			foreach (RoadMapData.RoadMapChapterData chapter in m_data.m_roadMapChapterList)
+			{
+				foreach (RoadMapData.RoadMapOne one in chapter.m_roadMapList)
+				{
+					if (one.m_questId == questId)
+					{
+						return chapter.m_chapterId;
+					}
+				}
+			}
+			return m_data.m_roadMapChapterList[0].m_chapterId;
+		}
+
+		private void makeChapterList()
+		{
+			foreach (SelectChapterItem item in m_chapterItems)
+			{
+				Destroy(item.gameObject);
+			}
+			m_chapterItems.Clear();
+			if (m_data.m_roadMapChapterList == null)
+			{
+				return;
+			}
+			foreach (RoadMapData.RoadMapChapterData chapter in m_data.m_roadMapChapterList)
+			{
+				GameObject obj = NGUITools.AddChild(m_chapterGrid.gameObject, m_chapterItemPrefab);
+				obj.name = "chapter " + chapter.m_chapterId;
+				SelectChapterItem item = obj.GetComponent<SelectChapterItem>();
+				int max = (chapter.m_roadMapList == null) ? 0 : chapter.m_roadMapList.Count;
+				item.SetParam(this, m_chapterScrollView, chapter.m_chapterId, chapter.m_backgroundId, chapter.m_rewardAccept,
+							  chapter.m_preName, chapter.m_name, max, chapter.m_numberOfCompletes, chapter.m_chapterId == m_chapterId);
+				m_chapterItems.Add(item);
+			}
+			m_chapterGrid.Reposition();
 		}
 
 		// 選んでいる章の地図を作る

@@ -1,7 +1,12 @@
 /*
  * 今いるステージの情報と、ミニマップ・ワールドマップの状態を持つ。
- * ワールドマップのデータ(ワープ地点の一覧、ワープ費用、今いるワールドエリア)は WorldMapControl が読み、
- * ワールドマップ(WorldMapControl)とミニマップのワープ一覧(MiniMapWarpControl)の操作を受ける。
+ * ワールドマップのデータ(ワープ地点の一覧、ワープ費用、今いるワールドエリア)はサーバーの
+ * エリアワープメニューのデータ(SV_AREA_WARP_MENU_DATA_NOTIFY、recvAreaWarpMenuData が読む)から受け取る:
+ *   int32 ワープ費用, int32 今いるワールドエリア, int16 エリア数 x { int32 エリアID, string 名前 },
+ *   int16 地点数 x { int32 エリアワープID, int32 ステージテーブルのキー, int32 ワールドエリア, string 名前,
+ *   int32 x, y, z, int8 フラグ(1:ワープできる 2:訪れた 4:今いる場所 8:転送石) }
+ * ワールドマップ(WorldMapControl)とミニマップのワープ一覧(MiniMapWarpControl)を開き、その操作を受けて、
+ * 選ばれたワープ先へのワープをサーバーに要求する(CL_AREA_WARP_WITH_ROND_REQUEST)。
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -79,6 +84,56 @@ namespace gameMainParts
 		private MiniMapWarpControl		m_warpList = null;
 		private WorldMapAreaData		m_selectArea = null;	// ワープ一覧で選んでいる地点
 
+		/// <summary>
+		/// ワールドマップのデータを受け取る
+		/// </summary>
+		public void setWorldMapData(int warpCost, int worldAreaId, List<WorldMapArea> areaList, wrap.Vector areaDataList)
+		{
+			m_warpCost = warpCost;
+			m_worldMapPlayerInfo = new WorldMapPlayerInfo();
+			m_worldMapPlayerInfo.m_worldAreaId = worldAreaId;
+			m_worldMapAreaList = areaList;
+			m_worldMapAreaDataList = areaDataList;
+		}
+
+		/// <summary>
+		/// エリアワープメニューのデータを受け取る (形式はファイルの先頭)
+		/// </summary>
+		public void recvAreaWarpMenuData(util.BinaryAdapter binAdp)
+		{
+			int warpCost = binAdp.readInt32();
+			int worldAreaId = binAdp.readInt32();
+			List<WorldMapArea> areaList = new List<WorldMapArea>();
+			int num = binAdp.readInt16();
+			for (int i = 0; i < num; i++)
+			{
+				WorldMapArea area = new WorldMapArea();
+				area.m_areaId = binAdp.readInt32();
+				area.m_areaName = binAdp.readString().ToString();
+				areaList.Add(area);
+			}
+			wrap.Vector dataList = new wrap.Vector();
+			num = binAdp.readInt16();
+			for (int i = 0; i < num; i++)
+			{
+				WorldMapAreaData data = new WorldMapAreaData();
+				data.m_id = binAdp.readInt32();
+				data.m_index = binAdp.readInt32();
+				data.m_worldAreaId = binAdp.readInt32();
+				data.m_name = binAdp.readString();
+				data.m_xpos = binAdp.readInt32();
+				data.m_ypos = binAdp.readInt32();
+				data.m_zpos = binAdp.readInt32();
+				int flags = binAdp.readInt8();
+				data.m_enable = (flags & 1) != 0;
+				data.m_opened = (flags & 2) != 0;
+				data.m_samePlace = (flags & 4) != 0;
+				data.m_hasTransStone = (flags & 8) != 0;
+				dataList.addElement(data);
+			}
+			setWorldMapData(warpCost, worldAreaId, areaList, dataList);
+		}
+
 		public List<WorldMapArea> WorldMapAreaList
 		{
 			get { return m_worldMapAreaList; }
@@ -135,6 +190,54 @@ namespace gameMainParts
 		//--------------------------------------------------------------
 		// ワールドマップ
 		//--------------------------------------------------------------
+
+		/// <summary>
+		/// ワールドマップを開く
+		/// </summary>
+		public void openWorldMap()
+		{
+			if (isWorldMapOpened())
+			{
+				return;
+			}
+			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WORLDMAP) as GameObject);
+			m_worldMap = obj.GetComponent<WorldMap.WorldMapControl>();
+		}
+
+		/// <summary>
+		/// ミニマップのワープ一覧を開く (今いるワールドエリアの地点)
+		/// </summary>
+		public void openWarpList()
+		{
+			if (isWorldMapOpened() || m_worldMapPlayerInfo == null)
+			{
+				return;
+			}
+			misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
+
+			m_warpListElements = new wrap.Vector();
+			int currentIndex = -1;
+			for (int i = 0; i < m_worldMapAreaDataList.size(); i++)
+			{
+				WorldMapAreaData data = (WorldMapAreaData)m_worldMapAreaDataList.elementAt(i);
+				if (data.m_worldAreaId != m_worldMapPlayerInfo.m_worldAreaId)
+				{
+					continue;
+				}
+				m_warpListElements.addElement(data);
+				if (data.m_samePlace)
+				{
+					currentIndex = data.m_index;
+				}
+			}
+			rotateSetting();
+			m_selectArea = null;
+
+			GameObject obj = NGUITools.AddChild(WLUITools.FindUIRoot(), Resources.Load(PATH_WARPLIST) as GameObject);
+			m_warpList = obj.GetComponent<MiniMapWarpControl>();
+			m_warpList.SetParam(m_warpCost, (int)gds.m_myStatus.GetMoney(), currentIndex,
+								gds.m_myStatus.GetTrackingMenuAreaWarpId(), m_warpListElements);
+		}
 
 		/// <summary>
 		/// ワールドマップかワープ一覧を開いているか (閉じ終わったワールドマップはここで片付ける)
@@ -234,10 +337,12 @@ namespace gameMainParts
 		}
 
 		/// <summary>
-		/// ワープボタン: マップを閉じる
+		/// ワープボタン: そこへのワープを要求してマップを閉じる
 		/// </summary>
 		public void TapWarpButtonInWorldMap(WorldMapAreaData data)
 		{
+			misaRex.SendMessage sendMessage = (misaRex.SendMessage)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.SENDMESSAGE);
+			sendMessage.clientAreaWarpWithRondRequest(data.m_id);
 			TapCloseButtonInWorldMap();
 		}
 	}

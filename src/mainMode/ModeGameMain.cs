@@ -4,6 +4,7 @@ using dradeVik;
 using gameMainParts;
 using eko3DEngine;
 using drawLib;
+using observer;
 
 namespace mainMode
 {
@@ -11,8 +12,11 @@ namespace mainMode
 	/// ゲーム中 (MAIN) のモード。入場したゾーンの部品 (カメラ、自キャラの操作、ステージ、描画物の管理、
 	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
 	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
+	/// ゾーンに入り終えたらサーバーに伝え (CL_ONMAP_READY_NOTIFY)、マップの情報を受けて部品に渡す:
+	/// ワールドマップのデータ (StageAdapter)、ほかのキャラクターの位置 (CLIENT_POSITION_NOTIFY、CharaPosManager)、
+	/// 追跡中のクエストへの道 (GameDataSet)、宝箱 (TreasureBoxManager)。
 	/// </summary>
-	public class ModeGameMain : IMainMode
+	public class ModeGameMain : PROTOCOL_ID, IMainMode, IRecvMessageObserver
 	{
 		private InstanceManager m_im = InstanceManager.getInstance();
 		private GameDataSet m_iGDS;
@@ -20,6 +24,8 @@ namespace mainMode
 		private MyCharacterController m_myCharacterController;
 		private CharaPosManager m_charaPosManager;
 		private DrawObjectManager m_drawObjectManager;
+		private StageAdapter m_stageAdapter;
+		private TreasureBoxManager m_treasureBoxManager;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
 
@@ -35,7 +41,8 @@ namespace mainMode
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CAMERAMOVE, camera);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_MYCHARACTERMOVE, m_myCharacterController);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_INPUTCONTROLLER, new InputController());
-			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER, new StageAdapter());
+			m_stageAdapter = new StageAdapter();
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER, m_stageAdapter);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CHARAPOSMANAGER, m_charaPosManager);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION, new CDrawPopEmotion());
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_ATTACKKEEPANDEFFECT, new AttackKeepAndEffect());
@@ -50,10 +57,57 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
+			m_treasureBoxManager = new TreasureBoxManager();
+			m_treasureBoxManager.cleanup();
+
+			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
+			int[] ids = { SV_AREA_WARP_MENU_DATA_NOTIFY, CLIENT_POSITION_NOTIFY, SV_TRACKING_QUEST_NAVI_PATH_NOTIFY, SV_TREASURE_BOX_INFO_NOTIFY };
+			foreach (int id in ids)
+			{
+				rm.addRecvProcMap(id, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			}
 		}
 
 		public void start()
 		{
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientOnmapReadyNotify();
+		}
+
+		/// <summary>
+		/// マップの情報を受ける。宝箱 (SV_TREASURE_BOX_INFO_NOTIFY): int32 落としたキャラクターID, int8 グループID,
+		/// int32 x, y, z, int8 クエストアイテム, int32 装備品の種類 (-1: 無し), int32 装備品のランク, int8 お金, int8 消費アイテム
+		/// </summary>
+		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+		{
+			switch (protocolType)
+			{
+			case SV_AREA_WARP_MENU_DATA_NOTIFY:
+				m_stageAdapter.recvAreaWarpMenuData(binAdp);
+				break;
+			case CLIENT_POSITION_NOTIFY:
+				m_charaPosManager.renewCharaPosList(binAdp.getBuff(), binAdp.leftSize());
+				break;
+			case SV_TRACKING_QUEST_NAVI_PATH_NOTIFY:
+				m_iGDS.recvTrackingQuestNaviPath(binAdp.getBuff(), binAdp.leftSize());
+				break;
+			case SV_TREASURE_BOX_INFO_NOTIFY:
+				m_treasureBoxManager.requestTreasureBox(binAdp.readInt32(), binAdp.readInt8(), binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt32(),
+					binAdp.readInt8() != 0, binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt8() != 0, binAdp.readInt8() != 0);
+				break;
+			}
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		public void proceed()
@@ -62,6 +116,7 @@ namespace mainMode
 			m_myCharacterController.proceed(frameTime);
 			m_charaPosManager.proceed(frameTime);
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
+			m_treasureBoxManager.proceed(frameTime);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
 		}
@@ -90,6 +145,7 @@ namespace mainMode
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
 			m_myModel.destroy();
 			m_myModel = null;
+			m_treasureBoxManager.exit();
 		}
 
 		public void rotateSetting()

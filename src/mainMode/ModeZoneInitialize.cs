@@ -9,6 +9,7 @@ namespace mainMode
 	/// (SV_ZONE_CHANGE_REQUEST: int32 ゾーンID, String マップ名, int32 ゾーンサーバID, float x, y, z, 向き) を待ち、
 	/// 受け取ったゾーンと位置を GameDataSet に入れて ZONELOGIN へ進む。
 	/// 要求はキャラクター選択の結果のすぐ後に来ることがあるので、GameMain が起動時に作って CHARASEL2 でも受ける。
+	/// ゲーム中 (MAIN) に受けたとき (ワープ) は、ここへ戻って新しいゾーンに入り直す。
 	/// </summary>
 	public class ModeZoneInitialize : PROTOCOL_ID, IMainMode, IRecvMessageObserver
 	{
@@ -21,6 +22,7 @@ namespace mainMode
 		{
 			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.CHARASEL2, "ModeZoneInitialize");
 			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.ZONEINITIALIZE, "ModeZoneInitialize");
+			rm.addRecvProcMap(SV_ZONE_CHANGE_REQUEST, this, GameDataSet.GAMEMODE.MAIN, "ModeZoneInitialize");
 		}
 
 		public void cleanUp()
@@ -39,6 +41,10 @@ namespace mainMode
 			m_iGDS.m_myPos.set(x, y, z);
 			m_iGDS.m_myRotate = readFloat(binAdp);
 			m_received = true;
+			if (m_iGDS.getGameMode() == GameDataSet.GAMEMODE.MAIN)
+			{
+				m_iGDS.setGameMode(GameDataSet.GAMEMODE.ZONEINITIALIZE, "ModeZoneInitialize.recvMessage()");
+			}
 		}
 
 		// float は IEEE754 のビットを int32 で送る

@@ -5,11 +5,12 @@ using util;
 using drawLib;
 using belmelin;
 using ePacket;
+using observer;
 
 namespace misaRex
 {
     //! 実績レイヤー
-    public class CAchievementWindow : IExclusiveLayer
+    public class CAchievementWindow : PROTOCOL_ID, IExclusiveLayer, IRecvMessageObserver
     {
 		public const int ACHIEVEMENT_MODE_NORMAL	= 0;
 		public const int ACHIEVEMENT_MODE_TUTORIAL	= 1;
@@ -196,6 +197,39 @@ namespace misaRex
 
 				m_achievementDataList.Add(achievementData);
 			}
+		}
+
+		//! 受信するメッセージを登録する: 実績リスト(いつでも)と、開いている画面への報酬受け取り結果
+		public void registerRecvMessage(RecvMessage rm)
+		{
+			rm.addRecvProcMap(SV_ACHIEVEMENT_LIST_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CAchievementWindow");
+			rm.addRecvProcMap(SV_ACHIEVEMENT_REWARD_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CAchievementWindow");
+		}
+
+		public void recvMessage(int protocolType, BinaryAdapter binAdp)
+		{
+			if (protocolType == SV_ACHIEVEMENT_LIST_NOTIFY)
+			{
+				recvAchievementList(binAdp);
+			}
+			else if (protocolType == SV_ACHIEVEMENT_REWARD_RESULT && m_achievementWindowControl != null)
+			{
+				m_achievementWindowControl.recvAchievementRewardResult(binAdp);
+			}
+		}
+
+		//! 受信の他の形は使わない
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		//! 受け取っていない報酬があるかどうかを返す

@@ -8,17 +8,24 @@
  *   int32 クエストID, int8 一覧の種類(0:クエスト 1:本), string 名前, string 条件クエストの名前,
  *   int32 状態フラグ(QuestCommonState), int8 進行(0:未受注 1:進行中 2:達成 3:完了 4:くり返し完了),
  *   int8 既読(本), int16 推奨レベルの下限, int8 フラグ(1:パーティ依頼 2:開始条件を満たす 4:ワープ不可 8:募集不可)
+ * 開くたびに一覧を要求し(CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST)、受け取るまでは読み込み中を出す。
+ * ロードマップ(SV_QUEST_ROADMAP_NOTIFY)は recvRoadMap が読み、フッターの「ストーリー」で QuestRoadMapControl に出す:
+ *   int32 データの版, int32 次のクエストID, int16 章の数、章ごとに
+ *   int32 章ID, string 章の前の文字, string 章の名前, int32 背景ID, int8 報酬(0:無し 1:未達 2:受け取れる 3:受け取り済み),
+ *   int16 クエスト数、クエストごとに int32 クエストID, int32 解放元のクエストID, string 名前, int16 x, int16 y(前のクエストから),
+ *   int32 ボスID, int8 状態(0:未解放 1:出現 2:攻略可能 3:クリア), int8 プライズ数, プライズ数分 int8 プライズの種類
  */
 using System.Collections.Generic;
 using UnityEngine;
 using drawLib;
+using observer;
 using util;
 using Vector = wrap.Vector;
 using String = wrap.String;
 
 namespace misaRex
 {
-	public class CAdventureNoteWindow : IExclusiveLayer, CAdventureNoteWindow.QuestClickListener
+	public class CAdventureNoteWindow : PROTOCOL_ID, IExclusiveLayer, CAdventureNoteWindow.QuestClickListener, IRecvMessageObserver
 	{
 		/// <summary>クエストウィンドウからの操作を受け取る側</summary>
 		public interface QuestClickListener
@@ -109,6 +116,7 @@ namespace misaRex
 		public const int OPEN_PARAM_FROM_MENU = 1;
 
 		private readonly string PREFAB_QUEST_WINDOW = "prefabs/ekoNGUI/Quest/QuestWindow";
+		private readonly string PREFAB_ROAD_MAP = "prefabs/ekoNGUI/Quest/QuestRoadMap";
 
 		public NavigationType m_navigationType = NavigationType.NONE;
 
@@ -122,6 +130,8 @@ namespace misaRex
 		private Vector				m_dispList = new Vector();			// 絞り込んで表示中のもの
 		private GameObject			m_windowObj;
 		private QuestWindowControl	m_windowControl;
+		private RoadMapData			m_roadMapData;		// 受け取ったロードマップ
+		private GameObject			m_roadMapObj;		// ストーリーで出しているロードマップ
 
 		//======================================================= IExclusiveLayer
 
@@ -155,6 +165,12 @@ namespace misaRex
 			m_isReturnMenu = false;
 			m_footer = QuestFooterIcon.FooterIndex.All;
 			m_openLayerFlag = true;
+			m_reload = true;
+			InstanceManager im = InstanceManager.getInstance();
+			RecvMessage rm = (RecvMessage)im.getInstance(INSTANCEID.RECV_MESSAGE);
+			rm.addRecvProcMap(SV_ADVENTURE_NOTE_QUEST_INFO_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CAdventureNoteWindow");
+			rm.addRecvProcMap(SV_QUEST_ROADMAP_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CAdventureNoteWindow");
+			((SendMessage)im.getInstance(INSTANCEID.SENDMESSAGE)).clientAdventureNoteQuestInfoRequest();
 			updateList();
 			return true;
 		}
@@ -165,6 +181,7 @@ namespace misaRex
 			{
 				return;
 			}
+			closeRoadMap();
 			if (m_windowControl != null)
 			{
 				m_windowControl.release();
@@ -271,11 +288,116 @@ namespace misaRex
 			updateList();
 		}
 
-		/// <summary>フッターの絞り込みを切り替える</summary>
+		public void recvMessage(int protocolType, BinaryAdapter binAdp)
+		{
+			if (protocolType == SV_ADVENTURE_NOTE_QUEST_INFO_RESULT)
+			{
+				recvQuestInfo(binAdp);
+			}
+			else if (protocolType == SV_QUEST_ROADMAP_NOTIFY)
+			{
+				recvRoadMap(binAdp);
+			}
+		}
+
+		// 受信の他の形は使わない
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
+		}
+
+		/// <summary>ロードマップを受け取る(形式はファイルの先頭)。章のクリア数はクリアしたクエストの数</summary>
+		public void recvRoadMap(BinaryAdapter binAdp)
+		{
+			RoadMapData data = new RoadMapData();
+			data.m_dataVersion = binAdp.readInt32();
+			data.m_nextQuestId = binAdp.readInt32();
+			data.m_roadMapChapterList = new List<RoadMapData.RoadMapChapterData>();
+			int chapterNum = binAdp.readInt16();
+			for (int i = 0; i < chapterNum; i++)
+			{
+				int chapterId = binAdp.readInt32();
+				string preName = binAdp.readString().ToString();
+				string name = binAdp.readString().ToString();
+				int background = binAdp.readInt32();
+				RoadMapData.RoadMapChapterData chapter = new RoadMapData.RoadMapChapterData(chapterId, preName, name, background,
+					Vector3.zero, Vector3.zero, binAdp.readInt8());
+				chapter.m_roadMapList = new List<RoadMapData.RoadMapOne>();
+				int questNum = binAdp.readInt16();
+				for (int q = 0; q < questNum; q++)
+				{
+					int questId = binAdp.readInt32();
+					int parentId = binAdp.readInt32();
+					string questName = binAdp.readString().ToString();
+					Vector2 pos = new Vector2(binAdp.readInt16(), binAdp.readInt16());
+					int bossId = binAdp.readInt32();
+					int status = binAdp.readInt8();
+					int[] prize = new int[binAdp.readInt8()];
+					for (int n = 0; n < prize.Length; n++)
+					{
+						prize[n] = binAdp.readInt8();
+					}
+					RoadMapData.RoadMapOne one = new RoadMapData.RoadMapOne(chapterId, questId, parentId, questName, pos, prize, bossId);
+					one.m_questStatus = status;
+					chapter.m_roadMapList.Add(one);
+					if (status == 3)
+					{
+						chapter.m_numberOfCompletes++;
+					}
+				}
+				data.m_roadMapChapterList.Add(chapter);
+			}
+			m_roadMapData = data;
+			if (m_roadMapObj != null)
+			{
+				m_roadMapObj.GetComponent<QuestRoadMap.QuestRoadMapControl>().SetRoadMapData(m_roadMapData, false);
+			}
+		}
+
+		/// <summary>フッターの絞り込みを切り替える。ストーリーではロードマップを出す</summary>
 		public void OnClickFooter(QuestFooterIcon.FooterIndex index)
 		{
 			m_footer = index;
 			updateList();
+			if (index == QuestFooterIcon.FooterIndex.Story)
+			{
+				openRoadMap();
+			}
+			else
+			{
+				closeRoadMap();
+			}
+		}
+
+		// ロードマップをクエストウィンドウの上に出す(受け取っていなければ受け取ったときに作る)
+		private void openRoadMap()
+		{
+			if (m_roadMapObj != null || m_windowObj == null)
+			{
+				return;
+			}
+			m_roadMapObj = WLUITools.OpenPrefab(m_windowObj, Resources.Load(PREFAB_ROAD_MAP) as GameObject, true, true, 20);
+			if (m_roadMapData != null)
+			{
+				m_roadMapObj.GetComponent<QuestRoadMap.QuestRoadMapControl>().SetRoadMapData(m_roadMapData, false);
+			}
+		}
+
+		private void closeRoadMap()
+		{
+			if (m_roadMapObj != null)
+			{
+				Object.Destroy(m_roadMapObj);
+				m_roadMapObj = null;
+			}
 		}
 
 		// 絞り込んだ一覧をウィンドウに渡す

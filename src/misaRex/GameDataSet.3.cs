@@ -1546,5 +1546,21 @@ namespace misaRex
 		{
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
 		}
+
+		/// <summary>追跡中のクエストへの道 (SV_TRACKING_QUEST_NAVI_PATH_NOTIFY の本体) を受け取る</summary>
+		public void recvTrackingQuestNaviPath(byte[] data, int length)
+		{
+			if (m_naviPathData == null)
+			{
+				m_naviPathData = new NaviPathData();
+			}
+			m_naviPathData.recvTrackingQuestNaviPath(data, length);
+		}
+
+		/// <summary>pos から道に沿って次に向かう位置 (道が無ければ null)</summary>
+		public Vector3D getTrackingPos(Vector3D pos)
+		{
+			return m_naviPathData == null ? null : m_naviPathData.getTrackingPos(pos);
+		}
 	}
 }

@@ -695,5 +695,55 @@ namespace misaRex
 			m_tjl.writeString32(name);
 			return end();
 		}
+
+		// ---- 冒険の書、マップ、称号 ----
+
+		// CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST: (本体なし)
+		public bool clientAdventureNoteQuestInfoRequest()
+		{
+			if (!begin(CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST: int questId
+		public bool clientOpenAdventureNoteQuestDetailsRequest(int questId)
+		{
+			if (!begin(CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST)) return false;
+			m_tjl.writeInt32(questId);
+			return end();
+		}
+
+		// CL_ONMAP_READY_NOTIFY: (本体なし: ゾーンに入り終えた)
+		public bool clientOnmapReadyNotify()
+		{
+			if (!begin(CL_ONMAP_READY_NOTIFY)) return false;
+			return end();
+		}
+
+		// CL_AREA_WARP_WITH_ROND_REQUEST: int areaWarpId (ロンドを払ってワープ)
+		public bool clientAreaWarpWithRondRequest(int areaWarpId)
+		{
+			if (!begin(CL_AREA_WARP_WITH_ROND_REQUEST)) return false;
+			m_tjl.writeInt32(areaWarpId);
+			return end();
+		}
+
+		// CL_MY_DESIGNATION_LIST_REQUEST: (本体なし)
+		public bool clientMyDesignationListRequest()
+		{
+			if (!begin(CL_MY_DESIGNATION_LIST_REQUEST)) return false;
+			return end();
+		}
+
+		// CL_DESIGNATION_CHANGE_REQUEST: int id x 3 (前・中・後の部品、0: なし)
+		public bool clientDesignationChangeRequest(int[] ids)
+		{
+			if (!begin(CL_DESIGNATION_CHANGE_REQUEST)) return false;
+			for (int i = 0; i < ids.Length; i++)
+			{
+				m_tjl.writeInt32(ids[i]);
+			}
+			return end();
+		}
 	}
 }

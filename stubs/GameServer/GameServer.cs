@@ -42,6 +42,7 @@ namespace ServerStandIn
 			GachaHandlers.Register(this);
 			RecruitHandlers.Register(this);
 			StatusHandlers.Register(this);
+			MapHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

@@ -96,5 +96,25 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
+	
+		// the adventure note, maps, titles, the defensive war, what the map shows
+		public const int CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST = 135040;
+		public const int SV_ADVENTURE_NOTE_QUEST_INFO_RESULT = 135041;
+		public const int SV_QUEST_ROADMAP_NOTIFY = 167984;
+		public const int CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST = 135045;
+		public const int SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS = 135043;
+		public const int SV_TRACKING_QUEST_NAVI_PATH_NOTIFY = 167970;
+		public const int CL_ACTION_COMMAND_NOTIFY = 131840;
+		public const int CL_ONMAP_READY_NOTIFY = 131083;
+		public const int CLIENT_POSITION_NOTIFY = 131088;
+		public const int SV_AREA_WARP_MENU_DATA_NOTIFY = 983041;
+		public const int CL_AREA_WARP_WITH_ROND_REQUEST = 983042;
+		public const int CL_MY_DESIGNATION_LIST_REQUEST = 917505;
+		public const int SV_YOUR_DESIGNATION_LIST_NOTIFY = 917506;
+		public const int CL_DESIGNATION_CHANGE_REQUEST = 917507;
+		public const int SV_DESIGNATION_CHANGE_RESULT_NOTIFY = 917508;
+		public const int CL_WORLD_EVENT_PARTICIPATION_NOTIFY = 786436;
+		public const int SV_WORLD_EVENT_INFORMATION_NOTIFY = 790530;
+		public const int SV_TREASURE_BOX_INFO_NOTIFY = 458753;
 	}
 }

@@ -18,6 +18,17 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		// the adventure note, the road map, the world map, titles, the defensive war and what the map shows (MapHandlers)
+		public List<Quest> Quests = new List<Quest>();
+		public RoadMap RoadMap = new RoadMap();
+		public int WarpCost;						// Rond a world-map warp costs
+		public List<WorldArea> WorldAreas = new List<WorldArea>();
+		public List<WarpPlace> WarpPlaces = new List<WarpPlace>();
+		public List<TitlePart> Titles = new List<TitlePart>();
+		public DefensiveWar DefensiveWar = new DefensiveWar();
+		public List<TreasureBox> TreasureBoxes = new List<TreasureBox>();
+		public List<CharaPos> CharaPositions = new List<CharaPos>();
+		public NaviPath NaviPath;					// the tracked quest's path (null: none)
 
 		public static World Load(string path)
 		{
@@ -183,6 +194,8 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public List<int> TitleIds = new List<int> { 0, 0, 0 };	// the chosen title parts (front, middle, back; 0: none)
+		public int WorldEventId = -1;			// the defensive war joined (0: no place chosen; -1: none)
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -452,5 +465,124 @@ namespace ServerStandIn
 		public string Name = "";
 		public int MinLevel = 1;
 		public int RecommendLevel = 1;
+	}
+
+	// a quest or book of the adventure note (CAdventureNoteWindow's list) and where its warp leads
+	public class Quest
+	{
+		public int QuestId;
+		public int ListType;					// 0 quest, 1 book
+		public string Title = "";
+		public string ConditionTitle = "";
+		public string Detail = "";				// the detail window's text
+		public int StateFlags;					// QuestCommonState.QCS_FLAG_*
+		public int Progress;					// 0 not taken, 1 active, 2 satisfied, 3 complete, 4 complete (repeat)
+		public bool Accepted;
+		public int RecommendLevelMin;
+		public int Flags;						// 1 party, 2 start condition met, 4 no warp, 8 no recruit
+		public WarpPlace Warp;					// where its warp leads (null: nowhere)
+	}
+
+	public class RoadMap
+	{
+		public int DataVersion = 1;
+		public int NextQuestId;
+		public List<RoadMapChapter> Chapters = new List<RoadMapChapter>();
+	}
+
+	public class RoadMapChapter
+	{
+		public int ChapterId;
+		public string PreName = "";
+		public string Name = "";
+		public int BackgroundId;
+		public int RewardAccept;				// 0 none, 1 not yet, 2 can take, 3 taken
+		public List<RoadMapQuest> Quests = new List<RoadMapQuest>();
+	}
+
+	public class RoadMapQuest
+	{
+		public int QuestId;
+		public int ParentQuestId;
+		public string Name = "";
+		public int X;							// from the quest before
+		public int Y;
+		public int BossId;
+		public int Status;						// 0 locked, 1 appeared, 2 can clear, 3 cleared
+		public List<int> Prizes = new List<int>();
+	}
+
+	public class WorldArea
+	{
+		public int AreaId;
+		public string Name = "";
+	}
+
+	// a place to warp to (a world-map place, a quest's warp, a defensive war colony)
+	public class WarpPlace
+	{
+		public int Id;							// area warp id
+		public int Index;						// stage table key
+		public int WorldAreaId;
+		public string Name = "";
+		public int X;							// on the world map
+		public int Y;
+		public int Z;
+		public bool Enable = true;
+		public bool Opened = true;
+		public bool TransStone;
+		public int ZoneId;						// where the character lands
+		public string ZoneName = "";
+		public int PosX;
+		public int PosZ;
+	}
+
+	// a part of a title: tag 0 front, 1 middle, 2 back
+	public class TitlePart
+	{
+		public int Id;
+		public int Tag;
+		public string Name = "";
+		public bool New;
+	}
+
+	public class DefensiveWar
+	{
+		public int TimeLeft01;					// seconds left (0: none)
+		public int TimeLeft02;
+		public string Message = "";
+		public string DialogMessage = "";
+		public List<WarpPlace> Colonies = new List<WarpPlace>();	// Id and Name shown; the war's map
+	}
+
+	public class TreasureBox
+	{
+		public int CharacterId;					// who dropped it
+		public int GroupId = 16;
+		public int X;
+		public int Y;
+		public int Z;
+		public bool QuestItem;
+		public int Equip = -1;					// equipment kind (-1: none)
+		public int EquipRank;
+		public bool Money;
+		public bool UseItem;
+	}
+
+	// another character's position (CharaPosManager): group 1 player, 16 monster, 64 NPC
+	public class CharaPos
+	{
+		public int Group = 1;
+		public int CharacterId;
+		public int X;
+		public int Z;
+		public int Flags;
+	}
+
+	public class NaviPath
+	{
+		public int QuestId;
+		public int State;
+		public List<int[]> Points = new List<int[]>();	// [x, z]
 	}
 }

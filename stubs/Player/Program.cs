@@ -48,7 +48,8 @@ namespace Player
 
 		/// <summary>
 		/// The first scene: "UI Root" with UIRoot, its camera (UICamera) and the resolution settings that the WL
-		/// helpers look for by name, the main camera, and "GameLoop".
+		/// helpers look for by name, the main camera, "UI Root 3D" with the "NGUI3D Camera" (the 3D UI in the world:
+		/// effects, billboards), and "GameLoop".
 		/// </summary>
 		public void LoadFirstScene()
 		{
@@ -71,6 +72,9 @@ namespace Player
 			GameObject main = new GameObject("Main Camera");
 			main.tag = "MainCamera";
 			main.AddComponent<Camera>().cullingMask = ~(1 << root.layer);
+			GameObject ngui3D = new GameObject("NGUI3D Camera");
+			ngui3D.transform.SetParent(new GameObject("UI Root 3D").transform, false);
+			ngui3D.AddComponent<Camera>();
 			new GameObject("GameLoop").AddComponent<GameLoop>();
 		}
 

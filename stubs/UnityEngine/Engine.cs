@@ -441,8 +441,21 @@ namespace UnityEngine
 					for (int i = list.Count; i < PLACEHOLDER_ARRAY_LENGTH; i++) list.Add(BlankElement(go, f.Name, i, et));
 					f.SetValue(c, list);
 				}
+				else if (value == null && ft.Name.EndsWith("WrapContent", StringComparison.Ordinal) && GridOf(c) != null)
+				{
+					// A list's prefab puts its wrap content on its grid (the m_grid object that holds the items).
+					GameObject grid = GridOf(c);
+					f.SetValue(c, grid.GetComponent(ft) ?? grid.AddComponent(ft));
+				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+		}
+		static GameObject GridOf(Component c)
+		{
+			FieldInfo grid = c.GetType().GetField("m_grid", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (grid == null || grid.FieldType != typeof(GameObject)) return null;
+			if (grid.GetValue(c) == null) grid.SetValue(c, BlankValue(c.gameObject, "m_grid", typeof(GameObject)));
+			return (GameObject)grid.GetValue(c);
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
 		static object BlankValue(GameObject owner, string name, Type type)
@@ -478,11 +491,12 @@ namespace UnityEngine
 			GameObject holder = BlankChild(container, field + index);
 			if (type == typeof(GameObject)) return holder;
 			object element = Blank(holder, type.Name, type, true);
-			// An item of a prefab's list knows its place there: its serialized int "...Index" field holds it.
+			// An item of a prefab's list knows its place there: its serialized int (or enum) "...Index" or m_index field holds it.
 			if (element != null)
 				foreach (FieldInfo f in SerializedFields(type))
-					if (f.FieldType == typeof(int) && f.Name.EndsWith("Index", StringComparison.Ordinal) && (int)f.GetValue(element) == 0)
-						f.SetValue(element, index);
+					if ((f.FieldType == typeof(int) || f.FieldType.IsEnum) && (f.Name == "m_index" || f.Name.EndsWith("Index", StringComparison.Ordinal))
+						&& Convert.ToInt32(f.GetValue(element)) == 0)
+						f.SetValue(element, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, index) : index);
 			return element;
 		}
 		static bool IsPrefabName(string name)
