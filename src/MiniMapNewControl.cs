@@ -948,6 +948,14 @@ public class MiniMapNewControl : UnityEngine.MonoBehaviour {
     }
 
     /// <summary>
+    /// ラージマップのワールドマップボタン
+    /// </summary>
+    public void TapWorldMapButton() {
+        gameMainParts.StageAdapter stageAdapter = (gameMainParts.StageAdapter)misaRex.InstanceManager.getInstance().getInstance( misaRex.INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER );
+        stageAdapter.openWorldMap();
+    }
+
+    /// <summary>
     /// ワールドマップの2タップ防止の為、残像防止
     /// </summary>
     private void SetCloseLargeMap() {

@@ -130,6 +130,7 @@ public partial class GameMenu
 			command(14,	"達成",			ci.ACHIEVEMENT),
 			command(15,	"防衛戦",		ci.DEFENSIVE_WAR),
 			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
+			command(17,	"ﾜｰﾌﾟ",			ci.WARP_LIST),
 		};
 		return true;
 	}
@@ -335,6 +336,11 @@ public partial class GameMenu
 			gds.m_optionWindow.cleanup();
 			gds.m_optionWindow.initMenu(true);
 			opened = openLayer(gds.m_optionWindow, 0);
+			break;
+		case ci.WARP_LIST:
+			gameMainParts.StageAdapter stageAdapter = (gameMainParts.StageAdapter)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER);
+			stageAdapter.openWarpList();
+			opened = stageAdapter.isWorldMapOpened();
 			break;
 		}
 		if (opened)

@@ -47,6 +47,7 @@ namespace misaRex
 			m_zoomDrag = hud.Find("ZoomDrag/Drag").GetComponent<CameraDrag>();
 			m_itemMenuButton = hud.Find("ItemButton/Icon").GetComponent<UISprite>();
 			hud.Find("ItemButton").GetComponent<ActionButtonSub>();
+			hud.Find("MiniMap").GetComponent<MiniMapNewControl>().SetType(gameMainParts.StageAdapter.MiniMapType.MiniMap, true);
 		}
 
 		/// <summary>HUDを片付ける (ゲーム画面を出るとき)</summary>

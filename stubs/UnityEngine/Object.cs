@@ -157,6 +157,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
+			// On a placeholder, a component that is nowhere under it is added to it, as GetComponent does.
+			if (all.Length == 0 && isPlaceholder && typeof(Component).IsAssignableFrom(typeof(T))) return (T)(object)GetComponent(typeof(T));
 			return all.Length > 0 ? all[0] : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
