@@ -545,13 +545,16 @@ public partial class GameMenu
 		case SHORTCUT_ID_FINDER:
 			openLayer(gds.m_finderWindow, 0);
 			break;
+		case SHORTCUT_ID_DEGREE:
+			openLayer(gds.m_degreeWindow, 0);
+			break;
 		case SHORTCUT_ID_DEFENSIVE_WAR01:
 		case SHORTCUT_ID_DEFENSIVE_WAR02:
 			gds.m_defensiveWarWindow.initialize();
 			openLayer(gds.m_defensiveWarWindow, 0);
 			break;
 		default:
-			// 鍛錬・自動パーティ・ボス・防衛戦・支援確認・称号・ファインダーは、
+			// 鍛錬・自動パーティ・ボス・防衛戦・支援確認・ファインダーは、
 			// それぞれの通知から開く画面なので、ここでは何も開かない
 			belmelin.Utilwl3d.log(2, "GameMenu.OnClickShortcutMenu: no screen for shortcut " + id);
 			break;
@@ -629,6 +632,7 @@ public partial class GameMenu
 		case SHORTCUT_ID_GACHA:				return gds.isEnableItemGachaDressUp();
 		case SHORTCUT_ID_ADVNOTE:			return gds.m_adventureNoteWindow != null;
 		case SHORTCUT_ID_ACHIEVEMENT:		return gds.m_achievementWindow != null;
+		case SHORTCUT_ID_DEGREE:			return gds.m_degreeWindow != null;
 		case SHORTCUT_ID_DELIVERYBOX:		return gds.m_deliveryBoxWindow != null;
 		case SHORTCUT_ID_ITEMSHOP:			return gds.m_itemVendorWindow != null;
 		case SHORTCUT_ID_BOOK:				return gds.m_BookWindow != null;

@@ -234,6 +234,7 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
+			m_degreeWindow			= new CDegreeWindow();
 			m_optionWindow			= new COptionWindow2();
 		}
 
@@ -1538,6 +1539,7 @@ namespace misaRex
 		public CSkillListWindow		m_skillListWindow;		// スキル一覧と転職の画面
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
+		public CDegreeWindow		m_degreeWindow;			// 称号の画面
 		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
 		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
 
