@@ -4,12 +4,15 @@ using misaRex;
 using util;
 using belmelin;
 using wrap;
+using observer;
 
 namespace misaRex
 {
     /// 防衛戦コロニー一覧をプレイヤーが確認することができる。
     /// コロニー一覧が確認可能な場合には、任意の防衛戦のマップへ転移する
-    public class CDefensiveWarWindow : IExclusiveLayer
+    /// 防衛戦の情報 (SV_WORLD_EVENT_INFORMATION_NOTIFY) を受ける: int32 残り作戦時間1, int32 残り作戦時間2 (秒),
+    /// string 近況, string ダイアログの文言, int16 件数 x { int32 コロニーID, string コロニー一覧の文言 }
+    public class CDefensiveWarWindow : PROTOCOL_ID, IExclusiveLayer, IRecvMessageObserver
     {
         // ウィンドウのモード
         public enum Mode
@@ -64,6 +67,43 @@ namespace misaRex
             wk.msg = msg;
             m_defensiveWarList.addElement(wk);
             return true;
+        }
+
+        /// 受信するメッセージを登録する
+        public void registerRecvMessage(RecvMessage rm)
+        {
+            rm.addRecvProcMap(SV_WORLD_EVENT_INFORMATION_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CDefensiveWarWindow");
+        }
+
+        /// 防衛戦の情報を受け取る (形式はクラスの先頭)
+        public void recvMessage(int protocolType, BinaryAdapter binAdp)
+        {
+            GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
+            gds.m_defensiveWarTimeLeft01 = binAdp.readInt32();
+            gds.m_defensiveWarTimeLeft02 = binAdp.readInt32();
+            gds.m_defensiveWarMessage = binAdp.readString();
+            gds.m_defensiveWarDialogMessage = binAdp.readString();
+            resetDefensiveWarList();
+            int num = binAdp.readInt16();
+            for (int i = 0; i < num; i++)
+            {
+                int id = binAdp.readInt32();
+                addDefensiveWarList(id, binAdp.readString());
+            }
+        }
+
+        // 受信の他の形は使わない
+        public void recvMessage(int protocolType, byte[] data, int dataLength)
+        {
+        }
+
+        public void recvError(int protocolType, long requestId)
+        {
+        }
+
+        public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+        {
+            return false;
         }
 
         /// 初期化

@@ -103,6 +103,7 @@ namespace misaRex
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
 			m_iGDS.m_achievementWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_defensiveWarWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_QuestWindow = new CQuestDetailWindow(GameDataSet.CTRLMODE_QUEST_WINDOW, "QuestWindow");
 			m_iGDS.m_BookWindow = new CQuestDetailWindow(GameDataSet.CTRLMODE_BOOK_WINDOW, "BookWindow");
 			m_iGDS.m_partyWindow = new CPartyMemberWindow2();

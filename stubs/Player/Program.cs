@@ -231,12 +231,14 @@ namespace Player
 			return cam != null ? cam.WorldToScreenPoint(world) : world;
 		}
 
-		/// <summary>Every active object under "UI Root", indented, with what it shows.</summary>
+		/// <summary>Every active object under "UI Root", indented, with what it shows; then "UI Root 3D" when it holds more than its camera.</summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, 0, sb);
+			GameObject root3D = GameObject.Find("UI Root 3D");
+			if (root3D != null && root3D.transform.childCount > 1) Print(root3D.transform, 0, sb);
 			return sb.ToString();
 		}
 		static void Print(Transform t, int depth, StringBuilder sb)
