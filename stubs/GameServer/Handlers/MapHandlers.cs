@@ -82,7 +82,7 @@ namespace ServerStandIn
 				return;
 			}
 			Quest q = s.World.Quests.Find(x => x.QuestId == param2);
-			if (q != null && q.Warp != null && (q.Flags & 4) == 0)
+			if (q != null && q.Warp != null)
 			{
 				warp(s, q.Warp);
 			}
@@ -163,7 +163,7 @@ namespace ServerStandIn
 		{
 			int id = r.I32();
 			WarpPlace p = s.World.WarpPlaces.Find(x => x.Id == id);
-			if (p != null && p.Enable)
+			if (p != null)
 			{
 				warp(s, p);
 			}
