@@ -4,7 +4,6 @@ using dradeVik;
 using gameMainParts;
 using eko3DEngine;
 using drawLib;
-using observer;
 
 namespace mainMode
 {
@@ -12,11 +11,12 @@ namespace mainMode
 	/// ゲーム中 (MAIN) のモード。入場したゾーンの部品 (カメラ、自キャラの操作、ステージ、描画物の管理、
 	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
 	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
+	/// 入ったときに自キャラのステータスを求め、ステータス (SV_MY_PLSTATUS_NOTIFY5) とスキル一覧 (SV_SKILLLIST_NOTIFY3) を受ける。
 	/// ゾーンに入り終えたらサーバーに伝え (CL_ONMAP_READY_NOTIFY)、マップの情報を受けて部品に渡す:
 	/// ワールドマップのデータ (StageAdapter)、ほかのキャラクターの位置 (CLIENT_POSITION_NOTIFY、CharaPosManager)、
 	/// 追跡中のクエストへの道 (GameDataSet)、宝箱 (TreasureBoxManager)。
 	/// </summary>
-	public class ModeGameMain : PROTOCOL_ID, IMainMode, IRecvMessageObserver
+	public class ModeGameMain : PROTOCOL_ID, IMainMode, observer.IRecvMessageObserver
 	{
 		private InstanceManager m_im = InstanceManager.getInstance();
 		private GameDataSet m_iGDS;
@@ -28,6 +28,7 @@ namespace mainMode
 		private TreasureBoxManager m_treasureBoxManager;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
+		private CChatControl m_chat = new CChatControl();
 
 		public void cleanUp()
 		{
@@ -57,10 +58,18 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
+
+			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
+			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			rm.addRecvProcMap(SV_SKILLLIST_NOTIFY3, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			m_chat.registerRecvMessage(rm);
+			m_iGDS.m_TradeManageInfo.cleanup();
+			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
 			m_treasureBoxManager = new TreasureBoxManager();
 			m_treasureBoxManager.cleanup();
 
-			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
 			int[] ids = { SV_AREA_WARP_MENU_DATA_NOTIFY, CLIENT_POSITION_NOTIFY, SV_TRACKING_QUEST_NAVI_PATH_NOTIFY, SV_TREASURE_BOX_INFO_NOTIFY };
 			foreach (int id in ids)
 			{
@@ -68,19 +77,21 @@ namespace mainMode
 			}
 		}
 
-		public void start()
-		{
-			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientOnmapReadyNotify();
-		}
-
 		/// <summary>
-		/// マップの情報を受ける。宝箱 (SV_TREASURE_BOX_INFO_NOTIFY): int32 落としたキャラクターID, int8 グループID,
-		/// int32 x, y, z, int8 クエストアイテム, int32 装備品の種類 (-1: 無し), int32 装備品のランク, int8 お金, int8 消費アイテム
+		/// 宝箱 (SV_TREASURE_BOX_INFO_NOTIFY): int32 落としたキャラクターID, int8 グループID, int32 x, y, z,
+		/// int8 クエストアイテム, int32 装備品の種類 (-1: 無し), int32 装備品のランク, int8 お金, int8 消費アイテム
 		/// </summary>
 		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
 		{
 			switch (protocolType)
 			{
+			case SV_MY_PLSTATUS_NOTIFY5:
+				m_iGDS.m_myStatus.setStatus(binAdp);
+				break;
+			case SV_SKILLLIST_NOTIFY3:
+				m_iGDS.setSkillList(binAdp);
+				m_iGDS.m_gameMenu.m_shortcutControl.makeShortcut();
+				break;
 			case SV_AREA_WARP_MENU_DATA_NOTIFY:
 				m_stageAdapter.recvAreaWarpMenuData(binAdp);
 				break;
@@ -99,6 +110,7 @@ namespace mainMode
 
 		public void recvMessage(int protocolType, byte[] data, int dataLength)
 		{
+			recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
 		}
 
 		public void recvError(int protocolType, long requestId)
@@ -110,11 +122,17 @@ namespace mainMode
 			return false;
 		}
 
+		public void start()
+		{
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientOnmapReadyNotify();
+		}
+
 		public void proceed()
 		{
 			float frameTime = Time.deltaTime;
 			m_myCharacterController.proceed(frameTime);
 			m_charaPosManager.proceed(frameTime);
+			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_treasureBoxManager.proceed(frameTime);
 			m_iGDS.m_gameMenu.proceed();
@@ -128,11 +146,14 @@ namespace mainMode
 		public void keyEventProceed()
 		{
 			m_iGDS.m_gameMenu.keyEventProceed();
+			m_chat.keyEventProceed(m_multiKeyInput);
+			m_iGDS.m_TradeManageInfo.keyEventProceed(m_multiKeyInput);
 		}
 
 		public void draw()
 		{
 			m_myModel.draw();
+			m_iGDS.m_TradeManageInfo.draw((drawLib.Graphics)m_im.getInstance(INSTANCEID.GRAPHICS), false);
 		}
 
 		public void exitDraw(GameDataSet.GAMEMODE nextGameMode)
@@ -143,6 +164,9 @@ namespace mainMode
 		{
 			m_iGDS.m_gameMenu.closeMainMenu();
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
+			m_drawObjectManager.destroyNameBB();
+			m_iGDS.m_TradeManageInfo.destroy();
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;
 			m_treasureBoxManager.exit();

@@ -176,6 +176,7 @@ namespace misaRex
 		public CAutoGreeting				m_autoGreeting = new CAutoGreeting();
 		public CSkillShortCutWindow			m_skillShortCutWindow = new CSkillShortCutWindow();
 		public CPartyManageInfo				m_PartyManageInfo = new CPartyManageInfo();
+		public CTradeManageInfo				m_TradeManageInfo = new CTradeManageInfo();
 		public CProgressBar					m_progBar = new CProgressBar();
 		// 呼び出し側が排他ウィンドウとしてだけ使う画面
 		public IExclusiveLayer				m_QuestWindow;
@@ -225,6 +226,7 @@ namespace misaRex
 			m_partyRecruitWindow	= new CPartyRecruitWindow();
 			m_thumbnailImage		= new CThumbnailImage();
 			m_passiveWindow			= new CPassiveWindow();
+			m_successionSkillWindow	= new CSuccessionSkillWindow();
 			m_finderWindow			= new CFinderWindow();
 			m_ScreenShotControl		= new CScreenShotControl();
 			m_mergeFriendList		= new CMergeFriendList();
@@ -235,7 +237,8 @@ namespace misaRex
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
 			m_degreeWindow			= new CDegreeWindow();
-			m_optionWindow			= new COptionWindow2();
+			m_operationNaviWindow	= new COperationNaviWindow();
+			m_chatLog				= new drawLib.LogController();
 		}
 
 		// ------------------------------------------------
@@ -804,6 +807,12 @@ namespace misaRex
 			}
 		}
 
+		/// <summary>チャットログに発言 (名前: 本文) を追加する</summary>
+		public void addChatLog(String name, String text)
+		{
+			m_chatLog.addLog(new String(name.ToString() + ": " + text.ToString()), drawLib.Graphics.getColorOfRGB(255, 255, 255));
+		}
+
 		/// <summary>他人がロックしたモンスターを選んだときのメッセージ</summary>
 		public void addMonsterOtherLockedMessage(String name)
 		{
@@ -1348,6 +1357,42 @@ namespace misaRex
 			return m_skillListView == null ? 0 : m_skillListView.Length;
 		}
 
+		/// <summary>
+		/// 今の職業のスキル一覧 (SV_SKILLLIST_NOTIFY3) を読む: int16 個数、個数分 {int32 ID, string 名前, string 説明,
+		/// int32 アイコン番号, int8 種類, int8 効果の種類, int8 対象, int8 副対象, int32 射程, int32 消費MP, int32 消費属性チャージ,
+		/// int32 系統, int8 恩恵の種類, int8 スキル画面に出すか}
+		/// </summary>
+		public void setSkillList(BinaryAdapter ba)
+		{
+			int num = ba.readInt16();
+			List<SkillDataSet> all = new List<SkillDataSet>();
+			List<SkillDataSet> view = new List<SkillDataSet>();
+			for (int i = 0; i < num; i++)
+			{
+				SkillDataSet sds = new SkillDataSet();
+				sds.m_id = ba.readInt32();
+				sds.m_name = ba.readString();
+				sds.m_skillInfo = ba.readString();
+				sds.m_iconId = ba.readInt32();
+				sds.m_skillType = ba.readInt8();
+				sds.m_skillEffectType = ba.readInt8();
+				sds.m_targetType = ba.readInt8();
+				sds.m_subTargetType = ba.readInt8();
+				sds.m_targetRange = ba.readInt32();
+				sds.m_needMana = ba.readInt32();
+				sds.m_needEp = ba.readInt32();
+				sds.m_buffLine = ba.readInt32();
+				sds.m_inheritType = (SkillDataSet.InheritType)ba.readInt8();
+				all.Add(sds);
+				if (ba.readInt8() != 0)
+				{
+					view.Add(sds);
+				}
+			}
+			m_skillListAll = all.ToArray();
+			m_skillListView = view.ToArray();
+		}
+
 		public SkillDataSet[] getSkillViewList()
 		{
 			return m_skillListView;
@@ -1530,6 +1575,7 @@ namespace misaRex
 		public CPartyRecruitWindow	m_partyRecruitWindow;	// パーティ募集一覧
 		public CThumbnailImage		m_thumbnailImage;		// アイテムのサムネイル画像
 		public CPassiveWindow		m_passiveWindow;		// 恩恵(パッシブスキル)画面
+		public CSuccessionSkillWindow	m_successionSkillWindow;	// 恩恵スキル (引き継ぎスキル) 画面
 		public CFinderWindow		m_finderWindow;			// ファインダー(コンテンツマッチング)画面
 		public CScreenShotControl	m_ScreenShotControl;	// 写真撮影モード
 		public CMergeFriendList		m_mergeFriendList;		// フレンド一覧 (ゲーム内 + SNS)
@@ -1540,7 +1586,6 @@ namespace misaRex
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
 		public CDegreeWindow		m_degreeWindow;			// 称号の画面
-		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
 		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
 
 		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
@@ -1563,6 +1608,21 @@ namespace misaRex
 		public Vector3D getTrackingPos(Vector3D pos)
 		{
 			return m_naviPathData == null ? null : m_naviPathData.getTrackingPos(pos);
+		}
+
+		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面
+
+		/// <summary>ゲーム中のオプション画面を開く (メニューに戻るボタン付き)</summary>
+		public bool openOptionWindow()
+		{
+			if (m_optionWindow == null)
+			{
+				m_optionWindow = new COptionWindow2();
+				((GameOptionDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEOPTIONDATASET)).addObserver(m_optionWindow);
+			}
+			m_optionWindow.cleanup();
+			m_optionWindow.initMenu(true);
+			return changeExclusiveLayer(m_optionWindow, m_optionWindow.getType(), true, 1);
 		}
 	}
 }

@@ -42,6 +42,10 @@ namespace ServerStandIn
 			GachaHandlers.Register(this);
 			RecruitHandlers.Register(this);
 			StatusHandlers.Register(this);
+			SkillHandlers.Register(this);
+			StatHandlers.Register(this);
+			PlayerHandlers.Register(this);
+			ChatTradeHandlers.Register(this);
 			MapHandlers.Register(this);
 		}
 

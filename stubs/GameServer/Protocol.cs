@@ -23,10 +23,22 @@ namespace ServerStandIn
 		public const int CL_CHARACTER_CHANGE_NAME_REQUEST = 65592;
 		public const int SV_CHARACTER_CHANGE_NAME_RESULT = 65593;
 
+		// chat and trade requests
+		public const int CL_CHAT_MESSAGE_REQUEST = 131586;
+		public const int SV_CHAT_MESSAGE_NOTIFY = 131585;
+		public const int CL_TRADE_COMMAND_NOTIFY2 = 152336;
+		public const int SV_TRADE_COMMAND_NOTIFY2 = 152344;
+
 		// zone entry
 		public const int SV_ZONE_CHANGE_REQUEST = 65543;
 		public const int CL_ZONE_CHANGE_REQUEST_RESULT_OK = 65544;
 		public const int SV_ZONE_IN_NOTIFY = 131076;
+
+		// in game: my status and skills, action commands
+		public const int CL_MY_PLSTATUS_REQUEST5 = 134897;
+		public const int SV_MY_PLSTATUS_NOTIFY5 = 134898;
+		public const int SV_SKILLLIST_NOTIFY3 = 134791;
+		public const int CL_ACTION_COMMAND_NOTIFY = 131840;
 
 		// items
 		public const int CL_ITEMLIST_REQUEST = 134689;
@@ -61,6 +73,19 @@ namespace ServerStandIn
 		// skill tree, achievements, profile comment
 		public const int CL_SKILL_TREE_INFO_REQUEST = 1507330;
 		public const int SV_SKILL_TREE_INFO_NOTIFY = 1507331;
+		public const int SV_SKILL_TREE_DATA_NOTIFY = 1507329;
+		public const int CL_SKILL_TREE_COMMAND_REQUEST = 1507332;
+		public const int SV_SKILL_TREE_COMMAND_RESULT = 1507333;
+		public const int SV_CHARACTER_TUTORIAL_STATUS_LIST_NOTIFY = 1769472;
+		public const int CL_STAT_ALLOCATION_COMMAND_REQUEST = 1572864;
+		public const int SV_STAT_ALLOCATION_COMMAND_RESULT = 1572865;
+		public const int CL_GET_PCSTATUS_NOTIFY8 = 1642499;
+		public const int SV_GET_PCSTATUS_RESULT8 = 1642500;
+		public const int CL_PASSIVE_SKILL_LIST_REQUEST = 1835008;
+		public const int SV_PASSIVE_SKILL_LIST_NOTIFY = 1835009;
+		public const int CL_SUCCESSION_SKILLLIST_REQUEST = 134786;
+		public const int SV_SUCCESSION_SKILLLIST_RESULT = 134787;
+		public const int CL_SUCCESSION_SKILL_COMMAND_NOTIFY = 134788;
 		public const int CL_ACHIEVEMENT_REWARD_REQUEST = 1376258;
 		public const int SV_ACHIEVEMENT_REWARD_RESULT = 1376259;
 		public const int SV_ACHIEVEMENT_LIST_NOTIFY = 1376256;
@@ -96,7 +121,7 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
-	
+
 		// the adventure note, maps, titles, the defensive war, what the map shows
 		public const int CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST = 135040;
 		public const int SV_ADVENTURE_NOTE_QUEST_INFO_RESULT = 135041;
@@ -104,7 +129,6 @@ namespace ServerStandIn
 		public const int CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST = 135045;
 		public const int SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS = 135043;
 		public const int SV_TRACKING_QUEST_NAVI_PATH_NOTIFY = 167970;
-		public const int CL_ACTION_COMMAND_NOTIFY = 131840;
 		public const int CL_ONMAP_READY_NOTIFY = 131083;
 		public const int CLIENT_POSITION_NOTIFY = 131088;
 		public const int SV_AREA_WARP_MENU_DATA_NOTIFY = 983041;

@@ -18,6 +18,9 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		public List<SkillTreeClass> SkillTrees = new List<SkillTreeClass>();	// the skill trees by class (SV_SKILL_TREE_DATA_NOTIFY)
+		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
+		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 		// the adventure note, the road map, the world map, titles, the defensive war and what the map shows (MapHandlers)
 		public List<Quest> Quests = new List<Quest>();
 		public RoadMap RoadMap = new RoadMap();
@@ -119,6 +122,22 @@ namespace ServerStandIn
 		}
 	}
 
+	// a sign-in (connect) account of the web: its id and password, and the session it signs in to
+	public class ConnectAccount
+	{
+		public string AccountId = "";
+		public string Password = "";
+		public string SessionId = "";
+	}
+
+	// a migration code that a connect account issued, with the password it was issued with
+	public class MigrationCode
+	{
+		public string Key = "";
+		public string Password = "";
+		public string SessionId = "";
+	}
+
 	public class GameServerInfo
 	{
 		public string Id = "1";
@@ -194,6 +213,19 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
+		public bool StatAllocation;					// the class allocates stat points (StatHandlers)
+		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (PlayerDataSet.StatusId)
+		public int[] StatAllocated = new int[6];
+		public int[] StatBetter = new int[6];		// recommended allocation at level 30
+		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)
+		public int Money;
+		public int Hp = 100;
+		public int Mp = 50;
+		public int StPointTotal;
+		public int StPointLeft;
+		public int SkillPointTotal;
+		public int SkillPointLeft;
 		public List<int> TitleIds = new List<int> { 0, 0, 0 };	// the chosen title parts (front, middle, back; 0: none)
 		public int WorldEventId = -1;			// the defensive war joined (0: no place chosen; -1: none)
 	}
@@ -210,6 +242,39 @@ namespace ServerStandIn
 		public List<int> Quests = new List<int>();				// quest ids done
 		public int MaxSuccessionSkillNum;
 		public List<int> SuccessionSkills = new List<int>();
+	}
+
+	// a class's skill tree: its groups (layout and skills by level) and the order the recommended set takes
+	public class SkillTreeClass
+	{
+		public int ClassId;
+		public List<SkillTreeGroup> Groups = new List<SkillTreeGroup>();
+		public List<int> Priority = new List<int>();			// skill ids
+	}
+
+	public class SkillTreeGroup
+	{
+		public int BaseSkillId;
+		public int ParentBaseSkillId;							// 0: hangs from the centre
+		public int Layer = 1;
+		public int Index;
+		public bool Succession;
+		public int PassiveType;									// SkillTreeDataSet.PassiveType
+		public List<TreeSkill> Skills = new List<TreeSkill>();	// level 1, 2...
+	}
+
+	public class TreeSkill
+	{
+		public int SkillId;
+		public string Name = "";
+		public string Exposition = "";
+		public int IconNo = 1;
+		public int SkillType = 1;								// SkillTreeDataSet.SkillType
+		public int TargetType;
+		public int NeedMp;
+		public int NeedPoint;
+		public int NeedSkillRank;
+		public List<int> NeedSkills = new List<int>();
 	}
 
 	public class SkillState
@@ -299,6 +364,17 @@ namespace ServerStandIn
 		public string Name = "";
 		public string Exposition = "";
 		public int IconId = 1;
+		// as the skill list in game (SV_SKILLLIST_NOTIFY3) tells them
+		public int SkillType = 1;		// 1: a battle skill
+		public int EffectType;
+		public int TargetType = 3;		// 3: no target needed
+		public int SubTargetType;
+		public int Range = -1;			// -1: any distance
+		public int Mana;
+		public int Ep;
+		public int BuffLine;
+		public int InheritType;
+		public bool View = true;		// listed in the skill window
 	}
 
 	public class Gacha

@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		/// <summary>How many blank entries a placeholder's null array of objects gets.</summary>
 		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
+		/// <summary>How many blank items a placeholder's grid holds (a row of icons, as the shortcut bar's eight).</summary>
+		public const int PLACEHOLDER_GRID_LENGTH = 8;
 		const int PLACEHOLDER_MAX_DEPTH = 6;
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -41,6 +43,7 @@ namespace UnityEngine
 				Send(inv.target, inv.method, null, false);
 			}
 			StepCoroutines(false);
+			ParticleSystem.StepAll();
 			foreach (Component c in s_behaviours.ToArray())
 				if (Runs(c) && s_started.Contains(c)) Call(c, "LateUpdate");
 			StepCoroutines(true);
@@ -449,6 +452,28 @@ namespace UnityEngine
 				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+			if (!standIn) FillListItems(c);
+		}
+
+		/// <summary>
+		/// A part that fills a fixed array of its items from its list's children (a private Item[8] and a grid) finds them
+		/// there: the grid (or table) of a placeholder gets that many numbered items ("Item0"...), holding the item's component.
+		/// </summary>
+		static void FillListItems(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				Array items = f.GetValue(c) as Array;
+				Type et = f.FieldType.GetElementType();
+				if (items == null || items.Length == 0 || f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(et)) continue;
+				foreach (FieldInfo lf in SerializedFields(c.GetType()))
+				{
+					Component list = lf.GetValue(c) as Component;
+					if (list == null || !(list is UIWidgetContainer) || list.transform.childCount > 0) continue;
+					for (int i = 0; i < items.Length; i++) BlankChild(list.gameObject, et.Name + i).GetComponent(et);
+					break;
+				}
+			}
 		}
 		static GameObject GridOf(Component c)
 		{
@@ -484,11 +509,18 @@ namespace UnityEngine
 		/// </summary>
 		static object BlankElement(GameObject owner, string field, int index, Type type)
 		{
-			if (!IsObjectType(type)) return BlankValue(owner, field + index, type);
+			if (!IsObjectType(type))
+			{
+				object value = BlankValue(owner, field + index, type);
+				// A [Serializable] item's own parts (a button, its label) sit under its holder, as a component's do.
+				if (value != null && !type.IsValueType)
+					foreach (FieldInfo f in SerializedFields(type))
+						if (IsObjectType(f.FieldType) && f.GetValue(value) == null)
+							f.SetValue(value, Blank(Holder(owner, field, index), f.Name, f.FieldType, true));
+				return value;
+			}
 			if (IsPrefabName(field)) return Blank(owner, field + index, type, true);
-			Transform group = owner.transform.FindExisting(field);
-			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
-			GameObject holder = BlankChild(container, field + index);
+			GameObject holder = Holder(owner, field, index);
 			if (type == typeof(GameObject)) return holder;
 			object element = Blank(holder, type.Name, type, true);
 			// An item of a prefab's list knows its place there: its serialized int (or enum) "...Index" or m_index field holds it.
@@ -499,17 +531,40 @@ namespace UnityEngine
 						f.SetValue(element, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, index) : index);
 			return element;
 		}
+		static GameObject Holder(GameObject owner, string field, int index)
+		{
+			Transform group = owner.transform.FindExisting(field);
+			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
+			Transform holder = container.transform.FindExisting(field + index);
+			return holder != null ? holder.gameObject : BlankChild(container, field + index);
+		}
 		static bool IsPrefabName(string name)
 		{
 			return name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0;
 		}
-		static GameObject BlankChild(GameObject owner, string name)
+		internal static GameObject BlankChild(GameObject owner, string name)
 		{
 			GameObject blank = new GameObject(name, false);
 			blank.m_autoDepth = owner.m_autoDepth + 1;
 			blank.transform.SetParent(owner.transform, false);
 			return blank;
 		}
+		/// <summary>
+		/// A part that looks for another of its owner's parts above it (it keeps a private reference of that part's type,
+		/// as a wrap content does its scroll view) sits inside that part, when the owner has it already.
+		/// </summary>
+		static GameObject InsidePart(GameObject owner, Type type)
+		{
+			if (!typeof(Component).IsAssignableFrom(type)) return null;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Transform)) continue;
+				foreach (Component part in owner.GetComponentsInChildren<Component>(true))
+					if (f.FieldType.IsInstanceOfType(part) && part.gameObject != owner && !part.m_destroyed) return part.gameObject;
+			}
+			return null;
+		}
+
 		static object Blank(GameObject owner, string name, Type type, bool element = false)
 		{
 			// A single reference to the component that owns this part of the prefab points back at it, not at a new one.
@@ -517,13 +572,18 @@ namespace UnityEngine
 				for (Transform t = owner.transform; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it.
+			if (type == typeof(GameObject) && !element && name.IndexOf("owner", StringComparison.OrdinalIgnoreCase) >= 0)
+				for (Transform t = owner.transform.parent; t != null; t = t.parent)
+					foreach (Component existing in t.gameObject.m_components)
+						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
-			GameObject blank = BlankChild(owner, name);
+			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
 			if (type == typeof(GameObject)) return blank;
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
 			if (!element) blank = BlankChild(blank, type.Name);

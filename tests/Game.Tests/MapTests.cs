@@ -19,7 +19,7 @@ namespace Game.Tests
 				Assert.Contains("UILabel \"Harbor Town\"", screens[1]);
 				Assert.Contains("UILabel \"Meadow\"", screens[1]);
 				Assert.DoesNotContain("Old Lighthouse", screens[1]);
-				Assert.Contains("m_warpButton \"ワープ (0ロンド)\"", screens[1]);
+				Assert.Contains("m_warpButton \"ワープ (100ロンド)\"", screens[1]);
 				Assert.Equal(100, run.Server.World.FindCharacter(1001).ZoneId);
 				Assert.Contains("MAIN -> ZONEINITIALIZE", run.Log);
 			}
@@ -31,7 +31,7 @@ namespace Game.Tests
 			const string Warp = "UI Root/MiniMapWarp";
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string[] screens = InGame.Screens(run.Run(InGame.Start + InGame.Menu(17) + "screen\n"
+				string[] screens = InGame.Screens(run.Run(InGame.Start + InGame.Menu(18) + "screen\n"
 					+ "tap " + Warp + "/m_placeListRoot/Transform/PlaceItem[1]/TapItem\nframes 5\n"
 					+ "tap " + Warp + "/TapWarpButton\nframes 40"));
 				Assert.Contains("UILabel \"Old Lighthouse\"", screens[1]);

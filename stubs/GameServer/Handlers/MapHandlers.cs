@@ -16,7 +16,6 @@ namespace ServerStandIn
 		{
 			server.SetHandler(Protocol.CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST, questInfo);
 			server.SetHandler(Protocol.CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST, questDetails);
-			server.SetHandler(Protocol.CL_ACTION_COMMAND_NOTIFY, actionCommand);
 			server.SetHandler(Protocol.CL_ONMAP_READY_NOTIFY, onmapReady);
 			server.SetHandler(Protocol.CL_AREA_WARP_WITH_ROND_REQUEST, areaWarp);
 			server.SetHandler(Protocol.CL_MY_DESIGNATION_LIST_REQUEST, titleList);
@@ -69,14 +68,10 @@ namespace ServerStandIn
 			}
 		}
 
-		// CL_ACTION_COMMAND_NOTIFY: float x, y, z, int jumpCounter, int commandId, int param1, int param2, String text,
-		//   int param3, int param4. The quest warp (commandId 2097152, param1 1, param2 quest id) moves my character to
-		//   the quest's warp place; other commands are only logged.
-		private static void actionCommand(Session s, FrameReader r)
+		// an action command (CL_ACTION_COMMAND_NOTIFY, PlayerHandlers): the quest warp (commandId 2097152, param1 1,
+		//   param2 quest id) moves my character to the quest's warp place
+		public static void QuestCommand(Session s, int command, int param1, int param2)
 		{
-			r.I32(); r.I32(); r.I32(); r.I32();
-			int command = r.I32(), param1 = r.I32(), param2 = r.I32();
-			s.Server.Trace("#" + s.No + " action command " + command + " " + param1 + " " + param2);
 			if (command != ACTION_COMMAND_QUEST || param1 != QUEST_COMMAND_WARP)
 			{
 				return;
