@@ -33,7 +33,7 @@ namespace Game.Tests
 				Assert.Contains("QuestWindow(Clone)", screen);
 				// the closed quest window brings the menu back at its entry
 				Assert.Equal(2, Regex.Matches(run.Log, "GameMenu: menu 13/[0-9]+ 冒険の書").Count);
-				Assert.Contains("AchievementWindow(Clone)", screen.Substring(screen.LastIndexOf("UI Root")));
+				Assert.Contains("AchievementWindow(Clone)", screen.Substring(screen.LastIndexOf("UI Root\n")));
 			}
 		}
 
