@@ -6,14 +6,13 @@ namespace mainMode
 {
 	/// <summary>
 	/// ゾーンログイン中のモード。ゾーン移動要求に了解 (CL_ZONE_CHANGE_REQUEST_RESULT_OK) を返し、
-	/// サーバのゾーン入場通知 (SV_ZONE_IN_NOTIFY: int32 キャラクターID, int32 ゾーンID) で MAIN へ進む。
+	/// サーバのゾーン入場通知 (SV_ZONE_IN_NOTIFY: int32 キャラクターID, int32 ゾーンID) を受けたら MAIN へ進む。
 	/// </summary>
 	public class ModeZoneLogin : PROTOCOL_ID, IMainMode, IRecvMessageObserver
 	{
 		private InstanceManager m_im = InstanceManager.getInstance();
 		private GameDataSet m_iGDS;
 		private GameStartBackgroundDraw m_gsbd;
-		private bool m_zoneIn;
 
 		public void cleanUp()
 		{
@@ -21,7 +20,6 @@ namespace mainMode
 			m_gsbd = (GameStartBackgroundDraw)m_im.getInstance(INSTANCEID.GAMESTART_BACKGROUND_DRAW);
 			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
 			rm.addRecvProcMap(SV_ZONE_IN_NOTIFY, this, GameDataSet.GAMEMODE.ZONELOGIN, "ModeZoneLogin");
-			m_zoneIn = false;
 			SendMessage sm = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
 			sm.clientZoneChangeRequestResultOk(m_iGDS.m_zoneId);
 		}
@@ -30,7 +28,6 @@ namespace mainMode
 		{
 			m_iGDS.m_myCharacterId = binAdp.readInt32();
 			m_iGDS.m_zoneId = binAdp.readInt32();
-			m_zoneIn = true;
 			// 続けて届くもの (パーティ、フレンド) は MAIN で受ける
 			m_iGDS.setGameMode(GameDataSet.GAMEMODE.MAIN, "ModeZoneLogin.recvMessage()");
 		}
@@ -55,10 +52,6 @@ namespace mainMode
 
 		public void proceed()
 		{
-			if (m_zoneIn)
-			{
-				m_iGDS.setGameMode(GameDataSet.GAMEMODE.MAIN, "ModeZoneLogin.proceed()");
-			}
 		}
 
 		public void resumeEventProceed()

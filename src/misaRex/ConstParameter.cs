@@ -22,6 +22,7 @@ namespace misaRex
 			DEFENSIVE_WAR,		// 防衛戦
 			OPTION,				// オプション
 			SUCCESSION_SKILL,	// 恩恵スキル (引き継ぎスキル)
+			WARP_LIST,			// ワープ一覧 (今いるワールドエリアの地点へワープ)
 		}
 	}
 }

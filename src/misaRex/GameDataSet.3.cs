@@ -237,6 +237,7 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
+			m_degreeWindow			= new CDegreeWindow();
 			m_operationNaviWindow	= new COperationNaviWindow();
 			m_chatLog				= new drawLib.LogController();
 		}
@@ -1586,12 +1587,29 @@ namespace misaRex
 		public CSkillListWindow		m_skillListWindow;		// スキル一覧と転職の画面
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
+		public CDegreeWindow		m_degreeWindow;			// 称号の画面
 		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
 
 		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
 		public bool openPlayerStatusWindow(int characterId)
 		{
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
+		}
+
+		/// <summary>追跡中のクエストへの道 (SV_TRACKING_QUEST_NAVI_PATH_NOTIFY の本体) を受け取る</summary>
+		public void recvTrackingQuestNaviPath(byte[] data, int length)
+		{
+			if (m_naviPathData == null)
+			{
+				m_naviPathData = new NaviPathData();
+			}
+			m_naviPathData.recvTrackingQuestNaviPath(data, length);
+		}
+
+		/// <summary>pos から道に沿って次に向かう位置 (道が無ければ null)</summary>
+		public Vector3D getTrackingPos(Vector3D pos)
+		{
+			return m_naviPathData == null ? null : m_naviPathData.getTrackingPos(pos);
 		}
 
 		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面

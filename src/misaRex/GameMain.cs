@@ -38,6 +38,7 @@ namespace misaRex
 		private GameDataSet.GAMEMODE m_gameMode = GameDataSet.GAMEMODE.INIT;
 		private IMainMode m_mode;
 		private ModeZoneInitialize m_zoneInitialize = new ModeZoneInitialize();
+		private ModeZoneLogin m_zoneLogin = new ModeZoneLogin();	// 受信の受け手として登録するので1つだけ
 
 		/// <summary>アプリのフッター</summary>
 		public CAppFooter m_appFooter = new CAppFooter();
@@ -109,6 +110,10 @@ namespace misaRex
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
+			m_iGDS.m_achievementWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_defensiveWarWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_QuestWindow = new CQuestDetailWindow(GameDataSet.CTRLMODE_QUEST_WINDOW, "QuestWindow");
+			m_iGDS.m_BookWindow = new CQuestDetailWindow(GameDataSet.CTRLMODE_BOOK_WINDOW, "BookWindow");
 			m_iGDS.m_partyWindow = new CPartyMemberWindow2();
 			m_iGDS.m_partyWindow.cleanup();
 			m_iGDS.m_partyWindow.registerRecvMessage(m_recvMessage);
@@ -194,7 +199,7 @@ namespace misaRex
 			case GameDataSet.GAMEMODE.NEWS:				return new ModeNews();
 			case GameDataSet.GAMEMODE.CHARASEL2:		return (ModeCharaSel2)m_im.getInstance(INSTANCEID.GAMEMODE_CHARASEL2);
 			case GameDataSet.GAMEMODE.ZONEINITIALIZE:	return m_zoneInitialize;
-			case GameDataSet.GAMEMODE.ZONELOGIN:		return new ModeZoneLogin();
+			case GameDataSet.GAMEMODE.ZONELOGIN:		return m_zoneLogin;
 			case GameDataSet.GAMEMODE.MAIN:
 				ModeGameMain main = (ModeGameMain)m_im.getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
 				if (main == null)

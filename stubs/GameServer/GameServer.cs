@@ -47,6 +47,7 @@ namespace ServerStandIn
 			PartyHandlers.Register(this);
 			PlayerHandlers.Register(this);
 			ChatTradeHandlers.Register(this);
+			MapHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

@@ -48,7 +48,8 @@ namespace Player
 
 		/// <summary>
 		/// The first scene: "UI Root" with UIRoot, its camera (UICamera) and the resolution settings that the WL
-		/// helpers look for by name, the main camera, and "GameLoop".
+		/// helpers look for by name, the main camera, "UI Root 3D" with the "NGUI3D Camera" (the 3D UI in the world:
+		/// effects, billboards), and "GameLoop".
 		/// </summary>
 		public void LoadFirstScene()
 		{
@@ -71,6 +72,9 @@ namespace Player
 			GameObject main = new GameObject("Main Camera");
 			main.tag = "MainCamera";
 			main.AddComponent<Camera>().cullingMask = ~(1 << root.layer);
+			GameObject ngui3D = new GameObject("NGUI3D Camera");
+			ngui3D.transform.SetParent(new GameObject("UI Root 3D").transform, false);
+			ngui3D.AddComponent<Camera>();
 			new GameObject("GameLoop").AddComponent<GameLoop>();
 		}
 
@@ -254,7 +258,8 @@ namespace Player
 
 		/// <summary>
 		/// Every active object under "UI Root", indented, with what it shows; then each other root that holds NGUI
-		/// widgets (a screen made of prefabs that bring their own UI root and camera).
+		/// widgets (a screen made of prefabs that bring their own UI root and camera), and "UI Root 3D" when it holds more
+		/// than its camera (the 3D UI in the world).
 		/// </summary>
 		public static string PrintScreen()
 		{
@@ -262,7 +267,7 @@ namespace Player
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, 0, sb);
 			foreach (Transform t in Roots())
-				if (t.gameObject != root && t.GetComponentsInChildren<UIWidget>().Length > 0) Print(t, 0, sb);
+				if (t.gameObject != root && (t.GetComponentsInChildren<UIWidget>().Length > 0 || (t.name == "UI Root 3D" && t.childCount > 1))) Print(t, 0, sb);
 			return sb.ToString();
 		}
 		static void Print(Transform t, int depth, StringBuilder sb)

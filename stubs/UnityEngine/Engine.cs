@@ -444,6 +444,12 @@ namespace UnityEngine
 					for (int i = list.Count; i < PLACEHOLDER_ARRAY_LENGTH; i++) list.Add(BlankElement(go, f.Name, i, et));
 					f.SetValue(c, list);
 				}
+				else if (value == null && ft.Name.EndsWith("WrapContent", StringComparison.Ordinal) && GridOf(c) != null)
+				{
+					// A list's prefab puts its wrap content on its grid (the m_grid object that holds the items).
+					GameObject grid = GridOf(c);
+					f.SetValue(c, grid.GetComponent(ft) ?? grid.AddComponent(ft));
+				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
 			if (!standIn) FillListItems(c);
@@ -468,6 +474,13 @@ namespace UnityEngine
 					break;
 				}
 			}
+		}
+		static GameObject GridOf(Component c)
+		{
+			FieldInfo grid = c.GetType().GetField("m_grid", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (grid == null || grid.FieldType != typeof(GameObject)) return null;
+			if (grid.GetValue(c) == null) grid.SetValue(c, BlankValue(c.gameObject, "m_grid", typeof(GameObject)));
+			return (GameObject)grid.GetValue(c);
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
 		static object BlankValue(GameObject owner, string name, Type type)

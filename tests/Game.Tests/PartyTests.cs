@@ -242,7 +242,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string[] screens = run.Run(InGameTests.ToMain + "tap " + ShortcutMenu + "/m_grid/UIGrid/17/OnClickIcon\nframes 20\nscreen\n"
+				string[] screens = run.Run(InGameTests.ToMain + "tap " + ShortcutMenu + "/OnClickSwitch\nframes 2\ntap " + ShortcutMenu + "/m_grid/UIGrid/17/OnClickIcon\nframes 20\nscreen\n"
 					+ StartMatching(FloorOne) + "screen").Split("UI Root\n");
 				Assert.Contains("UILabel \"Tower, floor 2\"", screens[1]);
 				// floor 1 has the one tower recruit, floor 2 none

@@ -80,6 +80,7 @@ namespace ServerStandIn
 			int commandId = r.I32(), param1 = r.I32(), param2 = r.I32();
 			string text = r.Str();
 			s.Server.Trace("#" + s.No + " action command " + commandId + " (" + param1 + ", " + param2 + ") " + text);
+			MapHandlers.QuestCommand(s, commandId, param1, param2);
 		}
 	}
 }
