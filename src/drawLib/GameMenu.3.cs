@@ -130,6 +130,7 @@ public partial class GameMenu
 			command(14,	"達成",			ci.ACHIEVEMENT),
 			command(15,	"防衛戦",		ci.DEFENSIVE_WAR),
 			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
+			command(17,	"ｶﾞﾁｬ",			ci.GACHA),
 		};
 		return true;
 	}
@@ -336,6 +337,7 @@ public partial class GameMenu
 			gds.m_optionWindow.initMenu(true);
 			opened = openLayer(gds.m_optionWindow, 0);
 			break;
+		case ci.GACHA:			opened = gds.openDressUpGachaWindow(); break;
 		}
 		if (opened)
 		{
@@ -507,6 +509,8 @@ public partial class GameMenu
 			gds.openItemVendorWindow();
 			break;
 		case SHORTCUT_ID_GACHA:
+			gds.openDressUpGachaWindow();
+			break;
 		case SHORTCUT_ID_CHARGE:
 		case SHORTCUT_ID_SALE_SHOP:
 			gds.openPayItemVendorWindow(true);

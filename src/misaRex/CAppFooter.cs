@@ -74,7 +74,7 @@ namespace misaRex
 			case ICON_ADV:			open(gds, gds.m_adventureNoteWindow); break;
 			case ICON_FRIEND:		open(gds, gds.m_partyWindow); break;
 			case ICON_SHOP:			gds.openPayItemVendorWindow(false); break;
-			case ICON_GACHA:		gds.openPayItemVendorWindow(true); break;
+			case ICON_GACHA:		gds.openDressUpGachaWindow(); break;
 			case ICON_COLLECTION:	open(gds, gds.m_BookWindow); break;
 			case ICON_ETC:			open(gds, gds.m_achievementWindow); break;
 			}

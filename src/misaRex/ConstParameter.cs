@@ -21,6 +21,7 @@ namespace misaRex
 			ACHIEVEMENT,		// 達成
 			DEFENSIVE_WAR,		// 防衛戦
 			OPTION,				// オプション
+			GACHA,				// ガチャ
 		}
 	}
 }

@@ -8,6 +8,9 @@ namespace misaRex
 	/// </summary>
 	public static class EKO_url
 	{
+		/// <summary>Web サーバーの場所 (スキームとホスト。GameDataSet.m_domainUrl)</summary>
+		public static wrap.String getDomain() { return new wrap.String(getBase()); }
+
 		public enum ACCESS_INDEX
 		{
 			MIGRATION_MAIL,				// 引き継ぎ: 登録情報の確認

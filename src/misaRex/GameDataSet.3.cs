@@ -389,6 +389,14 @@ namespace misaRex
 			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, false, windowId);
 		}
 
+		public CDressUpGachaWindow			m_dressUpGachaWindow = new CDressUpGachaWindow();	// ガチャ画面
+
+		/// <summary>ガチャ画面を開く (今の画面は閉じる)。着せ替えガチャのトップから</summary>
+		public bool openDressUpGachaWindow()
+		{
+			return changeExclusiveLayer(m_dressUpGachaWindow, CTRLMODE_DRESSUP_GACHA_WINDOW, true, (int)ralleBex.ItemGachaManager.GachaType.DRESSUP);
+		}
+
 		/// <summary>鍛冶ウインドウを開く (CReinforceWindow が排他ウィンドウのとき)</summary>
 		public bool openReinforceWindow(CReinforceWindow.Param param)
 		{

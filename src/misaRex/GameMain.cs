@@ -114,6 +114,7 @@ namespace misaRex
 			m_itemGachaManager.cleanup();
 			m_itemGachaManager.registerRecvMessage(m_recvMessage);
 			m_im.setInstance(INSTANCEID.ITEMGACHA_MANAGER, m_itemGachaManager);
+			GameDataSet.m_domainUrl = EKO_url.getDomain();
 
 			ModeCharaSel2 charaSel = new ModeCharaSel2();
 			m_im.setInstance(INSTANCEID.GAMEMODE_CHARASEL2, charaSel);

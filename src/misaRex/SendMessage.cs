@@ -51,6 +51,13 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_ACCOUNT_POINT_REQUEST: (本体なし: アカウントポイントを求める)
+		public bool clientAccountPointRequest()
+		{
+			if (!begin(CL_ACCOUNT_POINT_REQUEST)) return false;
+			return end();
+		}
+
 		// CL_ITEM_GACHA_LIST_REQUEST: (本体なし)
 		public bool clientItemGachaListRequest()
 		{

@@ -40,6 +40,7 @@ using eko3DEngine;
  *        i16 n {i8 gachaType, str gachaId, str expire, i8 isNewest} (初回無料),
  *        i16 n {i8 gachaType, str gachaId, str expire, i8 isNewest} (前半無料)
  *  SV_GACHA_TUTORIAL_STATUS_NOTIFY : i8 GachaTutorialStatus.State
+ *  SV_ACCOUNT_POINT_NOTIFY / SV_ACCOUNT_POINT_REQUEST_NOTIFY : i32 アカウントポイント (プレイの代金. 減った時と要求の答え)
  */
 public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 	//==========================================================================
@@ -194,6 +195,8 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 			rm.addRecvProcMap(SV_ITEM_GACHA_BONUS_GET_ITEM_RESPONSE, this, gm, "ItemGachaManager");
 			rm.addRecvProcMap(SV_ITEM_GACHA_BADGE_INFO_NOTIFY, this, gm, "ItemGachaManager");
 			rm.addRecvProcMap(SV_GACHA_TUTORIAL_STATUS_NOTIFY, this, gm, "ItemGachaManager");
+			rm.addRecvProcMap(SV_ACCOUNT_POINT_NOTIFY, this, gm, "ItemGachaManager");
+			rm.addRecvProcMap(SV_ACCOUNT_POINT_REQUEST_NOTIFY, this, gm, "ItemGachaManager");
 		}
 	}
 
@@ -644,6 +647,12 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 			case SV_GACHA_TUTORIAL_STATUS_NOTIFY:
 				if (m_iGDS != null) {
 					m_iGDS.changeGachaTutorialStatus((GachaTutorialStatus.State)binAdp.readInt8());
+				}
+				break;
+			case SV_ACCOUNT_POINT_NOTIFY:
+			case SV_ACCOUNT_POINT_REQUEST_NOTIFY:
+				if (m_iGDS != null) {
+					m_iGDS.m_myStatus.m_accountPoint = binAdp.readInt32();
 				}
 				break;
 			}

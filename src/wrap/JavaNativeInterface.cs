@@ -614,7 +614,8 @@ namespace wrap
             bool result = false;
 
             if(util.AppInfo.buildSetting == util.AppInfo.BUILD_TYPE.BUILD_UNITY_DEV){
-                //ブラウザ起動無し
+                //ブラウザ起動無し (開くはずのページをログに残す)
+                Utilwl3d.log(Utilwl3d.LOG_SYSTEM, "startBrowserURL: " + url + " jumpId=" + jumpId);
                 return true;
             }
 

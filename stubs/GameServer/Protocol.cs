@@ -63,6 +63,11 @@ namespace ServerStandIn
 		public const int SV_ITEM_GACHA_BADGE_INFO_NOTIFY = 1114151;
 		public const int CL_ITEM_GACHA_BADGE_INFO_REQUEST = 1114152;
 		public const int CL_GACHA_TUTORIAL_STATUS_RESPONSE = 1118209;
+		public const int SV_GACHA_TUTORIAL_STATUS_NOTIFY = 1118208;
+		public const int SV_ACCOUNT_POINT_NOTIFY = 204800;
+		public const int CL_ACCOUNT_POINT_REQUEST = 204801;
+		public const int SV_ACCOUNT_POINT_REQUEST_NOTIFY = 204802;
+		public const int CL_GACHA_IMAGE_HASH_REQUEST = 140032;
 
 		// skill tree, achievements, profile comment
 		public const int CL_SKILL_TREE_INFO_REQUEST = 1507330;

@@ -55,7 +55,13 @@ namespace ServerStandIn
 				string leaf = ctx.Request.QueryString["leafId"] ?? "";
 				WebHandler handler;
 				byte[] body;
-				if (m_handlers.TryGetValue(leaf, out handler))
+				int[] image;
+				if (m_server.World.Images.TryGetValue(ctx.Request.Url.AbsolutePath.TrimStart('/'), out image))
+				{
+					body = png(image[0], image[1]);
+					ctx.Response.ContentType = "image/png";
+				}
+				else if (m_handlers.TryGetValue(leaf, out handler))
 				{
 					lock (m_server.Lock)
 					{
@@ -72,6 +78,19 @@ namespace ServerStandIn
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
 				ctx.Response.Close();
 			}
+		}
+
+		// a blank picture of that size: a PNG's signature and its IHDR chunk (what a reader takes the size from)
+		private static byte[] png(int width, int height)
+		{
+			byte[] b = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
+				0, 0, 0, 0, 0, 0, 0, 0, 8, 6, 0, 0, 0 };
+			for (int i = 0; i < 4; i++)
+			{
+				b[16 + i] = (byte)(width >> (24 - 8 * i));
+				b[20 + i] = (byte)(height >> (24 - 8 * i));
+			}
+			return b;
 		}
 
 		// GetServerState: {"servers":[{"id", "name", "state" (0 setting up, 1 playable, 2 full), "ppct", "worldId"}]}

@@ -18,6 +18,8 @@ namespace ServerStandIn
 		public List<Recruit> Recruits = new List<Recruit>();
 		public RecruitConditions RecruitConditions = new RecruitConditions();
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
+		public int GachaSeed = 1;			// seeds the gacha draws: a world file always draws the same prizes
+		public Dictionary<string, int[]> Images = new Dictionary<string, int[]>();	// pictures the web part serves: path -> width, height
 		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
 		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 
@@ -77,6 +79,9 @@ namespace ServerStandIn
 			}
 			return Characters.Count > 0 ? Characters[0].CharacterId : -1;
 		}
+
+		private System.Random m_gachaRandom;
+		public System.Random GachaRandom() { return m_gachaRandom ?? (m_gachaRandom = new System.Random(GachaSeed)); }
 
 		public Recruit FindRecruit(int recruitId)
 		{
@@ -149,6 +154,9 @@ namespace ServerStandIn
 		public LoginRefusal LoginRefusal;			// set: the log-in is refused
 		public Dictionary<string, GachaUser> GachaUsers = new Dictionary<string, GachaUser>();	// gacha id -> user data
 		public int GachaTutorialState;
+		public int Point;							// account points: what a gacha play costs
+		public int GachaPoint;						// gacha points: what a gacha-point play costs
+		public Dictionary<string, string> GachaImageHashes = new Dictionary<string, string>();	// banner pictures the client kept: URL -> hash
 	}
 
 	// SV_LOGOUT_REQUEST_ONREASON: reason = TJL.ITJLState.ERROR_REASON (4 account, 5 maintenance, 6 no game server)
@@ -371,6 +379,7 @@ namespace ServerStandIn
 		public string Name = "";
 		public string Description = "";
 		public bool BonusOnly;				// only got by a silver-star exchange
+		public int Weight = 1;				// its share of the draws
 		public Item Item;					// what the player gets (null: nothing in the item box)
 	}
 
@@ -378,10 +387,8 @@ namespace ServerStandIn
 	{
 		public int FreePlayStatus = 2;		// ItemGachaDataSet.FreePlayStatus (0 first free, 1 second half, 2 normal)
 		public string FreePlayExpireDate = "";
-		public int CanBonusExchange;
 		public int SilverStarNum;
 		public int GoldStarNum;
-		public int GrandTotal;				// plays so far
 		public List<string> Got = new List<string>();		// gacha item ids got
 		public List<GachaTicket> Tickets = new List<GachaTicket>();
 	}

@@ -567,6 +567,9 @@ namespace UnityEngine
 				GameObject asset = Resources.Placeholder(name);
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
+			// A part that the prefab has under the field's name already (made before its owner's script) is the one it holds.
+			Transform made = owner.transform.FindExisting(type == typeof(GameObject) ? name : name + "/" + type.Name);
+			if (made != null && !element) return type == typeof(GameObject) ? (object)made.gameObject : made.gameObject.GetComponent(type);
 			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
 			if (type == typeof(GameObject)) return blank;
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
