@@ -73,7 +73,8 @@ namespace misaRex
 
 		/// <summary>
 		/// プレハブの各ビューに部品を置く (プレハブでは部品が先にあり、ビューのスクリプトはそれを指す):
-		/// プレイボタン (1回か、まとめての切替付き)、トップのラインナップ・メインバナー・タイトル、各ビューのスクリプト。
+		/// プレイボタン (1回か、まとめての切替付き)、コレクション、トップのキャラビュー・ラインナップ・メインバナー・タイトル、
+		/// 各ビューのスクリプト。
 		/// </summary>
 		private static void setupParts(Transform root)
 		{
@@ -85,7 +86,11 @@ namespace misaRex
 				}
 				part<ToggleGachaPlayMode>(root, view + "/m_playButton/m_switchButton");
 				part<ToggleGachaPlayMode>(root, view + "/m_playOneButton/m_switchButton");
+				part<GachaCollectionControl>(root, view + "/m_collectionControl/GachaCollectionControl");
 			}
+			// キャラのビュー (キャラプレビューとラインナップの試着)
+			part<CharaViewControl>(root, "m_topView/m_charaView/GachaChara3DView/m_charaViewControl/CharaViewControl");
+			part<CharaViewControl>(root, "m_topView/m_lineupView/GachaPrizeListViewControl/m_charaViewControl/CharaViewControl");
 			GachaPrizeListViewControl lineup = part<GachaPrizeListViewControl>(root, "m_topView/m_lineupView/GachaPrizeListViewControl");
 			GachaBannerControl banner = part<GachaBannerControl>(root, "m_topView/m_mainBanner");
 			banner.m_typeName = "MainBanner";
