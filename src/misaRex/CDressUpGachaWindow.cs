@@ -74,7 +74,7 @@ namespace misaRex
 		/// <summary>
 		/// プレハブの各ビューに部品を置く (プレハブでは部品が先にあり、ビューのスクリプトはそれを指す):
 		/// プレイボタン (1回か、まとめての切替付き)、コレクション、トップのキャラビュー・ラインナップ・メインバナー・タイトル、
-		/// 各ビューのスクリプト。
+		/// 結果のおすすめガチャのバナー、各ビューのスクリプト。
 		/// </summary>
 		private static void setupParts(Transform root)
 		{
@@ -105,6 +105,7 @@ namespace misaRex
 			part<DressUpGachaPrizeListControl>(root, "m_lineupView");
 			part<DressUpGachaPlayRequestControl>(root, "m_playRequestWaitView");
 			part<DressUpGachaPlayResultProductionControl>(root, "m_playResultProductionView");
+			part<GachaRandomBannerControl>(root, "m_playResultView/m_randomBanner/GachaRandomBannerControl");
 			part<DressUpGachaResultControl>(root, "m_playResultView");
 			part<DressUpGachaBonusGetItemRequestControl>(root, "m_bonusRequestWaitView");
 			part<DressUpGachaBonusGetItemResultControl>(root, "m_bonusResultView");

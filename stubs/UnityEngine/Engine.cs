@@ -561,6 +561,13 @@ namespace UnityEngine
 				for (Transform t = owner.transform.parent; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
+			// An abstract part (a tweener) is one of its kinds, the first by name: the prefab had one of them there.
+			if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
+			{
+				Type[] kinds = Array.FindAll(type.Assembly.GetTypes(), k => type.IsAssignableFrom(k) && !k.IsAbstract && k.IsPublic);
+				Array.Sort(kinds, (a, b) => string.CompareOrdinal(a.Name, b.Name));
+				if (kinds.Length > 0) type = kinds[0];
+			}
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{

@@ -120,7 +120,7 @@ namespace ServerStandIn
 				GachaUser u = s.World.GachaUserOf(g);
 				w.I8(g.GachaType).Str(g.GachaId).Str(g.Name).Str(g.PublicTo);
 				w.Str(url(s, g.LImagePath)).Str(url(s, g.SImagePath)).Str(url(s, g.AppImagePath));
-				w.I32(g.Price).Bool(g.EnableStar).I32(g.BonusStarCost).I32(canBonusExchange(g, u));
+				w.I32(g.Price).Bool(g.EnableStar).I32(g.EnableStar ? g.BonusStarCost : 0).I32(canBonusExchange(g, u));
 				w.I16(g.GeneralTicketIds.Count);
 				foreach (int id in g.GeneralTicketIds)
 				{
