@@ -485,6 +485,7 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 			}
 			list.Add(payItemId);
 		}
+		belmelin.Utilwl3d.log(2, "ItemGachaManager: the own model tries on [" + string.Join(",", list) + "]" + ((unequipId != 0) ? " in place of " + unequipId : ""));
 		m_mineEquipType = type;
 		if (m_viewModelMine != null) {
 			buildViewModelMine();
