@@ -19,6 +19,8 @@ namespace misaRex
 		// プレイボタンを持つビュー (トップ、プレイ結果、ボーナス交換結果)
 		private static readonly string[] PLAY_VIEWS = { "m_topView", "m_playResultView", "m_bonusResultView" };
 		private static readonly string[] PLAY_BUTTONS = { "m_playButton", "m_playOneButton", "m_playBulkButton" };
+		// シルバースターを見せるビュー (上のほかにラインナップ)
+		private static readonly string[] STAR_VIEWS = { "m_topView", "m_playResultView", "m_bonusResultView", "m_lineupView" };
 
 		private bool				m_openLayerFlag = false;
 		private GameObject			m_windowObj = null;
@@ -73,8 +75,8 @@ namespace misaRex
 
 		/// <summary>
 		/// プレハブの各ビューに部品を置く (プレハブでは部品が先にあり、ビューのスクリプトはそれを指す):
-		/// プレイボタン (1回か、まとめての切替付き)、コレクション、トップのキャラビュー・ラインナップ・メインバナー・タイトル、
-		/// 結果のおすすめガチャのバナー、各ビューのスクリプト。
+		/// プレイボタン (1回か、まとめての切替付き)、コレクション、シルバースターとその星のグリッド、トップのキャラビュー・
+		/// ラインナップ・メインバナー・タイトル、結果のおすすめガチャのバナー、各ビューのスクリプト。
 		/// </summary>
 		private static void setupParts(Transform root)
 		{
@@ -87,6 +89,12 @@ namespace misaRex
 				part<ToggleGachaPlayMode>(root, view + "/m_playButton/m_switchButton");
 				part<ToggleGachaPlayMode>(root, view + "/m_playOneButton/m_switchButton");
 				part<GachaCollectionControl>(root, view + "/m_collectionControl/GachaCollectionControl");
+			}
+			// シルバースターは星の並ぶグリッドの下に置かれる
+			foreach (string view in STAR_VIEWS)
+			{
+				part<UIGrid>(root, view + "/m_silverStarControl/GachaSilverStarControl/m_starGrid");
+				part<GachaSilverStarControl>(root, view + "/m_silverStarControl/GachaSilverStarControl");
 			}
 			// キャラのビュー (キャラプレビューとラインナップの試着)
 			part<CharaViewControl>(root, "m_topView/m_charaView/GachaChara3DView/m_charaViewControl/CharaViewControl");
