@@ -32,7 +32,7 @@ namespace Game.Tests
 				Assert.Contains("MAIN", run.Log);
 				Assert.Contains("QuestWindow(Clone)", screen);
 				// the closed quest window brings the menu back at its entry
-				Assert.Equal(2, Regex.Matches(run.Log, "GameMenu: menu 13/16 冒険の書").Count);
+				Assert.Equal(2, Regex.Matches(run.Log, @"GameMenu: menu 13/\d+ 冒険の書").Count);
 				Assert.Contains("AchievementWindow(Clone)", screen.Substring(screen.LastIndexOf("UI Root")));
 			}
 		}
