@@ -197,11 +197,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheTutorialRunsWhileItWaitsAndReportsEachStep()
+		public void TheTutorialRunsWhileItWaitsAndReportsEachStepItsPlaySpendsATicket()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				run.Server.World.Account.GachaTutorialState = 1;
+				// its play here is a free ticket's
+				ServerStandIn.GachaUser user = run.Server.World.Account.GachaUsers["101"];
+				user.FreePlayStatus = 2;
+				user.Tickets.Add(new ServerStandIn.GachaTicket { Num = 1, ExpireDate = "2027/03/31 23:59:59" });
 				string screen = run.Run(InGameTests.ToMain + "screen\n" + Open + "screen\n"
 					+ "tap " + G + "/m_topView/m_prefabInfoMsgBox(Clone)/OnClickOk\nframes 3\n"
 					+ Play("m_topView/m_playButton") + Star + "screen\n"
@@ -211,6 +215,8 @@ namespace Game.Tests
 				Assert.Contains("(ガチャチュートリアル: はじめの説明)", Flat(shots[2]));
 				Assert.Contains("(ガチャチュートリアル: 結果の説明)", Flat(shots[3]));
 				Assert.Equal(5, run.Server.World.Account.GachaTutorialState);
+				Assert.Equal(0, user.Tickets[0].Num);
+				Assert.Equal(3000, run.Server.World.Account.Point);
 			}
 		}
 
