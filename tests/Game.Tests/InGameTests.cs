@@ -25,7 +25,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string screen = run.Run(ToMain + "key Menu\nframes 2\n" + Keys("UpArrow", 4) + "key Return\nframes 20\nscreen\n"
+				string screen = run.Run(ToMain + "key Menu\nframes 2\n" + Keys("DownArrow", 12) + "key Return\nframes 20\nscreen\n"
 					+ "tap UI Root/QuestWindow(Clone)/OnClickBack\nframes 10\nkey Escape\nframes 5\n"
 					+ "tap " + Hud + "/ShortcutMenu/OnClickSwitch\nframes 5\n"
 					+ "tap " + Hud + "/ShortcutMenu/m_grid/UIGrid/25/OnClickIcon\nframes 20\nscreen");
