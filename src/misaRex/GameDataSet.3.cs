@@ -176,6 +176,7 @@ namespace misaRex
 		public CAutoGreeting				m_autoGreeting = new CAutoGreeting();
 		public CSkillShortCutWindow			m_skillShortCutWindow = new CSkillShortCutWindow();
 		public CPartyManageInfo				m_PartyManageInfo = new CPartyManageInfo();
+		public CTradeManageInfo				m_TradeManageInfo = new CTradeManageInfo();
 		public CProgressBar					m_progBar = new CProgressBar();
 		// 呼び出し側が排他ウィンドウとしてだけ使う画面
 		public IExclusiveLayer				m_QuestWindow;
@@ -225,6 +226,7 @@ namespace misaRex
 			m_partyRecruitWindow	= new CPartyRecruitWindow();
 			m_thumbnailImage		= new CThumbnailImage();
 			m_passiveWindow			= new CPassiveWindow();
+			m_successionSkillWindow	= new CSuccessionSkillWindow();
 			m_finderWindow			= new CFinderWindow();
 			m_ScreenShotControl		= new CScreenShotControl();
 			m_mergeFriendList		= new CMergeFriendList();
@@ -234,6 +236,8 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
+			m_operationNaviWindow	= new COperationNaviWindow();
+			m_chatLog				= new drawLib.LogController();
 		}
 
 		// ------------------------------------------------
@@ -808,6 +812,12 @@ namespace misaRex
 			{
 				m_systemMessageLog.RemoveAt(0);
 			}
+		}
+
+		/// <summary>チャットログに発言 (名前: 本文) を追加する</summary>
+		public void addChatLog(String name, String text)
+		{
+			m_chatLog.addLog(new String(name.ToString() + ": " + text.ToString()), drawLib.Graphics.getColorOfRGB(255, 255, 255));
 		}
 
 		/// <summary>他人がロックしたモンスターを選んだときのメッセージ</summary>
@@ -1572,6 +1582,7 @@ namespace misaRex
 		public CPartyRecruitWindow	m_partyRecruitWindow;	// パーティ募集一覧
 		public CThumbnailImage		m_thumbnailImage;		// アイテムのサムネイル画像
 		public CPassiveWindow		m_passiveWindow;		// 恩恵(パッシブスキル)画面
+		public CSuccessionSkillWindow	m_successionSkillWindow;	// 恩恵スキル (引き継ぎスキル) 画面
 		public CFinderWindow		m_finderWindow;			// ファインダー(コンテンツマッチング)画面
 		public CScreenShotControl	m_ScreenShotControl;	// 写真撮影モード
 		public CMergeFriendList		m_mergeFriendList;		// フレンド一覧 (ゲーム内 + SNS)

@@ -21,9 +21,9 @@ namespace misaRex
 		// Unityのキー → ゲームのキー (KeyMapper の番号)
 		private static readonly KeyCode[] UNITY_KEYS = {
 			KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.UpArrow,
-			KeyCode.Return, KeyCode.Backspace, KeyCode.Escape, KeyCode.Menu,
+			KeyCode.Return, KeyCode.Backspace, KeyCode.Escape, KeyCode.Menu, KeyCode.Tab,
 		};
-		private static readonly int[] GAME_KEYS = { 0, 1, 2, 3, 20, 21, 37, 35 };
+		private static readonly int[] GAME_KEYS = { 0, 1, 2, 3, 20, 21, 37, 35, 39 };
 
 		private static GameMain s_instance;
 
@@ -100,6 +100,8 @@ namespace misaRex
 			m_iGDS.m_partyRecruitManager.cleanup();
 			m_iGDS.m_partyRecruitManager.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_jobChangeWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_skillTreeWindow.registerRecvMessage(m_recvMessage);
+			m_iGDS.m_statAllocationWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_userActionLog = new UserActionLog();
 			m_iGDS.m_opening = new COpening();
 			m_iGDS.m_opening.initialize();

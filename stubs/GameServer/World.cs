@@ -20,6 +20,7 @@ namespace ServerStandIn
 		public int RecruitWarpSec = 60;		// seconds of "warp OK" after the owner departs
 		public int GachaSeed = 1;			// seeds the gacha draws: a world file always draws the same prizes
 		public Dictionary<string, int[]> Images = new Dictionary<string, int[]>();	// pictures the web part serves: path -> width, height
+		public List<SkillTreeClass> SkillTrees = new List<SkillTreeClass>();	// the skill trees by class (SV_SKILL_TREE_DATA_NOTIFY)
 		public List<ConnectAccount> ConnectAccounts = new List<ConnectAccount>();	// the web's sign-in accounts
 		public List<MigrationCode> MigrationCodes = new List<MigrationCode>();		// the web's issued migration codes
 
@@ -209,6 +210,11 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
+		public bool StatAllocation;					// the class allocates stat points (StatHandlers)
+		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (PlayerDataSet.StatusId)
+		public int[] StatAllocated = new int[6];
+		public int[] StatBetter = new int[6];		// recommended allocation at level 30
 		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)
 		public int Money;
 		public int Hp = 100;
@@ -231,6 +237,39 @@ namespace ServerStandIn
 		public List<int> Quests = new List<int>();				// quest ids done
 		public int MaxSuccessionSkillNum;
 		public List<int> SuccessionSkills = new List<int>();
+	}
+
+	// a class's skill tree: its groups (layout and skills by level) and the order the recommended set takes
+	public class SkillTreeClass
+	{
+		public int ClassId;
+		public List<SkillTreeGroup> Groups = new List<SkillTreeGroup>();
+		public List<int> Priority = new List<int>();			// skill ids
+	}
+
+	public class SkillTreeGroup
+	{
+		public int BaseSkillId;
+		public int ParentBaseSkillId;							// 0: hangs from the centre
+		public int Layer = 1;
+		public int Index;
+		public bool Succession;
+		public int PassiveType;									// SkillTreeDataSet.PassiveType
+		public List<TreeSkill> Skills = new List<TreeSkill>();	// level 1, 2...
+	}
+
+	public class TreeSkill
+	{
+		public int SkillId;
+		public string Name = "";
+		public string Exposition = "";
+		public int IconNo = 1;
+		public int SkillType = 1;								// SkillTreeDataSet.SkillType
+		public int TargetType;
+		public int NeedMp;
+		public int NeedPoint;
+		public int NeedSkillRank;
+		public List<int> NeedSkills = new List<int>();
 	}
 
 	public class SkillState

@@ -132,7 +132,9 @@ namespace Player
 
 		void Text(string arg)
 		{
+			// the path ends at the first space after which an object is found ("UI Root" has a space)
 			int space = arg.IndexOf(' ');
+			while (space >= 0 && !arg.StartsWith("GUI ") && Find(arg.Substring(0, space)) == null) space = arg.IndexOf(' ', space + 1);
 			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
 			if (path == "GUI") { GUI.Type(value); return; }
 			GameObject go = Find(path);
@@ -233,12 +235,17 @@ namespace Player
 			return cam != null ? cam.WorldToScreenPoint(world) : world;
 		}
 
-		/// <summary>Every active object under "UI Root", indented, with what it shows.</summary>
+		/// <summary>
+		/// Every active object under "UI Root", indented, with what it shows; then each other root that holds NGUI
+		/// widgets (a screen made of prefabs that bring their own UI root and camera).
+		/// </summary>
 		public static string PrintScreen()
 		{
 			StringBuilder sb = new StringBuilder();
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, 0, sb);
+			foreach (Transform t in Roots())
+				if (t.gameObject != root && t.GetComponentsInChildren<UIWidget>().Length > 0) Print(t, 0, sb);
 			return sb.ToString();
 		}
 		static void Print(Transform t, int depth, StringBuilder sb)

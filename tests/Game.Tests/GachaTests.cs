@@ -39,10 +39,10 @@ namespace Game.Tests
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				string keys = "key Menu\nframes 2\n";
-				for (int i = 0; i < 16; i++) keys += "key DownArrow\nframes 1\n";
+				for (int i = 0; i < 17; i++) keys += "key DownArrow\nframes 1\n";
 				string screen = run.Run(InGameTests.ToMain + keys + "key Return\nframes 20\nscreen\n"
 					+ "tap " + G + "/OnClick_SpecialGacha\nframes 15\nscreen");
-				Assert.Contains("GameMenu: menu 17/", run.Log);
+				Assert.Contains("GameMenu: menu 18/", run.Log);
 				string top = screen.Substring(screen.IndexOf("DressUpGacha(Clone)"));
 				Assert.Contains("UILabel \"Spring Outfits\"", top);
 				Assert.Contains("UILabel \"3000 pt\"", top);
