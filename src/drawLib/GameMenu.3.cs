@@ -130,6 +130,7 @@ public partial class GameMenu
 			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
 			command(17,	"恩恵ｽｷﾙ",		ci.SUCCESSION_SKILL),
 			command(18,	"ﾜｰﾌﾟ",			ci.WARP_LIST),
+			command(19,	"ｶﾞﾁｬ",			ci.GACHA),
 		};
 		return true;
 	}
@@ -338,6 +339,7 @@ public partial class GameMenu
 			stageAdapter.openWarpList();
 			opened = stageAdapter.isWorldMapOpened();
 			break;
+		case ci.GACHA:			opened = gds.openDressUpGachaWindow(); break;
 		}
 		if (opened)
 		{
@@ -509,6 +511,8 @@ public partial class GameMenu
 			gds.openItemVendorWindow();
 			break;
 		case SHORTCUT_ID_GACHA:
+			gds.openDressUpGachaWindow();
+			break;
 		case SHORTCUT_ID_CHARGE:
 		case SHORTCUT_ID_SALE_SHOP:
 			gds.openPayItemVendorWindow(true);

@@ -23,6 +23,7 @@ namespace misaRex
 			OPTION,				// オプション
 			SUCCESSION_SKILL,	// 恩恵スキル (引き継ぎスキル)
 			WARP_LIST,			// ワープ一覧 (今いるワールドエリアの地点へワープ)
+			GACHA,				// ガチャ
 		}
 	}
 }

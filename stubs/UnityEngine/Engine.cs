@@ -577,12 +577,22 @@ namespace UnityEngine
 				for (Transform t = owner.transform.parent; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
+			// An abstract part (a tweener) is one of its kinds, the first by name: the prefab had one of them there.
+			if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
+			{
+				Type[] kinds = Array.FindAll(type.Assembly.GetTypes(), k => type.IsAssignableFrom(k) && !k.IsAbstract && k.IsPublic);
+				Array.Sort(kinds, (a, b) => string.CompareOrdinal(a.Name, b.Name));
+				if (kinds.Length > 0) type = kinds[0];
+			}
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
+			// A part that the prefab has under the field's name already (made before its owner's script) is the one it holds.
+			Transform made = owner.transform.FindExisting(type == typeof(GameObject) ? name : name + "/" + type.Name);
+			if (made != null && !element) return type == typeof(GameObject) ? (object)made.gameObject : made.gameObject.GetComponent(type);
 			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
 			if (type == typeof(GameObject)) return blank;
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
