@@ -615,6 +615,13 @@ public partial class GameMenu
 		{
 			m_actionButtonControl.dispFlag = disp;
 		}
+		// カメラのドラッグはかんたん操作のときだけ
+		bool drag = disp && zalbeRo.PlayerControlData.IsEasyPadMode;
+		if (m_iGDS.m_MainUI.m_cameraDrag != null)
+		{
+			m_iGDS.m_MainUI.m_cameraDrag.Enable(drag);
+			m_iGDS.m_MainUI.m_zoomDrag.Enable(drag);
+		}
 		if (m_shortcutMenuControl != null)
 		{
 			m_shortcutMenuControl.dispFlag = disp;

@@ -36,6 +36,14 @@ namespace gameMainParts
 			m_rotateX = add ? (m_rotateX + rotateX) : rotateX;
 		}
 
+		/// <summary>
+		/// 向きを設定する (add なら今の向きに足す)
+		/// </summary>
+		public void SetRotateYCamera(float rotateY, bool add)
+		{
+			m_rotateY = ((add ? (m_rotateY + rotateY) : rotateY) % 360.0f + 360.0f) % 360.0f;
+		}
+
 		public float GetDistance()
 		{
 			return m_distance;

@@ -153,10 +153,35 @@ namespace gameMainParts
 		}
 
 		/// <summary>
+		/// HUDのカメラのドラッグ: 回転のドラッグは横の量だけカメラを回し、ズームのドラッグは縦の量だけ近づける
+		/// (ドラッグしている間、量は1秒あたり)
+		/// </summary>
+		private void dragCamera(float frameTime)
+		{
+			GameDataSet gds = gameDataSet();
+			if (gds == null || gds.m_MainUI == null)
+			{
+				return;
+			}
+			CameraDrag rotate = gds.m_MainUI.m_cameraDrag;
+			CameraDrag zoom = gds.m_MainUI.m_zoomDrag;
+			if (rotate != null && rotate.IsDrag)
+			{
+				m_controlData.cameraData.SetRotateYCamera(rotate.dragDelta.x * m_controlData.SwipeConvertSpeed * frameTime, true);
+			}
+			if (zoom != null && zoom.IsDrag)
+			{
+				float distance = m_controlData.cameraData.GetDistance() - zoom.dragDelta.y * m_controlData.SwipeConvertSpeed * frameTime;
+				m_controlData.cameraData.SetDistance(Mathf.Max(0.0f, distance));
+			}
+		}
+
+		/// <summary>
 		/// 1フレーム分の移動: オートラン中は歩く速さ(1秒の距離)で向きへ進む
 		/// </summary>
 		public void proceed(float frameTime)
 		{
+			dragCamera(frameTime);
 			if (!autoRunState())
 			{
 				return;

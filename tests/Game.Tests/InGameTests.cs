@@ -108,4 +108,54 @@ namespace Game.Tests
 			Assert.Equal(1200, status.GetMoney());
 		}
 	}
+
+	/// <summary>C6: the HUD's camera drags turn and zoom the camera (the engine stand-in runs the drag areas).</summary>
+	[Collection("engine")]
+	public class CameraDragTests
+	{
+		[Fact]
+		public void ARotateDragTurnsTheCameraAndAZoomDragBringsItCloserWhileTheyLast()
+		{
+			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
+			misaRex.GameDataSet gds = new misaRex.GameDataSet();
+			gds.m_userActionLog = new misaRex.UserActionLog();
+			im.setInstance(misaRex.INSTANCEID.GAMEDATASET, gds);
+			UnityEngine.GameObject hud = new UnityEngine.GameObject("hud");
+			hud.transform.SetParent(EngineScene.UiRoot().transform, false);
+			CameraDrag[] drags = new CameraDrag[2];
+			for (int i = 0; i < 2; i++)
+			{
+				UnityEngine.GameObject area = new UnityEngine.GameObject("area" + i);
+				area.transform.SetParent(hud.transform, false);
+				UnityEngine.GameObject knob = new UnityEngine.GameObject("Drag");
+				knob.transform.SetParent(area.transform, false);
+				knob.AddComponent<UISprite>();
+				drags[i] = knob.AddComponent<CameraDrag>();
+			}
+			EngineScene.Frames(1);
+			gds.m_MainUI.m_cameraDrag = drags[0];
+			gds.m_MainUI.m_zoomDrag = drags[1];
+			gameMainParts.CameraController camera = new gameMainParts.CameraController();
+			camera.SetDistance(400f);
+			gameMainParts.MyCharacterController mcc = new gameMainParts.MyCharacterController(camera);
+
+			foreach (CameraDrag d in drags) d.Enable(true);
+			drags[0].SendMessage("OnDragStart");
+			drags[0].SendMessage("OnDrag", new UnityEngine.Vector2(90f, 0f));
+			drags[1].SendMessage("OnDrag", new UnityEngine.Vector2(0f, 100f));
+			mcc.proceed(1f);
+			// a quarter turn: the camera, looking down 30 degrees, looks along x
+			Assert.Equal(0.866f, camera.getFront().x, 3);
+			Assert.Equal(0f, camera.getFront().z, 3);
+			Assert.Equal(300f, camera.GetDistance(), 3);
+
+			drags[0].Reset();
+			drags[1].Reset();
+			mcc.proceed(1f);
+			Assert.Equal(0.866f, camera.getFront().x, 3);
+			Assert.Equal(300f, camera.GetDistance(), 3);
+			UnityEngine.Object.Destroy(hud);
+			EngineScene.Frames(1);
+		}
+	}
 }
