@@ -767,6 +767,14 @@ public class CharacterNameBB : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// タップ: このキャラクターをターゲットにする
+	/// </summary>
+	private void OnClick(){
+		dradeVik.DrawObjectManager dom = (dradeVik.DrawObjectManager)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.DRAWOBJECT_MANAGER);
+		dom.setSelect(m_characterGroupId, m_characterId);
+	}
+
 	private void OnBecameVisible()
 	{
 		m_rendered = true;

@@ -7,8 +7,11 @@ namespace dradeVik
 	/// <summary>
 	/// 描画オブジェクト(キャラクター・モンスター・NPC)の管理: グループIDとキャラクターIDで引き、
 	/// 選択中(ターゲット)のオブジェクトを答える。描画は無い。
+	/// ゲーム中は周りの描画オブジェクトを定期的にサーバーに求め (CL_DRAWOBJECTMANAGER_RENEWREQUEST5)、
+	/// 届いた結果 (SV_DRAWOBJECTMANAGER_RENEWRESULT5、DOR5Index の並び) でリストを入れ替える。
+	/// 削除の通知 (SV_DRAWOBJECTMANAGER_DELETE_NOTIFY: int8 グループID, int32 キャラクターID) で1つ消す。
 	/// </summary>
-	public class DrawObjectManager
+	public class DrawObjectManager : observer.IRecvMessageObserver
 	{
 		private List<DrawObjectManagerObject>	m_charaList = new List<DrawObjectManagerObject>();
 
@@ -19,6 +22,38 @@ namespace dradeVik
 		private const string PREFAB_NAME_BB = "prefabs/ekoNGUI/CharacterNameBB/CharacterNameBB";
 		private Dictionary<long, CharacterNameBB>	m_nameBBs = new Dictionary<long, CharacterNameBB>();
 		private Dictionary<long, float>				m_balloonEnd = new Dictionary<long, float>();
+
+		private const float RENEW_INTERVAL_SEC = 1.0f;	// 周りの描画オブジェクトを求め直す間隔 (秒)
+		private float	m_renewWait = 0.0f;				// 次に求めるまでの秒数
+
+		/// <summary>
+		/// オブジェクトを消す (選択中なら選択も外す)
+		/// </summary>
+		public void deleteObject(int groupId, int characterId)
+		{
+			m_charaList.RemoveAll(o => o.m_characterGroupId == groupId && o.m_characterId == characterId);
+			if (groupId == m_selectGroupId && characterId == m_selectCharacterId)
+			{
+				setSelect(-1, -1);
+			}
+		}
+
+		/// <summary>
+		/// ターゲットを選ぶ (groupId -1 で外す)。GameDataSet のターゲット情報と行動モード (TGTACT_MODE_TARGET_PCNPC、
+		/// 外せば TGTACT_MODE_NONE) を合わせ、自キャラをターゲットの方へ向ける
+		/// </summary>
+		public void setSelect(int groupId, int characterId)
+		{
+			m_selectGroupId = groupId;
+			m_selectCharacterId = characterId;
+			misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
+			bool selected = groupId >= 0;
+			gds.m_nowTargetGroup = selected ? groupId : 0;
+			gds.m_nowTargetId = selected ? characterId : 0;
+			gds.m_nowTargetUserSelect = selected;
+			gds.setTargetActionMode(selected ? misaRex.GameDataSet.TGTACT_MODE_TARGET_PCNPC : misaRex.GameDataSet.TGTACT_MODE_NONE);
+			gds.lookAtTarget(getSelect(), false);
+		}
 
 		/// <summary>
 		/// 選択中のオブジェクト (無ければ null)
@@ -86,6 +121,12 @@ namespace dradeVik
 				{
 					bb.SetHpBar(o.getNowHP() / 100f);	// HP はクライアントでは 1% 単位
 				}
+				// パーティメンバーが狙っている描画オブジェクトの上に、そのメンバーの番号の印 (PartyTargetMark)
+				int memberNo = (o.m_characterGroupId == SORT_GROUP.FRONTCHARACTER) ? gds.getPartyMemberNo(o.m_characterId) : 0;
+				if (memberNo > 0 && getObject(o.m_targetGroupId, o.m_targetCharacterId) != null)
+				{
+					getNameBB(o.m_targetGroupId, o.m_targetCharacterId).AddPartyTargetMark(memberNo, o.m_characterId);
+				}
 			}
 			foreach (KeyValuePair<long, CharacterNameBB> e in new List<KeyValuePair<long, CharacterNameBB>>(m_nameBBs))
 			{
@@ -101,6 +142,89 @@ namespace dradeVik
 					m_balloonEnd.Remove(e.Key);
 				}
 			}
+		}
+
+		public void registerRecvMessage(misaRex.RecvMessage rm)
+		{
+			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_RENEWRESULT5, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
+			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_DELETE_NOTIFY, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
+		}
+
+		/// <summary>毎フレーム (ゲーム中): RENEW_INTERVAL_SEC ごとに周りの描画オブジェクトを求める (1回目はすぐ)</summary>
+		public void proceedRenewRequest(float frameTime)
+		{
+			m_renewWait -= frameTime;
+			if (m_renewWait <= 0.0f)
+			{
+				m_renewWait = RENEW_INTERVAL_SEC;
+				((misaRex.SendMessage)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.SENDMESSAGE)).clientDrawObjectManagerRenewRequest5();
+			}
+		}
+
+		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+		{
+			if (protocolType == misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_DELETE_NOTIFY)
+			{
+				deleteObject(binAdp.readInt8(), binAdp.readInt32());
+				return;
+			}
+			// 描画情報キャラ格納: キャラ配置情報数 (DOR_OFS_CHARA_NUM) 個のキャラ情報が、繰り返し単位 (DOR_OFS_CHARA_DATA_ONE_SIZE) ごとに並ぶ
+			byte[] data = binAdp.getBuff();
+			int num = readInt(data, DOR5Index.DOR_OFS_CHARA_NUM, 4);
+			int oneSize = readInt(data, DOR5Index.DOR_OFS_CHARA_DATA_ONE_SIZE, 4);
+			List<DrawObjectManagerObject> list = new List<DrawObjectManagerObject>();
+			for (int i = 0; i < num; i++)
+			{
+				list.Add(readObject(data, DOR5Index.DOR_OFS_CHARA_BLOCK_TOP + oneSize * i));
+			}
+			m_charaList = list;
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+			recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
+		}
+
+		// キャラ情報 (DOR5Index.DORC_OFS_*) 1つを top から読む。持っているオブジェクトなら同じものを更新する
+		private DrawObjectManagerObject readObject(byte[] data, int top)
+		{
+			int groupId = readInt(data, top + DOR5Index.DORC_OFS_GROUP_ID, 1);
+			int characterId = readInt(data, top + DOR5Index.DORC_OFS_CHARACTER_ID, 4);
+			DrawObjectManagerObject o = getObject(groupId, characterId) ?? new DrawObjectManagerObject();
+			o.m_characterGroupId = groupId;
+			o.m_characterId = characterId;
+			o.m_name = new util.BinaryAdapter(data, top + DOR5Index.DORC_OFS_NAME, DOR5Index.CHARACTER_NAME_LENGTH).readStringFixed(DOR5Index.CHARACTER_NAME_LENGTH);
+			o.m_nowPos.set(readInt(data, top + DOR5Index.DORC_OFS_POS_X, 4), readInt(data, top + DOR5Index.DORC_OFS_POS_Y, 4), readInt(data, top + DOR5Index.DORC_OFS_POS_Z, 4));
+			int hpMax = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_HPMAX, 4);		// HP100%指定分母
+			o.m_hp = (hpMax > 0) ? (int)((long)readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_HP, 4) * 100 / hpMax) : 0;	// クライアントでは 1% 単位
+			o.m_modelRadiusXZ = readInt(data, top + DOR5Index.DORC_OFS_MODEL_RADIUS_XZ, 2);
+			o.m_modelAddBattleRadiusXZ = readInt(data, top + DOR5Index.DORC_OFS_MODEL_ADD_BTL_R_XZ, 2);
+			o.m_clientGMStatusFlags = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_CLIENTGMSTATUSFLAGS, 4);
+			o.m_lockMode = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_LOCKMODE, 1);
+			o.m_partyState = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_PARTYSTATE, 1);
+			o.m_questIcon = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_QUEST_ICON, 1);
+			o.m_stateFlags = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_STATE_FLAGS, 4);
+			o.m_targetGroupId = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_TARGET_GROUP_ID, 4);
+			o.m_targetCharacterId = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_TARGET_CHARACTER_ID, 4);
+			o.m_minimapIconId = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_MINIMAP_ICON_ID, 1);
+			o.m_friendState = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_FRIEND_STATE, 1);
+			return o;
+		}
+
+		// data の ofs から size バイト (1, 2, 4) のビッグエンディアンの数
+		private static int readInt(byte[] data, int ofs, int size)
+		{
+			util.BinaryAdapter ba = new util.BinaryAdapter(data, ofs, size);
+			return (size == 1) ? ba.readUByte() : (size == 2) ? ba.readInt16s() : ba.readInt32();
 		}
 
 		/// <summary>キャラクター (グループID, キャラクターID) の名前ボード。無ければ作る</summary>

@@ -29,6 +29,8 @@ namespace gameMainParts
 		public const float BATTLE_RANGE_SHORT	= 10.0f;	// 近接攻撃
 		public const float BATTLE_RANGE_LONG	= 150.0f;	// 遠距離攻撃
 
+		private const int KEY_SELECT = 20;	// 決定キー (アクションボタンも: GameMenu.OnClickActionButton)
+
 		private PlayerControlData	m_controlData;
 		private int					m_autoRunMode = GameDataSet.AUTORUNMODE_NONE;
 		private Vector3				m_autoRunDir = Vector3.forward;	// オートランの向き (ゲーム座標のXZ)
@@ -149,6 +151,21 @@ namespace gameMainParts
 			if (screenChanged && autoRunState())
 			{
 				setAutoRunDirFromCamera();
+			}
+		}
+
+		/// <summary>
+		/// キー操作: 決定キーで、選んでいるほかのプレイヤーのステータス画面を開く (見術: TGTACT_MODE_PLSTATUS)。
+		/// メニューか画面が開いているときは何もしない
+		/// </summary>
+		public void keyEventProceed(util.MultiKeyInput key)
+		{
+			GameDataSet gds = gameDataSet();
+			DrawObjectManagerObject target = ((DrawObjectManager)InstanceManager.getInstance().getInstance(INSTANCEID.DRAWOBJECT_MANAGER)).getSelect();
+			if (target != null && target.m_characterGroupId == SORT_GROUP.FRONTCHARACTER && !gds.m_gameMenu.isMainMenuOpen()
+				&& !gds.isOpen_ExclusiveWindow() && key.oneCheckKey(KEY_SELECT))
+			{
+				gds.openPlayerStatusWindow(target.m_characterId);
 			}
 		}
 

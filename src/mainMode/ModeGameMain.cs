@@ -63,6 +63,7 @@ namespace mainMode
 			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
 			rm.addRecvProcMap(SV_SKILLLIST_NOTIFY3, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
 			m_chat.registerRecvMessage(rm);
+			m_drawObjectManager.registerRecvMessage(rm);
 			m_iGDS.m_TradeManageInfo.cleanup();
 			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
@@ -132,6 +133,7 @@ namespace mainMode
 			float frameTime = Time.deltaTime;
 			m_myCharacterController.proceed(frameTime);
 			m_charaPosManager.proceed(frameTime);
+			m_drawObjectManager.proceedRenewRequest(frameTime);
 			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_treasureBoxManager.proceed(frameTime);
@@ -148,6 +150,7 @@ namespace mainMode
 			m_iGDS.m_gameMenu.keyEventProceed();
 			m_chat.keyEventProceed(m_multiKeyInput);
 			m_iGDS.m_TradeManageInfo.keyEventProceed(m_multiKeyInput);
+			m_myCharacterController.keyEventProceed(m_multiKeyInput);
 		}
 
 		public void draw()

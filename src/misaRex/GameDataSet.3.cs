@@ -508,6 +508,7 @@ namespace misaRex
 		public bool isCasting()					{ return m_nowCasting; }
 		public bool isDeadProc()				{ return m_deadProc; }
 		public int getTargetActionMode()		{ return m_tgtActMode; }
+		public void setTargetActionMode(int mode)	{ m_tgtActMode = mode; }
 		public int getJumpCounter()				{ return m_myJumpCounter; }
 		public int getMoveBackMode()			{ return m_moveBackMode; }
 		public void setMoveBackMode(int mode)	{ m_moveBackMode = mode; }

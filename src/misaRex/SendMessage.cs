@@ -767,6 +767,13 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_DRAWOBJECTMANAGER_RENEWREQUEST5: 本体なし (自キャラの周りの描画オブジェクトを求める)
+		public bool clientDrawObjectManagerRenewRequest5()
+		{
+			if (!begin(CL_DRAWOBJECTMANAGER_RENEWREQUEST5)) return false;
+			return end();
+		}
+
 		// CL_AREA_WARP_WITH_ROND_REQUEST: int areaWarpId (ロンドを払ってワープ)
 		public bool clientAreaWarpWithRondRequest(int areaWarpId)
 		{

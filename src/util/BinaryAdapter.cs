@@ -111,6 +111,12 @@ namespace util
 			return readStringBody(readInt32());
 		}
 
+		// size バイトの固定長の欄の文字列 (UTF-8、最初の 0 まで)
+		public wrap.String readStringFixed(int size)
+		{
+			return readStringBody(size);
+		}
+
 		public wrap.String readString8()
 		{
 			return readStringBody(readUnsigned(1));

@@ -48,6 +48,7 @@ namespace ServerStandIn
 			PlayerHandlers.Register(this);
 			ChatTradeHandlers.Register(this);
 			MapHandlers.Register(this);
+			DrawObjectHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

@@ -157,5 +157,9 @@ namespace ServerStandIn
 		public const int CL_WORLD_EVENT_PARTICIPATION_NOTIFY = 786436;
 		public const int SV_WORLD_EVENT_INFORMATION_NOTIFY = 790530;
 		public const int SV_TREASURE_BOX_INFO_NOTIFY = 458753;
+		// the draw objects around my character, a friend invite
+		public const int CL_DRAWOBJECTMANAGER_RENEWREQUEST5 = 268435721;
+		public const int SV_DRAWOBJECTMANAGER_RENEWRESULT5 = 268435722;
+		public const int CL_FRIEND_COMMAND_NOTIFY = 134772;
 	}
 }

@@ -38,6 +38,7 @@ namespace ServerStandIn
 		public List<TreasureBox> TreasureBoxes = new List<TreasureBox>();
 		public List<CharaPos> CharaPositions = new List<CharaPos>();
 		public NaviPath NaviPath;					// the tracked quest's path (null: none)
+		public List<ZoneObject> ZoneObjects = new List<ZoneObject>();	// NPCs and monsters drawn in their zone (DrawObjectHandlers)
 
 		public static World Load(string path)
 		{
@@ -219,6 +220,7 @@ namespace ServerStandIn
 		public int ModelScale = 100;
 		public int PosX;
 		public int PosZ;
+		public int TargetGroup, TargetId;			// the draw object it targets (0: none)
 		public List<int> Jobs = new List<int>();		// job ids it can change to
 		public List<Item> Items = new List<Item>();
 		public int ItemMax = 100;

@@ -19,6 +19,14 @@ namespace ServerStandIn
 			server.SetHandler(Protocol.CL_PARTY_MATCHING_AREA_LIST_REQUEST, matchingAreaList);
 			server.SetHandler(Protocol.CL_PARTY_MATCHING_JOIN_REQUEST, matchingJoin);
 			server.SetHandler(Protocol.CL_PARTY_MATCHING_WITHDRAW_REQUEST, matchingWithdraw);
+			server.SetHandler(Protocol.CL_FRIEND_COMMAND_NOTIFY, friendCommand);
+		}
+
+		// CL_FRIEND_COMMAND_NOTIFY: int command (1: invite), int characterId -> logged (the invited player answers nothing)
+		private static void friendCommand(Session s, FrameReader r)
+		{
+			int command = r.I32();
+			s.Server.Trace("#" + s.No + " friend command " + command + " to " + r.I32());
 		}
 
 		// After my character enters a zone: the party's status when I am a member, else the leader's invite when I am

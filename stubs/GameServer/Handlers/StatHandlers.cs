@@ -25,11 +25,12 @@ namespace ServerStandIn
 		}
 
 		// CL_GET_PCSTATUS_NOTIFY8: int characterId -> SV_GET_PCSTATUS_RESULT8 (CPlayerStatusWindow's layout): a character
-		//   of the world, or a recruit's member, with what the world holds of it (the rest 0); result 1: no such one
+		//   of the world (the account's or another player), or a recruit's member, with what the world holds of it (the
+		//   rest 0); result 1: no such one
 		private static void pcStatus(Session s, FrameReader r)
 		{
 			int id = r.I32();
-			Character c = s.World.FindCharacter(id);
+			Character c = s.World.FindCharacter(id) ?? s.World.Players.Find(x => x.CharacterId == id);
 			Recruit recruit = s.World.FindRecruitOf(id);
 			RecruitMember m = (c != null || recruit == null) ? null : recruit.Members.Find(x => x.CharacterId == id);
 			FrameWriter w = new FrameWriter().I32(c != null || m != null ? 0 : 1).I32(id);
