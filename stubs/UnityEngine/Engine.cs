@@ -531,6 +531,27 @@ namespace UnityEngine
 						f.SetValue(element, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, index) : index);
 			return element;
 		}
+		/// <summary>
+		/// Items that a placeholder's prefab tells apart by a serialized enum "...Id" field (a menu's buttons, each with
+		/// its id): asked for them, the placeholder holds one per value of that enum but the first (0: none), each in a
+		/// holder named after the value.
+		/// </summary>
+		internal static T[] TaggedItems<T>(GameObject go)
+		{
+			List<T> list = new List<T>();
+			foreach (FieldInfo f in SerializedFields(typeof(T)))
+				if (f.FieldType.IsEnum && f.Name.EndsWith("Id", StringComparison.Ordinal) && typeof(Component).IsAssignableFrom(typeof(T)))
+					foreach (object v in Enum.GetValues(f.FieldType))
+						if (Convert.ToInt32(v) != 0)
+						{
+							GameObject holder = BlankChild(go, v.ToString()), itemObj = BlankChild(holder, typeof(T).Name);
+							holder.m_autoDepth = itemObj.m_autoDepth = go.m_autoDepth;	// the prefab's own parts: filled as go is
+							Component item = itemObj.GetComponent(typeof(T));
+							f.SetValue(item, v);
+							list.Add((T)(object)item);
+						}
+			return list.ToArray();
+		}
 		static GameObject Holder(GameObject owner, string field, int index)
 		{
 			Transform group = owner.transform.FindExisting(field);

@@ -160,8 +160,12 @@ namespace UnityEngine
 			// A placeholder gives what is asked for, as GetComponent does: the prefab had it somewhere in it.
 			return all.Length > 0 ? all[0] : isPlaceholder ? GetComponent<T>() : default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect<T>(this, true, includeInactive, false); }
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
+			return all.Length > 0 || !isPlaceholder ? all : Engine.TaggedItems<T>(this);
+		}
 		public T GetComponentInParent<T>()
 		{
 			T[] all = Engine.Collect<T>(this, false, false, true);
