@@ -396,17 +396,19 @@ public partial class GameMenu
 		return getActionButton() != null && m_guiAttackButtonType != ActionButtonType.DISABLE;
 	}
 
-	/// <summary>アクションボタンは決定キーと同じ入力として、キャラクター操作へ渡す</summary>
+	/// <summary>アクションボタンは決定キーと同じ入力として、キャラクター操作へ渡す。
+	/// 離すと押した印も消える (KeyMapper) ので、離すのは次のフレームのキー処理が済んでから (proceed 2回目)</summary>
 	public void OnClickActionButton()
 	{
 		if (!isActionButtonDisp() || m_keyInput == null)
 		{
 			return;
 		}
-		long now = wrap.JavaSystem.currentTimeMillisStatic();
-		m_keyInput.keyEvent(0, KEY_SELECT, now);
-		m_keyInput.keyEvent(1, KEY_SELECT, now);
+		m_keyInput.keyEvent(0, KEY_SELECT, wrap.JavaSystem.currentTimeMillisStatic());
+		m_actionButtonHoldCount = 2;
 	}
+
+	private int m_actionButtonHoldCount = 0;	// アクションボタンの決定キーを離すまでの proceed の回数
 
 	//======================================================= キャラクター操作への入力
 
@@ -571,6 +573,10 @@ public partial class GameMenu
 	/// </summary>
 	public void proceed()
 	{
+		if (m_actionButtonHoldCount > 0 && --m_actionButtonHoldCount == 0)
+		{
+			m_keyInput.keyEvent(1, KEY_SELECT, wrap.JavaSystem.currentTimeMillisStatic());
+		}
 		if (m_skillClickType != SkillWindowControl.ClickType.None)
 		{
 			SkillWindowControl.ClickType type = m_skillClickType;
