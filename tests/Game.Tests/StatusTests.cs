@@ -64,6 +64,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
+				run.Server.World.Players.Find(c => c.CharacterId == 2001).ZoneId = 100;	// Corin out of my zone
 				string output = run.Run(SkillTests.Menu(11) + "frames 20\n"
 					+ "tap UI Root/PartyRecruitListWindow(Clone)/m_wrapContent/WLUIVrWrapContent/item 0/OnClickItem\nframes 40\n"
 					+ "tap UI Root/m_prefabDetail(Clone)/m_memberAnchores/m_memberAnchores0/m_prefabMemberElement(Clone)\nframes 20\n"
