@@ -2,8 +2,9 @@
  * CItemWindow の残りの部分: フィールド、メニューID、画面の組み立て (一覧、詳細、ドレスアップ)、
  * タッチ操作、IExclusiveLayer と ISyncItemManagerObserver のメンバー。
  * 絵を描く部分は GuiManager / ListSlide / ボタン (描画役の代役) へ渡すだけ。
- * openParam: 1 装備画面, 2 アイテム一覧, 3 装備品の一覧, 5 ドレスアップ合成, 6 ドレスアップ分離,
- *            8 ドレスアップ装備画面 (1 と 8 は NGUI のプレハブが操作を受ける)。
+ * openParam: 0 アイテム, 1 装備画面, 2 アイテム一覧 (ItemWindowControl, CItemSimpleWindow が操作を受ける),
+ *            3 装備品の一覧, 5 ドレスアップ合成, 6 ドレスアップ分離, 7 ブーストの一括使用,
+ *            8 ドレスアップ装備画面 (1, 2, 8 は NGUI のプレハブが操作を受ける)。
  */
 using UnityEngine;
 using drawLib;
@@ -231,6 +232,7 @@ namespace misaRex
 		private UI_NumSelectDialog	m_numSelectDialog = new UI_NumSelectDialog();
 		private UI_ItemInfoPanel	m_itemInfoPanel;
 		private GameObject			m_equipWindowObj;
+		private bool				m_equipFromItem;		// アイテム一覧 (openParam 2) から装備画面へ来た
 
 		// メニュー
 		private MenuData[]			m_menuData;
@@ -360,7 +362,7 @@ namespace misaRex
 				m_selItemDataSetDressUpCompSP2 = null;
 			}
 
-			if (param == 1 || param == 8)
+			if (param == 1 || param == 2 || param == 8)
 			{
 				openEquipWindow(param);
 				m_intactMode = false;
@@ -407,17 +409,47 @@ namespace misaRex
 				case 3:		makeWindow(MID_CATEGORY_TOP);					break;
 				case 5:		makeWindow(MID_CTG_DU_COMP_ITEM_SELECT_SP);		break;
 				case 6:		makeWindow(MID_CTG_DU_SEP_ITEM_SELECT_SP);		break;
+				case 7:		makeWindow(MID_CTG_BOOST_ITEM_SELECT);			break;
 				default:	makeWindow(MID_CATEGORY_ITEM);					break;
 			}
 			return true;
 		}
 
-		// 装備画面 (NGUI) を開く
+		// NGUI の画面を開く: 装備画面 (1)、アイテム一覧 (2、操作は CItemSimpleWindow が受ける)、ドレスアップ装備画面 (8)
 		private void openEquipWindow(int param)
 		{
 			GameObject root = GameObject.Find("UI Root");
-			string path = (param == 8) ? "prefabs/ekoNGUI/EquipDressupWindow" : "prefabs/ekoNGUI/EquipWindow";
+			string path = (param == 8) ? "prefabs/ekoNGUI/EquipDressupWindow" : (param == 2) ? "prefabs/ekoNGUI/ItemWindow" : "prefabs/ekoNGUI/EquipWindow";
 			m_equipWindowObj = NGUITools.AddChild(root, Resources.Load(path) as GameObject);
+			switch (param)
+			{
+				case 1:		m_equipWindowObj.GetComponent<EquipWindowControl>().initialize(m_equipFromItem);	break;
+				case 2:		m_iGDS.m_itemSimpleWindow.open(m_equipWindowObj.GetComponent<ItemWindowControl>());	break;
+				case 8:		m_equipWindowObj.GetComponent<EquipDressupWindowControl>().initialize();			break;
+			}
+			m_equipFromItem = false;
+		}
+
+		// アイテム一覧で選んだ装備品を装備画面で見せる (装備画面の「戻る」でアイテム一覧へ戻る)
+		public void openEquipFromItem(ItemDataSet itemDataSet)
+		{
+			closeLayer();
+			selEquipItemData = itemDataSet;
+			selEquipPartIdx = itemDataSet.convEquipPoint(itemDataSet.nSrcEquipPointBit) - 1;
+			m_equipFromItem = true;
+			m_iGDS.openItemWindow(1);
+		}
+
+		// アイテム一覧で選んだアイテムをドレスアップ合成 (5) か分離 (6) の確認から始める (やめるとアイテム一覧へ戻る)
+		public void openDressUpFromItem(int param, ItemDataSet itemDataSet)
+		{
+			closeLayer();
+			m_iGDS.openItemWindow(param);
+			m_itemScreenSelectItemNum = m_iGDS.indexOfItemDataSet(itemDataSet.lItemId);
+			m_selItemDataSet = itemDataSet;
+			m_selItemDataSetDressUpCompSP1 = itemDataSet;
+			m_menuId = 0;
+			makeWindow(param == 5 ? MID_CTG_DU_COMP_ITEM_CONFIRM_SP : MID_CTG_DU_SEP_ITEM_CONFIRM_SP);
 		}
 
 		// 装備画面とドレスアップ装備画面を切り替える
@@ -439,11 +471,16 @@ namespace misaRex
 				return;
 			}
 			m_bOpenFlag = false;
+			if (m_openParam == 2)
+			{
+				m_iGDS.m_itemSimpleWindow.close();
+			}
 			if (m_equipWindowObj != null)
 			{
 				Object.Destroy(m_equipWindowObj);
 				m_equipWindowObj = null;
 			}
+			m_itemScreenSelectItemNum = -1;
 			m_msInfoDialog.Close();
 			m_msSellWarnDialog.Close();
 			m_msCommentDialog.Close();
@@ -548,6 +585,24 @@ namespace misaRex
 			{
 				return;
 			}
+			if (m_openParam == 2)
+			{
+				m_iGDS.m_itemSimpleWindow.onItemListUpdate();
+				return;
+			}
+			if (m_equipWindowObj != null)
+			{
+				EquipWindowControl equip = m_equipWindowObj.GetComponent<EquipWindowControl>();
+				if (equip != null)
+				{
+					equip.syncItemListNotify();
+				}
+				else
+				{
+					m_equipWindowObj.GetComponent<EquipDressupWindowControl>().syncItemListNotify();
+				}
+				return;
+			}
 			if (m_waitCommand != WAIT_NONE)
 			{
 				int wait = m_waitCommand;
@@ -586,7 +641,7 @@ namespace misaRex
 			}
 		}
 
-		// 同期がずれた: 所持品が届き直すまで選択を捨て、一覧から開き直す
+		// 同期がずれた (SyncItemManager が送り直しを頼む): 所持品が届き直すまで選択を捨て、一覧から開き直す
 		public void onSyncItemListReload(SyncItemManager.ItemListType itemListType)
 		{
 			if (!m_bOpenFlag || itemListType != SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX)
@@ -594,10 +649,6 @@ namespace misaRex
 				return;
 			}
 			m_waitCommand = WAIT_NONE;
-			if (m_sendMessage != null)
-			{
-				m_sendMessage.clientItemListRequest((int)itemListType);
-			}
 			m_selItemDataSet = null;
 			m_selItemDataSetDressUpComp = null;
 			m_selItemDataSetDressUpCompSP1 = null;
@@ -835,9 +886,13 @@ namespace misaRex
 		}
 
 		// ---- 一覧の組み立て ----
-		// カテゴリ番号にアイテムが入るか
-		private static bool matchCategory(ItemDataSet ids, int category)
+		// カテゴリ番号にアイテムが入るか (CItemSimpleWindow のフッターも同じカテゴリ番号)
+		internal static bool matchCategory(ItemDataSet ids, int category)
 		{
+			if (category == CItemSimpleWindow.CATEGORY_SELL)
+			{
+				return (ids.nFlag & GameDataSet.ITEM_FLAG_NOSELL) == 0 && ids.nEquipPoint == 0;
+			}
 			int kind = category >> 8;
 			int low = category & 0xff;
 			if (kind == GameDataSet.ITEM_CATEGORY_EQUIP)

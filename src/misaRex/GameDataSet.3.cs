@@ -958,6 +958,23 @@ namespace misaRex
 		// アイテム
 
 		public int getItemSlotMax()			{ return m_itemSlotMax; }
+
+		/// <summary>所持品一覧 (m_itemList) を同期したバッグのリストから作り直す。上限とドレスアップキットの数も合わせる</summary>
+		public void setItemList(SyncItemDataList list)
+		{
+			ItemDataSet[] items = new ItemDataSet[list.getItemListNum()];
+			m_itemDressUpCompKitCount = 0;
+			m_itemDressUpSepKitCount = 0;
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i] = list.getItemDataSet(i);
+				int num = items[i].getStackCnt() * items[i].getItemNum();
+				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_COMP_KIT) != 0) m_itemDressUpCompKitCount += num;
+				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_SEP_KIT) != 0) m_itemDressUpSepKitCount += num;
+			}
+			m_itemList = items;
+			m_itemSlotMax = list.getItemListMaxNum();
+		}
 		public void setDeliveryItem(bool flag)	{ m_isDeliveryItem = flag; }
 
 		/// <summary>バッグの使用スロット数 (リクエスト送信時の値があればそれ)</summary>

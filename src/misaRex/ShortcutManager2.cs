@@ -190,6 +190,22 @@ namespace misaRex
 			d.setInfoDispFlag();
 		}
 
+		// 特別な枠 (ShortcutItem: 1 HPブースト、2 MPブースト、3 特殊ブースト) を登録する。絵は特殊ブーストのもの
+		public void setShortcutSpecial(int palletNo, int no, int specialId)
+		{
+			if (palletNo < 0 || palletNo >= PALLET_NUM || no < 0 || no >= SLOT_NUM)
+			{
+				return;
+			}
+			removeSame(TYPE_ITEM, specialId);
+			ShortcutData d = m_data[palletNo, no];
+			d.reset();
+			d.m_type = TYPE_ITEM;
+			d.m_id = specialId;
+			d.m_icon = (GuiImageIndex.IMAGE_NO)20069;
+			d.setInfoDispFlag();
+		}
+
 		public void setShortcutSkill(int palletNo, int no, SkillDataSet skillDataSet)
 		{
 			if (palletNo < 0 || palletNo >= PALLET_NUM || no < 0 || no >= SLOT_NUM || skillDataSet == null)

@@ -159,6 +159,7 @@ namespace misaRex
 		public int getPrevRecvSendCnt()					{ return m_prevRecvSendCnt; }
 		public void setPrevRecvSendCnt(int cnt)			{ m_prevRecvSendCnt = cnt; }
 		public void setItemListMaxNum(int num)			{ m_itemListMaxNum = num; }
+		public int getItemListMaxNum()					{ return m_itemListMaxNum; }
 		public int getItemListAllNum()					{ return m_itemListAllNum; }
 		public void setItemListAllNum(int num)			{ m_itemListAllNum = num; }
 

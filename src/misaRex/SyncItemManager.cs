@@ -1007,6 +1007,10 @@ namespace misaRex
         /// </summary>
         private void observerOnUpdate(ItemListType itemListType, int reqNo)
         {
+            // 所持品 (バッグ) が変わったら、画面が読む GameDataSet の所持品一覧を作り直す
+            if (itemListType == ItemListType.ITEM_LIST_ITEMBOX)
+                m_iGDS.setItemList(m_syncItemListItemBox);
+
             for (int i = 0; i < m_obsList.size(); ++i)
             {
                 ISyncItemManagerObserver v = (ISyncItemManagerObserver)m_obsList.elementAt(i);
@@ -1020,6 +1024,9 @@ namespace misaRex
         /// </summary>
         private void observerOnReload(ItemListType itemListType)
         {
+            // ずれたリストはサーバーに全体を送り直してもらう
+            m_sm.clientItemListRequest((int)itemListType);
+
             for (int i = 0; i < m_obsList.size(); ++i)
             {
                 ISyncItemManagerObserver v = (ISyncItemManagerObserver)m_obsList.elementAt(i);

@@ -273,6 +273,11 @@ namespace ServerStandIn
 		public int? Def;
 		public int? PayItemId;
 		public int? SortIdx;
+		public int? LimitSexBit;			// 1 male, 2 female
+		public int? HealHp;
+		public int? HealMp;
+		public int? UseFlags;				// GameDataSet.ITEM_USE_FLAG_BIT_*
+		public int? UseTargetType;			// GameDataSet.SKILLTGT_TYPE_* (3: self)
 
 		public Item Copy()
 		{

@@ -12,6 +12,8 @@ namespace UnityEngine
 	{
 		/// <summary>How many blank entries a placeholder's null array of objects gets.</summary>
 		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
+		/// <summary>How many blank items a placeholder's grid holds (a row of icons, as the shortcut bar's eight).</summary>
+		public const int PLACEHOLDER_GRID_LENGTH = 8;
 		const int PLACEHOLDER_MAX_DEPTH = 6;
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -489,7 +491,7 @@ namespace UnityEngine
 		{
 			return name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0;
 		}
-		static GameObject BlankChild(GameObject owner, string name)
+		internal static GameObject BlankChild(GameObject owner, string name)
 		{
 			GameObject blank = new GameObject(name, false);
 			blank.m_autoDepth = owner.m_autoDepth + 1;
@@ -510,8 +512,8 @@ namespace UnityEngine
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
 			GameObject blank = BlankChild(owner, name);
-			if (type == typeof(GameObject)) return blank;
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
+			if (type == typeof(GameObject)) return element ? blank : BlankChild(blank, name);
 			if (!element) blank = BlankChild(blank, type.Name);
 			return blank.GetComponent(type);
 		}

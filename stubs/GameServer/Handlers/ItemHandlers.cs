@@ -35,6 +35,8 @@ namespace ServerStandIn
 		private const int COMMAND_USE = 1;
 		private const int COMMAND_DELETE = 2;
 		private const int BULK_TRADE_SELL = 1;	// ClientBulkItemCommand.TradeSell
+		private const int BULK_LOCK = 2;		// ClientBulkItemCommand.Lock
+		private const int BULK_UNLOCK = 3;		// ClientBulkItemCommand.Unlock
 
 		private const int ITEMBOX = 1;
 
@@ -105,7 +107,7 @@ namespace ServerStandIn
 			SendChanges(s, it.ListType, reqNo, changed, deleted);
 		}
 
-		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (1 sell), list of { long itemId, int num }
+		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (1 sell, 2 lock, 3 unlock), list of { long itemId, int num }
 		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box (reqNo 0)
 		private static void bulkItemCommand(Session s, FrameReader r)
 		{
@@ -122,6 +124,11 @@ namespace ServerStandIn
 				if (command == BULK_TRADE_SELL && it != null)
 				{
 					takeCount(c, it, num, changed, deleted);
+				}
+				else if ((command == BULK_LOCK || command == BULK_UNLOCK) && it != null)
+				{
+					it.LockState = command == BULK_LOCK ? 1 : 0;
+					changed.Add(it);
 				}
 			}
 			SendChanges(s, ITEMBOX, 0, changed, deleted);
@@ -246,9 +253,14 @@ namespace ServerStandIn
 			field(f, BE2, 11, it.StackMax);			// DTID_STACK_MAX
 			field(f, BE4, 13, it.LimitClassBit);	// DTID_LIMIT_CLASS_BIT
 			field(f, BE2, 14, it.LimitLevel);		// DTID_LIMIT_LEVEL
+			field(f, BE1, 15, it.LimitSexBit);		// DTID_LIMIT_SEX_BIT
 			field(f, BE2, 16, it.Atk);				// DTID_ATK
 			field(f, BE2, 17, it.Def);				// DTID_DEF
 			field(f, BE1, 19, it.Rank);				// DTID_RANK
+			field(f, BE1, 21, it.UseTargetType);	// DTID_USE_TARGET_TYPE
+			field(f, BE4, 23, it.UseFlags);			// DTID_USE_FLAGS
+			field(f, BE4, 26, it.HealHp);			// DTID_HEAL_HP
+			field(f, BE4, 27, it.HealMp);			// DTID_HEAL_MP
 			if (it.Comment != null)
 			{
 				f.I8(ST16).I8(28).Str16(it.Comment);	// DTID_COMMENT
