@@ -227,10 +227,10 @@ namespace misaRex
 			}
 			info.dispExpSlider = false;
 			info.dispElementalSlider = ids.isDispElementalPower();
-			bool sell = m_category == CATEGORY_SELL;
-			info.dispCheckBox = sell;
-			if (sell)
+			// 売るときはチェック欄を出す
+			if (m_category == CATEGORY_SELL)
 			{
+				info.dispCheckBox = true;
 				info.isCheckBox = m_control.vrItemListControl.getSellCheckBoxFlag(itemId);
 				info.checkBoxNum = m_control.vrItemListControl.getSelCheckBoxNum(itemId);
 			}

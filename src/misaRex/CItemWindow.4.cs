@@ -891,7 +891,7 @@ namespace misaRex
 		{
 			if (category == CItemSimpleWindow.CATEGORY_SELL)
 			{
-				return (ids.nFlag & GameDataSet.ITEM_FLAG_NOSELL) == 0 && ids.nEquipPoint == 0;
+				return (ids.nFlag & GameDataSet.ITEM_FLAG_NOSELL) == 0 && ids.nEquipPoint == 0 && ids.nLockState != Def.LOCK;
 			}
 			int kind = category >> 8;
 			int low = category & 0xff;

@@ -100,6 +100,8 @@ namespace misaRex
 			m_iGDS.m_opening.initialize();
 			m_iGDS.m_ItemWindow = new CItemWindow();
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
+			m_iGDS.m_reinforceWindow = new CReinforceWindow();
+			m_iGDS.m_dressUpReinforceWindow = new CDressUpReinforceWindow();
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
 			m_iGDS.m_partyWindow = new CPartyMemberWindow2();

@@ -331,6 +331,7 @@ namespace UnityEngine
 			go.layer = src.layer; go.tag = src.tag;
 			go.m_autoDepth = src.m_autoDepth;
 			go.m_placeholder = src.m_placeholder;
+			go.m_fieldPrefab = src.m_fieldPrefab;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -443,8 +444,23 @@ namespace UnityEngine
 					for (int i = list.Count; i < PLACEHOLDER_ARRAY_LENGTH; i++) list.Add(BlankElement(go, f.Name, i, et));
 					f.SetValue(c, list);
 				}
+				else if (value == null && ft.Name.EndsWith("WrapContent", StringComparison.Ordinal) && GridPart(c) != null)
+				{
+					// A list's wrap content sits on the object that holds the list's items (the part named m_grid).
+					f.SetValue(c, ((GameObject)GridPart(c).GetValue(c)).GetComponent(ft));
+				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+		}
+		static FieldInfo GridPart(Component c)
+		{
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+				if (f.Name == "m_grid" && f.FieldType == typeof(GameObject))
+				{
+					if (f.GetValue(c) == null) f.SetValue(c, BlankValue(c.gameObject, f.Name, f.FieldType));
+					return f;
+				}
+			return null;
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
 		static object BlankValue(GameObject owner, string name, Type type)
@@ -487,6 +503,11 @@ namespace UnityEngine
 						f.SetValue(element, index);
 			return element;
 		}
+		static bool InFieldPrefab(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.m_fieldPrefab) return true;
+			return false;
+		}
 		static bool IsPrefabName(string name)
 		{
 			return name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || name.IndexOf("preafab", StringComparison.OrdinalIgnoreCase) >= 0;
@@ -509,11 +530,13 @@ namespace UnityEngine
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
+				asset.m_fieldPrefab = true;
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
 			GameObject blank = BlankChild(owner, name);
-			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
-			if (type == typeof(GameObject)) return element ? blank : BlankChild(blank, name);
+			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object); in a
+			// prefab that a field holds (a list's item, whose code shows and hides a part's group), a GameObject part too.
+			if (type == typeof(GameObject)) return element || !InFieldPrefab(owner) ? blank : BlankChild(blank, name);
 			if (!element) blank = BlankChild(blank, type.Name);
 			return blank.GetComponent(type);
 		}
