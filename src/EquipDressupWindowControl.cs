@@ -414,6 +414,7 @@ public class EquipDressupWindowControl : MonoBehaviour
 	public void ShowCommunication(EquipDressupWindowControl.SendType tp)
 	{
 		m_sendType = tp;
+		m_gds.m_dressupApiCommunication = true;
 		m_communication.SetActive(true);
 		m_scene = EquipDressupWindowControl.Scene.Communication;
 	}

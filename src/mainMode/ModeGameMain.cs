@@ -50,8 +50,10 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
-			// 所持品はゾーンに入ってから取り寄せる (届くと SyncItemManager が m_itemList を作る)
-			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
+			// 所持品とドレスアップの預かり所はゾーンに入ってから取り寄せる (届くと SyncItemManager が m_itemList を作る)
+			SendMessage sm = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
+			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
+			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK);
 		}
 
 		public void start()

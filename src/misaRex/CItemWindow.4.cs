@@ -26,7 +26,7 @@ public static class GuiSmallDialog
 
 namespace misaRex
 {
-	public partial class CItemWindow : IExclusiveLayer, ISyncItemManagerObserver
+	public partial class CItemWindow : IExclusiveLayer, ISyncItemManagerObserver, IRecvMessageObserver
 	{
 		// ---- 型 ----
 		// アイテムコマンドの結果 (負はエラー)
@@ -666,6 +666,118 @@ namespace misaRex
 			{
 				m_sendMessage.clientItemListRequest((int)itemListType);
 			}
+		}
+
+		// ---- 受信: アイテムコマンドとドレスアップの結果、リンクセット ----
+		public void registerRecvMessage(RecvMessage rm)
+		{
+			int[] ids = { PROTOCOL_ID.SV_ITEM_COMMAND_RESULT, PROTOCOL_ID.SV_ITEM_DRESS_UP_COMMAND_RESULT, PROTOCOL_ID.SV_ITEM_EXCHANGE_RESULT,
+				PROTOCOL_ID.SV_DRESSUP_LINK_COMMAND_RESULT, PROTOCOL_ID.SV_DRESSUP_LINK_SET_NAME_NOTIFY, PROTOCOL_ID.SV_JOB_SELECT_LINK_SET_NOTIFY,
+				PROTOCOL_ID.SV_JOB_LINK_SET_CHANGE_RESULT, PROTOCOL_ID.SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT };
+			foreach (int id in ids)
+			{
+				rm.addRecvProcMap(id, this, GameDataSet.GAMEMODE.MAIN, "CItemWindow");
+			}
+		}
+
+		// SV_ITEM_COMMAND_RESULT: int command, int result (負はエラー)
+		// SV_ITEM_DRESS_UP_COMMAND_RESULT: int command, int result / SV_ITEM_EXCHANGE_RESULT: int result
+		// SV_DRESSUP_LINK_COMMAND_RESULT: int result
+		// SV_DRESSUP_LINK_SET_NAME_NOTIFY: int n, n x { int linkSetId, String name }
+		// SV_JOB_SELECT_LINK_SET_NOTIFY: int n, n x { int jobId, int linkSetId }
+		// SV_JOB_LINK_SET_CHANGE_RESULT: int result, int jobId, int linkSetId
+		// SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT: int result, int linkSetId, String name
+		public void recvMessage(int protocolType, BinaryAdapter binAdp)
+		{
+			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
+			EquipWindowControl equip = (m_equipWindowObj == null) ? null : m_equipWindowObj.GetComponent<EquipWindowControl>();
+			EquipDressupWindowControl dressUp = (m_equipWindowObj == null || equip != null) ? null : m_equipWindowObj.GetComponent<EquipDressupWindowControl>();
+			switch (protocolType)
+			{
+				case PROTOCOL_ID.SV_ITEM_COMMAND_RESULT:
+				{
+					int command = binAdp.readInt32();
+					ItemCommandResult result = (ItemCommandResult)binAdp.readInt32();
+					if (equip != null) equip.recvItemCommandResult(command, result);
+					if (dressUp != null) dressUp.recvItemCommandResult(command, result);
+					break;
+				}
+				case PROTOCOL_ID.SV_ITEM_DRESS_UP_COMMAND_RESULT:
+				case PROTOCOL_ID.SV_ITEM_EXCHANGE_RESULT:
+				{
+					if (protocolType == PROTOCOL_ID.SV_ITEM_DRESS_UP_COMMAND_RESULT)
+					{
+						binAdp.readInt32();
+					}
+					// 失敗したら結果待ちをやめて知らせる (成功は所持品の更新で終わる)
+					if (binAdp.readInt32() < 0 && m_waitCommand != WAIT_NONE)
+					{
+						m_waitCommand = WAIT_NONE;
+						setInfoMessage(Util.getGameMessage(1781));
+					}
+					break;
+				}
+				case PROTOCOL_ID.SV_DRESSUP_LINK_COMMAND_RESULT:
+				{
+					int result = binAdp.readInt32();
+					if (dressUp != null) dressUp.recvDressUpLinkCommandResult(result);
+					break;
+				}
+				case PROTOCOL_ID.SV_DRESSUP_LINK_SET_NAME_NOTIFY:
+				{
+					gds.m_dressupSlotNameList.Clear();
+					for (int n = binAdp.readInt32(); n > 0; n--)
+					{
+						int linkSetId = binAdp.readInt32();
+						gds.m_dressupSlotNameList[linkSetId] = binAdp.readString().ToString();
+					}
+					break;
+				}
+				case PROTOCOL_ID.SV_JOB_SELECT_LINK_SET_NOTIFY:
+				{
+					for (int n = binAdp.readInt32(); n > 0; n--)
+					{
+						int jobId = binAdp.readInt32();
+						int linkSetId = binAdp.readInt32();
+						if (jobId >= 0 && jobId < gds.m_myStatus.m_jobLinkSetId.Length) gds.m_myStatus.m_jobLinkSetId[jobId] = linkSetId;
+					}
+					break;
+				}
+				case PROTOCOL_ID.SV_JOB_LINK_SET_CHANGE_RESULT:
+				{
+					int result = binAdp.readInt32();
+					int jobId = binAdp.readInt32();
+					int linkSetId = binAdp.readInt32();
+					if (result >= 0 && jobId >= 0 && jobId < gds.m_myStatus.m_jobLinkSetId.Length) gds.m_myStatus.m_jobLinkSetId[jobId] = linkSetId;
+					gds.m_dressupApiResult = result;
+					gds.m_dressupApiCommunication = false;
+					break;
+				}
+				case PROTOCOL_ID.SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT:
+				{
+					int result = binAdp.readInt32();
+					int linkSetId = binAdp.readInt32();
+					String name = binAdp.readString();
+					if (result >= 0) gds.m_dressupSlotNameList[linkSetId] = name.ToString();
+					gds.m_dressupApiResult = result;
+					gds.m_dressupApiCommunication = false;
+					break;
+				}
+			}
+		}
+
+		// 受信の他の形は使わない
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		// ---- 描画の補助 (描画役の代役へ渡す) ----

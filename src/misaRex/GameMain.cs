@@ -99,6 +99,7 @@ namespace misaRex
 			m_iGDS.m_opening = new COpening();
 			m_iGDS.m_opening.initialize();
 			m_iGDS.m_ItemWindow = new CItemWindow();
+			m_iGDS.m_ItemWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
 			m_iGDS.m_reinforceWindow = new CReinforceWindow();
 			m_iGDS.m_dressUpReinforceWindow = new CDressUpReinforceWindow();

@@ -183,6 +183,8 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public Dictionary<string, string> LinkSetNames = new Dictionary<string, string>();	// dress-up link set id -> name
+		public Dictionary<string, int> JobLinkSets = new Dictionary<string, int>();		// job (class id) -> its link set id
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -278,6 +280,12 @@ namespace ServerStandIn
 		public int? HealMp;
 		public int? UseFlags;				// GameDataSet.ITEM_USE_FLAG_BIT_*
 		public int? UseTargetType;			// GameDataSet.SKILLTGT_TYPE_* (3: self)
+		public int? EquipedClassBit;		// the classes (jobs) that have it equipped
+		public int? DuFlags;				// GameDataSet.ITEM_DRESS_UP_FLAG_BIT_* (1 a look item, 2 dressed up)
+		public string DuName;				// the look it was dressed up with
+		public int? DuItemSrcId;
+		public List<int> LinkMain;			// dress-up link sets it is the main look of (the dress-up box's items)
+		public List<int> LinkSub;			// link sets it is a sub item of
 
 		public Item Copy()
 		{

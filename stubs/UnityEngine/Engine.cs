@@ -14,7 +14,7 @@ namespace UnityEngine
 		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
 		/// <summary>How many blank items a placeholder's grid holds (a row of icons, as the shortcut bar's eight).</summary>
 		public const int PLACEHOLDER_GRID_LENGTH = 8;
-		const int PLACEHOLDER_MAX_DEPTH = 6;
+		const int PLACEHOLDER_MAX_DEPTH = 10;
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -419,6 +419,12 @@ namespace UnityEngine
 			// A numbered part of a prefab ("ShortcutItem3") knows its number: its serialized int id or index field holds it.
 			int digits = 0;
 			while (digits < go.name.Length && char.IsDigit(go.name[go.name.Length - 1 - digits])) digits++;
+			// A prefab holds one of each control (a part whose type is named ...Control) that its parts name: the controls
+			// this component names are made first, so that their own references find them while they are filled.
+			if (!standIn)
+				foreach (FieldInfo f in SerializedFields(c.GetType()))
+					if (f.GetValue(c) == null && IsControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && FindPart(go, f.FieldType) == null)
+						PrefabRoot(go).m_plannedParts[f.FieldType] = BlankChild(BlankChild(go, f.Name), f.FieldType.Name);
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				if (digits > 0 && digits < go.name.Length && f.FieldType == typeof(int)
@@ -428,6 +434,7 @@ namespace UnityEngine
 				if (standIn && !(f.IsDefined(typeof(SerializeField), true) && typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 				Type ft = f.FieldType;
 				object value = f.GetValue(c);
+				if (IsOtherWindow(c, f)) continue;
 				if (ft.IsArray)
 				{
 					Type et = ft.GetElementType();
@@ -451,6 +458,57 @@ namespace UnityEngine
 				}
 				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
 			}
+		}
+		static GameObject PrefabRoot(GameObject go)
+		{
+			GameObject root = go;
+			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.m_placeholder) root = t.gameObject;
+			if (root.m_plannedParts == null) root.m_plannedParts = new Dictionary<Type, GameObject>();
+			return root;
+		}
+		/// <summary>
+		/// A part that names two windows (fields of two ...WindowControl types, as one made for both an equip and a dress-up
+		/// window) belongs to the one it sits in: the other stays empty.
+		/// </summary>
+		static bool IsOtherWindow(Component c, FieldInfo f)
+		{
+			if (!IsControl(f.FieldType) || !f.FieldType.Name.EndsWith("WindowControl", StringComparison.Ordinal)) return false;
+			bool two = false;
+			foreach (FieldInfo o in SerializedFields(c.GetType()))
+				two |= o.FieldType != f.FieldType && IsControl(o.FieldType) && o.FieldType.Name.EndsWith("WindowControl", StringComparison.Ordinal);
+			if (!two) return false;
+			for (Transform t = c.transform; t != null; t = t.parent)
+				foreach (Component existing in t.gameObject.m_components)
+					if (f.FieldType.IsInstanceOfType(existing)) return false;
+			return true;
+		}
+		static bool IsControl(Type t)
+		{
+			return typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.Name.EndsWith("Control", StringComparison.Ordinal);
+		}
+		/// <summary>The part of that type that the owner's prefab holds: one above the owner, or a control anywhere in it or made to be filled.</summary>
+		static Component FindPart(GameObject owner, Type type)
+		{
+			for (Transform t = owner.transform; t != null; t = t.parent)
+				foreach (Component existing in t.gameObject.m_components)
+					if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			if (!IsControl(type)) return null;
+			GameObject root = PrefabRoot(owner);
+			Component found = FindIn(root.transform, type);
+			GameObject planned;
+			if (found == null && root.m_plannedParts.TryGetValue(type, out planned) && !planned.m_destroyed) found = planned.GetComponent(type);
+			return found;
+		}
+		static Component FindIn(Transform t, Type type)
+		{
+			foreach (Component c in t.gameObject.m_components)
+				if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+			foreach (Transform child in t.m_children)
+			{
+				Component found = FindIn(child, type);
+				if (found != null) return found;
+			}
+			return null;
 		}
 		static FieldInfo GridPart(Component c)
 		{
@@ -521,11 +579,13 @@ namespace UnityEngine
 		}
 		static object Blank(GameObject owner, string name, Type type, bool element = false)
 		{
-			// A single reference to the component that owns this part of the prefab points back at it, not at a new one.
+			// A single reference to a component that the prefab holds (the one that owns this part, or a control elsewhere
+			// in it) points at it, not at a new one.
 			if (!element && type != typeof(GameObject) && type != typeof(Transform))
-				for (Transform t = owner.transform; t != null; t = t.parent)
-					foreach (Component existing in t.gameObject.m_components)
-						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			{
+				Component part = IsPrefabName(name) && IsControl(type) ? null : FindPart(owner, type);
+				if (part != null) return part;
+			}
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{

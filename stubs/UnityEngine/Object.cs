@@ -73,6 +73,7 @@ namespace UnityEngine
 		internal bool m_inScene;      // a root made in the scene; assets (prefabs) are outside it
 		internal bool m_placeholder;  // a blank stand-in for a serialized asset that isn't written
 		internal bool m_fieldPrefab;  // such a stand-in for a prefab held in a field (a part the code clones): its parts sit in groups
+		internal Dictionary<Type, GameObject> m_plannedParts;  // a placeholder prefab's parts made but not yet filled, by type
 		internal int m_autoDepth;     // how many auto-made blank children lie above this one
 		Transform m_transform;
 

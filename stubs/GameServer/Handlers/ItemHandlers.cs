@@ -1,5 +1,6 @@
 // Stands in for the game server: the item lists in the format that the client's SyncItemManager reads, and the
-// item commands (use, drop, equip, bulk sell) applied to the world's items.
+// item commands (use, drop, equip by job, bulk sell and lock, dress-up compose and separate, exchange, boost use, the
+// dress-up box's link sets) applied to the world's items.
 //
 // An item record ("ALL"): int8 opType 1, long syncDataId, int8 attr (1 header | 2 detail),
 //   header: int24 count, int crc, int8 category, int8 slotType, int syncFlags, String8 name,
@@ -28,7 +29,7 @@ namespace ServerStandIn
 		private const int OP_NOP = 12;
 
 		// SyncItemManager.DataType
-		private const int BE1 = 1, BE2 = 2, BE3 = 3, BE4 = 4, ST16 = 6;
+		private const int BE1 = 1, BE2 = 2, BE3 = 3, BE4 = 4, ST8 = 5, ST16 = 6, BN16 = 10;
 
 		// ItemDataSet's item commands (pb.Command, SendMessage.ITEM_COMMAND_TYPE)
 		private const int COMMAND_EQUIP = 0;
@@ -39,6 +40,11 @@ namespace ServerStandIn
 		private const int BULK_UNLOCK = 3;		// ClientBulkItemCommand.Unlock
 
 		private const int ITEMBOX = 1;
+		private const int DRESSUPLINKBOX = 6;	// SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK
+
+		// CItemWindow's dress-up commands; GameDataSet.ITEM_DRESS_UP_FLAG_BIT_*
+		private const int DRESS_UP_COMP = 0, DRESS_UP_SEP = 1;
+		private const int DU_FLAG_COMP = 1, DU_FLAG_TARGET = 2;
 
 		private static int s_syncSessionId = 0x5000;
 
@@ -47,9 +53,17 @@ namespace ServerStandIn
 			server.SetHandler(Protocol.CL_ITEMLIST_REQUEST, itemList);
 			server.SetHandler(Protocol.CL_ITEM_COMMAND_NOTIFY, itemCommand);
 			server.SetHandler(Protocol.CL_BULK_ITEM_COMMAND_NOTIFY, bulkItemCommand);
+			server.SetHandler(Protocol.CL_ITEM_DRESS_UP_COMMAND_NOTIFY, dressUpCommand);
+			server.SetHandler(Protocol.CL_ITEM_EXCHANGE_NOTIFY, exchange);
+			server.SetHandler(Protocol.CL_BOOSTITEM_USED_AT_ONCE_LIST_REQUEST, boostUse);
+			server.SetHandler(Protocol.CL_DRESSUP_LINK_COMMAND_REQUEST, linkCommand);
+			server.SetHandler(Protocol.CL_JOB_LINK_SET_CHANGE_REQUEST, jobLinkSetChange);
+			server.SetHandler(Protocol.CL_DRESSUP_LINK_SET_NAME_CHANGE_REQUEST, linkSetNameChange);
 		}
 
-		// CL_ITEMLIST_REQUEST: int itemListType -> SV_SYNC_ITEMDATA_LIST_NOTIFY (ListBody)
+		// CL_ITEMLIST_REQUEST: int itemListType -> SV_SYNC_ITEMDATA_LIST_NOTIFY (ListBody); the dress-up box comes with
+		// its link sets: SV_DRESSUP_LINK_SET_NAME_NOTIFY: int n, n x { int linkSetId, String name } and
+		// SV_JOB_SELECT_LINK_SET_NOTIFY: int n, n x { int jobId, int linkSetId }
 		private static void itemList(Session s, FrameReader r)
 		{
 			int listType = r.I32();
@@ -59,17 +73,34 @@ namespace ServerStandIn
 				return;
 			}
 			s.Send(Protocol.SV_SYNC_ITEMDATA_LIST_NOTIFY, ListBody(s, listType, c, 0));
+			if (listType == DRESSUPLINKBOX)
+			{
+				FrameWriter names = new FrameWriter().I32(c.LinkSetNames.Count);
+				foreach (KeyValuePair<string, string> e in c.LinkSetNames)
+				{
+					names.I32(int.Parse(e.Key)).Str(e.Value);
+				}
+				s.Send(Protocol.SV_DRESSUP_LINK_SET_NAME_NOTIFY, names);
+				FrameWriter jobs = new FrameWriter().I32(c.JobLinkSets.Count);
+				foreach (KeyValuePair<string, int> e in c.JobLinkSets)
+				{
+					jobs.I32(int.Parse(e.Key)).I32(e.Value);
+				}
+				s.Send(Protocol.SV_JOB_SELECT_LINK_SET_NOTIFY, jobs);
+			}
 		}
 
 		// CL_ITEM_COMMAND_NOTIFY: int commandId, long itemId, int param1, int param2, int reqNo
-		//   0 equip (param1: equip point, 0 takes it off; what was there comes off), 1 use (one fewer), 2 drop (param1 fewer)
-		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box with reqNo (the changed or deleted item)
+		//   0 equip for the job param2 (param1: equip point, 0 takes it off; what that job had there comes off),
+		//   1 use (one fewer), 2 drop (param1 fewer)
+		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box with reqNo (the changed or deleted item), then
+		//    SV_ITEM_COMMAND_RESULT: int commandId, int result (0 done)
 		private static void itemCommand(Session s, FrameReader r)
 		{
 			int command = r.I32();
 			long itemId = r.Long();
 			int param1 = r.I32();
-			r.I32();
+			int param2 = r.I32();
 			int reqNo = r.I32();
 			Character c = s.Character;
 			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
@@ -83,18 +114,25 @@ namespace ServerStandIn
 			switch (command)
 			{
 				case COMMAND_EQUIP:
-					// what was in that place comes off
+				{
+					// the job's item in that place comes off; the character's own job wears what it has equipped
+					int jobBit = 1 << param2;
+					bool own = param2 == c.ClassId;
 					foreach (Item other in c.Items)
 					{
-						if (other != it && param1 != 0 && other.EquipPoint == param1)
+						if (other != it && param1 != 0 && ((other.EquipedClassBit ?? 0) & jobBit) != 0
+							&& ((other.EquipPointBit ?? 0) & (1 << param1)) != 0)
 						{
-							other.EquipPoint = 0;
+							other.EquipedClassBit &= ~jobBit;
+							if (own) other.EquipPoint = 0;
 							changed.Add(other);
 						}
 					}
-					it.EquipPoint = param1;
+					it.EquipedClassBit = param1 != 0 ? (it.EquipedClassBit ?? 0) | jobBit : (it.EquipedClassBit ?? 0) & ~jobBit;
+					if (own) it.EquipPoint = param1;
 					changed.Add(it);
 					break;
+				}
 				case COMMAND_USE:
 					takeCount(c, it, 1, changed, deleted);
 					break;
@@ -105,6 +143,161 @@ namespace ServerStandIn
 					return;
 			}
 			SendChanges(s, it.ListType, reqNo, changed, deleted);
+			s.Send(Protocol.SV_ITEM_COMMAND_RESULT, new FrameWriter().I32(command).I32(0));
+		}
+
+		// CL_ITEM_DRESS_UP_COMMAND_NOTIFY: int command (0 compose, 1 separate), long itemId, long materialItemId
+		//   compose: the item takes the material's look (its name and source id) and the material is used up;
+		//   separate: the look comes off again as an item of its own
+		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box, then SV_ITEM_DRESS_UP_COMMAND_RESULT: int command, int result
+		private static void dressUpCommand(Session s, FrameReader r)
+		{
+			int command = r.I32();
+			long itemId = r.Long(), materialId = r.Long();
+			Character c = s.Character;
+			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
+			Item material = c == null ? null : c.Items.Find(x => x.Id == materialId);
+			List<Item> changed = new List<Item>();
+			List<long> deleted = new List<long>();
+			int result = -1;
+			if (it != null && command == DRESS_UP_COMP && material != null && material != it)
+			{
+				it.DuFlags = DU_FLAG_TARGET;
+				it.DuName = material.Name;
+				it.DuItemSrcId = material.ItemSrcId;
+				changed.Add(it);
+				takeCount(c, material, material.Count, changed, deleted);
+				result = 0;
+			}
+			else if (it != null && command == DRESS_UP_SEP && ((it.DuFlags ?? 0) & DU_FLAG_TARGET) != 0)
+			{
+				Item look = new Item { Id = s.World.NewItemId(), ItemSrcId = it.DuItemSrcId ?? 0, Name = it.DuName ?? "", Category = it.Category,
+					EquipPointBit = it.EquipPointBit, AttachId = it.AttachId, LimitClassBit = it.LimitClassBit, LimitSexBit = it.LimitSexBit };
+				c.Items.Add(look);
+				it.DuFlags = null;
+				it.DuName = null;
+				it.DuItemSrcId = null;
+				changed.Add(it);
+				changed.Add(look);
+				result = 0;
+			}
+			SendChanges(s, ITEMBOX, 0, changed, deleted);
+			s.Send(Protocol.SV_ITEM_DRESS_UP_COMMAND_RESULT, new FrameWriter().I32(command).I32(result));
+		}
+
+		// CL_ITEM_EXCHANGE_NOTIFY: long itemId -> the item goes to the exchange: it leaves the item box;
+		// SV_ITEM_EXCHANGE_RESULT: int result (0 done)
+		private static void exchange(Session s, FrameReader r)
+		{
+			long itemId = r.Long();
+			Character c = s.Character;
+			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
+			List<long> deleted = new List<long>();
+			if (it != null)
+			{
+				c.Items.Remove(it);
+				deleted.Add(it.Id);
+			}
+			SendChanges(s, ITEMBOX, 0, new List<Item>(), deleted);
+			s.Send(Protocol.SV_ITEM_EXCHANGE_RESULT, new FrameWriter().I32(it != null ? 0 : -1));
+		}
+
+		// CL_BOOSTITEM_USED_AT_ONCE_LIST_REQUEST: int targetGroup, int targetId, int n, n x long itemId: one of each is used
+		private static void boostUse(Session s, FrameReader r)
+		{
+			r.I32();
+			r.I32();
+			int n = r.I32();
+			Character c = s.Character;
+			List<Item> changed = new List<Item>();
+			List<long> deleted = new List<long>();
+			for (int i = 0; i < n; i++)
+			{
+				long itemId = r.Long();
+				Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
+				if (it != null)
+				{
+					takeCount(c, it, 1, changed, deleted);
+				}
+			}
+			SendChanges(s, ITEMBOX, 0, changed, deleted);
+		}
+
+		// CL_DRESSUP_LINK_COMMAND_REQUEST: int linkSetId, int equipIndex, long mainItemId (0: none), long appearanceItemId,
+		//   int specialSkillId, int n, n x long subItemId: the set's main look and sub items at that place become these
+		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the dress-up box, then SV_DRESSUP_LINK_COMMAND_RESULT: int result
+		private static void linkCommand(Session s, FrameReader r)
+		{
+			int linkSetId = r.I32(), equipIndex = r.I32();
+			long mainId = r.Long();
+			r.Long();
+			r.I32();
+			int n = r.I32();
+			List<long> subs = new List<long>();
+			for (int i = 0; i < n; i++)
+			{
+				subs.Add(r.Long());
+			}
+			Character c = s.Character;
+			if (c == null)
+			{
+				return;
+			}
+			int placeBit = 1 << (equipIndex + 1);
+			List<Item> changed = new List<Item>();
+			foreach (Item it in c.Items)
+			{
+				if (it.ListType != DRESSUPLINKBOX || ((it.EquipPointBit ?? 0) & placeBit) == 0)
+				{
+					continue;
+				}
+				bool main = it.Id == mainId, sub = subs.Contains(it.Id);
+				if (setLink(it.LinkMain ?? (it.LinkMain = new List<int>()), linkSetId, main)
+					| setLink(it.LinkSub ?? (it.LinkSub = new List<int>()), linkSetId, sub))
+				{
+					changed.Add(it);
+				}
+			}
+			SendChanges(s, DRESSUPLINKBOX, 0, changed, new List<long>());
+			s.Send(Protocol.SV_DRESSUP_LINK_COMMAND_RESULT, new FrameWriter().I32(0));
+		}
+
+		private static bool setLink(List<int> sets, int linkSetId, bool on)
+		{
+			if (on == sets.Contains(linkSetId))
+			{
+				return false;
+			}
+			if (on) sets.Add(linkSetId); else sets.Remove(linkSetId);
+			return true;
+		}
+
+		// CL_JOB_LINK_SET_CHANGE_REQUEST: int jobId, int linkSetId -> SV_JOB_LINK_SET_CHANGE_RESULT: int result, int jobId, int linkSetId
+		private static void jobLinkSetChange(Session s, FrameReader r)
+		{
+			int jobId = r.I32(), linkSetId = r.I32();
+			Character c = s.Character;
+			bool ok = c != null && c.LinkSetNames.ContainsKey(linkSetId.ToString());
+			if (ok)
+			{
+				c.JobLinkSets[jobId.ToString()] = linkSetId;
+			}
+			s.Send(Protocol.SV_JOB_LINK_SET_CHANGE_RESULT, new FrameWriter().I32(ok ? 0 : -1).I32(jobId).I32(linkSetId));
+		}
+
+		// CL_DRESSUP_LINK_SET_NAME_CHANGE_REQUEST: int linkSetId, String name
+		// -> SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT: int result, int linkSetId, String name
+		private static void linkSetNameChange(Session s, FrameReader r)
+		{
+			int linkSetId = r.I32();
+			string name = r.Str();
+			Character c = s.Character;
+			bool ok = c != null && c.LinkSetNames.ContainsKey(linkSetId.ToString());
+			if (ok)
+			{
+				c.LinkSetNames[linkSetId.ToString()] = name;
+			}
+			s.Send(Protocol.SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT, new FrameWriter().I32(ok ? 0 : -1).I32(linkSetId).Str(name));
 		}
 
 		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (1 sell, 2 lock, 3 unlock), list of { long itemId, int num }
@@ -274,6 +467,15 @@ namespace ServerStandIn
 			field(f, BE4, 65, it.SortIdx);			// DTID_SORT_IDX
 			field(f, BE4, 66, it.PayItemId);		// DTID_PAY_ITEM_ID
 			field(f, BE3, 81, it.EquipType);		// DTID_EQUIP_TYPE
+			field(f, BE4, 69, it.EquipedClassBit);	// DTID_EQUIPED_CLASS_BIT
+			field(f, BE1, 35, it.DuFlags);			// DTID_DU_FLAGS
+			field(f, BE4, 2, it.DuItemSrcId);		// DTID_DU_ITEM_SRC_ID
+			if (it.DuName != null)
+			{
+				f.I8(ST8).I8(3).Str8(it.DuName);	// DTID_DU_NAME
+			}
+			links(f, 79, it.LinkMain);				// DTID_DRESSUP_LINK_MAIN_EQUIP_INFO
+			links(f, 80, it.LinkSub);				// DTID_DRESSUP_LINK_SUB_EQUIP_INFO
 			f.I8(0);
 			byte[] fields = f.ToArray();
 
@@ -286,6 +488,20 @@ namespace ServerStandIn
 			rec.I24(it.Count).I32(crc).I8(it.Category).I8(it.SlotType).I32(it.SyncFlags).Str8(it.Name);
 			rec.Bytes(fields);
 			return rec.ToArray();
+		}
+
+		// a link set list: bin16 { int n, n x int8 linkSetId }
+		private static void links(FrameWriter f, int dataId, List<int> sets)
+		{
+			if (sets == null)
+			{
+				return;
+			}
+			f.I8(BN16).I8(dataId).I16(4 + sets.Count).I32(sets.Count);
+			foreach (int id in sets)
+			{
+				f.I8(id);
+			}
 		}
 
 		private static void field(FrameWriter f, int dataType, int dataId, int? v)
