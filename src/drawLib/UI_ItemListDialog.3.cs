@@ -676,14 +676,20 @@ namespace drawLib
 			return true;
 		}
 
-		/// <summary>プレビューに今の自分の装備を着せ直す (プレビューのモデルは無いので何もしない)</summary>
+		/// <summary>自キャラのモデルに今の自分の装備を着せ直す (試着をやめた)</summary>
 		private void renewCharaModelEquip()
 		{
+			renewCharaModelEquip(null, 0);
 		}
 
-		/// <summary>プレビューにinfoの装備(有効なものcount個)を着せる (プレビューのモデルは無いので何もしない)</summary>
+		/// <summary>自キャラのモデルにinfoの装備(有効なものcount個)を着せる (試着。null なら今の装備)</summary>
 		private void renewCharaModelEquip(EKOPlayerCharacter.EquipItemInfo[] info, int count)
 		{
+			mainMode.ModeGameMain main = (mainMode.ModeGameMain)m_im.getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
+			if (main != null)
+			{
+				main.renewMyModelEquip(info);
+			}
 		}
 	}
 }

@@ -122,8 +122,18 @@ namespace mainMode
 		/// <summary>モデルを作り直す (高解像度テクスチャの設定を変えたとき)</summary>
 		public void renewAllCharacterModel()
 		{
+			renewMyModelEquip(null);
+		}
+
+		/// <summary>自キャラのモデルに装備の見た目を着せ直す (equip: 試着の見た目。null なら今の装備)</summary>
+		public void renewMyModelEquip(EKOPlayerCharacter.EquipItemInfo[] equip)
+		{
+			if (m_myModel == null)
+			{
+				return;
+			}
 			m_myModel.destroy();
-			m_myModel = m_iGDS.createMyCharacter2();
+			m_myModel = m_iGDS.createMyCharacter2(equip);
 		}
 	}
 }

@@ -174,6 +174,8 @@ namespace misaRex
 				footer.setIcon(i, FOOTER_CATEGORY[i], util.Util.getGameMessage(FOOTER_NAME[i]).ToString(), countItem(FOOTER_CATEGORY[i], 0), OnClickFooter);
 			}
 			footer.dispCursor(m_category);
+			// 最後のアイコンは絞り込みのボタン (カテゴリ -1)
+			footer.setIcon(footer.GetComponentsInChildren<ItemFooterIcon>(true).Length - 1, -1, string.Empty, -1, OnClickFooter);
 			footer.setFilterLabel(util.Util.getGameMessage(MSG_FILTER_TITLE).ToString(),
 				util.Util.getGameMessage(m_filter == 0 ? MSG_FILTER_NONE : 550 + m_filter - 1).ToString());
 		}

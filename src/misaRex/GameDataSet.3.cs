@@ -974,6 +974,12 @@ namespace misaRex
 			}
 			m_itemList = items;
 			m_itemSlotMax = list.getItemListMaxNum();
+			// 自キャラのモデルも今の装備を着る
+			mainMode.ModeGameMain main = (mainMode.ModeGameMain)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
+			if (main != null && getGameMode() == GAMEMODE.MAIN)
+			{
+				main.renewMyModelEquip(null);
+			}
 		}
 		public void setDeliveryItem(bool flag)	{ m_isDeliveryItem = flag; }
 
@@ -1512,14 +1518,17 @@ namespace misaRex
 			}
 		}
 
-		/// <summary>自キャラの見た目 (性別、顔、髪、職業、装備) でモデルを作る</summary>
-		public EKOPlayerCharacter createMyCharacter2()
+		/// <summary>自キャラの見た目 (性別、顔、髪、職業、装備) でモデルを作る (equip: 試着の見た目。null なら今の装備)</summary>
+		public EKOPlayerCharacter createMyCharacter2(EKOPlayerCharacter.EquipItemInfo[] equip = null)
 		{
 			EKOPlayerCharacter chara = new EKOPlayerCharacter();
 			chara.setAsync(true);
 			chara.setAsyncNoWait(true);
-			EKOPlayerCharacter.EquipItemInfo[] equip = EKOPlayerCharacter.createEquipItemInfoTable();
-			makeEquipInfo(equip, mergeDressUpLinkItemDataSet(m_itemList), m_myStatus, false, false, true);
+			if (equip == null)
+			{
+				equip = EKOPlayerCharacter.createEquipItemInfoTable();
+				makeEquipInfo(equip, mergeDressUpLinkItemDataSet(m_itemList), m_myStatus, false, false, true);
+			}
 			makeCharaModel(chara, m_myStatus.GetSexIndex(), m_myStatus.GetFace(), m_myStatus.GetHairType(), m_myStatus.GetHairColor(),
 				m_myStatus.GetClassID(), equip, isUseHiResoMode(), "MyCharacter");
 			return chara;

@@ -1,0 +1,198 @@
+using System.Collections.Generic;
+using ServerStandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>D1-D15: items and equipment in game, from the player's start against the server stand-in.</summary>
+	public class ItemTests
+	{
+		const string Item = "UI Root/ItemWindow";
+		const string List = Item + "/m_vrItemListControl/VrItemListControl/m_grid";
+		const string Footer = Item + "/m_itemFooterControl/ItemFooterControl/m_grid/UIGrid";
+		const string Info = Item + "/m_itemInfoControl/ItemInfoControl";
+		const string Equip = "UI Root/EquipWindow";
+
+		// To MAIN with the first character, then the HUD's item button (the item window, ItemWindowControl)
+		static string ItemWindow(string then)
+		{
+			return "frames 60\ntap UI Root/CharaSelect(Clone)/TapStartButton\nframes 90\n"
+				+ "tap UI Root/MainUI(Clone)/ItemButton/OnClickButton\nframes 10\n" + then;
+		}
+
+		// To MAIN, then the in-game menu's entry n (1 item, 2 equip, 3 dress-up)
+		static string Menu(int n, string then)
+		{
+			string keys = "frames 60\ntap UI Root/CharaSelect(Clone)/TapStartButton\nframes 90\nkey Menu\nframes 3\n";
+			for (int i = 1; i < n; i++) keys += "key DownArrow\nframes 2\n";
+			return keys + "key Return\nframes 10\n" + then;
+		}
+
+		// The text between two names of the last screen print
+		static string Part(string output, string from, string to)
+		{
+			int start = output.LastIndexOf(from);
+			int end = output.IndexOf(to, start);
+			return output.Substring(start, end - start);
+		}
+
+		static Item Find(PlayerRun run, string name)
+		{
+			return run.Server.World.FindCharacter(1001).Items.Find(x => x.Name == name);
+		}
+
+		[Fact]
+		public void TheItemBoxIsListedInGameAndAGapInItsOperationsReloadsIt()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// a use whose operation notify is sent one count too far on (as if one were lost)
+				System.IO.StringWriter serverLog = new System.IO.StringWriter();
+				run.Server.Log = System.IO.TextWriter.Synchronized(serverLog);
+				run.Server.SetHandler(134704, (s, r) =>
+				{
+					r.I32();
+					Item herb = s.Character.Items.Find(x => x.Id == r.Long());
+					herb.Count--;
+					s.ItemSync[1].SendCount++;
+					ItemHandlers.SendChanges(s, 1, 0, new List<Item> { herb }, new List<long>());
+				});
+				string output = run.Run(ItemWindow("screen\n"
+					+ "tap " + List + "/item 0/OnClickItem\nframes 3\ntap " + Info + "/OnClickItemUse\nframes 3\n"
+					+ "tap " + Item + "/m_dialogPrefab(Clone)/OnClickRight\nframes 15\ntap " + Item + "/OnClickBack\nframes 3\nscreen"));
+				string first = Part(output.Substring(0, output.LastIndexOf("UI Root")), "m_vrItemListControl", "m_itemFooterControl");
+				Assert.Contains("\"Healing Herb\"", first);
+				Assert.Contains("\"5個\"", first);
+				Assert.Contains("\"[FF8000]所持数[-] 6 / 100\"", output);
+				// the item box and the dress-up box when the game began, then the item box again after the gap
+				Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(serverLog.ToString(), "got 134689 ").Count);
+				Assert.Contains("\"4個\"", Part(output, "m_vrItemListControl", "m_itemFooterControl"));
+			}
+		}
+
+
+		[Fact]
+		public void TheInventoryListsACategoryAndTheFilterNarrowsIt()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("screen\ntap " + Footer + "/Item3/OnClickIcon\nframes 3\nscreen\n"
+					+ "tap " + Footer + "/Item7/OnClickIcon\nframes 2\n"
+					+ "tap " + Item + "/m_itemFilterControl/ItemFilterControl/m_grid/UIGrid/Item3/OnClickIcon\nframes 3\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				string heal = Part(prints[prints.Length - 3], "m_vrItemListControl", "m_itemFooterControl");
+				string equip = Part(prints[prints.Length - 2], "m_vrItemListControl", "m_itemFooterControl");
+				string body = Part(prints[prints.Length - 1], "m_vrItemListControl", "m_itemFooterControl");
+				Assert.Contains("\"Healing Herb\"", heal);
+				Assert.Contains("\"Mana Drop\"", heal);
+				Assert.DoesNotContain("Sword", heal);
+				Assert.Contains("\"Bronze Sword\"", equip);
+				Assert.Contains("\"Iron Sword\"", equip);
+				Assert.Contains("\"Leather Vest\"", equip);
+				Assert.Contains("\"Leather Vest\"", body);
+				Assert.DoesNotContain("Sword", body);
+				Assert.Contains("UILabel \"胴\"", Part(prints[prints.Length - 1], "m_itemFooterControl", "m_itemHeaderControl"));
+			}
+		}
+
+		[Fact]
+		public void AnItemsDetailsShowAndFlickToTheNext()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("tap " + List + "/item 0/OnClickItem\nframes 3\nscreen\n"
+					+ "tap " + Info + "/OnCursorRight\nframes 3\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				string first = Part(prints[prints.Length - 2], "m_itemInfoControl", "m_itemFilterControl");
+				string next = Part(prints[prints.Length - 1], "m_itemInfoControl", "m_itemFilterControl");
+				Assert.Contains("m_itemName\n          UILabel \"Healing Herb\"", first);
+				Assert.Contains("UILabel \"x5 HP+30\"", first);
+				Assert.Contains("UILabel \"Restores a little HP.\"", first);
+				Assert.Contains("m_itemName\n          UILabel \"Mana Drop\"", next);
+				Assert.Contains("UILabel \"Restores a little MP.\"", next);
+			}
+		}
+
+		[Fact]
+		public void UsingAnItemChangesTheServersWorldAndTheListFollows()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("tap " + List + "/item 1/OnClickItem\nframes 3\ntap " + Info + "/OnClickItemUse\nframes 3\n"
+					+ "tap " + Item + "/m_dialogPrefab(Clone)/OnClickRight\nframes 15\nscreen"));
+				Assert.Equal(1, Find(run, "Mana Drop").Count);
+				Assert.Contains("UILabel \"x1 MP+20\"", Part(output, "m_itemInfoControl", "m_itemFilterControl"));
+				Assert.Contains("\"1個\"", Part(output, "m_vrItemListControl", "m_itemFooterControl"));
+			}
+		}
+
+		[Fact]
+		public void BulkSellingTheCheckedItemsChangesTheServersWorld()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("tap " + Footer + "/Item5/OnClickIcon\nframes 3\n"
+					+ "tap " + List + "/item 2/OnClickCheckBox\nframes 2\n"
+					+ "tap " + Item + "/m_numSelectPrefab(Clone)/OnClickPlus\ntap " + Item + "/m_numSelectPrefab(Clone)/OnClickButton1\nframes 2\n"
+					+ "tap " + List + "/item 4/OnClickCheckBox\nframes 2\ntap " + Item + "/OnClickSell\nframes 2\nscreen\n"
+					+ "tap " + Item + "/m_dialogScrollPrefab(Clone)/OnClickLeft\nframes 15\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				Assert.Contains("UILabel \"Old Coin  x2 (2ロンド)\\nIron Sword  x1 (80ロンド)\"", prints[prints.Length - 2]);
+				Assert.Null(Find(run, "Iron Sword"));
+				Assert.Equal(1, Find(run, "Old Coin").Count);
+				string list = Part(prints[prints.Length - 1], "m_vrItemListControl", "m_itemFooterControl");
+				Assert.DoesNotContain("Iron Sword", list);
+				Assert.Contains("\"Old Coin\"", list);
+				Assert.Contains("m_sellRondLabel\n          UILabel \"0\"", prints[prints.Length - 1]);
+			}
+		}
+
+		[Fact]
+		public void LockingAnItemLocksItOnTheServerAndTakesItOutOfTheSale()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("tap " + Footer + "/Item3/OnClickIcon\nframes 3\n"
+					+ "tap " + List + "/item 2/OnClickLock\nframes 10\ntap " + List + "/item 1/OnClickLock\nframes 10\n"
+					+ "tap " + List + "/item 1/OnClickLock\nframes 10\ntap " + Footer + "/Item5/OnClickIcon\nframes 3\nscreen"));
+				Assert.Equal(1, Find(run, "Iron Sword").LockState);
+				Assert.Equal(0, Find(run, "Leather Vest").LockState);
+				string sale = Part(output, "m_vrItemListControl", "m_itemFooterControl");
+				Assert.DoesNotContain("Iron Sword", sale);
+				Assert.Contains("\"Leather Vest\"", sale);
+			}
+		}
+
+		[Fact]
+		public void AnItemRegisteredToTheShortcutBarStandsThere()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(ItemWindow("tap " + List + "/item 1/OnClickRegist\nframes 2\n"
+					+ "tap " + Item + "/m_shortcutPrefab(Clone)/m_grid/UIGrid/Item2/OnClickIcon\nframes 3\nscreen"));
+				string slot = Part(output, "ShortcutItem2 ", "ShortcutItem3 ");
+				Assert.Contains("m_nameLabel\n          UILabel \"Mana Drop\"", slot);
+				Assert.Contains("UILabel \"x2\"", slot);
+			}
+		}
+
+		[Fact]
+		public void EquippingFromTheEquipScreenChangesTheSlotOnTheServerAndInTheScreen()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(Menu(2, "tap " + Equip + "/m_equipTopControl/EquipTopControl/m_grid/UIGrid/EquipItem(Clone)[3]/OnClickItem\nframes 5\n"
+					+ "tap " + Equip + "/m_equipSelectControl/EquipSelectControl/m_grid/item 0/OnClickItem\nframes 5\n"
+					+ "tap " + Equip + "/m_equipInfoControl/EquipInfoControl/OnClickDecide\nframes 15\nscreen\n"
+					+ "tap " + Equip + "/m_dialogPrefab(Clone)/OnClickCenter\nframes 5\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				Assert.Equal(4, Find(run, "Leather Vest").EquipPoint);
+				Assert.Equal(1, Find(run, "Leather Vest").EquipedClassBit);
+				Assert.Contains("UILabel \"[ff8040]Leather Vest[-]を装備しました\"", prints[prints.Length - 2]);
+				string top = Part(prints[prints.Length - 1], "m_equipTopControl", "m_equipSelectControl");
+				Assert.Contains("UILabel \"Bronze Sword\"", top);
+				Assert.Contains("UILabel \"Leather Vest\"", top);
+			}
+		}
+	}
+}
