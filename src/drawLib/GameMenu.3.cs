@@ -92,8 +92,6 @@ public partial class GameMenu
 
 	// キー(KeyMapperの番号)
 	private const int KEY_SELECT = 20;
-	// 操作方法の画面(OperationHelpWindowControl)
-	private const string PREFAB_OPERATION_HELP = "prefabs/ekoNGUI/OperationHelp/OperationHelpWindow";
 	// スキル使用のアクションコマンド
 	private const int ACTION_COMMAND_SKILL = 65542;
 
@@ -130,6 +128,7 @@ public partial class GameMenu
 			command(14,	"達成",			ci.ACHIEVEMENT),
 			command(15,	"防衛戦",		ci.DEFENSIVE_WAR),
 			command(16,	"ｵﾌﾟｼｮﾝ",		ci.OPTION),
+			command(17,	"恩恵ｽｷﾙ",		ci.SUCCESSION_SKILL),
 		};
 		return true;
 	}
@@ -316,8 +315,9 @@ public partial class GameMenu
 			openSkillWindow();
 			return false;
 		case ci.SKILL_TREE:		opened = openLayer(gds.m_skillTreeWindow, 0); break;
-		case ci.SKILL_LIST:		opened = openLayer(gds.m_skillListWindow, 0); break;
+		case ci.SKILL_LIST:		opened = openLayer(gds.m_skillListWindow, -1); break;	// -1: no skill to jump to
 		case ci.PASSIVE:		opened = openLayer(gds.m_passiveWindow, 0); break;
+		case ci.SUCCESSION_SKILL:	opened = openLayer(gds.m_successionSkillWindow, 0); break;
 		case ci.STAT_ALLOCATION:
 			gds.m_statAllocationWindow.initialize();
 			opened = openLayer(gds.m_statAllocationWindow, 0);
@@ -331,11 +331,7 @@ public partial class GameMenu
 			gds.m_defensiveWarWindow.initialize();
 			opened = openLayer(gds.m_defensiveWarWindow, 0);
 			break;
-		case ci.OPTION:
-			gds.m_optionWindow.cleanup();
-			gds.m_optionWindow.initMenu(true);
-			opened = openLayer(gds.m_optionWindow, 0);
-			break;
+		case ci.OPTION:			opened = gds.openOptionWindow(); break;
 		}
 		if (opened)
 		{
@@ -441,6 +437,8 @@ public partial class GameMenu
 		{
 			return;
 		}
+		// 今の職業のスキルを並べる
+		m_skillWindowControl.makeList();
 		if (m_menuNavi.mode == MenuNavi.Mode.SkillButton)
 		{
 			m_menuNavi.delAction(MenuNavi.Mode.SkillButton);
@@ -534,7 +532,7 @@ public partial class GameMenu
 			gds.changeExclusiveLayer(gds.m_partyRecruitRequestWaitWindow, gds.m_partyRecruitRequestWaitWindow.getType(), true);
 			break;
 		case SHORTCUT_ID_OPERATION_NAVI:
-			WLUITools.OpenPrefab(null, (GameObject)Resources.Load(PREFAB_OPERATION_HELP)).SetActive(true);
+			openLayer(gds.m_operationNaviWindow, 0);
 			break;
 		case SHORTCUT_ID_FINDER:
 			openLayer(gds.m_finderWindow, 0);

@@ -343,6 +343,11 @@ namespace mainMode
 				break;
 			case CHRSEL_MODE.OPTION:
 				m_optionWindow.keyEventProceed(m_multiKeyInput);
+				if (m_multiKeyInput.oneCheckKey(KEY_ESCAPE))
+				{
+					// 戻るキーで閉じる (閉じると設定が保存される)
+					m_optionWindow.closeLayer();
+				}
 				break;
 			case CHRSEL_MODE.ACCOUNT_DATA_TRANSFER:
 				m_iGDS.m_accountDataTransferWindow.keyEventProceed(m_multiKeyInput);
@@ -1060,6 +1065,7 @@ namespace mainMode
 			m_iGDS.m_myFace = one.m_face;
 			m_iGDS.m_myHairType = one.m_hairType;
 			m_iGDS.m_myHairColor = one.m_hairColor;
+			m_iGDS.m_myClass = one.m_classId;
 			m_iGDS.m_myStatus.m_characterId = one.m_characterId;
 			m_iGDS.m_myStatus.m_name = one.m_name;
 			m_iGDS.m_myStatus.m_classId = one.m_classId;
@@ -2113,6 +2119,7 @@ namespace mainMode
 			if (m_optionWindow == null)
 			{
 				m_optionWindow = new COptionWindow2();
+				m_gods.addObserver(m_optionWindow);
 			}
 			m_optionWindow.cleanup();
 			m_optionWindow.initMenu(false);
@@ -2133,6 +2140,8 @@ namespace mainMode
 			{
 				m_iGDS.m_accountDataTransferWindow = new CAccountDataTransferWindow();
 				m_iGDS.m_accountDataTransferWindow.initialize();
+				// 移行コードとパスワードの入力を受ける
+				((InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_iGDS.m_accountDataTransferWindow);
 			}
 			if (m_iGDS.m_accountDataTransferWindow.openLayer((int)CAccountDataTransferWindow.MODE.CHARACTER_SELECT))
 			{

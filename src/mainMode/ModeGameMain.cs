@@ -11,8 +11,9 @@ namespace mainMode
 	/// ゲーム中 (MAIN) のモード。入場したゾーンの部品 (カメラ、自キャラの操作、ステージ、描画物の管理、
 	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
 	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
+	/// 入ったときに自キャラのステータスを求め、ステータス (SV_MY_PLSTATUS_NOTIFY5) とスキル一覧 (SV_SKILLLIST_NOTIFY3) を受ける。
 	/// </summary>
-	public class ModeGameMain : IMainMode
+	public class ModeGameMain : PROTOCOL_ID, IMainMode, observer.IRecvMessageObserver
 	{
 		private InstanceManager m_im = InstanceManager.getInstance();
 		private GameDataSet m_iGDS;
@@ -22,6 +23,7 @@ namespace mainMode
 		private DrawObjectManager m_drawObjectManager;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
+		private CChatControl m_chat = new CChatControl();
 
 		public void cleanUp()
 		{
@@ -54,6 +56,43 @@ namespace mainMode
 			SendMessage sm = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
 			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
 			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK);
+
+			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
+			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			rm.addRecvProcMap(SV_SKILLLIST_NOTIFY3, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			m_chat.registerRecvMessage(rm);
+			m_iGDS.m_TradeManageInfo.cleanup();
+			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
+		}
+
+		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
+		{
+			switch (protocolType)
+			{
+			case SV_MY_PLSTATUS_NOTIFY5:
+				m_iGDS.m_myStatus.setStatus(binAdp);
+				break;
+			case SV_SKILLLIST_NOTIFY3:
+				m_iGDS.setSkillList(binAdp);
+				m_iGDS.m_gameMenu.m_shortcutControl.makeShortcut();
+				break;
+			}
+		}
+
+		public void recvMessage(int protocolType, byte[] data, int dataLength)
+		{
+			recvMessage(protocolType, new util.BinaryAdapter(data, 0, dataLength));
+		}
+
+		public void recvError(int protocolType, long requestId)
+		{
+		}
+
+		public bool recvMessage(wrap.String resourceId, miveVan.IDownloadResource dlRes)
+		{
+			return false;
 		}
 
 		public void start()
@@ -65,6 +104,7 @@ namespace mainMode
 			float frameTime = Time.deltaTime;
 			m_myCharacterController.proceed(frameTime);
 			m_charaPosManager.proceed(frameTime);
+			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
@@ -77,11 +117,14 @@ namespace mainMode
 		public void keyEventProceed()
 		{
 			m_iGDS.m_gameMenu.keyEventProceed();
+			m_chat.keyEventProceed(m_multiKeyInput);
+			m_iGDS.m_TradeManageInfo.keyEventProceed(m_multiKeyInput);
 		}
 
 		public void draw()
 		{
 			m_myModel.draw();
+			m_iGDS.m_TradeManageInfo.draw((drawLib.Graphics)m_im.getInstance(INSTANCEID.GRAPHICS), false);
 		}
 
 		public void exitDraw(GameDataSet.GAMEMODE nextGameMode)
@@ -92,6 +135,9 @@ namespace mainMode
 		{
 			m_iGDS.m_gameMenu.closeMainMenu();
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
+			m_drawObjectManager.destroyNameBB();
+			m_iGDS.m_TradeManageInfo.destroy();
+			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;
 		}

@@ -530,6 +530,10 @@ namespace misaRex
 				return false;
 			}
 			m_animTimer += Time.deltaTime;
+			if (m_baseMenuWindow != null)
+			{
+				m_baseMenuWindow.proceed();
+			}
 			updateInfoMessage();
 			// コマンドの結果が来ないまま時間切れ
 			if (m_waitCommand != WAIT_NONE && JavaSystem.currentTimeMillisStatic() - m_waitTimer > WAIT_TIMEOUT)

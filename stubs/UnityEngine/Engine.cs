@@ -43,6 +43,7 @@ namespace UnityEngine
 				Send(inv.target, inv.method, null, false);
 			}
 			StepCoroutines(false);
+			ParticleSystem.StepAll();
 			foreach (Component c in s_behaviours.ToArray())
 				if (Runs(c) && s_started.Contains(c)) Call(c, "LateUpdate");
 			StepCoroutines(true);
@@ -331,7 +332,7 @@ namespace UnityEngine
 			go.layer = src.layer; go.tag = src.tag;
 			go.m_autoDepth = src.m_autoDepth;
 			go.m_placeholder = src.m_placeholder;
-			go.m_fieldPrefab = src.m_fieldPrefab;
+			go.m_lazyGroup = src.m_lazyGroup;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -423,7 +424,8 @@ namespace UnityEngine
 			// this component names are made first, so that their own references find them while they are filled.
 			if (!standIn)
 				foreach (FieldInfo f in SerializedFields(c.GetType()))
-					if (f.GetValue(c) == null && IsControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && FindPart(go, f.FieldType) == null)
+					if (f.GetValue(c) == null && IsControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && !IsTwin(c, f.FieldType)
+						&& FindPart(go, f.FieldType) == null)
 						PrefabRoot(go).m_plannedParts[f.FieldType] = BlankChild(BlankChild(go, f.Name), f.FieldType.Name);
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
@@ -456,7 +458,34 @@ namespace UnityEngine
 					// A list's wrap content sits on the object that holds the list's items (the part named m_grid).
 					f.SetValue(c, ((GameObject)GridPart(c).GetValue(c)).GetComponent(ft));
 				}
-				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
+				else if (value == null)
+				{
+					f.SetValue(c, BlankValue(go, f.Name, ft, !IsTwin(c, ft)));
+					GameObject part = f.GetValue(c) as GameObject;
+					if (part != null && part.transform.parent == go.transform) part.m_lazyGroup = c.GetType();
+				}
+			}
+			if (!standIn) FillListItems(c);
+		}
+
+		/// <summary>
+		/// A part that fills a fixed array of its items from its list's children (a private Item[8] and a grid) finds them
+		/// there: the grid (or table) of a placeholder gets that many numbered items ("Item0"...), holding the item's component.
+		/// </summary>
+		static void FillListItems(Component c)
+		{
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				Array items = f.GetValue(c) as Array;
+				Type et = f.FieldType.GetElementType();
+				if (items == null || items.Length == 0 || f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(et)) continue;
+				foreach (FieldInfo lf in SerializedFields(c.GetType()))
+				{
+					Component list = lf.GetValue(c) as Component;
+					if (list == null || !(list is UIWidgetContainer) || list.transform.childCount > 0) continue;
+					for (int i = 0; i < items.Length; i++) BlankChild(list.gameObject, et.Name + i).GetComponent(et);
+					break;
+				}
 			}
 		}
 		static GameObject PrefabRoot(GameObject go)
@@ -482,17 +511,24 @@ namespace UnityEngine
 					if (f.FieldType.IsInstanceOfType(existing)) return false;
 			return true;
 		}
+		/// <summary>The component names two parts of that type (a landscape and a portrait one): each is a part of its own.</summary>
+		static bool IsTwin(Component c, Type type)
+		{
+			int n = 0;
+			foreach (FieldInfo f in SerializedFields(c.GetType())) if (f.FieldType == type) n++;
+			return n > 1;
+		}
 		static bool IsControl(Type t)
 		{
 			return typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.Name.EndsWith("Control", StringComparison.Ordinal);
 		}
-		/// <summary>The part of that type that the owner's prefab holds: one above the owner, or a control anywhere in it or made to be filled.</summary>
-		static Component FindPart(GameObject owner, Type type)
+		/// <summary>The part of that type that the owner's prefab holds: one above the owner, or (shared) a control anywhere in it or made to be filled.</summary>
+		static Component FindPart(GameObject owner, Type type, bool shared = true)
 		{
 			for (Transform t = owner.transform; t != null; t = t.parent)
 				foreach (Component existing in t.gameObject.m_components)
 					if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
-			if (!IsControl(type)) return null;
+			if (!shared || !IsControl(type)) return null;
 			GameObject root = PrefabRoot(owner);
 			Component found = FindIn(root.transform, type);
 			GameObject planned;
@@ -521,9 +557,9 @@ namespace UnityEngine
 			return null;
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
-		static object BlankValue(GameObject owner, string name, Type type)
+		static object BlankValue(GameObject owner, string name, Type type, bool shared = false)
 		{
-			if (IsObjectType(type)) return Blank(owner, name, type);
+			if (IsObjectType(type)) return Blank(owner, name, type, false, shared);
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
@@ -547,24 +583,43 @@ namespace UnityEngine
 		/// </summary>
 		static object BlankElement(GameObject owner, string field, int index, Type type)
 		{
-			if (!IsObjectType(type)) return BlankValue(owner, field + index, type);
+			if (!IsObjectType(type))
+			{
+				object value = BlankValue(owner, field + index, type);
+				// A [Serializable] item's own parts (a button, its label) sit under its holder, as a component's do.
+				if (value != null && !type.IsValueType)
+					foreach (FieldInfo f in SerializedFields(type))
+						if (IsObjectType(f.FieldType) && f.GetValue(value) == null)
+							f.SetValue(value, Blank(Holder(owner, field, index), f.Name, f.FieldType, true));
+				return value;
+			}
 			if (IsPrefabName(field)) return Blank(owner, field + index, type, true);
-			Transform group = owner.transform.FindExisting(field);
-			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
-			GameObject holder = BlankChild(container, field + index);
+			GameObject holder = Holder(owner, field, index);
 			if (type == typeof(GameObject)) return holder;
 			object element = Blank(holder, type.Name, type, true);
-			// An item of a prefab's list knows its place there: its serialized int "...Index" field holds it.
+			// An item of a prefab's list knows its place there: its serialized int (or enum) "...Index" or m_index field holds it.
 			if (element != null)
 				foreach (FieldInfo f in SerializedFields(type))
-					if (f.FieldType == typeof(int) && f.Name.EndsWith("Index", StringComparison.Ordinal) && (int)f.GetValue(element) == 0)
-						f.SetValue(element, index);
+					if ((f.FieldType == typeof(int) || f.FieldType.IsEnum) && (f.Name == "m_index" || f.Name.EndsWith("Index", StringComparison.Ordinal))
+						&& Convert.ToInt32(f.GetValue(element)) == 0)
+						f.SetValue(element, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, index) : index);
 			return element;
 		}
-		static bool InFieldPrefab(GameObject go)
+		/// <summary>A single GameObject part that the code looks above (its parent) gets its group, named as it is.</summary>
+		internal static void GroupPart(Transform part)
 		{
-			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.m_fieldPrefab) return true;
-			return false;
+			part.gameObject.m_lazyGroup = null;
+			GameObject owner = part.parent.gameObject;
+			GameObject group = BlankChild(owner, part.name);
+			group.m_autoDepth = part.gameObject.m_autoDepth;
+			part.SetParent(group.transform, false);
+		}
+		static GameObject Holder(GameObject owner, string field, int index)
+		{
+			Transform group = owner.transform.FindExisting(field);
+			GameObject container = group != null ? group.gameObject : BlankChild(owner, field);
+			Transform holder = container.transform.FindExisting(field + index);
+			return holder != null ? holder.gameObject : BlankChild(container, field + index);
 		}
 		static bool IsPrefabName(string name)
 		{
@@ -577,26 +632,46 @@ namespace UnityEngine
 			blank.transform.SetParent(owner.transform, false);
 			return blank;
 		}
-		static object Blank(GameObject owner, string name, Type type, bool element = false)
+		/// <summary>
+		/// A part that looks for another of its owner's parts above it (it keeps a private reference of that part's type,
+		/// as a wrap content does its scroll view) sits inside that part, when the owner has it already.
+		/// </summary>
+		static GameObject InsidePart(GameObject owner, Type type)
+		{
+			if (!typeof(Component).IsAssignableFrom(type)) return null;
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (f.IsDefined(typeof(SerializeField), true) || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Transform)) continue;
+				foreach (Component part in owner.GetComponentsInChildren<Component>(true))
+					if (f.FieldType.IsInstanceOfType(part) && part.gameObject != owner && !part.m_destroyed) return part.gameObject;
+			}
+			return null;
+		}
+
+		static object Blank(GameObject owner, string name, Type type, bool element = false, bool shared = false)
 		{
 			// A single reference to a component that the prefab holds (the one that owns this part, or a control elsewhere
 			// in it) points at it, not at a new one.
 			if (!element && type != typeof(GameObject) && type != typeof(Transform))
 			{
-				Component part = IsPrefabName(name) && IsControl(type) ? null : FindPart(owner, type);
+				Component part = IsPrefabName(name) && IsControl(type) ? null : FindPart(owner, type, shared);
 				if (part != null) return part;
 			}
+			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it.
+			if (type == typeof(GameObject) && !element && name.IndexOf("owner", StringComparison.OrdinalIgnoreCase) >= 0)
+				for (Transform t = owner.transform.parent; t != null; t = t.parent)
+					foreach (Component existing in t.gameObject.m_components)
+						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
-				asset.m_fieldPrefab = true;
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
-			GameObject blank = BlankChild(owner, name);
-			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object); in a
-			// prefab that a field holds (a list's item, whose code shows and hides a part's group), a GameObject part too.
-			if (type == typeof(GameObject)) return element || !InFieldPrefab(owner) ? blank : BlankChild(blank, name);
+			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
+			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object); a
+			// GameObject part's group is made when its script's code first looks above it (GroupPart).
+			if (type == typeof(GameObject)) return blank;
 			if (!element) blank = BlankChild(blank, type.Name);
 			return blank.GetComponent(type);
 		}

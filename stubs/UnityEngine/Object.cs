@@ -72,7 +72,7 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_inScene;      // a root made in the scene; assets (prefabs) are outside it
 		internal bool m_placeholder;  // a blank stand-in for a serialized asset that isn't written
-		internal bool m_fieldPrefab;  // such a stand-in for a prefab held in a field (a part the code clones): its parts sit in groups
+		internal Type m_lazyGroup;    // a placeholder's single GameObject part: the script whose code, looking above it, makes its group
 		internal Dictionary<Type, GameObject> m_plannedParts;  // a placeholder prefab's parts made but not yet filled, by type
 		internal int m_autoDepth;     // how many auto-made blank children lie above this one
 		Transform m_transform;
@@ -159,7 +159,8 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			T[] all = Engine.Collect<T>(this, true, includeInactive, false);
-			return all.Length > 0 ? all[0] : default(T);
+			// A placeholder gives what is asked for, as GetComponent does: the prefab had it somewhere in it.
+			return all.Length > 0 ? all[0] : isPlaceholder ? GetComponent<T>() : default(T);
 		}
 		public T[] GetComponentsInChildren<T>() { return Engine.Collect<T>(this, true, false, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Engine.Collect<T>(this, true, includeInactive, false); }

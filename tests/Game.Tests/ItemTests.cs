@@ -169,7 +169,7 @@ namespace Game.Tests
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				string output = run.Run(ItemWindow("tap " + List + "/item 1/OnClickRegist\nframes 2\n"
-					+ "tap " + Item + "/m_shortcutPrefab(Clone)/m_grid/UIGrid/Item2/OnClickIcon\nframes 3\nscreen"));
+					+ "tap " + Item + "/m_shortcutPrefab(Clone)/m_grid/UIGrid/ShortcutRegistIcon2/OnClickIcon\nframes 3\nscreen"));
 				string slot = Part(output, "ShortcutItem2 ", "ShortcutItem3 ");
 				Assert.Contains("m_nameLabel\n          UILabel \"Mana Drop\"", slot);
 				Assert.Contains("UILabel \"x2\"", slot);
