@@ -466,6 +466,30 @@ namespace UnityEngine
 				}
 			}
 			if (!standIn) FillListItems(c);
+			if (!standIn) JoinListParts(c);
+		}
+
+		/// <summary>NGUI's list parts sit together as a prefab has them: the centre-on-child on the wrap content's object, inside the scroll view.</summary>
+		static void JoinListParts(Component c)
+		{
+			UIWrapContent wrap = null;
+			UIScrollView view = null;
+			FieldInfo center = null;
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				if (f.FieldType == typeof(UIWrapContent)) wrap = (UIWrapContent)f.GetValue(c);
+				else if (f.FieldType == typeof(UIScrollView)) view = (UIScrollView)f.GetValue(c);
+				else if (f.FieldType == typeof(UICenterOnChild)) center = f;
+			}
+			if (wrap == null || !wrap.gameObject.isPlaceholder) return;
+			if (center != null && center.GetValue(c) != null && ((Component)center.GetValue(c)).gameObject != wrap.gameObject)
+			{
+				Object.Destroy(((Component)center.GetValue(c)).gameObject);
+				center.SetValue(c, wrap.gameObject.GetComponent<UICenterOnChild>());
+			}
+			bool inside = false;
+			for (Transform t = wrap.transform; view != null && t != null; t = t.parent) inside |= t == view.transform;
+			if (view != null && !inside) wrap.transform.parent.SetParent(view.transform, false);
 		}
 
 		/// <summary>

@@ -194,5 +194,21 @@ namespace Game.Tests
 				Assert.Contains("UILabel \"Leather Vest\"", top);
 			}
 		}
+
+		[Fact]
+		public void ChoosingAnotherJobShowsItsEquipment()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string jobs = Equip + "/m_equipTopControl/EquipTopControl/m_equipJobListControl/EquipJobListControl";
+				string output = run.Run(Menu(2, "frames 20\nscreen\ntap " + jobs + "/OnCursorRight\nframes 20\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				string fighter = prints[prints.Length - 2], thief = prints[prints.Length - 1];
+				Assert.Contains("m_nameLabel\n              UILabel \"ファイター\"", fighter);
+				Assert.Contains("UILabel \"Bronze Sword\"", Part(fighter, "        m_grid", "        m_itemMaster"));
+				Assert.Contains("m_nameLabel\n              UILabel \"シーフ\"", thief);
+				Assert.DoesNotContain("Bronze Sword", Part(thief, "        m_grid", "        m_itemMaster"));
+			}
+		}
 	}
 }
