@@ -68,7 +68,15 @@ namespace drawLib
 		}
 
 		public void SetCenteringMode(bool centering)		{ m_centering = centering; }
-		public void SetCustomSelect(bool customSelect)		{ m_customSelect = customSelect; }
+		// 選ばせるダイアログは、ボタンを決めていなければ「はい」「いいえ」
+		public void SetCustomSelect(bool customSelect)
+		{
+			m_customSelect = customSelect;
+			if (customSelect && m_buttonText.Count == 0)
+			{
+				SetDefaultYesNoButton();
+			}
+		}
 		public void SetNoDrawWaitMarkMode(bool noDraw)		{ m_noDrawWaitMark = noDraw; }
 		public void SetStringMoveMode(bool move)			{ m_stringMove = move; }
 		public void SetStringMove(bool move)				{ m_stringMove = move; }

@@ -609,6 +609,7 @@ namespace misaRex
 					}
 					else if (m_menuId == MID_CTG_DU_SEP_ITEM_CONFIRM_SP)
 					{
+						this.confirmButtonPlay(mkeyInp);
 						if (this.m_itemClose[1].pushCheck())
 						{
 							if (this.m_itemCase == 8)
@@ -742,6 +743,7 @@ namespace misaRex
 					}
 					else if (this.m_menuId == MID_CTG_DU_COMP_ITEM_CONFIRM_SP)
 					{
+						this.confirmButtonPlay(mkeyInp);
 						// 下パン選択ボタン
 						if (this.m_itemButton[5].hitCheck() == 4)
 						{

@@ -882,6 +882,19 @@ namespace misaRex
 		// ---- 操作の補助 ----
 		private void keyWaitSet(int frames)		{ m_keyWait = frames; }
 
+		// 確認の OK / NG に答える: 決定キーで OK、戻るキー (Escape) で NG を押す (出ているときだけ)
+		private void confirmButtonPlay(MultiKeyInput mkeyInp)
+		{
+			if (mkeyInp.oneCheckKey(20))
+			{
+				buttonOK.select();
+			}
+			else if (mkeyInp.oneCheckKey(37))
+			{
+				buttonNG.select();
+			}
+		}
+
 		// 操作待ちのフレームを消化する (待っている間は true)
 		private bool itemDialogPlay(MultiKeyInput mkeyInp)
 		{
@@ -1262,7 +1275,8 @@ namespace misaRex
 			{
 				selEquipPartIdx = m_selItemDataSet.convEquipPoint(m_selItemDataSet.nSrcEquipPointBit) - 1;
 			}
-			itemWindowSetUp(3);
+			// 操作の行はアイテムではないので、カテゴリの行と同じ描き方 (0)
+			itemWindowSetUp(0);
 		}
 
 		// 詳細: 行に性能を並べ、詳細がなければ取りに行く。装備品は試着する

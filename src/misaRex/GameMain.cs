@@ -151,7 +151,11 @@ namespace misaRex
 			IExclusiveLayer layer = m_iGDS.getCurrentExclusiveLayer();
 			if (layer != null)
 			{
-				layer.keyEventProceed(m_multiKeyInput);
+				// false: the window is done (one that leaves its closing to its caller is closed here)
+				if (!layer.keyEventProceed(m_multiKeyInput) && layer.isOpenLayer())
+				{
+					layer.closeLayer();
+				}
 				layer.proceed(Time.deltaTime);
 			}
 

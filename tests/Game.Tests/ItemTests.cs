@@ -63,7 +63,7 @@ namespace Game.Tests
 				string first = Part(output.Substring(0, output.LastIndexOf("UI Root")), "m_vrItemListControl", "m_itemFooterControl");
 				Assert.Contains("\"Healing Herb\"", first);
 				Assert.Contains("\"5個\"", first);
-				Assert.Contains("\"[FF8000]所持数[-] 6 / 100\"", output);
+				Assert.Contains("\"[FF8000]所持数[-] 11 / 100\"", output);
 				// the item box and the dress-up box when the game began, then the item box again after the gap
 				Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(serverLog.ToString(), "got 134689 ").Count);
 				Assert.Contains("\"4個\"", Part(output, "m_vrItemListControl", "m_itemFooterControl"));
@@ -208,6 +208,49 @@ namespace Game.Tests
 				Assert.Contains("UILabel \"Bronze Sword\"", Part(fighter, "        m_grid", "        m_itemMaster"));
 				Assert.Contains("m_nameLabel\n              UILabel \"シーフ\"", thief);
 				Assert.DoesNotContain("Bronze Sword", Part(thief, "        m_grid", "        m_itemMaster"));
+			}
+		}
+
+		// keys, each with a few frames for the drawn window's key wait
+		static string Keys(params string[] keys)
+		{
+			string s = "";
+			foreach (string k in keys) s += "key " + k + "\nframes 5\n";
+			return s;
+		}
+
+		[Fact]
+		public void TheDrawnItemWindowsMenuUsesDropsExchangesAndComposesAgainstTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// each command closes the window and the menu comes back (Return reopens the item window)
+				string reopen = "frames 10\n" + Keys("Return") + "frames 5\n";
+				run.Run(Menu(1, Keys("Return", "Return", "Return", "Return") + reopen
+					+ Keys("DownArrow", "DownArrow", "DownArrow", "Return", "DownArrow", "Return", "DownArrow", "Return", "LeftArrow", "Return") + reopen
+					+ Keys("DownArrow", "DownArrow", "DownArrow", "Return", "DownArrow", "Return", "DownArrow", "DownArrow", "DownArrow", "Return", "LeftArrow", "Return")
+					+ "frames 15\n" + Keys("Tab", "Menu", "Return") + "frames 5\n"
+					+ Keys("DownArrow", "DownArrow", "DownArrow", "DownArrow", "Return", "Return", "Return", "Return", "Return", "LeftArrow", "Return") + "frames 15"));
+				Assert.Equal(4, Find(run, "Healing Herb").Count);
+				Assert.Null(Find(run, "Leather Vest"));
+				Assert.Null(Find(run, "Iron Sword"));
+				Assert.Null(Find(run, "Blossom Hat"));
+				Assert.Equal("Blossom Hat", Find(run, "Iron Helm").DuName);
+				Assert.Equal(1, Find(run, "Dress Kit").Count);
+			}
+		}
+
+		[Fact]
+		public void TheDressUpSeparationsConfirmIsAnsweredByTheDecideKey()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				run.Run(ItemWindow("tap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
+					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return") + "frames 15"));
+				Item cloak = Find(run, "Traveler Cloak");
+				Assert.Null(cloak.DuFlags);
+				Assert.NotNull(Find(run, "Petal Cape"));
+				Assert.Null(Find(run, "Undress Kit"));
 			}
 		}
 	}

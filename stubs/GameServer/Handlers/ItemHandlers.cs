@@ -147,8 +147,8 @@ namespace ServerStandIn
 		}
 
 		// CL_ITEM_DRESS_UP_COMMAND_NOTIFY: int command (0 compose, 1 separate), long itemId, long materialItemId
-		//   compose: the item takes the material's look (its name and source id) and the material is used up;
-		//   separate: the look comes off again as an item of its own
+		//   compose: of the two, the equipment takes the look item's look (its name and source id) and the look item is
+		//   used up; separate: the look comes off again as an item of its own. Each uses one of its kits (use flag 1, 2).
 		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box, then SV_ITEM_DRESS_UP_COMMAND_RESULT: int command, int result
 		private static void dressUpCommand(Session s, FrameReader r)
 		{
@@ -157,10 +157,17 @@ namespace ServerStandIn
 			Character c = s.Character;
 			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
 			Item material = c == null ? null : c.Items.Find(x => x.Id == materialId);
+			if (it != null && material != null && ((it.DuFlags ?? 0) & DU_FLAG_COMP) != 0)
+			{
+				Item look = it;
+				it = material;
+				material = look;
+			}
 			List<Item> changed = new List<Item>();
 			List<long> deleted = new List<long>();
 			int result = -1;
-			if (it != null && command == DRESS_UP_COMP && material != null && material != it)
+			Item kit = c == null ? null : c.Items.Find(x => ((x.UseFlags ?? 0) & (command == DRESS_UP_COMP ? 1 : 2)) != 0);
+			if (kit != null && it != null && command == DRESS_UP_COMP && material != null && material != it)
 			{
 				it.DuFlags = DU_FLAG_TARGET;
 				it.DuName = material.Name;
@@ -169,7 +176,7 @@ namespace ServerStandIn
 				takeCount(c, material, material.Count, changed, deleted);
 				result = 0;
 			}
-			else if (it != null && command == DRESS_UP_SEP && ((it.DuFlags ?? 0) & DU_FLAG_TARGET) != 0)
+			else if (kit != null && it != null && command == DRESS_UP_SEP && ((it.DuFlags ?? 0) & DU_FLAG_TARGET) != 0)
 			{
 				Item look = new Item { Id = s.World.NewItemId(), ItemSrcId = it.DuItemSrcId ?? 0, Name = it.DuName ?? "", Category = it.Category,
 					EquipPointBit = it.EquipPointBit, AttachId = it.AttachId, LimitClassBit = it.LimitClassBit, LimitSexBit = it.LimitSexBit };
@@ -180,6 +187,10 @@ namespace ServerStandIn
 				changed.Add(it);
 				changed.Add(look);
 				result = 0;
+			}
+			if (result == 0)
+			{
+				takeCount(c, kit, 1, changed, deleted);
 			}
 			SendChanges(s, ITEMBOX, 0, changed, deleted);
 			s.Send(Protocol.SV_ITEM_DRESS_UP_COMMAND_RESULT, new FrameWriter().I32(command).I32(result));
