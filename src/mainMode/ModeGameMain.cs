@@ -52,6 +52,7 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
+			m_iGDS.m_itemDropGetManager.Init();
 			// 所持品とドレスアップの預かり所はゾーンに入ってから取り寄せる (届くと SyncItemManager が m_itemList を作る)
 			SendMessage sm = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
 			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
@@ -108,6 +109,7 @@ namespace mainMode
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
+			m_iGDS.m_itemDropGetManager.proceed();
 		}
 
 		public void resumeEventProceed()
@@ -137,6 +139,7 @@ namespace mainMode
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
 			m_drawObjectManager.destroyNameBB();
 			m_iGDS.m_TradeManageInfo.destroy();
+			m_iGDS.m_itemDropGetManager.clear();
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;

@@ -968,10 +968,16 @@ namespace misaRex
 
 		public int getItemSlotMax()			{ return m_itemSlotMax; }
 
-		/// <summary>所持品一覧 (m_itemList) を同期したバッグのリストから作り直す。上限とドレスアップキットの数も合わせる</summary>
+		public ItemDropGetManager m_itemDropGetManager = new ItemDropGetManager();	// アイテムを手に入れたときの表示
+
+		/// <summary>
+		/// 所持品一覧 (m_itemList) を同期したバッグのリストから作り直す。上限とドレスアップキットの数も合わせる。
+		/// 前の一覧より増えたアイテムは手に入れたものとして表示する
+		/// </summary>
 		public void setItemList(SyncItemDataList list)
 		{
 			ItemDataSet[] items = new ItemDataSet[list.getItemListNum()];
+			ItemDataSet[] before = m_itemList;
 			m_itemDressUpCompKitCount = 0;
 			m_itemDressUpSepKitCount = 0;
 			for (int i = 0; i < items.Length; i++)
@@ -980,6 +986,13 @@ namespace misaRex
 				int num = items[i].getStackCnt() * items[i].getItemNum();
 				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_COMP_KIT) != 0) m_itemDressUpCompKitCount += num;
 				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_SEP_KIT) != 0) m_itemDressUpSepKitCount += num;
+				ItemDataSet had = (before == null) ? null : System.Array.Find(before, x => x != null && x.getItemId() == items[i].getItemId());
+				int got = num - ((had == null) ? 0 : had.getStackCnt() * had.getItemNum());
+				if (before != null && got > 0)
+				{
+					String msg = Utilwl3d.replaceString(Util.getGameMessage(10606), "<ITEM>", items[i].getNameWithDU());
+					m_itemDropGetManager.Add(Utilwl3d.replaceString(msg, "<NUM>", "" + got).ToString(), System.Math.Min(System.Math.Max(items[i].nRank, 0), 4), false, 0);
+				}
 			}
 			m_itemList = items;
 			m_itemSlotMax = list.getItemListMaxNum();

@@ -253,5 +253,19 @@ namespace Game.Tests
 				Assert.Null(Find(run, "Undress Kit"));
 			}
 		}
+
+		[Fact]
+		public void AnItemGotShowsItsNotice()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the separated look comes back as an item of its own
+				string output = run.Run(ItemWindow("screen\ntap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
+					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return") + "frames 15\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				Assert.DoesNotContain("を手に入れました", prints[prints.Length - 2]);
+				Assert.Contains("ItemDropGet(Clone)\n  Label \"Petal Cape x1 を手に入れました\"", prints[prints.Length - 1]);
+			}
+		}
 	}
 }
