@@ -93,6 +93,11 @@ public class EquipTopControl : MonoBehaviour
 		m_itemMaster.gameObject.SetActive(false);
 
 		m_jobId = -1;
+		// ドレスアップ装備画面の部品ならドレスアップの装備を見せる (装備画面の部品は通常の装備)
+		if (m_equipWindowControl == null && m_equipDressupWindowControl != null)
+		{
+			m_mode = Mode.DressUpEquip;
+		}
 	}
 
 	public void initialize()

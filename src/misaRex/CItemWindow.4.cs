@@ -596,10 +596,9 @@ namespace misaRex
 			}
 			if (m_equipWindowObj != null)
 			{
-				EquipWindowControl equip = m_equipWindowObj.GetComponent<EquipWindowControl>();
-				if (equip != null)
+				if (m_openParam == 1)
 				{
-					equip.syncItemListNotify();
+					m_equipWindowObj.GetComponent<EquipWindowControl>().syncItemListNotify();
 				}
 				else
 				{
@@ -694,8 +693,8 @@ namespace misaRex
 		public void recvMessage(int protocolType, BinaryAdapter binAdp)
 		{
 			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
-			EquipWindowControl equip = (m_equipWindowObj == null) ? null : m_equipWindowObj.GetComponent<EquipWindowControl>();
-			EquipDressupWindowControl dressUp = (m_equipWindowObj == null || equip != null) ? null : m_equipWindowObj.GetComponent<EquipDressupWindowControl>();
+			EquipWindowControl equip = (m_equipWindowObj == null || m_openParam != 1) ? null : m_equipWindowObj.GetComponent<EquipWindowControl>();
+			EquipDressupWindowControl dressUp = (m_equipWindowObj == null || m_openParam != 8) ? null : m_equipWindowObj.GetComponent<EquipDressupWindowControl>();
 			switch (protocolType)
 			{
 				case PROTOCOL_ID.SV_ITEM_COMMAND_RESULT:

@@ -351,11 +351,20 @@ namespace ServerStandIn
 		public int? DuItemSrcId;
 		public List<int> LinkMain;			// dress-up link sets it is the main look of (the dress-up box's items)
 		public List<int> LinkSub;			// link sets it is a sub item of
+		public List<ItemEffect> Effects;	// what wearing its look gives (the dress-up display effects)
 
 		public Item Copy()
 		{
 			return (Item)MemberwiseClone();
 		}
+	}
+
+	public class ItemEffect
+	{
+		public int Type;
+		public string Name = "";
+		public int Value;
+		public int Rate;
 	}
 
 	public class JobSkill

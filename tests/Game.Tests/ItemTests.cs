@@ -267,5 +267,59 @@ namespace Game.Tests
 				Assert.Contains("ItemDropGet(Clone)\n  Label \"Petal Cape x1 を手に入れました\"", prints[prints.Length - 1]);
 			}
 		}
+
+		const string Dressup = "UI Root/EquipDressupWindow";
+		const string DressupTop = Dressup + "/m_equipTopControl/EquipTopControl";
+
+		[Fact]
+		public void ADressUpLinkSetIsEditedOnTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(Menu(3, "tap " + DressupTop + "/m_grid/UIGrid/EquipItem(Clone)[2]/OnClickItem\nframes 5\n"
+					+ "tap " + Dressup + "/m_equipLinkSetEditControl/EquipLinkSetEditControl/TapChangeButtonMain\nframes 5\n"
+					+ "tap " + Dressup + "/m_equipSelectControl/EquipSelectControl/m_grid/item 0/OnClickItem\nframes 5\n"
+					+ "tap " + Dressup + "/m_equipInfoControl/EquipInfoControl/OnClickDecide\nframes 15\nscreen"));
+				Assert.Equal(new[] { 1 }, Find(run, "Star Ribbon").LinkMain.ToArray());
+				Assert.Equal(1, Find(run, "Star Ribbon").EquipedClassBit);
+				Assert.Contains("UILabel \"[ff8040]Star Ribbon[-]を装備しました\"", output);
+			}
+		}
+
+		[Fact]
+		public void TheDressUpSlotIsSwitchedAndRenamed()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string slots = DressupTop + "/m_rootDressupSlotItem/Transform";
+				string output = run.Run(Menu(3, "tap " + DressupTop + "/TapDressupSlotButton\nframes 5\nscreen\n"
+					+ "tap " + slots + "/DressupSlotItem02/TapButton\nframes 15\nscreen\n"
+					+ "tap " + DressupTop + "/TapDressupSlotButton\nframes 5\ntap " + slots + "/DressupSlotItem01/TapChangeNameButton\nframes 2\n"
+					+ "text " + slots + "/DressupSlotItem01/m_inputfield Weekend\ntap " + slots + "/DressupSlotItem01/OnSumbitName\nframes 15"));
+				string[] prints = output.Split("\nUI Root\n");
+				Assert.Contains("DressupSlotItem01 <TapButton> <TapChangeNameButton>\n              m_nameLabel\n                UILabel \"Daily\"", prints[prints.Length - 2]);
+				Assert.Contains("m_currentSlotName\n          UILabel \"Battle\"", prints[prints.Length - 1]);
+				World world = run.Server.World;
+				Assert.Equal(2, world.FindCharacter(1001).JobLinkSets["0"]);
+				Assert.Equal("Weekend", world.FindCharacter(1001).LinkSetNames["1"]);
+			}
+		}
+
+		[Fact]
+		public void TheDressUpWindowTotalsTheLooksEffectsAndListsTheDressUpBox()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string output = run.Run(Menu(3, "screen\ntap " + DressupTop + "/OnClickDBox\nframes 5\nscreen"));
+				string[] prints = output.Split("\nUI Root\n");
+				string effects = Part(prints[prints.Length - 2], "m_rootEquipParamList", "m_equipSelectControl");
+				Assert.Contains("EffectName \"Charm[44ccff]+2\"", effects);
+				Assert.Contains("EffectName \"Luck[44ccff]+10%\"", effects);
+				string box = Part(prints[prints.Length - 1], "m_equipDBoxListControl", "m_helpWindowControl");
+				Assert.Contains("UILabel \"Star Ribbon\"", box);
+				Assert.Contains("UILabel \"Sun Robe\"", box);
+				Assert.Contains("m_slotName\n              UILabel \"Daily\"", box);
+			}
+		}
 	}
 }

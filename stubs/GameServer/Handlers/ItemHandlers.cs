@@ -269,8 +269,31 @@ namespace ServerStandIn
 					changed.Add(it);
 				}
 			}
+			wornBy(c, changed);
 			SendChanges(s, DRESSUPLINKBOX, 0, changed, new List<long>());
 			s.Send(Protocol.SV_DRESSUP_LINK_COMMAND_RESULT, new FrameWriter().I32(0));
+		}
+
+		// a dress-up box item is worn by the jobs whose link set has it as the main look (its equipped class bits)
+		private static void wornBy(Character c, List<Item> changed)
+		{
+			foreach (Item it in c.Items)
+			{
+				if (it.ListType != DRESSUPLINKBOX)
+				{
+					continue;
+				}
+				int bits = 0;
+				foreach (KeyValuePair<string, int> e in c.JobLinkSets)
+				{
+					if (it.LinkMain != null && it.LinkMain.Contains(e.Value)) bits |= 1 << int.Parse(e.Key);
+				}
+				if (bits != (it.EquipedClassBit ?? 0))
+				{
+					it.EquipedClassBit = bits;
+					if (!changed.Contains(it)) changed.Add(it);
+				}
+			}
 		}
 
 		private static bool setLink(List<int> sets, int linkSetId, bool on)
@@ -292,6 +315,9 @@ namespace ServerStandIn
 			if (ok)
 			{
 				c.JobLinkSets[jobId.ToString()] = linkSetId;
+				List<Item> changed = new List<Item>();
+				wornBy(c, changed);
+				SendChanges(s, DRESSUPLINKBOX, 0, changed, new List<long>());
 			}
 			s.Send(Protocol.SV_JOB_LINK_SET_CHANGE_RESULT, new FrameWriter().I32(ok ? 0 : -1).I32(jobId).I32(linkSetId));
 		}
@@ -484,6 +510,17 @@ namespace ServerStandIn
 			if (it.DuName != null)
 			{
 				f.I8(ST8).I8(3).Str8(it.DuName);	// DTID_DU_NAME
+			}
+			if (it.Effects != null)
+			{
+				// DTID_DRESSUP_DISP_EFFECT_PARAM: bin16 { int8 n, n x { int type, String name, int value, int rate } }
+				FrameWriter e = new FrameWriter().I8(it.Effects.Count);
+				foreach (ItemEffect x in it.Effects)
+				{
+					e.I32(x.Type).Str(x.Name).I32(x.Value).I32(x.Rate);
+				}
+				byte[] eb = e.ToArray();
+				f.I8(BN16).I8(78).I16(eb.Length).Bytes(eb);
 			}
 			links(f, 79, it.LinkMain);				// DTID_DRESSUP_LINK_MAIN_EQUIP_INFO
 			links(f, 80, it.LinkSub);				// DTID_DRESSUP_LINK_SUB_EQUIP_INFO
