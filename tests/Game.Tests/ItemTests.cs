@@ -159,6 +159,7 @@ namespace Game.Tests
 				Assert.Equal(0, Find(run, "Leather Vest").LockState);
 				string sale = Part(output, "m_vrItemListControl", "m_itemFooterControl");
 				Assert.DoesNotContain("Iron Sword", sale);
+				Assert.DoesNotContain("Bronze Sword", sale);
 				Assert.Contains("\"Leather Vest\"", sale);
 			}
 		}
@@ -319,6 +320,36 @@ namespace Game.Tests
 				Assert.Contains("UILabel \"Star Ribbon\"", box);
 				Assert.Contains("UILabel \"Sun Robe\"", box);
 				Assert.Contains("m_slotName\n              UILabel \"Daily\"", box);
+			}
+		}
+
+		[Fact]
+		public void AnOperationWhoseChecksumFailsIsDroppedAndTheListIsAskedForAgain()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				System.IO.StringWriter serverLog = new System.IO.StringWriter();
+				run.Server.Log = System.IO.TextWriter.Synchronized(serverLog);
+				// a use answered by an operation that claims 99 herbs and a list checksum that does not match
+				run.Server.SetHandler(134704, (s, r) =>
+				{
+					r.I32();
+					Item herb = s.Character.Items.Find(x => x.Id == r.Long());
+					herb.Count--;
+					Item claimed = herb.Copy();
+					claimed.Count = 99;
+					int crc;
+					ItemSyncState st = s.ItemSync[1];
+					FrameWriter w = new FrameWriter().I32(17).I8(1).I32(0).I32(st.SyncSessionId).I32(++st.SendCount).I32(100);
+					w.I8(1).Long(herb.Id).Bytes(ItemHandlers.Record(claimed, out crc));
+					w.I8(11).I32(8).I32(s.Character.Items.FindAll(x => x.ListType == 1).Count).I32(12345).I8(0);
+					s.Send(851970, w);
+				});
+				string output = run.Run(ItemWindow("tap " + List + "/item 0/OnClickItem\nframes 3\ntap " + Info + "/OnClickItemUse\nframes 3\n"
+					+ "tap " + Item + "/m_dialogPrefab(Clone)/OnClickRight\nframes 15\nscreen"));
+				Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(serverLog.ToString(), "got 134689 ").Count);
+				Assert.Contains("UILabel \"x4 HP+30\"", Part(output, "m_itemInfoControl", "m_itemFilterControl"));
+				Assert.DoesNotContain("99", Part(output, "m_vrItemListControl", "m_itemFooterControl"));
 			}
 		}
 	}
