@@ -144,6 +144,8 @@ namespace Game.Tests
 				Assert.DoesNotContain("Iron Sword", list);
 				Assert.Contains("\"Old Coin\"", list);
 				Assert.Contains("m_sellRondLabel\n          UILabel \"0\"", prints[prints.Length - 1]);
+				Assert.Equal(1282, run.Server.World.FindCharacter(1001).Money);
+				Assert.Contains("UILabel \"[FF8000]ロンド[-] 1282\"", prints[prints.Length - 1]);
 			}
 		}
 

@@ -38,6 +38,7 @@ namespace ServerStandIn
 		private const int BULK_TRADE_SELL = 1;	// ClientBulkItemCommand.TradeSell
 		private const int BULK_LOCK = 2;		// ClientBulkItemCommand.Lock
 		private const int BULK_UNLOCK = 3;		// ClientBulkItemCommand.Unlock
+		private const int STATUS_MONEY = 6;		// the money's status id (SV_PLSTATUS, as PlayerHandlers)
 
 		private const int ITEMBOX = 1;
 		private const int DRESSUPLINKBOX = 6;	// SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK
@@ -337,7 +338,8 @@ namespace ServerStandIn
 			s.Send(Protocol.SV_DRESSUP_LINK_SET_NAME_CHANGE_RESULT, new FrameWriter().I32(ok ? 0 : -1).I32(linkSetId).Str(name));
 		}
 
-		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (1 sell, 2 lock, 3 unlock), list of { long itemId, int num }
+		// CL_BULK_ITEM_COMMAND_NOTIFY: int command (1 sell, 2 lock, 3 unlock), list of { long itemId, int num }; a sale pays
+		// the sell price: SV_MY_PLSTATUS_NOTIFY5 with the money (as PlayerHandlers) comes first
 		// -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box (reqNo 0)
 		private static void bulkItemCommand(Session s, FrameReader r)
 		{
@@ -353,6 +355,7 @@ namespace ServerStandIn
 				Item it = c == null ? null : c.Items.Find(x => x.Id == itemId);
 				if (command == BULK_TRADE_SELL && it != null)
 				{
+					c.Money += (it.SellPrice ?? 0) * num;
 					takeCount(c, it, num, changed, deleted);
 				}
 				else if ((command == BULK_LOCK || command == BULK_UNLOCK) && it != null)
@@ -360,6 +363,10 @@ namespace ServerStandIn
 					it.LockState = command == BULK_LOCK ? 1 : 0;
 					changed.Add(it);
 				}
+			}
+			if (command == BULK_TRADE_SELL && c != null)
+			{
+				s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, new FrameWriter().I16(1).I16(STATUS_MONEY).I32(c.Money));
 			}
 			SendChanges(s, ITEMBOX, 0, changed, deleted);
 		}
