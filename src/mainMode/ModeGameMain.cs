@@ -12,6 +12,9 @@ namespace mainMode
 	/// 位置管理、ポップ感情、NPC、カットシーン) を作って InstanceManager に登録し、自キャラのモデルを作る。
 	/// 毎フレーム自キャラの操作とメニュー (GameMenu) を動かす。
 	/// 入ったときに自キャラのステータスを求め、ステータス (SV_MY_PLSTATUS_NOTIFY5) とスキル一覧 (SV_SKILLLIST_NOTIFY3) を受ける。
+	/// ゾーンに入り終えたらサーバーに伝え (CL_ONMAP_READY_NOTIFY)、マップの情報を受けて部品に渡す:
+	/// ワールドマップのデータ (StageAdapter)、ほかのキャラクターの位置 (CLIENT_POSITION_NOTIFY、CharaPosManager)、
+	/// 追跡中のクエストへの道 (GameDataSet)、宝箱 (TreasureBoxManager)。
 	/// </summary>
 	public class ModeGameMain : PROTOCOL_ID, IMainMode, observer.IRecvMessageObserver
 	{
@@ -21,6 +24,8 @@ namespace mainMode
 		private MyCharacterController m_myCharacterController;
 		private CharaPosManager m_charaPosManager;
 		private DrawObjectManager m_drawObjectManager;
+		private StageAdapter m_stageAdapter;
+		private TreasureBoxManager m_treasureBoxManager;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
 		private CChatControl m_chat = new CChatControl();
@@ -37,7 +42,8 @@ namespace mainMode
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CAMERAMOVE, camera);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_MYCHARACTERMOVE, m_myCharacterController);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_INPUTCONTROLLER, new InputController());
-			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER, new StageAdapter());
+			m_stageAdapter = new StageAdapter();
+			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_STAGEADAPTER, m_stageAdapter);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CHARAPOSMANAGER, m_charaPosManager);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION, new CDrawPopEmotion());
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_ATTACKKEEPANDEFFECT, new AttackKeepAndEffect());
@@ -66,8 +72,20 @@ namespace mainMode
 			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
 			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
+			m_treasureBoxManager = new TreasureBoxManager();
+			m_treasureBoxManager.cleanup();
+
+			int[] ids = { SV_AREA_WARP_MENU_DATA_NOTIFY, CLIENT_POSITION_NOTIFY, SV_TRACKING_QUEST_NAVI_PATH_NOTIFY, SV_TREASURE_BOX_INFO_NOTIFY };
+			foreach (int id in ids)
+			{
+				rm.addRecvProcMap(id, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
+			}
 		}
 
+		/// <summary>
+		/// 宝箱 (SV_TREASURE_BOX_INFO_NOTIFY): int32 落としたキャラクターID, int8 グループID, int32 x, y, z,
+		/// int8 クエストアイテム, int32 装備品の種類 (-1: 無し), int32 装備品のランク, int8 お金, int8 消費アイテム
+		/// </summary>
 		public void recvMessage(int protocolType, util.BinaryAdapter binAdp)
 		{
 			switch (protocolType)
@@ -78,6 +96,19 @@ namespace mainMode
 			case SV_SKILLLIST_NOTIFY3:
 				m_iGDS.setSkillList(binAdp);
 				m_iGDS.m_gameMenu.m_shortcutControl.makeShortcut();
+				break;
+			case SV_AREA_WARP_MENU_DATA_NOTIFY:
+				m_stageAdapter.recvAreaWarpMenuData(binAdp);
+				break;
+			case CLIENT_POSITION_NOTIFY:
+				m_charaPosManager.renewCharaPosList(binAdp.getBuff(), binAdp.leftSize());
+				break;
+			case SV_TRACKING_QUEST_NAVI_PATH_NOTIFY:
+				m_iGDS.recvTrackingQuestNaviPath(binAdp.getBuff(), binAdp.leftSize());
+				break;
+			case SV_TREASURE_BOX_INFO_NOTIFY:
+				m_treasureBoxManager.requestTreasureBox(binAdp.readInt32(), binAdp.readInt8(), binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt32(),
+					binAdp.readInt8() != 0, binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt8() != 0, binAdp.readInt8() != 0);
 				break;
 			}
 		}
@@ -98,6 +129,7 @@ namespace mainMode
 
 		public void start()
 		{
+			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientOnmapReadyNotify();
 		}
 
 		public void proceed()
@@ -107,6 +139,7 @@ namespace mainMode
 			m_charaPosManager.proceed(frameTime);
 			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
+			m_treasureBoxManager.proceed(frameTime);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
 			m_iGDS.m_itemDropGetManager.proceed();
@@ -143,6 +176,7 @@ namespace mainMode
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;
+			m_treasureBoxManager.exit();
 		}
 
 		public void rotateSetting()

@@ -48,6 +48,7 @@ namespace misaRex
 			m_zoomDrag = hud.Find("ZoomDrag/Drag").GetComponent<CameraDrag>();
 			m_itemMenuButton = hud.Find("ItemButton/Icon").GetComponent<UISprite>();
 			hud.Find("ItemButton").GetComponent<ActionButtonSub>();
+			hud.Find("MiniMap").GetComponent<MiniMapNewControl>().SetType(gameMainParts.StageAdapter.MiniMapType.MiniMap, true);
 		}
 
 		/// <summary>HUDを片付ける (ゲーム画面を出るとき)</summary>
@@ -55,6 +56,7 @@ namespace misaRex
 		{
 			if (m_mainUIObj != null)
 			{
+				m_mainUIObj.SetActive(false);	// 消えるフレームの終わりまで、部品は動かさない
 				Object.Destroy(m_mainUIObj);
 			}
 			m_mainUIObj = null;

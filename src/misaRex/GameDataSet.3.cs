@@ -224,6 +224,7 @@ namespace misaRex
 			m_PlayerStatusWindow	= new CPlayerStatusWindow();
 			m_itemShortCutWindow	= new CItemShortCutWindow();
 			m_partyRecruitWindow	= new CPartyRecruitWindow();
+			m_partyRecruitInfoWindow = m_partyRecruitRequestWaitWindow = new CPartyRecruitInfoWindow();
 			m_thumbnailImage		= new CThumbnailImage();
 			m_passiveWindow			= new CPassiveWindow();
 			m_successionSkillWindow	= new CSuccessionSkillWindow();
@@ -236,6 +237,7 @@ namespace misaRex
 			m_skillListWindow		= new CSkillListWindow();
 			m_statAllocationWindow	= new StatAllocationExclusiveLayer();
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
+			m_degreeWindow			= new CDegreeWindow();
 			m_operationNaviWindow	= new COperationNaviWindow();
 			m_chatLog				= new drawLib.LogController();
 		}
@@ -390,6 +392,14 @@ namespace misaRex
 		public bool openPayItemVendorWindowEx(int vendor, int category, int mode, int windowId)
 		{
 			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, false, windowId);
+		}
+
+		public CDressUpGachaWindow			m_dressUpGachaWindow = new CDressUpGachaWindow();	// ガチャ画面
+
+		/// <summary>ガチャ画面を開く (今の画面は閉じる)。着せ替えガチャのトップから</summary>
+		public bool openDressUpGachaWindow()
+		{
+			return changeExclusiveLayer(m_dressUpGachaWindow, CTRLMODE_DRESSUP_GACHA_WINDOW, true, (int)ralleBex.ItemGachaManager.GachaType.DRESSUP);
 		}
 
 		/// <summary>鍛冶ウインドウを開く (CReinforceWindow が排他ウィンドウのとき)</summary>
@@ -577,7 +587,7 @@ namespace misaRex
 		public void setCourseFlags(int courseFlags)	{ m_courseFlags = courseFlags; }
 
 		/// <summary>OP_BOOT_PARAM の ON/OFF ビット (ログインの結果で届く)。下位から 交換所, 交換所ボタン, アイテム情報アイコン,
-		/// お留守番ボックス, チャットバルーン, ガチャ (着せ替え, スペシャル, 福引, レア福引), パーティー募集, スキルツリー, ステータス配分</summary>
+		/// お留守番ボックス, チャットバルーン, ガチャ (着せ替え, スペシャル, 福引, レア福引), パーティー募集, スキルツリー, ステータス配分, パーティー操作</summary>
 		public void setBootParam(int bits)
 		{
 			m_enableTrade = (bits & 1) != 0;
@@ -592,6 +602,7 @@ namespace misaRex
 			m_enablePartyRecruit = (bits & 512) != 0;
 			m_enableSkillTree = (bits & 1024) != 0;
 			m_enableStatAllocation = (bits & 2048) != 0;
+			m_isPartyOperation = (bits & 4096) != 0;
 		}
 		public bool isEnableTrade()					{ return m_enableTrade; }
 		public bool isEnableTradeUI()				{ return m_enableTradeUI; }
@@ -1623,12 +1634,29 @@ namespace misaRex
 		public CSkillListWindow		m_skillListWindow;		// スキル一覧と転職の画面
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
+		public CDegreeWindow		m_degreeWindow;			// 称号の画面
 		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
 
 		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
 		public bool openPlayerStatusWindow(int characterId)
 		{
 			return changeExclusiveLayer(m_PlayerStatusWindow, m_PlayerStatusWindow.getType(), true, characterId);
+		}
+
+		/// <summary>追跡中のクエストへの道 (SV_TRACKING_QUEST_NAVI_PATH_NOTIFY の本体) を受け取る</summary>
+		public void recvTrackingQuestNaviPath(byte[] data, int length)
+		{
+			if (m_naviPathData == null)
+			{
+				m_naviPathData = new NaviPathData();
+			}
+			m_naviPathData.recvTrackingQuestNaviPath(data, length);
+		}
+
+		/// <summary>pos から道に沿って次に向かう位置 (道が無ければ null)</summary>
+		public Vector3D getTrackingPos(Vector3D pos)
+		{
+			return m_naviPathData == null ? null : m_naviPathData.getTrackingPos(pos);
 		}
 
 		public COptionWindow2		m_optionWindow;			// ゲーム中のオプション画面

@@ -44,8 +44,10 @@ namespace ServerStandIn
 			StatusHandlers.Register(this);
 			SkillHandlers.Register(this);
 			StatHandlers.Register(this);
+			PartyHandlers.Register(this);
 			PlayerHandlers.Register(this);
 			ChatTradeHandlers.Register(this);
+			MapHandlers.Register(this);
 		}
 
 		// the dispatch table: one handler a request id

@@ -83,6 +83,11 @@ namespace ServerStandIn
 		public const int SV_ITEM_GACHA_BADGE_INFO_NOTIFY = 1114151;
 		public const int CL_ITEM_GACHA_BADGE_INFO_REQUEST = 1114152;
 		public const int CL_GACHA_TUTORIAL_STATUS_RESPONSE = 1118209;
+		public const int SV_GACHA_TUTORIAL_STATUS_NOTIFY = 1118208;
+		public const int SV_ACCOUNT_POINT_NOTIFY = 204800;
+		public const int CL_ACCOUNT_POINT_REQUEST = 204801;
+		public const int SV_ACCOUNT_POINT_REQUEST_NOTIFY = 204802;
+		public const int CL_GACHA_IMAGE_HASH_REQUEST = 140032;
 
 		// skill tree, achievements, profile comment
 		public const int CL_SKILL_TREE_INFO_REQUEST = 1507330;
@@ -135,5 +140,36 @@ namespace ServerStandIn
 		public const int SV_PARTY_RECRUIT_OWNER_READY_REQUEST_ANSWER = 1310897;
 		public const int CL_PARTY_RECRUIT_COUNT_MAP_REQUEST = 1310912;
 		public const int SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE = 1310913;
+
+		// party, friends, finder
+		public const int SV_PARTY_STATUS_NOTIFY6 = 134910;
+		public const int SV_PARTY_INVITE_REQUEST = 168192;
+		public const int CL_PARTY_INVITE_RESULT = 168208;
+		public const int SV_FRIENDLIST2_NOTIFY = 134777;
+		public const int CL_PARTY_MATCHING_AREA_LIST_REQUEST = 168449;
+		public const int SV_PARTY_MATCHING_AREA_LIST_RESULT = 168450;
+		public const int CL_PARTY_MATCHING_JOIN_REQUEST = 168451;
+		public const int SV_PARTY_MATCHING_JOIN_RESULT = 168452;
+		public const int CL_PARTY_MATCHING_WITHDRAW_REQUEST = 168453;
+		public const int SV_PARTY_MATCHING_WITHDRAW_RESULT = 168454;
+		public const int SV_PARTY_MATCHING_STATUS_NOTIFY = 168455;
+		// the adventure note, maps, titles, the defensive war, what the map shows
+		public const int CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST = 135040;
+		public const int SV_ADVENTURE_NOTE_QUEST_INFO_RESULT = 135041;
+		public const int SV_QUEST_ROADMAP_NOTIFY = 167984;
+		public const int CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST = 135045;
+		public const int SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS = 135043;
+		public const int SV_TRACKING_QUEST_NAVI_PATH_NOTIFY = 167970;
+		public const int CL_ONMAP_READY_NOTIFY = 131083;
+		public const int CLIENT_POSITION_NOTIFY = 131088;
+		public const int SV_AREA_WARP_MENU_DATA_NOTIFY = 983041;
+		public const int CL_AREA_WARP_WITH_ROND_REQUEST = 983042;
+		public const int CL_MY_DESIGNATION_LIST_REQUEST = 917505;
+		public const int SV_YOUR_DESIGNATION_LIST_NOTIFY = 917506;
+		public const int CL_DESIGNATION_CHANGE_REQUEST = 917507;
+		public const int SV_DESIGNATION_CHANGE_RESULT_NOTIFY = 917508;
+		public const int CL_WORLD_EVENT_PARTICIPATION_NOTIFY = 786436;
+		public const int SV_WORLD_EVENT_INFORMATION_NOTIFY = 790530;
+		public const int SV_TREASURE_BOX_INFO_NOTIFY = 458753;
 	}
 }

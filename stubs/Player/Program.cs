@@ -48,7 +48,8 @@ namespace Player
 
 		/// <summary>
 		/// The first scene: "UI Root" with UIRoot, its camera (UICamera) and the resolution settings that the WL
-		/// helpers look for by name, the main camera, and "GameLoop".
+		/// helpers look for by name, the main camera, "UI Root 3D" with the "NGUI3D Camera" (the 3D UI in the world:
+		/// effects, billboards), and "GameLoop".
 		/// </summary>
 		public void LoadFirstScene()
 		{
@@ -71,6 +72,9 @@ namespace Player
 			GameObject main = new GameObject("Main Camera");
 			main.tag = "MainCamera";
 			main.AddComponent<Camera>().cullingMask = ~(1 << root.layer);
+			GameObject ngui3D = new GameObject("NGUI3D Camera");
+			ngui3D.transform.SetParent(new GameObject("UI Root 3D").transform, false);
+			ngui3D.AddComponent<Camera>();
 			new GameObject("GameLoop").AddComponent<GameLoop>();
 		}
 
@@ -170,8 +174,8 @@ namespace Player
 		{
 			int slash = path.LastIndexOf('/');
 			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
-			if (go == null) return false;
 			string handler = path.Substring(slash + 1);
+			if (go == null) return slash > 0 && InvokeScriptHandler(path.Substring(0, slash), handler);
 			for (Transform t = go.transform; t != null; t = t.parent)
 				foreach (Component c in t.GetComponents<Component>())
 					foreach (System.Reflection.MethodInfo m in Handlers(c, false))
@@ -181,6 +185,23 @@ namespace Player
 							m.Invoke(c, ps.Length == 0 ? null : new object[] { ps[0].ParameterType == typeof(GameObject) ? go : (object)go.GetComponent(ps[0].ParameterType) });
 							return true;
 						}
+			return false;
+		}
+		/// <summary>
+		/// "PATH/Script/Handler": the unwritten prefab at PATH holds the game's script of that type: a placeholder gets
+		/// it (as the code's own GetComponent gives it) and its handler is called.
+		/// </summary>
+		static bool InvokeScriptHandler(string path, string handler)
+		{
+			int slash = path.LastIndexOf('/');
+			GameObject go = slash < 0 ? null : Find(path.Substring(0, slash));
+			Type type = null;
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				type = type ?? a.GetType(path.Substring(slash + 1));
+			if (go == null || type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return false;
+			Component c = go.GetComponent(type);
+			foreach (System.Reflection.MethodInfo m in c == null ? new System.Reflection.MethodInfo[0] : Handlers(c, false))
+				if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)
@@ -237,7 +258,8 @@ namespace Player
 
 		/// <summary>
 		/// Every active object under "UI Root", indented, with what it shows; then each other root that holds NGUI
-		/// widgets (a screen made of prefabs that bring their own UI root and camera).
+		/// widgets (a screen made of prefabs that bring their own UI root and camera), and "UI Root 3D" when it holds more
+		/// than its camera (the 3D UI in the world).
 		/// </summary>
 		public static string PrintScreen()
 		{
@@ -245,7 +267,7 @@ namespace Player
 			GameObject root = GameObject.Find("UI Root");
 			if (root != null) Print(root.transform, 0, sb);
 			foreach (Transform t in Roots())
-				if (t.gameObject != root && t.GetComponentsInChildren<UIWidget>().Length > 0) Print(t, 0, sb);
+				if (t.gameObject != root && (t.GetComponentsInChildren<UIWidget>().Length > 0 || (t.name == "UI Root 3D" && t.childCount > 1))) Print(t, 0, sb);
 			return sb.ToString();
 		}
 		static void Print(Transform t, int depth, StringBuilder sb)

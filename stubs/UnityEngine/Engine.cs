@@ -453,10 +453,11 @@ namespace UnityEngine
 					for (int i = list.Count; i < PLACEHOLDER_ARRAY_LENGTH; i++) list.Add(BlankElement(go, f.Name, i, et));
 					f.SetValue(c, list);
 				}
-				else if (value == null && ft.Name.EndsWith("WrapContent", StringComparison.Ordinal) && GridPart(c) != null)
+				else if (value == null && ft.Name.EndsWith("WrapContent", StringComparison.Ordinal) && GridOf(c) != null)
 				{
-					// A list's wrap content sits on the object that holds the list's items (the part named m_grid).
-					f.SetValue(c, ((GameObject)GridPart(c).GetValue(c)).GetComponent(ft));
+					// A list's prefab puts its wrap content on its grid (the m_grid object that holds the items).
+					GameObject grid = GridOf(c);
+					f.SetValue(c, grid.GetComponent(ft) ?? grid.AddComponent(ft));
 				}
 				else if (value == null)
 				{
@@ -511,6 +512,13 @@ namespace UnityEngine
 					break;
 				}
 			}
+		}
+		static GameObject GridOf(Component c)
+		{
+			FieldInfo grid = c.GetType().GetField("m_grid", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (grid == null || grid.FieldType != typeof(GameObject)) return null;
+			if (grid.GetValue(c) == null) grid.SetValue(c, BlankValue(c.gameObject, "m_grid", typeof(GameObject)));
+			return (GameObject)grid.GetValue(c);
 		}
 		static GameObject PrefabRoot(GameObject go)
 		{
@@ -568,16 +576,6 @@ namespace UnityEngine
 				Component found = FindIn(child, type);
 				if (found != null) return found;
 			}
-			return null;
-		}
-		static FieldInfo GridPart(Component c)
-		{
-			foreach (FieldInfo f in SerializedFields(c.GetType()))
-				if (f.Name == "m_grid" && f.FieldType == typeof(GameObject))
-				{
-					if (f.GetValue(c) == null) f.SetValue(c, BlankValue(c.gameObject, f.Name, f.FieldType));
-					return f;
-				}
 			return null;
 		}
 		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
@@ -686,12 +684,22 @@ namespace UnityEngine
 				for (Transform t = owner.transform.parent; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
+			// An abstract part (a tweener) is one of its kinds, the first by name: the prefab had one of them there.
+			if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
+			{
+				Type[] kinds = Array.FindAll(type.Assembly.GetTypes(), k => type.IsAssignableFrom(k) && !k.IsAbstract && k.IsPublic);
+				Array.Sort(kinds, (a, b) => string.CompareOrdinal(a.Name, b.Name));
+				if (kinds.Length > 0) type = kinds[0];
+			}
 			if (type.IsAbstract || type.IsInterface) return null;
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
+			// A part that the prefab has under the field's name already (made before its owner's script) is the one it holds.
+			Transform made = owner.transform.FindExisting(type == typeof(GameObject) ? name : name + "/" + type.Name);
+			if (made != null && !element) return type == typeof(GameObject) ? (object)made.gameObject : made.gameObject.GetComponent(type);
 			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
 			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object); a
 			// GameObject part's group is made when its script's code first looks above it (GroupPart).
