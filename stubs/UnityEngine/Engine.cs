@@ -420,11 +420,11 @@ namespace UnityEngine
 			// A numbered part of a prefab ("ShortcutItem3") knows its number: its serialized int id or index field holds it.
 			int digits = 0;
 			while (digits < go.name.Length && char.IsDigit(go.name[go.name.Length - 1 - digits])) digits++;
-			// A prefab holds one of each control (a part whose type is named ...Control) that its parts name: the controls
-			// this component names are made first, so that their own references find them while they are filled.
+			// A prefab holds one of each control (a part whose type is named ...Control and names other controls) that its
+			// parts name: the controls this component names are made first, so that their references find them when filled.
 			if (!standIn)
 				foreach (FieldInfo f in SerializedFields(c.GetType()))
-					if (f.GetValue(c) == null && IsControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && !IsTwin(c, f.FieldType)
+					if (f.GetValue(c) == null && IsSharedControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && !IsTwin(c, f.FieldType)
 						&& FindPart(go, f.FieldType) == null)
 						PrefabRoot(go).m_plannedParts[f.FieldType] = BlankChild(BlankChild(go, f.Name), f.FieldType.Name);
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
@@ -554,13 +554,20 @@ namespace UnityEngine
 		{
 			return typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.Name.EndsWith("Control", StringComparison.Ordinal);
 		}
+		/// <summary>A control that names other controls (a window's part that reports to its siblings), not a leaf part of its own.</summary>
+		static bool IsSharedControl(Type t)
+		{
+			if (!IsControl(t)) return false;
+			foreach (FieldInfo f in SerializedFields(t)) if (IsControl(f.FieldType)) return true;
+			return false;
+		}
 		/// <summary>The part of that type that the owner's prefab holds: one above the owner, or (shared) a control anywhere in it or made to be filled.</summary>
 		static Component FindPart(GameObject owner, Type type, bool shared = true)
 		{
 			for (Transform t = owner.transform; t != null; t = t.parent)
 				foreach (Component existing in t.gameObject.m_components)
 					if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
-			if (!shared || !IsControl(type)) return null;
+			if (!shared || !IsSharedControl(type)) return null;
 			GameObject root = PrefabRoot(owner);
 			Component found = FindIn(root.transform, type);
 			GameObject planned;

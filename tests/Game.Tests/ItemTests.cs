@@ -60,7 +60,7 @@ namespace Game.Tests
 				string output = run.Run(ItemWindow("screen\n"
 					+ "tap " + List + "/item 0/OnClickItem\nframes 3\ntap " + Info + "/OnClickItemUse\nframes 3\n"
 					+ "tap " + Item + "/m_dialogPrefab(Clone)/OnClickRight\nframes 15\ntap " + Item + "/OnClickBack\nframes 3\nscreen"));
-				string first = Part(output.Substring(0, output.LastIndexOf("UI Root")), "m_vrItemListControl", "m_itemFooterControl");
+				string first = Part(output.Split("\nUI Root\n")[0], "m_vrItemListControl", "m_itemFooterControl");
 				Assert.Contains("\"Healing Herb\"", first);
 				Assert.Contains("\"5個\"", first);
 				Assert.Contains("\"[FF8000]所持数[-] 11 / 100\"", output);
@@ -91,7 +91,7 @@ namespace Game.Tests
 				Assert.Contains("\"Leather Vest\"", equip);
 				Assert.Contains("\"Leather Vest\"", body);
 				Assert.DoesNotContain("Sword", body);
-				Assert.Contains("UILabel \"胴\"", Part(prints[prints.Length - 1], "m_itemFooterControl", "m_itemHeaderControl"));
+				Assert.Contains("UILabel \"胴\"", Part(prints[prints.Length - 1], "m_itemFooterControl", "m_filterTitleLabel"));
 			}
 		}
 
