@@ -58,6 +58,11 @@ namespace mainMode
 			m_iGDS.m_MainUI.create(m_iGDS.m_gameMenu);
 			m_iGDS.m_gameMenu.initialize(m_multiKeyInput, m_iGDS);
 			m_myModel = m_iGDS.createMyCharacter2();
+			m_iGDS.m_itemDropGetManager.Init();
+			// 所持品とドレスアップの預かり所はゾーンに入ってから取り寄せる (届くと SyncItemManager が m_itemList を作る)
+			SendMessage sm = (SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE);
+			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
+			sm.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK);
 
 			RecvMessage rm = (RecvMessage)m_im.getInstance(INSTANCEID.RECV_MESSAGE);
 			rm.addRecvProcMap(SV_MY_PLSTATUS_NOTIFY5, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
@@ -139,6 +144,7 @@ namespace mainMode
 			m_treasureBoxManager.proceed(frameTime);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
+			m_iGDS.m_itemDropGetManager.proceed();
 		}
 
 		public void resumeEventProceed()
@@ -169,6 +175,7 @@ namespace mainMode
 			m_iGDS.m_MainUI.destroy(m_iGDS.m_gameMenu);
 			m_drawObjectManager.destroyNameBB();
 			m_iGDS.m_TradeManageInfo.destroy();
+			m_iGDS.m_itemDropGetManager.clear();
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).removeObserver(m_chat);
 			m_myModel.destroy();
 			m_myModel = null;
@@ -201,8 +208,18 @@ namespace mainMode
 		/// <summary>モデルを作り直す (高解像度テクスチャの設定を変えたとき)</summary>
 		public void renewAllCharacterModel()
 		{
+			renewMyModelEquip(null);
+		}
+
+		/// <summary>自キャラのモデルに装備の見た目を着せ直す (equip: 試着の見た目。null なら今の装備)</summary>
+		public void renewMyModelEquip(EKOPlayerCharacter.EquipItemInfo[] equip)
+		{
+			if (m_myModel == null)
+			{
+				return;
+			}
 			m_myModel.destroy();
-			m_myModel = m_iGDS.createMyCharacter2();
+			m_myModel = m_iGDS.createMyCharacter2(equip);
 		}
 	}
 }

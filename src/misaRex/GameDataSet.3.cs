@@ -979,6 +979,42 @@ namespace misaRex
 		// アイテム
 
 		public int getItemSlotMax()			{ return m_itemSlotMax; }
+
+		public ItemDropGetManager m_itemDropGetManager = new ItemDropGetManager();	// アイテムを手に入れたときの表示
+
+		/// <summary>
+		/// 所持品一覧 (m_itemList) を同期したバッグのリストから作り直す。上限とドレスアップキットの数も合わせる。
+		/// 前の一覧より増えたアイテムは手に入れたものとして表示する
+		/// </summary>
+		public void setItemList(SyncItemDataList list)
+		{
+			ItemDataSet[] items = new ItemDataSet[list.getItemListNum()];
+			ItemDataSet[] before = m_itemList;
+			m_itemDressUpCompKitCount = 0;
+			m_itemDressUpSepKitCount = 0;
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i] = list.getItemDataSet(i);
+				int num = items[i].getStackCnt() * items[i].getItemNum();
+				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_COMP_KIT) != 0) m_itemDressUpCompKitCount += num;
+				if ((items[i].nUseFlagBit & ITEM_USE_FLAG_BIT_DU_SEP_KIT) != 0) m_itemDressUpSepKitCount += num;
+				ItemDataSet had = (before == null) ? null : System.Array.Find(before, x => x != null && x.getItemId() == items[i].getItemId());
+				int got = num - ((had == null) ? 0 : had.getStackCnt() * had.getItemNum());
+				if (before != null && got > 0)
+				{
+					String msg = Utilwl3d.replaceString(Util.getGameMessage(10606), "<ITEM>", items[i].getNameWithDU());
+					m_itemDropGetManager.Add(Utilwl3d.replaceString(msg, "<NUM>", "" + got).ToString(), System.Math.Min(System.Math.Max(items[i].nRank, 0), 4), false, 0);
+				}
+			}
+			m_itemList = items;
+			m_itemSlotMax = list.getItemListMaxNum();
+			// 自キャラのモデルも今の装備を着る
+			mainMode.ModeGameMain main = (mainMode.ModeGameMain)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
+			if (main != null && getGameMode() == GAMEMODE.MAIN)
+			{
+				main.renewMyModelEquip(null);
+			}
+		}
 		public void setDeliveryItem(bool flag)	{ m_isDeliveryItem = flag; }
 
 		/// <summary>バッグの使用スロット数 (リクエスト送信時の値があればそれ)</summary>
@@ -1552,14 +1588,17 @@ namespace misaRex
 			}
 		}
 
-		/// <summary>自キャラの見た目 (性別、顔、髪、職業、装備) でモデルを作る</summary>
-		public EKOPlayerCharacter createMyCharacter2()
+		/// <summary>自キャラの見た目 (性別、顔、髪、職業、装備) でモデルを作る (equip: 試着の見た目。null なら今の装備)</summary>
+		public EKOPlayerCharacter createMyCharacter2(EKOPlayerCharacter.EquipItemInfo[] equip = null)
 		{
 			EKOPlayerCharacter chara = new EKOPlayerCharacter();
 			chara.setAsync(true);
 			chara.setAsyncNoWait(true);
-			EKOPlayerCharacter.EquipItemInfo[] equip = EKOPlayerCharacter.createEquipItemInfoTable();
-			makeEquipInfo(equip, mergeDressUpLinkItemDataSet(m_itemList), m_myStatus, false, false, true);
+			if (equip == null)
+			{
+				equip = EKOPlayerCharacter.createEquipItemInfoTable();
+				makeEquipInfo(equip, mergeDressUpLinkItemDataSet(m_itemList), m_myStatus, false, false, true);
+			}
 			makeCharaModel(chara, m_myStatus.GetSexIndex(), m_myStatus.GetFace(), m_myStatus.GetHairType(), m_myStatus.GetHairColor(),
 				m_myStatus.GetClassID(), equip, isUseHiResoMode(), "MyCharacter");
 			return chara;

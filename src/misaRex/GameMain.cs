@@ -107,7 +107,10 @@ namespace misaRex
 			m_iGDS.m_opening = new COpening();
 			m_iGDS.m_opening.initialize();
 			m_iGDS.m_ItemWindow = new CItemWindow();
+			m_iGDS.m_ItemWindow.registerRecvMessage(m_recvMessage);
 			m_iGDS.m_itemSimpleWindow = new CItemSimpleWindow();
+			m_iGDS.m_reinforceWindow = new CReinforceWindow();
+			m_iGDS.m_dressUpReinforceWindow = new CDressUpReinforceWindow();
 			m_iGDS.m_adventureNoteWindow = new CAdventureNoteWindow();
 			m_iGDS.m_achievementWindow = new CAchievementWindow();
 			m_iGDS.m_achievementWindow.registerRecvMessage(m_recvMessage);
@@ -157,7 +160,11 @@ namespace misaRex
 			IExclusiveLayer layer = m_iGDS.getCurrentExclusiveLayer();
 			if (layer != null)
 			{
-				layer.keyEventProceed(m_multiKeyInput);
+				// false: the window is done (one that leaves its closing to its caller is closed here)
+				if (!layer.keyEventProceed(m_multiKeyInput) && layer.isOpenLayer())
+				{
+					layer.closeLayer();
+				}
 				layer.proceed(Time.deltaTime);
 			}
 

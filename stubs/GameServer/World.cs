@@ -242,6 +242,8 @@ namespace ServerStandIn
 		public int SkillPointLeft;
 		public List<int> TitleIds = new List<int> { 0, 0, 0 };	// the chosen title parts (front, middle, back; 0: none)
 		public int WorldEventId = -1;			// the defensive war joined (0: no place chosen; -1: none)
+		public Dictionary<string, string> LinkSetNames = new Dictionary<string, string>();	// dress-up link set id -> name
+		public Dictionary<string, int> JobLinkSets = new Dictionary<string, int>();		// job (class id) -> its link set id
 	}
 
 	// a class's skill tree state (SkillTreeStatus.ClassSkillTreeStatus)
@@ -365,11 +367,31 @@ namespace ServerStandIn
 		public int? Def;
 		public int? PayItemId;
 		public int? SortIdx;
+		public int? LimitSexBit;			// 1 male, 2 female
+		public int? HealHp;
+		public int? HealMp;
+		public int? UseFlags;				// GameDataSet.ITEM_USE_FLAG_BIT_*
+		public int? UseTargetType;			// GameDataSet.SKILLTGT_TYPE_* (3: self)
+		public int? EquipedClassBit;		// the classes (jobs) that have it equipped
+		public int? DuFlags;				// GameDataSet.ITEM_DRESS_UP_FLAG_BIT_* (1 a look item, 2 dressed up)
+		public string DuName;				// the look it was dressed up with
+		public int? DuItemSrcId;
+		public List<int> LinkMain;			// dress-up link sets it is the main look of (the dress-up box's items)
+		public List<int> LinkSub;			// link sets it is a sub item of
+		public List<ItemEffect> Effects;	// what wearing its look gives (the dress-up display effects)
 
 		public Item Copy()
 		{
 			return (Item)MemberwiseClone();
 		}
+	}
+
+	public class ItemEffect
+	{
+		public int Type;
+		public string Name = "";
+		public int Value;
+		public int Rate;
 	}
 
 	public class JobSkill

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public const int PLACEHOLDER_ARRAY_LENGTH = 40;
 		/// <summary>How many blank items a placeholder's grid holds (a row of icons, as the shortcut bar's eight).</summary>
 		public const int PLACEHOLDER_GRID_LENGTH = 8;
-		const int PLACEHOLDER_MAX_DEPTH = 6;
+		const int PLACEHOLDER_MAX_DEPTH = 10;
 		const BindingFlags ALL = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -332,6 +332,7 @@ namespace UnityEngine
 			go.layer = src.layer; go.tag = src.tag;
 			go.m_autoDepth = src.m_autoDepth;
 			go.m_placeholder = src.m_placeholder;
+			go.m_lazyGroup = src.m_lazyGroup;
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -419,6 +420,13 @@ namespace UnityEngine
 			// A numbered part of a prefab ("ShortcutItem3") knows its number: its serialized int id or index field holds it.
 			int digits = 0;
 			while (digits < go.name.Length && char.IsDigit(go.name[go.name.Length - 1 - digits])) digits++;
+			// A prefab holds one of each control (a part whose type is named ...Control and names other controls) that its
+			// parts name: the controls this component names are made first, so that their references find them when filled.
+			if (!standIn)
+				foreach (FieldInfo f in SerializedFields(c.GetType()))
+					if (f.GetValue(c) == null && IsSharedControl(f.FieldType) && !IsPrefabName(f.Name) && !IsOtherWindow(c, f) && !IsTwin(c, f.FieldType)
+						&& FindPart(go, f.FieldType) == null)
+						PrefabRoot(go).m_plannedParts[f.FieldType] = BlankChild(BlankChild(go, f.Name), f.FieldType.Name);
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				if (digits > 0 && digits < go.name.Length && f.FieldType == typeof(int)
@@ -428,6 +436,7 @@ namespace UnityEngine
 				if (standIn && !(f.IsDefined(typeof(SerializeField), true) && typeof(Component).IsAssignableFrom(f.FieldType))) continue;
 				Type ft = f.FieldType;
 				object value = f.GetValue(c);
+				if (IsOtherWindow(c, f)) continue;
 				if (ft.IsArray)
 				{
 					Type et = ft.GetElementType();
@@ -450,9 +459,38 @@ namespace UnityEngine
 					GameObject grid = GridOf(c);
 					f.SetValue(c, grid.GetComponent(ft) ?? grid.AddComponent(ft));
 				}
-				else if (value == null) f.SetValue(c, BlankValue(go, f.Name, ft));
+				else if (value == null)
+				{
+					f.SetValue(c, BlankValue(go, f.Name, ft, !IsTwin(c, ft)));
+					GameObject part = f.GetValue(c) as GameObject;
+					if (part != null && part.transform.parent == go.transform) part.m_lazyGroup = c.GetType();
+				}
 			}
 			if (!standIn) FillListItems(c);
+			if (!standIn) JoinListParts(c);
+		}
+
+		/// <summary>NGUI's list parts sit together as a prefab has them: the centre-on-child on the wrap content's object, inside the scroll view.</summary>
+		static void JoinListParts(Component c)
+		{
+			UIWrapContent wrap = null;
+			UIScrollView view = null;
+			FieldInfo center = null;
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				if (f.FieldType == typeof(UIWrapContent)) wrap = (UIWrapContent)f.GetValue(c);
+				else if (f.FieldType == typeof(UIScrollView)) view = (UIScrollView)f.GetValue(c);
+				else if (f.FieldType == typeof(UICenterOnChild)) center = f;
+			}
+			if (wrap == null || !wrap.gameObject.isPlaceholder) return;
+			if (center != null && center.GetValue(c) != null && ((Component)center.GetValue(c)).gameObject != wrap.gameObject)
+			{
+				Object.Destroy(((Component)center.GetValue(c)).gameObject);
+				center.SetValue(c, wrap.gameObject.GetComponent<UICenterOnChild>());
+			}
+			bool inside = false;
+			for (Transform t = wrap.transform; view != null && t != null; t = t.parent) inside |= t == view.transform;
+			if (view != null && !inside) wrap.transform.parent.SetParent(view.transform, false);
 		}
 
 		/// <summary>
@@ -482,10 +520,75 @@ namespace UnityEngine
 			if (grid.GetValue(c) == null) grid.SetValue(c, BlankValue(c.gameObject, "m_grid", typeof(GameObject)));
 			return (GameObject)grid.GetValue(c);
 		}
-		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
-		static object BlankValue(GameObject owner, string name, Type type)
+		static GameObject PrefabRoot(GameObject go)
 		{
-			if (IsObjectType(type)) return Blank(owner, name, type);
+			GameObject root = go;
+			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.m_placeholder) root = t.gameObject;
+			if (root.m_plannedParts == null) root.m_plannedParts = new Dictionary<Type, GameObject>();
+			return root;
+		}
+		/// <summary>
+		/// A part that names two windows (fields of two ...WindowControl types, as one made for both an equip and a dress-up
+		/// window) belongs to the one it sits in: the other stays empty.
+		/// </summary>
+		static bool IsOtherWindow(Component c, FieldInfo f)
+		{
+			if (!IsControl(f.FieldType) || !f.FieldType.Name.EndsWith("WindowControl", StringComparison.Ordinal)) return false;
+			bool two = false;
+			foreach (FieldInfo o in SerializedFields(c.GetType()))
+				two |= o.FieldType != f.FieldType && IsControl(o.FieldType) && o.FieldType.Name.EndsWith("WindowControl", StringComparison.Ordinal);
+			if (!two) return false;
+			for (Transform t = c.transform; t != null; t = t.parent)
+				foreach (Component existing in t.gameObject.m_components)
+					if (f.FieldType.IsInstanceOfType(existing)) return false;
+			return true;
+		}
+		/// <summary>The component names two parts of that type (a landscape and a portrait one): each is a part of its own.</summary>
+		static bool IsTwin(Component c, Type type)
+		{
+			int n = 0;
+			foreach (FieldInfo f in SerializedFields(c.GetType())) if (f.FieldType == type) n++;
+			return n > 1;
+		}
+		static bool IsControl(Type t)
+		{
+			return typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && t.Name.EndsWith("Control", StringComparison.Ordinal);
+		}
+		/// <summary>A control that names other controls (a window's part that reports to its siblings), not a leaf part of its own.</summary>
+		static bool IsSharedControl(Type t)
+		{
+			if (!IsControl(t)) return false;
+			foreach (FieldInfo f in SerializedFields(t)) if (IsControl(f.FieldType)) return true;
+			return false;
+		}
+		/// <summary>The part of that type that the owner's prefab holds: one above the owner, or (shared) a control anywhere in it or made to be filled.</summary>
+		static Component FindPart(GameObject owner, Type type, bool shared = true)
+		{
+			for (Transform t = owner.transform; t != null; t = t.parent)
+				foreach (Component existing in t.gameObject.m_components)
+					if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			if (!shared || !IsSharedControl(type)) return null;
+			GameObject root = PrefabRoot(owner);
+			Component found = FindIn(root.transform, type);
+			GameObject planned;
+			if (found == null && root.m_plannedParts.TryGetValue(type, out planned) && !planned.m_destroyed) found = planned.GetComponent(type);
+			return found;
+		}
+		static Component FindIn(Transform t, Type type)
+		{
+			foreach (Component c in t.gameObject.m_components)
+				if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
+			foreach (Transform child in t.m_children)
+			{
+				Component found = FindIn(child, type);
+				if (found != null) return found;
+			}
+			return null;
+		}
+		/// <summary>What a field of a placeholder holds when the asset would give it: objects and assets blank, data default.</summary>
+		static object BlankValue(GameObject owner, string name, Type type, bool shared = false)
+		{
+			if (IsObjectType(type)) return Blank(owner, name, type, false, shared);
 			if (typeof(Object).IsAssignableFrom(type))
 			{
 				if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
@@ -552,6 +655,15 @@ namespace UnityEngine
 						}
 			return list.ToArray();
 		}
+		/// <summary>A single GameObject part that the code looks above (its parent) gets its group, named as it is.</summary>
+		internal static void GroupPart(Transform part)
+		{
+			part.gameObject.m_lazyGroup = null;
+			GameObject owner = part.parent.gameObject;
+			GameObject group = BlankChild(owner, part.name);
+			group.m_autoDepth = part.gameObject.m_autoDepth;
+			part.SetParent(group.transform, false);
+		}
 		static GameObject Holder(GameObject owner, string field, int index)
 		{
 			Transform group = owner.transform.FindExisting(field);
@@ -586,13 +698,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		static object Blank(GameObject owner, string name, Type type, bool element = false)
+		static object Blank(GameObject owner, string name, Type type, bool element = false, bool shared = false)
 		{
-			// A single reference to the component that owns this part of the prefab points back at it, not at a new one.
+			// A single reference to a component that the prefab holds (the one that owns this part, or a control elsewhere
+			// in it) points at it, not at a new one.
 			if (!element && type != typeof(GameObject) && type != typeof(Transform))
-				for (Transform t = owner.transform; t != null; t = t.parent)
-					foreach (Component existing in t.gameObject.m_components)
-						if (type.IsInstanceOfType(existing) && !existing.m_destroyed) return existing;
+			{
+				Component part = IsPrefabName(name) && IsControl(type) ? null : FindPart(owner, type, shared);
+				if (part != null) return part;
+			}
 			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it.
 			if (type == typeof(GameObject) && !element && name.IndexOf("owner", StringComparison.OrdinalIgnoreCase) >= 0)
 				for (Transform t = owner.transform.parent; t != null; t = t.parent)
@@ -615,8 +729,9 @@ namespace UnityEngine
 			Transform made = owner.transform.FindExisting(type == typeof(GameObject) ? name : name + "/" + type.Name);
 			if (made != null && !element) return type == typeof(GameObject) ? (object)made.gameObject : made.gameObject.GetComponent(type);
 			GameObject blank = BlankChild(InsidePart(owner, type) ?? owner, name);
+			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object); a
+			// GameObject part's group is made when its script's code first looks above it (GroupPart).
 			if (type == typeof(GameObject)) return blank;
-			// A single part sits in a group of its own (a prefab's parts seldom hang right under their owner's object).
 			if (!element) blank = BlankChild(blank, type.Name);
 			return blank.GetComponent(type);
 		}

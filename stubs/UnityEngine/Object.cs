@@ -72,6 +72,8 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_inScene;      // a root made in the scene; assets (prefabs) are outside it
 		internal bool m_placeholder;  // a blank stand-in for a serialized asset that isn't written
+		internal Type m_lazyGroup;    // a placeholder's single GameObject part: the script whose code, looking above it, makes its group
+		internal Dictionary<Type, GameObject> m_plannedParts;  // a placeholder prefab's parts made but not yet filled, by type
 		internal int m_autoDepth;     // how many auto-made blank children lie above this one
 		Transform m_transform;
 

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: Transform, the hierarchy with local and world position, rotation and scale.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,7 +17,18 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get { return m_parent; }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				Type script = gameObject.m_lazyGroup;
+				if (m_parent != null && script != null)
+				{
+					Type caller = new System.Diagnostics.StackFrame(1).GetMethod().DeclaringType;
+					while (caller != null && caller.DeclaringType != null) caller = caller.DeclaringType;
+					if (caller == script) Engine.GroupPart(this);
+				}
+				return m_parent;
+			}
 			set { SetParent(value, true); }
 		}
 		public void SetParent(Transform p) { SetParent(p, true); }
