@@ -1008,6 +1008,12 @@ namespace misaRex
 			}
 			m_itemList = items;
 			m_itemSlotMax = list.getItemListMaxNum();
+			// 右手に装備している武器の種別 (外したときは武器ではない)
+			ItemDataSet weapon = System.Array.Find(items, x => x != null && x.nEquipPoint == ITEM_EQUIP_SLOT_RIGHTHAND);
+			if (weapon != null || m_lastEquipWeaponType != WEAPON_TYPE_NONE)
+			{
+				m_lastEquipWeaponType = (weapon != null) ? weapon.nWeaponType : WEAPON_TYPE_NOT_WEAPON;
+			}
 			// 自キャラのモデルも今の装備を着る
 			mainMode.ModeGameMain main = (mainMode.ModeGameMain)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
 			if (main != null && getGameMode() == GAMEMODE.MAIN)

@@ -109,6 +109,34 @@ namespace Game.Tests
 		}
 	}
 
+	/// <summary>The attack range follows the weapon in the right hand: a wand reaches far, none or a sword does not.</summary>
+	public class WeaponRangeTests
+	{
+		static misaRex.SyncItemDataList Box(int equipPoint, int weaponType)
+		{
+			misaRex.SyncItemDataList box = new misaRex.SyncItemDataList(misaRex.SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
+			misaRex.SyncItemDataSet set = new misaRex.SyncItemDataSet();
+			set.setSyncDataId(101);
+			set.setItemDataSet(new misaRex.ItemDataSet { nEquipPoint = equipPoint, nWeaponType = weaponType });
+			box.addItem(set);
+			return box;
+		}
+
+		[Fact]
+		public void TheRightHandsWeaponDecidesTheAttackRange()
+		{
+			misaRex.GameDataSet gds = new misaRex.GameDataSet();
+			gds.setItemList(Box(misaRex.GameDataSet.ITEM_EQUIP_SLOT_HEAD, misaRex.GameDataSet.WEAPON_TYPE_WAND));
+			Assert.False(gds.isLongRangeAttack());
+			Assert.Equal(misaRex.GameDataSet.WEAPON_TYPE_NONE, gds.m_lastEquipWeaponType);
+			gds.setItemList(Box(misaRex.GameDataSet.ITEM_EQUIP_SLOT_RIGHTHAND, misaRex.GameDataSet.WEAPON_TYPE_WAND));
+			Assert.True(gds.isLongRangeAttack());
+			gds.setItemList(Box(misaRex.GameDataSet.ITEM_EQUIP_SLOT_NONE, misaRex.GameDataSet.WEAPON_TYPE_WAND));
+			Assert.False(gds.isLongRangeAttack());
+			Assert.Equal(misaRex.GameDataSet.WEAPON_TYPE_NOT_WEAPON, gds.m_lastEquipWeaponType);
+		}
+	}
+
 	/// <summary>C6: the HUD's camera drags turn and zoom the camera (the engine stand-in runs the drag areas).</summary>
 	[Collection("engine")]
 	public class CameraDragTests
