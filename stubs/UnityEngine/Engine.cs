@@ -467,6 +467,13 @@ namespace UnityEngine
 				}
 			}
 			if (!standIn) FillListItems(c);
+			// An input shows what is typed in the label its owner keeps beside it (m_inputName, m_labelName), as the prefab wires it.
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				UIInput input = f.Name.StartsWith("m_input", StringComparison.Ordinal) ? f.GetValue(c) as UIInput : null;
+				FieldInfo lf = input == null || input.label != null ? null : c.GetType().GetField("m_label" + f.Name.Substring(7), ALL);
+				if (lf != null && lf.FieldType == typeof(UILabel)) input.label = (UILabel)lf.GetValue(c);
+			}
 			if (!standIn) JoinListParts(c);
 		}
 

@@ -105,6 +105,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ATypedNameAndCommentGoWithTheRegisteredRecruit()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				run.Run(Menu(11) + "tap " + List + "/OnOpenRegister\nframes 2\n"
+					+ "tap " + Register + "/PartyRecruitRegisterControl/OnCancelName\nframes 2\n"
+					+ "text " + Register + "/m_inputName Sunset\ntap " + Register + "/OnSubmitName\n"
+					+ "text " + Register + "/m_inputComment Welcome\ntap " + Register + "/OnSubmitComment\nframes 3\n"
+					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 30");
+				ServerStandIn.Recruit mine = run.Server.World.FindRecruitOf(1001);
+				Assert.Equal("Sunset", mine.RecruitName);
+				Assert.Equal("Welcome", mine.Comment);
+			}
+		}
+
+		[Fact]
 		public void EditingTheRecruitChangesItOnTheServer()
 		{
 			using (PlayerRun run = new PlayerRun(true))
