@@ -27,6 +27,40 @@ namespace drawLib
 		private const int DECIDE_BUTTON_W = 160;
 		private const int DECIDE_BUTTON_H = 56;
 
+		//======================================================= 呼び出し側の画面から
+
+		/// <summary>
+		/// listModeの一覧(LIST_MODE_BUYなら店の品)を開き、先頭のアイテムを選んだ状態で始める。
+		/// keyTouchDecidoが決定ボタンの番号を返したら、選んだアイテム(getDecideItem)をgetSelectNum個で実行する
+		/// </summary>
+		public bool Open(int listMode, ItemDataSet[] list)
+		{
+			cleanup();
+			m_nListMode = listMode;
+			if (isBuyListMode())
+			{
+				m_vendorItemList = list;
+			}
+			else if (isDeliveryMode())
+			{
+				m_deliveryItemList = list;
+			}
+			else
+			{
+				m_itemList = list;
+			}
+			if (!Open())
+			{
+				return false;
+			}
+			setSelItemData(getSelectItem(0), 0);
+			changeDispMode(DISP_MODE_ITEM_SELECT);
+			return true;
+		}
+
+		public ItemDataSet getDecideItem()	{ return m_selItemData; }
+		public int getSelectNum()			{ return m_selectNum; }
+
 		//======================================================= 一覧と選択
 
 		// 今のリストモードで表示している一覧
@@ -454,10 +488,11 @@ namespace drawLib
 			openYesNo(m_itemSellWarnDialog, m_iGDS.m_ItemWindow.getItemSellWarnMessage(item));
 		}
 
-		/// <summary>一括受け取りの確認</summary>
+		/// <summary>受け取りの確認。はいならkeyTouchDecidoが決定ボタンの番号を返す</summary>
 		private void openBulkDeliDialog(String msg)
 		{
 			m_infoDialogType = INFO_DIALOG_BULK_DELI;
+			m_selectNumDialog = ITEMBUTTON_TYPE_DECIDE;
 			openYesNo(m_itemDialog, msg);
 		}
 
@@ -542,10 +577,12 @@ namespace drawLib
 			}
 		}
 
+		/// <summary>土台の演出を1フレーム進めて描く (スライドはここで最後まで進む)</summary>
 		private void baseMenuWindowAnimDraw(int pri)
 		{
 			if (m_baseMenuWindow != null)
 			{
+				baseMenuWindowAnimPlay();
 				m_baseMenuWindow.draw();
 			}
 		}

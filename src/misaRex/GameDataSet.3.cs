@@ -184,10 +184,10 @@ namespace misaRex
 		public IExclusiveLayer				m_operationNaviWindow;
 		public IExclusiveLayer				m_partyRecruitInfoWindow;
 		public IExclusiveLayer				m_partyRecruitRequestWaitWindow;
+		public IExclusiveLayer				m_itemVendorWindow;		// アイテムショップ (CItemListWindow)
+		public IExclusiveLayer				m_deliveryBoxWindow;	// 配送ボックス (CItemListWindow)
 		// このフラグメントに画面の無い排他ウィンドウ (画面を持ち込む側が設定する)
 		public IExclusiveLayer				m_repairWindow;
-		public IExclusiveLayer				m_deliveryBoxWindow;
-		public IExclusiveLayer				m_itemVendorWindow;
 		public IExclusiveLayer				m_payItemVendorWindow;
 		public ItemDataSet					m_repairWindowItem;		// 修理画面で選んだアイテム
 
@@ -239,6 +239,9 @@ namespace misaRex
 			m_defensiveWarWindow	= new CDefensiveWarWindow();
 			m_degreeWindow			= new CDegreeWindow();
 			m_operationNaviWindow	= new COperationNaviWindow();
+			m_itemVendorWindow		= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_BUY);
+			m_deliveryBoxWindow		= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_DELI);
+			m_presentWindow			= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_PRESENT);
 			m_chatLog				= new drawLib.LogController();
 		}
 
@@ -1642,7 +1645,7 @@ namespace misaRex
 		public StatAllocationExclusiveLayer	m_statAllocationWindow;	// ステータス振り分け画面
 		public CDefensiveWarWindow	m_defensiveWarWindow;	// 防衛戦の画面
 		public CDegreeWindow		m_degreeWindow;			// 称号の画面
-		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (このフラグメントに画面は無い: 画面を持ち込む側が設定する)
+		public IExclusiveLayer		m_presentWindow;		// 贈り物画面 (CItemListWindow)
 
 		/// <summary>ステータス画面を開く (characterId: 0 なら自分、それ以外はそのキャラクター)</summary>
 		public bool openPlayerStatusWindow(int characterId)

@@ -556,6 +556,28 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_VENDOR_COMMAND_NOTIFY: int command (CItemListWindow.VENDOR_COMMAND_*), int itemSrcId, int num
+		public bool clientVendorCommandNotify(int command, int itemSrcId, int num)
+		{
+			if (!begin(CL_VENDOR_COMMAND_NOTIFY)) return false;
+			m_tjl.writeInt32(command);
+			m_tjl.writeInt32(itemSrcId);
+			m_tjl.writeInt32(num);
+			return end();
+		}
+
+		// CL_DELIVERY_ITEM_COMMAND_REQUEST: int command (CItemListWindow.DELIVERY_COMMAND_*), long itemId, int num,
+		//   int characterId (贈る相手)
+		public bool clientDeliveryItemCommandRequest(int command, long itemId, int num, int characterId)
+		{
+			if (!begin(CL_DELIVERY_ITEM_COMMAND_REQUEST)) return false;
+			m_tjl.writeInt32(command);
+			writeLong(itemId);
+			m_tjl.writeInt32(num);
+			m_tjl.writeInt32(characterId);
+			return end();
+		}
+
 		// CL_DRESSUP_LINK_COMMAND_REQUEST: int linkSetId, int equipIndex, long mainItemId, long appearanceItemId,
 		//   int specialSkillId, list of long subItemId
 		public bool clientDressUpLinkCommandRequest(int linkSetId, LinkSetItem item)

@@ -47,6 +47,11 @@ namespace ServerStandIn
 		public const int SV_SYNC_ITEMDATA_LIST_NOTIFY = 851969;
 		public const int SV_SYNC_ITEMDATA_OPERATION_NOTIFY = 851970;
 		public const int SV_ITEM_COMMAND_RESULT = 134960;
+		public const int CL_VENDOR_COMMAND_NOTIFY = 134720;
+		public const int SV_VENDOR_DATA_NOTIFY = 134721;
+		public const int SV_VENDOR_COMMAND_RESULT = 134722;
+		public const int CL_DELIVERY_ITEM_COMMAND_REQUEST = 134834;
+		public const int SV_DELIVERY_ITEM_COMMAND_RESULT = 134835;
 		public const int CL_ITEM_DRESS_UP_COMMAND_NOTIFY = 134705;
 		public const int SV_ITEM_DRESS_UP_COMMAND_RESULT = 134706;
 		public const int CL_ITEM_EXCHANGE_NOTIFY = 134707;

@@ -39,6 +39,7 @@ namespace ServerStandIn
 		public List<CharaPos> CharaPositions = new List<CharaPos>();
 		public NaviPath NaviPath;					// the tracked quest's path (null: none)
 		public List<ZoneObject> ZoneObjects = new List<ZoneObject>();	// NPCs and monsters drawn in their zone (DrawObjectHandlers)
+		public List<Item> Shop = new List<Item>();	// what the item shop sells, each at its buyPrice (ItemHandlers)
 
 		public static World Load(string path)
 		{

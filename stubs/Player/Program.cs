@@ -93,6 +93,7 @@ namespace Player
 					case "tap": Tap(arg); break;
 					case "text": Text(arg); break;
 					case "key": Key(arg); break;
+					case "touch": Touch(arg); break;
 					case "size": Size(arg); break;
 					case "screen": m_out.Write(PrintScreen()); break;
 					case "quit": Ended = true; break;
@@ -153,6 +154,15 @@ namespace Player
 			if (!Enum.TryParse(name, true, out key)) { m_out.WriteLine("unknown key: " + name); return; }
 			Input.PressKey(key);
 			Frames(1);
+		}
+
+		// a finger on the screen at pixel X Y (from the top left) for a frame, lifted the next: the mouse's first button there
+		void Touch(string arg)
+		{
+			string[] xy = arg.Split(' ');
+			Input.mousePosition = new Vector3(float.Parse(xy[0]), Screen.height - float.Parse(xy[1]), 0f);
+			Input.PressKey(KeyCode.Mouse0);
+			Frames(2);
 		}
 
 		void Size(string arg)

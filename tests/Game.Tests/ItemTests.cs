@@ -244,6 +244,54 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AShopListOpensAndABuyConfirmedReachesTheServer()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the shortcut menu's shop: the right arrow flicks to its second item, then the decide button, the count's +1
+				// and OK, and yes
+				run.Run(InGameTests.ToMain + "tap UI Root/MainUI(Clone)/ShortcutMenu/m_grid/UIGrid/1/OnClickIcon\nframes 20\ntouch 836 360\nframes 15\n"
+					+ "touch 640 324\nframes 3\ntouch 684 360\ntouch 544 472\nframes 3\n" + Keys("Return") + "frames 20");
+				Assert.Equal(2, run.Server.World.FindCharacter(1001).Items.FindAll(x => x.Name == "Oak Shield").Count);
+				Assert.Equal(900, run.Server.World.FindCharacter(1001).Money);
+			}
+		}
+
+		[Fact]
+		public void TheDeliveryBoxsItemIsReceivedIntoTheItemBox()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the wide shortcut menu's delivery box: the decide button, the count's +1 and OK, then yes
+				run.Run(InGameTests.ToMain + "tap UI Root/MainUI(Clone)/ShortcutMenu/OnClickSwitch\n"
+					+ "frames 5\ntap UI Root/MainUI(Clone)/ShortcutMenu/m_grid/UIGrid/11/OnClickIcon\nframes 20\n"
+					+ "touch 640 324\nframes 3\ntouch 684 360\ntouch 544 472\nframes 3\n" + Keys("Return") + "frames 20");
+				List<Item> items = run.Server.World.FindCharacter(1001).Items;
+				Assert.Equal(1, items.Find(x => x.Id == 114).Count);
+				Assert.Equal(2, items.Find(x => x.Name == "Mana Drop" && x.ListType == 1 && x.Id != 105).Count);
+			}
+		}
+
+		[Fact]
+		public void APresentGoesToTheOtherPlayersDeliveryBox()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// Ember's status (her name board, the action button), its profile's present approach, the decide button, yes
+				string status = "UI Root/PlayerStatusWindow(Clone)";
+				run.Run(InGameTests.ToMain + "tap UI Root 3D/CharacterNameBB(Clone)[2]\nframes 2\n"
+					+ "tap UI Root/MainUI(Clone)/ActionButton/m_mainButtonObj/ActionButtonType/OnClickButton\nframes 5\n"
+					+ "tap " + status + "/m_playerStatusFooter/PlayerStatusFooter/m_list/m_list4/PlayerStatusFooterIcon/OnClickIcon\nframes 35\n"
+					+ "tap " + status + "/m_windowObj/m_statusProfilePrefab(Clone)/m_playerStatusProfile/m_playerStatusProfile0/PlayerStatusProfile"
+					+ "/m_playerStatusApproach/PlayerStatusApproach/Present/PlayerStatusApproachItem/OnClickItem\nframes 10\n"
+					+ "touch 640 324\nframes 3\n" + Keys("Return") + "frames 20");
+				Assert.Equal(4, Find(run, "Healing Herb").Count);
+				Item given = run.Server.World.Players.Find(x => x.Name == "Ember").Items.Find(x => x.Name == "Healing Herb");
+				Assert.Equal(3, given.ListType);
+			}
+		}
+
+		[Fact]
 		public void TheDressUpSeparationsConfirmIsAnsweredByTheDecideKey()
 		{
 			using (PlayerRun run = new PlayerRun(true))

@@ -1,6 +1,7 @@
 // Stands in for the game server: the item lists in the format that the client's SyncItemManager reads, and the
 // item commands (use, drop, equip by job, bulk sell and lock, dress-up compose and separate, exchange, boost use, the
-// dress-up box's link sets) applied to the world's items.
+// dress-up box's link sets, buying from the item shop, receiving from the delivery box and
+// presents) applied to the world's items.
 //
 // An item record ("ALL"): int8 opType 1, long syncDataId, int8 attr (1 header | 2 detail),
 //   header: int24 count, int crc, int8 category, int8 slotType, int syncFlags, String8 name,
@@ -41,6 +42,9 @@ namespace ServerStandIn
 		private const int STATUS_MONEY = 6;		// the money's status id (SV_PLSTATUS, as PlayerHandlers)
 
 		private const int ITEMBOX = 1;
+		private const int DELIVERYBOX = 3;
+		private const int VENDOR_LIST = 0;		// CItemListWindow's commands (vendor: 0 the list, 1 buy; delivery: 0 receive)
+		private const int DELIVERY_RECEIVE = 0;
 		private const int DRESSUPLINKBOX = 6;	// SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK
 
 		// CItemWindow's dress-up commands; GameDataSet.ITEM_DRESS_UP_FLAG_BIT_*
@@ -60,6 +64,96 @@ namespace ServerStandIn
 			server.SetHandler(Protocol.CL_DRESSUP_LINK_COMMAND_REQUEST, linkCommand);
 			server.SetHandler(Protocol.CL_JOB_LINK_SET_CHANGE_REQUEST, jobLinkSetChange);
 			server.SetHandler(Protocol.CL_DRESSUP_LINK_SET_NAME_CHANGE_REQUEST, linkSetNameChange);
+			server.SetHandler(Protocol.CL_VENDOR_COMMAND_NOTIFY, vendorCommand);
+			server.SetHandler(Protocol.CL_DELIVERY_ITEM_COMMAND_REQUEST, deliveryCommand);
+		}
+
+		// CL_DELIVERY_ITEM_COMMAND_REQUEST: int command (0 receive, 1 present), long itemId, int num, int characterId
+		//   receive: num of the delivery box's item go to the item box; present: num of the item box's item go to the
+		//   delivery box of the character characterId (a player or one of the account's characters)
+		//   -> SV_SYNC_ITEMDATA_OPERATION_NOTIFY for each of this client's lists that changed,
+		//      then SV_DELIVERY_ITEM_COMMAND_RESULT: int command, int result (0 done, -1 no such item or character)
+		private static void deliveryCommand(Session s, FrameReader r)
+		{
+			int command = r.I32();
+			long itemId = r.Long();
+			int num = r.I32();
+			int characterId = r.I32();
+			Character c = s.Character;
+			bool receive = command == DELIVERY_RECEIVE;
+			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId && x.ListType == (receive ? DELIVERYBOX : ITEMBOX));
+			Character to = receive ? c : s.World.FindCharacter(characterId) ?? s.World.Players.Find(x => x.CharacterId == characterId);
+			if (it == null || to == null || num <= 0 || num > it.Count)
+			{
+				s.Send(Protocol.SV_DELIVERY_ITEM_COMMAND_RESULT, new FrameWriter().I32(command).I32(-1));
+				return;
+			}
+			s.Server.Trace("#" + s.No + (receive ? " received " : " gave " + to.Name + " ") + num + " " + it.Name);
+			List<Item> changed = new List<Item>();
+			List<long> deleted = new List<long>();
+			takeCount(c, it, num, changed, deleted);
+			Item moved = it.Copy();
+			moved.Id = s.World.NewItemId();
+			moved.ListType = receive ? ITEMBOX : DELIVERYBOX;
+			moved.Count = num;
+			moved.EquipPoint = null;
+			moved.EquipedClassBit = null;
+			to.Items.Add(moved);
+			SendChanges(s, it.ListType, 0, changed, deleted);
+			if (receive)
+			{
+				SendChanges(s, ITEMBOX, 0, new List<Item> { moved }, new List<long>());
+			}
+			s.Send(Protocol.SV_DELIVERY_ITEM_COMMAND_RESULT, new FrameWriter().I32(command).I32(0));
+		}
+
+		// CL_VENDOR_COMMAND_NOTIFY: int command (0 the list, 1 buy), int itemSrcId, int num
+		//   the list -> SV_VENDOR_DATA_NOTIFY: the world's shop (WriteItemStream)
+		//   buy: num of the shop's item at its buyPrice each; a stackable one joins the one in the item box
+		//   -> SV_MY_PLSTATUS_NOTIFY5 with the money, SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box,
+		//      then SV_VENDOR_COMMAND_RESULT: int command, int result (0 bought, -1 no such item or not enough money)
+		private static void vendorCommand(Session s, FrameReader r)
+		{
+			int command = r.I32(), srcId = r.I32(), num = r.I32();
+			Character c = s.Character;
+			if (c == null)
+			{
+				return;
+			}
+			if (command == VENDOR_LIST)
+			{
+				FrameWriter list = new FrameWriter();
+				WriteItemStream(list, s.World.Shop);
+				s.Send(Protocol.SV_VENDOR_DATA_NOTIFY, list);
+				return;
+			}
+			Item sold = s.World.Shop.Find(x => x.ItemSrcId == srcId);
+			int price = sold == null ? 0 : (sold.BuyPrice ?? 0) * num;
+			List<Item> changed = new List<Item>();
+			if (sold != null && num > 0 && c.Money >= price)
+			{
+				c.Money -= price;
+				s.Server.Trace("#" + s.No + " bought " + num + " " + sold.Name + " for " + price);
+				bool stack = (sold.StackMax ?? 1) > 1;
+				Item had = stack ? c.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == srcId) : null;
+				if (had != null)
+				{
+					had.Count += num;
+					changed.Add(had);
+				}
+				for (int i = 0; had == null && i < (stack ? 1 : num); i++)
+				{
+					Item it = sold.Copy();
+					it.Id = s.World.NewItemId();
+					it.ListType = ITEMBOX;
+					it.Count = stack ? num : 1;
+					c.Items.Add(it);
+					changed.Add(it);
+				}
+				s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, new FrameWriter().I16(1).I16(STATUS_MONEY).I32(c.Money));
+				SendChanges(s, ITEMBOX, 0, changed, new List<long>());
+			}
+			s.Send(Protocol.SV_VENDOR_COMMAND_RESULT, new FrameWriter().I32(command).I32(changed.Count > 0 ? 0 : -1));
 		}
 
 		// CL_ITEMLIST_REQUEST: int itemListType -> SV_SYNC_ITEMDATA_LIST_NOTIFY (ListBody); the dress-up box comes with
