@@ -119,6 +119,12 @@ namespace misaRex
 
 		public void closeLayer()
 		{
+			// 一覧で試着していたら、自キャラのモデルを今の装備に戻す
+			mainMode.ModeGameMain main = (mainMode.ModeGameMain)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
+			if (m_dialog.IsOpen() && main != null)
+			{
+				main.renewMyModelEquip(null);
+			}
 			m_dialog.Close();
 			m_openLayerFlag = false;
 		}

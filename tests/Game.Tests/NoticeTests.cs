@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -16,11 +17,13 @@ namespace Game.Tests
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				StringWriter serverLog = new StringWriter();
-				run.Server.Log = TextWriter.Synchronized(serverLog);
-				// once Brill is in the game (it asks for its status), Aster asks Brill to trade
+				TextWriter log = TextWriter.Synchronized(serverLog);
+				run.Server.Log = log;
+				// once Brill is in the game (it asks for its status), Aster asks Brill to trade (the log read under its writer's lock)
+				Func<bool> entered = () => { lock (log) return serverLog.ToString().Contains("got 1114152"); };
 				Task request = Task.Run(() =>
 				{
-					for (int i = 0; i < 1200 && !serverLog.ToString().Contains("got 1114152"); i++) Thread.Sleep(50);
+					for (int i = 0; i < 1200 && !entered(); i++) Thread.Sleep(50);
 					lock (run.Server.Lock) ServerStandIn.ChatTradeHandlers.Request(run.Server, run.Server.World.FindCharacter(1001), 1002);
 				});
 				string screen = run.Run(InGameTests.ToMain.Replace("m_charaSlotBarsL0", "m_charaSlotBarsL1") + "frames 15\nkey Return\nframes 3\nscreen\n"
