@@ -558,7 +558,7 @@ public partial class GameMenu
 			openLayer(gds.m_defensiveWarWindow, 0);
 			break;
 		default:
-			// 鍛錬・自動パーティ・ボス・防衛戦・支援確認・ファインダーは、
+			// 鍛錬・自動パーティ・ボス・支援確認は、
 			// それぞれの通知から開く画面なので、ここでは何も開かない
 			belmelin.Utilwl3d.log(2, "GameMenu.OnClickShortcutMenu: no screen for shortcut " + id);
 			break;

@@ -719,7 +719,7 @@ namespace drawLib
 			renewCharaModelEquip(null, 0);
 		}
 
-		/// <summary>自キャラのモデルにinfoの装備(有効なものcount個)を着せる (試着。null なら今の装備)</summary>
+		/// <summary>自キャラのモデルにinfoの装備を着せる (試着。null なら今の装備)</summary>
 		private void renewCharaModelEquip(EKOPlayerCharacter.EquipItemInfo[] info, int count)
 		{
 			mainMode.ModeGameMain main = (mainMode.ModeGameMain)m_im.getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);

@@ -493,6 +493,11 @@ namespace drawLib
 				m_bOpenFlag		= false;
 				m_bActiveFlag	= false;
 				m_numSelectDialog.close();
+				// 試着をやめて今の装備に戻す
+				if (clearTempEquipInfoList())
+				{
+					renewCharaModelEquip();
+				}
 				m_mainDiag.Close();
 				m_msInfoDialog.Close ();
 

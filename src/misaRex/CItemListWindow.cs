@@ -119,12 +119,6 @@ namespace misaRex
 
 		public void closeLayer()
 		{
-			// 一覧で試着していたら、自キャラのモデルを今の装備に戻す
-			mainMode.ModeGameMain main = (mainMode.ModeGameMain)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEMODE_GAMEMAIN);
-			if (m_dialog.IsOpen() && main != null)
-			{
-				main.renewMyModelEquip(null);
-			}
 			m_dialog.Close();
 			m_openLayerFlag = false;
 		}
@@ -175,9 +169,9 @@ namespace misaRex
 		// 配送ボックスか所持品が変わったら、開いている一覧を作り直す
 		public void onSyncItemListUpdate(SyncItemManager.ItemListType itemListType, int reqNo)
 		{
-			bool deli = (itemListType == SyncItemManager.ItemListType.ITEM_LIST_DELIVERYBOX);
-			if (m_openLayerFlag && m_listMode != UI_ItemListDialog.LIST_MODE_BUY &&
-				deli == (m_listMode == UI_ItemListDialog.LIST_MODE_DELI))
+			SyncItemManager.ItemListType mine = (m_listMode == UI_ItemListDialog.LIST_MODE_DELI) ?
+				SyncItemManager.ItemListType.ITEM_LIST_DELIVERYBOX : SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX;
+			if (m_openLayerFlag && m_listMode != UI_ItemListDialog.LIST_MODE_BUY && itemListType == mine)
 			{
 				openList(null);
 			}

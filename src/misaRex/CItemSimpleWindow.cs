@@ -385,15 +385,11 @@ namespace misaRex
 				shortcut.setShortcutItem(switchNo, no, ids);
 			}
 			shortcut.save(true);
-			if (m_iGDS.m_gameMenu != null && m_iGDS.m_gameMenu.m_shortcutControl != null)
-			{
-				m_iGDS.m_gameMenu.m_shortcutControl.makeShortcut();
-			}
 			m_control.vrItemListControl.updateRegist();
 			refresh();
 		}
 
-		// 使う (詳細の確認で「はい」): 今のターゲットへ使う
+		// 使う (詳細の確認で「はい」): ショートカットと同じ確かめで、今のターゲットへ使う
 		public void OnClickItemUse(long itemId)
 		{
 			ItemDataSet ids = m_iGDS.findItemDataSet(itemId);
@@ -402,16 +398,7 @@ namespace misaRex
 				notFoundItemError();
 				return;
 			}
-			if (!m_iGDS.checkUseItemLimit(ids))
-			{
-				return;
-			}
-			SendMessage sm = (SendMessage)InstanceManager.getInstance().getInstance(INSTANCEID.SENDMESSAGE);
-			int reqNo = m_iGDS.generateItemCommandReqNo();
-			if (sm.clientItemCommandNotify((int)pb.Command.CLIENTITEMCOMMANDNOTIFY_COMMAND_ID_USE, itemId, m_iGDS.m_nowTargetGroup, m_iGDS.m_nowTargetId, reqNo))
-			{
-				m_iGDS.setSendedItemCommandReqNo(reqNo);
-			}
+			m_iGDS.m_itemShortCutWindow.checkShortCutItem(ids);
 		}
 
 		public void OnClickEquip(long itemId)

@@ -215,6 +215,7 @@ namespace misaRex
 			d.m_id = specialId;
 			d.m_icon = (GuiImageIndex.IMAGE_NO)20069;
 			d.setInfoDispFlag();
+			refresh();
 		}
 
 		public void setShortcutSkill(int palletNo, int no, SkillDataSet skillDataSet)
