@@ -88,6 +88,12 @@ namespace ServerStandIn
 			return Characters.Find(c => c.CharacterId == characterId);
 		}
 
+		// the account's character or another player
+		public Character FindAnyCharacter(int characterId)
+		{
+			return FindCharacter(characterId) ?? Players.Find(c => c.CharacterId == characterId);
+		}
+
 		// the account's last character, else the first (-1: none)
 		public int LastCharacterId()
 		{

@@ -137,7 +137,7 @@ namespace Player
 
 		void Text(string arg)
 		{
-			// the path ends at the first space after which an object is found ("UI Root" has a space)
+			// the path ends at the first space before which the text names an object ("UI Root" has a space)
 			int space = arg.IndexOf(' ');
 			while (space >= 0 && !arg.StartsWith("GUI ") && Find(arg.Substring(0, space)) == null) space = arg.IndexOf(' ', space + 1);
 			string path = space < 0 ? arg : arg.Substring(0, space), value = space < 0 ? "" : arg.Substring(space + 1);
@@ -191,11 +191,17 @@ namespace Player
 					foreach (System.Reflection.MethodInfo m in Handlers(c, false))
 						if (m.Name == handler)
 						{
-							System.Reflection.ParameterInfo[] ps = m.GetParameters();
-							m.Invoke(c, ps.Length == 0 ? null : new object[] { ps[0].ParameterType == typeof(GameObject) ? go : (object)go.GetComponent(ps[0].ParameterType) });
+							m.Invoke(c, Args(m, go));
 							return true;
 						}
 			return false;
+		}
+
+		// a handler's argument: none, the button's GameObject or its component of the type the handler takes
+		static object[] Args(System.Reflection.MethodInfo m, GameObject go)
+		{
+			System.Reflection.ParameterInfo[] ps = m.GetParameters();
+			return ps.Length == 0 ? null : new object[] { ps[0].ParameterType == typeof(GameObject) ? go : (object)go.GetComponent(ps[0].ParameterType) };
 		}
 		/// <summary>
 		/// "PATH/Script/Handler": the unwritten prefab at PATH holds the game's script of that type: a placeholder gets
@@ -211,7 +217,7 @@ namespace Player
 			if (go == null || type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return false;
 			Component c = go.GetComponent(type);
 			foreach (System.Reflection.MethodInfo m in c == null ? new System.Reflection.MethodInfo[0] : Handlers(c, false))
-				if (m.Name == handler) { m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { go }); return true; }
+				if (m.Name == handler) { m.Invoke(c, Args(m, go)); return true; }
 			return false;
 		}
 		static IEnumerable<System.Reflection.MethodInfo> Handlers(Component c, bool named = true)

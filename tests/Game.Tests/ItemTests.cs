@@ -278,12 +278,9 @@ namespace Game.Tests
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				// Ember's status (her name board, the action button), its profile's present approach, the decide button, yes
-				string status = "UI Root/PlayerStatusWindow(Clone)";
 				run.Run(InGameTests.ToMain + "tap UI Root 3D/CharacterNameBB(Clone)[2]\nframes 2\n"
-					+ "tap UI Root/MainUI(Clone)/ActionButton/m_mainButtonObj/ActionButtonType/OnClickButton\nframes 5\n"
-					+ "tap " + status + "/m_playerStatusFooter/PlayerStatusFooter/m_list/m_list4/PlayerStatusFooterIcon/OnClickIcon\nframes 35\n"
-					+ "tap " + status + "/m_windowObj/m_statusProfilePrefab(Clone)/m_playerStatusProfile/m_playerStatusProfile0/PlayerStatusProfile"
-					+ "/m_playerStatusApproach/PlayerStatusApproach/Present/PlayerStatusApproachItem/OnClickItem\nframes 10\n"
+					+ "tap UI Root/MainUI(Clone)/ActionButton/m_mainButtonObj/ActionButtonType/OnClickButton\n" + ZoneObjectTests.Profile
+					+ "tap " + ZoneObjectTests.Approach + "Present/PlayerStatusApproachItem/OnClickItem\nframes 10\n"
 					+ "touch 640 324\nframes 3\n" + Keys("Return") + "frames 20");
 				Assert.Equal(4, Find(run, "Healing Herb").Count);
 				Item given = run.Server.World.Players.Find(x => x.Name == "Ember").Items.Find(x => x.Name == "Healing Herb");
@@ -292,27 +289,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheDressUpSeparationsConfirmIsAnsweredByTheDecideKey()
-		{
-			using (PlayerRun run = new PlayerRun(true))
-			{
-				run.Run(ItemWindow("tap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
-					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return") + "frames 15"));
-				Item cloak = Find(run, "Traveler Cloak");
-				Assert.Null(cloak.DuFlags);
-				Assert.NotNull(Find(run, "Petal Cape"));
-				Assert.Null(Find(run, "Undress Kit"));
-			}
-		}
-
-		[Fact]
-		public void AnItemGotShowsItsNotice()
+		public void TheDressUpSeparationsConfirmIsAnsweredByTheDecideKeyAndTheLookGotShowsItsNotice()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				// the separated look comes back as an item of its own
 				string output = run.Run(ItemWindow("screen\ntap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
 					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return") + "frames 15\nscreen"));
+				Item cloak = Find(run, "Traveler Cloak");
+				Assert.Null(cloak.DuFlags);
+				Assert.NotNull(Find(run, "Petal Cape"));
+				Assert.Null(Find(run, "Undress Kit"));
 				string[] prints = output.Split("\nUI Root\n");
 				Assert.DoesNotContain("を手に入れました", prints[prints.Length - 2]);
 				Assert.Contains("ItemDropGet(Clone)\n  Label \"Petal Cape x1 を手に入れました\"", prints[prints.Length - 1]);

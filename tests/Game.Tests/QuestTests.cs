@@ -6,9 +6,7 @@ namespace Game.Tests
 	/// <summary>Reaching the game from the player: the character select's start, the in-game menu, the screen prints.</summary>
 	static class InGame
 	{
-		public const string Start = "frames 60\n"
-			+ "tap UI Root/CharaSelect(Clone)/m_charaSlotBarsL/m_charaSlotBarsL0/CharaSlotBar/TapButton\nframes 5\n"
-			+ "tap UI Root/CharaSelect(Clone)/TapStartButton\nframes 90\n";
+		public const string Start = InGameTests.ToMain;
 
 		/// <summary>Opens the in-game menu and runs its entry (1 the first).</summary>
 		public static string Menu(int entry)

@@ -10,10 +10,10 @@ namespace Game.Tests
 	/// <summary>C7, E8 and G12 over the zone's other characters (the draw objects the server sends), in game.</summary>
 	public class ZoneObjectTests
 	{
-		const string Status = "UI Root/PlayerStatusWindow(Clone)";
-		const string Approach = Status + "/m_windowObj/m_statusProfilePrefab(Clone)/m_playerStatusProfile/m_playerStatusProfile0"
+		internal const string Status = "UI Root/PlayerStatusWindow(Clone)";
+		internal const string Approach = Status + "/m_windowObj/m_statusProfilePrefab(Clone)/m_playerStatusProfile/m_playerStatusProfile0"
 			+ "/PlayerStatusProfile/m_playerStatusApproach/PlayerStatusApproach/";
-		const string Profile = "frames 5\ntap " + Status + "/m_playerStatusFooter/PlayerStatusFooter/m_list/m_list4/PlayerStatusFooterIcon/OnClickIcon\nframes 35\n";
+		internal const string Profile = "frames 5\ntap " + Status + "/m_playerStatusFooter/PlayerStatusFooter/m_list/m_list4/PlayerStatusFooterIcon/OnClickIcon\nframes 35\n";
 
 		// the name board of the character that has the label, up to the next board
 		static string Board(string screen, string name)

@@ -58,6 +58,10 @@ namespace ServerStandIn
 				Request(s.Server, c, arg);
 				return;
 			}
+			if (command != TRADE_REFUSE)
+			{
+				return;
+			}
 			int[] t;
 			lock (s_trades)
 			{

@@ -336,11 +336,7 @@ namespace ServerStandIn
 				}
 				if (p.Item != null && c != null)
 				{
-					Item it = p.Item.Copy();
-					it.Id = s.World.NewItemId();
-					it.ListType = 1;
-					c.Items.Add(it);
-					items.Add(it);
+					items.Add(ItemHandlers.Give(s.World, c, p.Item, 1, p.Item.Count));
 				}
 			}
 			return items;

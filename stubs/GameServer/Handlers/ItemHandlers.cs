@@ -39,7 +39,6 @@ namespace ServerStandIn
 		private const int BULK_TRADE_SELL = 1;	// ClientBulkItemCommand.TradeSell
 		private const int BULK_LOCK = 2;		// ClientBulkItemCommand.Lock
 		private const int BULK_UNLOCK = 3;		// ClientBulkItemCommand.Unlock
-		private const int STATUS_MONEY = 6;		// the money's status id (SV_PLSTATUS, as PlayerHandlers)
 
 		private const int ITEMBOX = 1;
 		private const int DELIVERYBOX = 3;
@@ -82,7 +81,7 @@ namespace ServerStandIn
 			Character c = s.Character;
 			bool receive = command == DELIVERY_RECEIVE;
 			Item it = c == null ? null : c.Items.Find(x => x.Id == itemId && x.ListType == (receive ? DELIVERYBOX : ITEMBOX));
-			Character to = receive ? c : s.World.FindCharacter(characterId) ?? s.World.Players.Find(x => x.CharacterId == characterId);
+			Character to = receive ? c : s.World.FindAnyCharacter(characterId);
 			if (it == null || to == null || num <= 0 || num > it.Count)
 			{
 				s.Send(Protocol.SV_DELIVERY_ITEM_COMMAND_RESULT, new FrameWriter().I32(command).I32(-1));
@@ -92,13 +91,9 @@ namespace ServerStandIn
 			List<Item> changed = new List<Item>();
 			List<long> deleted = new List<long>();
 			takeCount(c, it, num, changed, deleted);
-			Item moved = it.Copy();
-			moved.Id = s.World.NewItemId();
-			moved.ListType = receive ? ITEMBOX : DELIVERYBOX;
-			moved.Count = num;
+			Item moved = Give(s.World, to, it, receive ? ITEMBOX : DELIVERYBOX, num);
 			moved.EquipPoint = null;
 			moved.EquipedClassBit = null;
-			to.Items.Add(moved);
 			SendChanges(s, it.ListType, 0, changed, deleted);
 			if (receive)
 			{
@@ -141,16 +136,18 @@ namespace ServerStandIn
 					had.Count += num;
 					changed.Add(had);
 				}
-				for (int i = 0; had == null && i < (stack ? 1 : num); i++)
+				else if (stack)
 				{
-					Item it = sold.Copy();
-					it.Id = s.World.NewItemId();
-					it.ListType = ITEMBOX;
-					it.Count = stack ? num : 1;
-					c.Items.Add(it);
-					changed.Add(it);
+					changed.Add(Give(s.World, c, sold, ITEMBOX, num));
 				}
-				s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, new FrameWriter().I16(1).I16(STATUS_MONEY).I32(c.Money));
+				else
+				{
+					for (int i = 0; i < num; i++)
+					{
+						changed.Add(Give(s.World, c, sold, ITEMBOX, 1));
+					}
+				}
+				PlayerHandlers.SendMoney(s, c);
 				SendChanges(s, ITEMBOX, 0, changed, new List<long>());
 			}
 			s.Send(Protocol.SV_VENDOR_COMMAND_RESULT, new FrameWriter().I32(command).I32(changed.Count > 0 ? 0 : -1));
@@ -460,9 +457,21 @@ namespace ServerStandIn
 			}
 			if (command == BULK_TRADE_SELL && c != null)
 			{
-				s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, new FrameWriter().I16(1).I16(STATUS_MONEY).I32(c.Money));
+				PlayerHandlers.SendMoney(s, c);
 			}
 			SendChanges(s, ITEMBOX, 0, changed, deleted);
+		}
+
+		// a copy of src with a new id, given to owner in the list listType, count of it (the gacha's prizes, the shop's
+		// goods, a delivery)
+		public static Item Give(World world, Character owner, Item src, int listType, int count)
+		{
+			Item it = src.Copy();
+			it.Id = world.NewItemId();
+			it.ListType = listType;
+			it.Count = count;
+			owner.Items.Add(it);
+			return it;
 		}
 
 		private static void takeCount(Character c, Item it, int num, List<Item> changed, List<long> deleted)

@@ -46,7 +46,7 @@ namespace ServerStandIn
 			FrameWriter w = new FrameWriter().I32(s.World.Friends.Count);
 			foreach (int id in s.World.Friends)
 			{
-				Character f = find(s.World, id);
+				Character f = s.World.FindAnyCharacter(id);
 				w.I32(id).Str(f != null ? f.Name : "").Str(f != null ? f.NameId : "");
 			}
 			s.Send(Protocol.SV_FRIENDLIST2_NOTIFY, w);
@@ -82,7 +82,7 @@ namespace ServerStandIn
 			List<Character> members = new List<Character>();
 			foreach (int id in p.Members)
 			{
-				Character c = find(world, id);
+				Character c = world.FindAnyCharacter(id);
 				if (c != null)
 				{
 					members.Add(c);
@@ -101,12 +101,6 @@ namespace ServerStandIn
 				}
 			}
 			return w;
-		}
-
-		// the account's character or the other player
-		private static Character find(World world, int characterId)
-		{
-			return world.FindCharacter(characterId) ?? world.Players.Find(c => c.CharacterId == characterId);
 		}
 
 		// CL_PARTY_MATCHING_AREA_LIST_REQUEST (no body) -> SV_PARTY_MATCHING_AREA_LIST_RESULT: int result (0), int16 n x

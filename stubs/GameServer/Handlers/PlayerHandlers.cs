@@ -10,8 +10,14 @@ namespace ServerStandIn
 		// GameDataSet.SV_PLSTATUS_*
 		private const int HP = 0, MANA = 1, LEVEL = 3, MONEY = 6, MAXHP = 7, MAXMANA = 8, NAME = 11, CLASS = 12, ATTACK = 13,
 			DEFENSE = 14, SEX = 15, FACE = 16, HAIRTYPE = 17, HAIRCOLOR = 18, NOWEXP = 19, NAME_ID = 44, MATK = 54,
-			TOTAL_ST_POINT = 112, LEFT_ST_POINT = 113, TOTAL_SKILL_ST_POINT = 115, LEFT_SKILL_ST_POINT = 116,
+			TOTAL_ST_POINT = 112, TOTAL_SKILL_ST_POINT = 115,
 			HAS_JOB_BIT = 118, PLAYER_COMMENT = 144;
+
+		// SV_MY_PLSTATUS_NOTIFY5 with the money alone (a sale, a buy)
+		public static void SendMoney(Session s, Character c)
+		{
+			s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, new FrameWriter().I16(1).I16(MONEY).I32(c.Money));
+		}
 
 		public static void Register(GameServer server)
 		{
@@ -38,8 +44,7 @@ namespace ServerStandIn
 				new[] { HAIRTYPE, c.HairType }, new[] { HAIRCOLOR, c.HairColor }, new[] { NOWEXP, c.Exp },
 				new[] { HP, c.Hp }, new[] { MAXHP, c.MaxHP }, new[] { MANA, c.Mp }, new[] { MAXMANA, c.MaxMP },
 				new[] { ATTACK, c.Atk }, new[] { DEFENSE, c.Def }, new[] { MATK, c.Matk }, new[] { MONEY, c.Money },
-				new[] { TOTAL_ST_POINT, c.StPointTotal }, new[] { LEFT_ST_POINT, c.StPointLeft },
-				new[] { TOTAL_SKILL_ST_POINT, c.SkillPointTotal }, new[] { LEFT_SKILL_ST_POINT, c.SkillPointLeft },
+				new[] { TOTAL_ST_POINT, c.StPointTotal }, new[] { TOTAL_SKILL_ST_POINT, c.SkillPointTotal },
 				new[] { HAS_JOB_BIT, jobBit },
 			};
 			FrameWriter w = new FrameWriter().I16(values.Length + 3);

@@ -30,7 +30,7 @@ namespace ServerStandIn
 		private static void pcStatus(Session s, FrameReader r)
 		{
 			int id = r.I32();
-			Character c = s.World.FindCharacter(id) ?? s.World.Players.Find(x => x.CharacterId == id);
+			Character c = s.World.FindAnyCharacter(id);
 			Recruit recruit = s.World.FindRecruitOf(id);
 			RecruitMember m = (c != null || recruit == null) ? null : recruit.Members.Find(x => x.CharacterId == id);
 			FrameWriter w = new FrameWriter().I32(c != null || m != null ? 0 : 1).I32(id);
