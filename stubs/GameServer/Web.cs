@@ -75,8 +75,15 @@ namespace ServerStandIn
 					body = new byte[0];
 				}
 				m_server.Trace("web " + ctx.Request.Url.PathAndQuery + " -> " + ctx.Response.StatusCode);
-				ctx.Response.OutputStream.Write(body, 0, body.Length);
-				ctx.Response.Close();
+				// a client that went away (a player that ended) takes no answer
+				try
+				{
+					ctx.Response.OutputStream.Write(body, 0, body.Length);
+					ctx.Response.Close();
+				}
+				catch (HttpListenerException)
+				{
+				}
 			}
 		}
 
