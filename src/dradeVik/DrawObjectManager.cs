@@ -6,7 +6,7 @@ namespace dradeVik
 {
 	/// <summary>
 	/// 描画オブジェクト(キャラクター・モンスター・NPC)の管理: グループIDとキャラクターIDで引き、
-	/// 選択中(ターゲット)のオブジェクトを答える。描画は無い。
+	/// 選択中(ターゲット)のオブジェクトを答え、頭上に名前ボード (名前・HPバー・印・チャットの吹き出し) を出す。
 	/// ゲーム中は周りの描画オブジェクトを定期的にサーバーに求め (CL_DRAWOBJECTMANAGER_RENEWREQUEST5)、
 	/// 届いた結果 (SV_DRAWOBJECTMANAGER_RENEWRESULT5、DOR5Index の並び) でリストを入れ替える。
 	/// 削除の通知 (SV_DRAWOBJECTMANAGER_DELETE_NOTIFY: int8 グループID, int32 キャラクターID) で1つ消す。

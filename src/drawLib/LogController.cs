@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace drawLib
 {
 	/// <summary>
-	/// システムログ・チャットログ (GameDataSet の m_systemLog / m_chatLog): 色付きの行を新しい順に LOG_MAX 行まで持つ。
+	/// チャットログ (GameDataSet の m_chatLog): 色付きの行を新しい順に LOG_MAX 行まで持つ。
 	/// </summary>
 	public class LogController
 	{

@@ -38,7 +38,11 @@ namespace mainMode
 			CameraController camera = new CameraController();
 			m_myCharacterController = new MyCharacterController(camera);
 			m_charaPosManager = new CharaPosManager();
-			m_drawObjectManager = new DrawObjectManager();
+			// 描画オブジェクトの一覧は受信の登録ごと持ち越す (ゾーンに入ると一覧をすぐ求め直す)
+			if (m_drawObjectManager == null)
+			{
+				m_drawObjectManager = new DrawObjectManager();
+			}
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CAMERAMOVE, camera);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_MYCHARACTERMOVE, m_myCharacterController);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_INPUTCONTROLLER, new InputController());
@@ -72,7 +76,7 @@ namespace mainMode
 			m_iGDS.m_TradeManageInfo.cleanup();
 			m_iGDS.m_TradeManageInfo.registerRecvMessage(rm);
 			((util.InputTextManager)m_im.getInstance(INSTANCEID.INPUT_TEXT_MANAGER)).addObserver(m_chat);
-			((SendMessage)m_im.getInstance(INSTANCEID.SENDMESSAGE)).clientMyPlStatusRequest5();
+			sm.clientMyPlStatusRequest5();
 			m_treasureBoxManager = new TreasureBoxManager();
 			m_treasureBoxManager.cleanup();
 
