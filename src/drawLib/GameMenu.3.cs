@@ -528,7 +528,7 @@ public partial class GameMenu
 			gds.changeExclusiveLayer(gds.m_adventureNoteWindow, gds.m_adventureNoteWindow.getType(), true);
 			break;
 		case SHORTCUT_ID_BOOK:
-			gds.changeExclusiveLayer(gds.m_BookWindow, gds.m_BookWindow.getType(), true);
+			gds.changeExclusiveLayer(gds.m_adventureNoteWindow, gds.m_adventureNoteWindow.getType(), true, misaRex.CAdventureNoteWindow.OPEN_PARAM_BOOK);
 			break;
 		case SHORTCUT_ID_ACHIEVEMENT:
 			gds.changeExclusiveLayer(gds.m_achievementWindow, gds.m_achievementWindow.getType(), true, misaRex.CAchievementWindow.ACHIEVEMENT_MODE_NORMAL);

@@ -61,6 +61,9 @@ namespace drawLib
 		public ItemDataSet getDecideItem()	{ return m_selItemData; }
 		public int getSelectNum()			{ return m_selectNum; }
 
+		/// <summary>呼び出し側からのお知らせ (OKで閉じる)</summary>
+		public void openMessage(String msg)	{ limitDialogSet(msg); }
+
 		//======================================================= 一覧と選択
 
 		// 今のリストモードで表示している一覧

@@ -9,6 +9,7 @@
  *   int32 状態フラグ(QuestCommonState), int8 進行(0:未受注 1:進行中 2:達成 3:完了 4:くり返し完了),
  *   int8 既読(本), int16 推奨レベルの下限, int8 フラグ(1:パーティ依頼 2:開始条件を満たす 4:ワープ不可 8:募集不可)
  * 開くたびに一覧を要求し(CL_ADVENTURE_NOTE_QUEST_INFO_REQUEST)、受け取るまでは読み込み中を出す。
+ * クエストごとのパーティ募集の数(一覧のマッチングのバッジ)も要求する(PartyRecruitManager.recruitCountMapRequest)。
  * ロードマップ(SV_QUEST_ROADMAP_NOTIFY)は recvRoadMap が読み、フッターの「ストーリー」で QuestRoadMapControl に出す:
  *   int32 データの版, int32 次のクエストID, int16 章の数、章ごとに
  *   int32 章ID, string 章の前の文字, string 章の名前, int32 背景ID, int8 報酬(0:無し 1:未達 2:受け取れる 3:受け取り済み),
@@ -112,8 +113,9 @@ namespace misaRex
 		private const int MSG_OK			= 20;		// OK
 		private const int MSG_NO_WARP		= 2727;		// このクエストへはワープできない
 
-		// 開くときの引数: メニューから開いた(戻るボタンを出す)
+		// 開くときの引数: メニューから開いた(戻るボタンを出す)、本の一覧を出す(フッターのコレクション・本のショートカット)
 		public const int OPEN_PARAM_FROM_MENU = 1;
+		public const int OPEN_PARAM_BOOK = 2;
 
 		private readonly string PREFAB_QUEST_WINDOW = "prefabs/ekoNGUI/Quest/QuestWindow";
 		private readonly string PREFAB_ROAD_MAP = "prefabs/ekoNGUI/Quest/QuestRoadMap";
@@ -150,7 +152,7 @@ namespace misaRex
 			return m_openLayerFlag;
 		}
 
-		/// <summary>開く。paramがOPEN_PARAM_FROM_MENUなら戻るボタンを出す</summary>
+		/// <summary>開く。paramがOPEN_PARAM_FROM_MENUなら戻るボタンを出し、OPEN_PARAM_BOOKなら本の一覧を出す</summary>
 		public bool openLayer(int param)
 		{
 			if (m_openLayerFlag)
@@ -163,14 +165,17 @@ namespace misaRex
 			}
 			m_showBackButton = (param == OPEN_PARAM_FROM_MENU);
 			m_isReturnMenu = false;
-			m_footer = QuestFooterIcon.FooterIndex.All;
+			m_footer = (param == OPEN_PARAM_BOOK) ? QuestFooterIcon.FooterIndex.Book : QuestFooterIcon.FooterIndex.All;
 			m_openLayerFlag = true;
 			m_reload = true;
 			InstanceManager im = InstanceManager.getInstance();
 			RecvMessage rm = (RecvMessage)im.getInstance(INSTANCEID.RECV_MESSAGE);
-			rm.addRecvProcMap(SV_ADVENTURE_NOTE_QUEST_INFO_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CAdventureNoteWindow");
-			rm.addRecvProcMap(SV_QUEST_ROADMAP_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CAdventureNoteWindow");
+			GameDataSet gds = (GameDataSet)im.getInstance(INSTANCEID.GAMEDATASET);
+			// ゲーム中でもキャラクター選択(フッター)からでも開く
+			rm.addRecvProcMap(SV_ADVENTURE_NOTE_QUEST_INFO_RESULT, this, gds.getGameMode(), "CAdventureNoteWindow");
+			rm.addRecvProcMap(SV_QUEST_ROADMAP_NOTIFY, this, gds.getGameMode(), "CAdventureNoteWindow");
 			((SendMessage)im.getInstance(INSTANCEID.SENDMESSAGE)).clientAdventureNoteQuestInfoRequest();
+			gds.m_partyRecruitManager.recruitCountMapRequest(ekoParty.PartyRecruitManager.RecruitType.RECRUIT_TYPE_QUEST);
 			updateList();
 			return true;
 		}

@@ -75,7 +75,7 @@ namespace misaRex
 			case ICON_FRIEND:		open(gds, gds.m_partyWindow); break;
 			case ICON_SHOP:			gds.openPayItemVendorWindow(false); break;
 			case ICON_GACHA:		gds.openDressUpGachaWindow(); break;
-			case ICON_COLLECTION:	open(gds, gds.m_BookWindow); break;
+			case ICON_COLLECTION:	gds.changeExclusiveLayer(gds.m_adventureNoteWindow, gds.m_adventureNoteWindow.getType(), false, CAdventureNoteWindow.OPEN_PARAM_BOOK); break;
 			case ICON_ETC:			open(gds, gds.m_achievementWindow); break;
 			}
 		}

@@ -8,6 +8,10 @@ namespace misaRex
 	/// UI_ItemListDialog で開くアイテム一覧の排他ウィンドウ。一覧の種類 (UI_ItemListDialog.LIST_MODE_*) ごとに1つ:
 	///   LIST_MODE_BUY (GameDataSet.m_itemVendorWindow): アイテムショップ。店の品を要求し
 	///     (clientVendorCommandNotify VENDOR_COMMAND_LIST)、買うと VENDOR_COMMAND_BUY を送る。
+	///   LIST_MODE_PAYITEM_VENDOR (m_payItemVendorWindow): 課金アイテムの店。アカウントポイントと品を要求し
+	///     (VENDOR_COMMAND_PAYITEM_LIST)、買うと VENDOR_COMMAND_PAYITEM_BUY を送る (個数は品のスタック数の組の数)。
+	///     ポイントが足りずに断られたら、足りない分を知らせる。ゲームの外 (キャラクター選択のフッター) では
+	///     所持品の同期が無いので、空きを調べるために所持品を要求し、その間はその受信も受ける。
 	///   LIST_MODE_DELI (m_deliveryBoxWindow): 配送ボックス。同期した配送ボックス (ITEM_LIST_DELIVERYBOX) を要求して開き、
 	///     受け取ると DELIVERY_COMMAND_RECEIVE を送る。
 	///   LIST_MODE_PRESENT (m_presentWindow): 贈り物。所持品の贈れる品 (装備していないもの) を開き、贈ると
@@ -15,21 +19,26 @@ namespace misaRex
 	/// 品の出入りはアイテムの同期で届き、開いている一覧も作り直す。
 	/// 送信 CL_DELIVERY_ITEM_COMMAND_REQUEST: int32 コマンド, int64 アイテムID, int32 個数, int32 相手のキャラクターID
 	/// 受信 (ビッグエンディアン):
-	///   SV_VENDOR_DATA_NOTIFY: 店の品 (SyncItemManager.analyzeSyncItemDataStream の形式。買値は DTID_BUY_PRICE)
+	///   SV_VENDOR_DATA_NOTIFY / SV_VENDOR_PAYITEM_DATA_NOTIFY: 店の品 (SyncItemManager.analyzeSyncItemDataStream の形式。買値は DTID_BUY_PRICE)
 	///   SV_VENDOR_COMMAND_RESULT / SV_DELIVERY_ITEM_COMMAND_RESULT: int32 コマンド, int32 結果 (0: 成功)
+	///   (課金アイテムの買値はアカウントポイント)
 	/// 閉じるボタンかエスケープキーで閉じる。
 	/// </summary>
 	public class CItemListWindow : PROTOCOL_ID, IExclusiveLayer, IRecvMessageObserver, ISyncItemManagerObserver
 	{
 		public const int VENDOR_COMMAND_LIST		= 0;	// 店の品を要求する
 		public const int VENDOR_COMMAND_BUY			= 1;	// 買う
+		public const int VENDOR_COMMAND_PAYITEM_LIST	= 2;	// 課金アイテムの店の品を要求する
+		public const int VENDOR_COMMAND_PAYITEM_BUY	= 3;	// 課金アイテムを買う
 		public const int DELIVERY_COMMAND_RECEIVE	= 0;	// 配送ボックスから受け取る
 		public const int DELIVERY_COMMAND_PRESENT	= 1;	// 相手に贈る
 		private const int KEY_ESCAPE = 37;					// KeyMapper の番号
+		private const int MSG_POINT_SHORT = 2327;			// <UNIT>が足りません。(<POINT><UNIT>不足しています)
 
 		private int					m_listMode;
 		private int					m_targetCharacterId;
 		private bool				m_openLayerFlag = false;
+		private int					m_payPrice;			// 最後に買おうとした課金アイテムの代金
 		private UI_ItemListDialog	m_dialog = new UI_ItemListDialog();
 
 		public CItemListWindow(int listMode)
@@ -69,14 +78,26 @@ namespace misaRex
 			}
 			m_openLayerFlag = true;
 			m_targetCharacterId = param;
-			rm.addRecvProcMap(SV_VENDOR_DATA_NOTIFY, this, GameDataSet.GAMEMODE.MAIN, "CItemListWindow");
-			rm.addRecvProcMap(SV_VENDOR_COMMAND_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CItemListWindow");
-			rm.addRecvProcMap(SV_DELIVERY_ITEM_COMMAND_RESULT, this, GameDataSet.GAMEMODE.MAIN, "CItemListWindow");
+			GameDataSet.GAMEMODE mode = gds.getGameMode();
+			rm.addRecvProcMap(SV_VENDOR_DATA_NOTIFY, this, mode, "CItemListWindow");
+			rm.addRecvProcMap(SV_VENDOR_PAYITEM_DATA_NOTIFY, this, mode, "CItemListWindow");
+			rm.addRecvProcMap(SV_VENDOR_COMMAND_RESULT, this, mode, "CItemListWindow");
+			rm.addRecvProcMap(SV_DELIVERY_ITEM_COMMAND_RESULT, this, mode, "CItemListWindow");
 			gds.m_syncItemManager.addObserver(this);
 			switch (m_listMode)
 			{
 			case UI_ItemListDialog.LIST_MODE_BUY:
 				sendMessage.clientVendorCommandNotify(VENDOR_COMMAND_LIST, 0, 0);
+				break;
+			case UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR:
+				if (mode != GameDataSet.GAMEMODE.MAIN)
+				{
+					rm.addRecvProcMap(SV_SYNC_ITEMDATA_LIST_NOTIFY, gds.m_syncItemManager, mode, "SyncItemManager");
+					rm.addRecvProcMap(SV_SYNC_ITEMDATA_OPERATION_NOTIFY, gds.m_syncItemManager, mode, "SyncItemManager");
+					sendMessage.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX);
+				}
+				sendMessage.clientAccountPointRequest();
+				sendMessage.clientVendorCommandNotify(VENDOR_COMMAND_PAYITEM_LIST, 0, 0);
 				break;
 			case UI_ItemListDialog.LIST_MODE_DELI:
 				sendMessage.clientItemListRequest((int)SyncItemManager.ItemListType.ITEM_LIST_DELIVERYBOX);
@@ -139,6 +160,11 @@ namespace misaRex
 			{
 				sendMessage.clientVendorCommandNotify(VENDOR_COMMAND_BUY, item.getItemSrcId(), m_dialog.getSelectNum());
 			}
+			else if (item != null && m_listMode == UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR)
+			{
+				m_payPrice = item.getBuyPrice() * m_dialog.getSelectNum();
+				sendMessage.clientVendorCommandNotify(VENDOR_COMMAND_PAYITEM_BUY, item.getItemSrcId(), m_dialog.getSelectNum());
+			}
 			else if (item != null)
 			{
 				int command = (m_listMode == UI_ItemListDialog.LIST_MODE_DELI) ? DELIVERY_COMMAND_RECEIVE : DELIVERY_COMMAND_PRESENT;
@@ -171,7 +197,7 @@ namespace misaRex
 		{
 			SyncItemManager.ItemListType mine = (m_listMode == UI_ItemListDialog.LIST_MODE_DELI) ?
 				SyncItemManager.ItemListType.ITEM_LIST_DELIVERYBOX : SyncItemManager.ItemListType.ITEM_LIST_ITEMBOX;
-			if (m_openLayerFlag && m_listMode != UI_ItemListDialog.LIST_MODE_BUY && itemListType == mine)
+			if (m_openLayerFlag && !isShop() && itemListType == mine)
 			{
 				openList(null);
 			}
@@ -188,7 +214,8 @@ namespace misaRex
 
 		public void recvMessage(int protocolType, BinaryAdapter binAdp)
 		{
-			if (protocolType == SV_VENDOR_DATA_NOTIFY && m_openLayerFlag && m_listMode == UI_ItemListDialog.LIST_MODE_BUY)
+			bool goods = (protocolType == SV_VENDOR_DATA_NOTIFY || protocolType == SV_VENDOR_PAYITEM_DATA_NOTIFY);
+			if (goods && m_openLayerFlag && isShop() && (protocolType == SV_VENDOR_PAYITEM_DATA_NOTIFY) == (m_listMode == UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR))
 			{
 				GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
 				wrap.Vector items = new wrap.Vector();
@@ -200,10 +227,35 @@ namespace misaRex
 				}
 				openList(list);
 			}
-			else if (protocolType != SV_VENDOR_DATA_NOTIFY)
+			else if (!goods)
 			{
 				int command = binAdp.readInt32();
-				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "CItemListWindow: " + protocolType + " command " + command + " result " + binAdp.readInt32());
+				int result = binAdp.readInt32();
+				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "CItemListWindow: " + protocolType + " command " + command + " result " + result);
+				if (result != 0 && command == VENDOR_COMMAND_PAYITEM_BUY && m_openLayerFlag && m_listMode == UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR)
+				{
+					tellPointShort();
+				}
+			}
+		}
+
+		// 店の品の一覧 (ゲーム内通貨か課金アイテム)
+		private bool isShop()
+		{
+			return m_listMode == UI_ItemListDialog.LIST_MODE_BUY || m_listMode == UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR;
+		}
+
+		// 課金アイテムを買えなかった: ポイントが足りなければ、足りない分を知らせる
+		private void tellPointShort()
+		{
+			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
+			int need = m_payPrice - gds.m_myStatus.GetAccountPoint();
+			if (need > 0)
+			{
+				wrap.String msg = belmelin.Utilwl3d.replaceString(Util.getGameMessage(MSG_POINT_SHORT), new wrap.String("<UNIT>"), gds.getAccountPointUnitName());
+				msg = belmelin.Utilwl3d.replaceString(msg, new wrap.String("<POINT>"), new wrap.String("" + need));
+				belmelin.Utilwl3d.log(belmelin.Utilwl3d.LOG_SYSTEM, "CItemListWindow: " + msg);
+				m_dialog.openMessage(msg);
 			}
 		}
 

@@ -2,7 +2,7 @@
  * 冒険の書の一覧やロードマップで選んだクエスト(本)の詳細 (GameDataSet.m_QuestWindow / m_BookWindow)。
  * 開くとき(引数はクエストID)に詳細を要求し(CL_OPEN_ADVENTURE_NOTE_QUEST_DETAILS_REQUEST: int32 クエストID)、
  * 受け取った詳細(SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS: int32 クエストID, string 名前, string 本文)をダイアログに出す。
- * OKで閉じると冒険の書に戻る。
+ * OKで閉じると冒険の書(本なら本の一覧)に戻る。
  */
 using UnityEngine;
 using drawLib;
@@ -48,7 +48,8 @@ namespace misaRex
 				return false;
 			}
 			InstanceManager im = InstanceManager.getInstance();
-			((RecvMessage)im.getInstance(INSTANCEID.RECV_MESSAGE)).addRecvProcMap(SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS, this, GameDataSet.GAMEMODE.MAIN, m_typeName);
+			GameDataSet.GAMEMODE mode = ((GameDataSet)im.getInstance(INSTANCEID.GAMEDATASET)).getGameMode();
+			((RecvMessage)im.getInstance(INSTANCEID.RECV_MESSAGE)).addRecvProcMap(SV_OPEN_ADVENTURE_NOTE_QUEST_DETAILS, this, mode, m_typeName);
 			m_questId = param;
 			m_dialogObj = WLUITools.OpenPrefab(null, Resources.Load(PREFAB_DIALOG) as GameObject, false, false, 100);
 			m_dialogObj.GetComponent<DialogWindow>().open(null, string.Empty, true);
@@ -81,7 +82,8 @@ namespace misaRex
 		private void OnClose(DialogWindow.Status status)
 		{
 			GameDataSet gds = (GameDataSet)InstanceManager.getInstance().getInstance(INSTANCEID.GAMEDATASET);
-			gds.changeExclusiveLayer(gds.m_adventureNoteWindow, gds.m_adventureNoteWindow.getType(), true);
+			gds.changeExclusiveLayer(gds.m_adventureNoteWindow, gds.m_adventureNoteWindow.getType(), true,
+				(m_type == GameDataSet.CTRLMODE_BOOK_WINDOW) ? CAdventureNoteWindow.OPEN_PARAM_BOOK : 0);
 		}
 
 		// 受信の他の形は使わない

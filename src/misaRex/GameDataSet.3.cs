@@ -186,9 +186,9 @@ namespace misaRex
 		public IExclusiveLayer				m_partyRecruitRequestWaitWindow;
 		public IExclusiveLayer				m_itemVendorWindow;		// アイテムショップ (CItemListWindow)
 		public IExclusiveLayer				m_deliveryBoxWindow;	// 配送ボックス (CItemListWindow)
+		public IExclusiveLayer				m_payItemVendorWindow;	// 課金アイテムの店 (CItemListWindow)
 		// このフラグメントに画面の無い排他ウィンドウ (画面を持ち込む側が設定する)
 		public IExclusiveLayer				m_repairWindow;
-		public IExclusiveLayer				m_payItemVendorWindow;
 		public ItemDataSet					m_repairWindowItem;		// 修理画面で選んだアイテム
 
 		// ------------------------------------------------
@@ -241,6 +241,7 @@ namespace misaRex
 			m_operationNaviWindow	= new COperationNaviWindow();
 			m_itemVendorWindow		= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_BUY);
 			m_deliveryBoxWindow		= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_DELI);
+			m_payItemVendorWindow	= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_PAYITEM_VENDOR);
 			m_presentWindow			= new CItemListWindow(drawLib.UI_ItemListDialog.LIST_MODE_PRESENT);
 			m_chatLog				= new drawLib.LogController();
 		}

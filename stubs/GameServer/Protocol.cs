@@ -50,6 +50,7 @@ namespace ServerStandIn
 		public const int CL_VENDOR_COMMAND_NOTIFY = 134720;
 		public const int SV_VENDOR_DATA_NOTIFY = 134721;
 		public const int SV_VENDOR_COMMAND_RESULT = 134722;
+		public const int SV_VENDOR_PAYITEM_DATA_NOTIFY = 134723;
 		public const int CL_DELIVERY_ITEM_COMMAND_REQUEST = 134834;
 		public const int SV_DELIVERY_ITEM_COMMAND_RESULT = 134835;
 		public const int CL_ITEM_DRESS_UP_COMMAND_NOTIFY = 134705;

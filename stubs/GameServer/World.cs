@@ -40,6 +40,7 @@ namespace ServerStandIn
 		public NaviPath NaviPath;					// the tracked quest's path (null: none)
 		public List<ZoneObject> ZoneObjects = new List<ZoneObject>();	// NPCs and monsters drawn in their zone (DrawObjectHandlers)
 		public List<Item> Shop = new List<Item>();	// what the item shop sells, each at its buyPrice (ItemHandlers)
+		public List<Item> PayShop = new List<Item>();	// the pay items: sets of stackCnt, at buyPrice account points each
 
 		public static World Load(string path)
 		{

@@ -258,6 +258,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheFootersShopSellsPayItemsForPointsAndSaysWhenTheyAreTooFew()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// at character select, the footer's shop: the first item (sets of five herbs, 100 points) with one set more and
+				// OK; then the next one (5000 points, more than the account's 3000) and OK
+				run.Run("frames 60\ntap UI Root/AppFooter(Clone)/m_grid/m_grid0/UIGrid/FooterIcon2/OnClick\nframes 20\n"
+					+ "touch 640 324\nframes 3\ntouch 684 360\ntouch 544 472\nframes 20\ntouch 836 360\nframes 15\n"
+					+ "touch 640 324\nframes 3\ntouch 544 472\nframes 20");
+				Assert.Equal(2800, run.Server.World.Account.Point);
+				Assert.Equal(15, Find(run, "Healing Herb").Count);
+				Assert.Null(Find(run, "Golden Elixir"));
+				Assert.Contains("CItemListWindow: ptが足りません。(2200pt不足しています)", run.Log);
+			}
+		}
+
+		[Fact]
 		public void TheDeliveryBoxsItemIsReceivedIntoTheItemBox()
 		{
 			using (PlayerRun run = new PlayerRun(true))

@@ -254,6 +254,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheQuestListsMatchingBadgeCountsTheWorldsRecruitsForTheQuest()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the adventure note: the world's one quest recruit ("Cave hunt") is for The Harbor Letter
+				string screen = run.Run(Menu(13) + "screen");
+				Assert.Matches("UILabel \"The Harbor Letter\"(\n .*)*m_badgeNumber1Label\n +UILabel \"1\"(\n .*)*UILabel \"Daily Herbs\"", screen);
+			}
+		}
+
+		[Fact]
 		public void TheFinderListsItsContentWithTheTowersRecruitCountAndStartsMatching()
 		{
 			using (PlayerRun run = new PlayerRun(true))

@@ -68,6 +68,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCollectionIconListsTheBooksAndABooksDetailsOpen()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the footer's collection icon at character select, then the first book
+				string[] screens = InGame.Screens(run.Run("frames 60\ntap UI Root/AppFooter(Clone)/m_grid/m_grid0/UIGrid/FooterIcon4/OnClick\n"
+					+ "frames 20\nscreen\ntap " + Window + "/m_vrQuestItemControl/VrQuestItemControl/m_grid/item 0/OnClickItem\nframes 20\nscreen"));
+				Assert.Contains("UILabel \"Tales of the Coast\"", screens[1]);
+				Assert.DoesNotContain("Bats in the Cave", screens[1]);
+				Assert.Contains("UILabel \"Tales of the Coast\\nStories the sailors tell.\"", screens[2]);
+			}
+		}
+
+		[Fact]
 		public void AQuestThatCannotBeWarpedToSaysSoAndStays()
 		{
 			using (PlayerRun run = new PlayerRun(true))

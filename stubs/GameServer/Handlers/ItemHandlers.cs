@@ -42,7 +42,8 @@ namespace ServerStandIn
 
 		private const int ITEMBOX = 1;
 		private const int DELIVERYBOX = 3;
-		private const int VENDOR_LIST = 0;		// CItemListWindow's commands (vendor: 0 the list, 1 buy; delivery: 0 receive)
+		private const int VENDOR_LIST = 0;		// CItemListWindow's commands (vendor: 0 the list, 1 buy, 2 and 3 those
+		private const int VENDOR_PAYITEM_LIST = 2;	// of the pay items; delivery: 0 receive)
 		private const int DELIVERY_RECEIVE = 0;
 		private const int DRESSUPLINKBOX = 6;	// SyncItemManager.ItemListType.ITEM_LIST_STORAGEBOXDRESSUPLINK
 
@@ -102,11 +103,14 @@ namespace ServerStandIn
 			s.Send(Protocol.SV_DELIVERY_ITEM_COMMAND_RESULT, new FrameWriter().I32(command).I32(0));
 		}
 
-		// CL_VENDOR_COMMAND_NOTIFY: int command (0 the list, 1 buy), int itemSrcId, int num
-		//   the list -> SV_VENDOR_DATA_NOTIFY: the world's shop (WriteItemStream)
+		// CL_VENDOR_COMMAND_NOTIFY: int command (0 the list, 1 buy; 2, 3 the same for pay items), int itemSrcId, int num
+		//   the list -> SV_VENDOR_DATA_NOTIFY: the world's shop (WriteItemStream); pay items: SV_VENDOR_PAYITEM_DATA_NOTIFY,
+		//   the world's payShop
 		//   buy: num of the shop's item at its buyPrice each; a stackable one joins the one in the item box
-		//   -> SV_MY_PLSTATUS_NOTIFY5 with the money, SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box,
-		//      then SV_VENDOR_COMMAND_RESULT: int command, int result (0 bought, -1 no such item or not enough money)
+		//   (a pay item: num sets of its stackCnt, paid with the account's points)
+		//   -> SV_MY_PLSTATUS_NOTIFY5 with the money (pay items: SV_ACCOUNT_POINT_NOTIFY: int points),
+		//      SV_SYNC_ITEMDATA_OPERATION_NOTIFY for the item box,
+		//      then SV_VENDOR_COMMAND_RESULT: int command, int result (0 bought, -1 no such item or not enough money or points)
 		private static void vendorCommand(Session s, FrameReader r)
 		{
 			int command = r.I32(), srcId = r.I32(), num = r.I32();
@@ -115,20 +119,32 @@ namespace ServerStandIn
 			{
 				return;
 			}
-			if (command == VENDOR_LIST)
+			bool pay = command >= VENDOR_PAYITEM_LIST;
+			List<Item> shop = pay ? s.World.PayShop : s.World.Shop;
+			if (command == VENDOR_LIST || command == VENDOR_PAYITEM_LIST)
 			{
 				FrameWriter list = new FrameWriter();
-				WriteItemStream(list, s.World.Shop);
-				s.Send(Protocol.SV_VENDOR_DATA_NOTIFY, list);
+				WriteItemStream(list, shop);
+				s.Send(pay ? Protocol.SV_VENDOR_PAYITEM_DATA_NOTIFY : Protocol.SV_VENDOR_DATA_NOTIFY, list);
 				return;
 			}
-			Item sold = s.World.Shop.Find(x => x.ItemSrcId == srcId);
+			Item sold = shop.Find(x => x.ItemSrcId == srcId);
 			int price = sold == null ? 0 : (sold.BuyPrice ?? 0) * num;
 			List<Item> changed = new List<Item>();
-			if (sold != null && num > 0 && c.Money >= price)
+			if (sold != null && num > 0 && (pay ? s.World.Account.Point : c.Money) >= price)
 			{
-				c.Money -= price;
-				s.Server.Trace("#" + s.No + " bought " + num + " " + sold.Name + " for " + price);
+				if (pay)
+				{
+					s.World.Account.Point -= price;
+					num *= sold.StackCnt ?? 1;
+					sold = sold.Copy();
+					sold.StackCnt = null;
+				}
+				else
+				{
+					c.Money -= price;
+				}
+				s.Server.Trace("#" + s.No + " bought " + num + " " + sold.Name + " for " + price + (pay ? " points" : ""));
 				bool stack = (sold.StackMax ?? 1) > 1;
 				Item had = stack ? c.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == srcId) : null;
 				if (had != null)
@@ -147,8 +163,19 @@ namespace ServerStandIn
 						changed.Add(Give(s.World, c, sold, ITEMBOX, 1));
 					}
 				}
-				PlayerHandlers.SendMoney(s, c);
+				if (pay)
+				{
+					s.Send(Protocol.SV_ACCOUNT_POINT_NOTIFY, new FrameWriter().I32(s.World.Account.Point));
+				}
+				else
+				{
+					PlayerHandlers.SendMoney(s, c);
+				}
 				SendChanges(s, ITEMBOX, 0, changed, new List<long>());
+			}
+			else if (sold != null)
+			{
+				s.Server.Trace("#" + s.No + " refused " + sold.Name + " for " + price + (pay ? " points" : ""));
 			}
 			s.Send(Protocol.SV_VENDOR_COMMAND_RESULT, new FrameWriter().I32(command).I32(changed.Count > 0 ? 0 : -1));
 		}
