@@ -10,6 +10,12 @@ namespace dradeVik
 	/// ゲーム中は周りの描画オブジェクトを定期的にサーバーに求め (CL_DRAWOBJECTMANAGER_RENEWREQUEST5)、
 	/// 届いた結果 (SV_DRAWOBJECTMANAGER_RENEWRESULT5、DOR5Index の並び) でリストを入れ替える。
 	/// 削除の通知 (SV_DRAWOBJECTMANAGER_DELETE_NOTIFY: int8 グループID, int32 キャラクターID) で1つ消す。
+	/// 名前ボードには、結果のバフリスト (DORC_OFS_BUFF_LIST_*) のアイコンと、次の通知を出す (どれも int8 グループID, int32 キャラクターID から):
+	///   スキルの詠唱 (SV_SKILLRANGE_EFFECT_NOTIFY: ..., string スキル名, int8 効果の種類, int32 効果範囲 cm, int32 詠唱時間 ms, int32 残り ms)、
+	///   感情 (SV_EMOTION_NOTIFY: ..., int32 感情ID (CharacterNameBB の番号), int32 表示時間 ms、CDrawPopEmotion が持つ)、
+	///   使ったスキル (SV_USEDSKILLINFO_NOTIFY: ..., int8 相手のグループID (0:無し), int32 相手のキャラクターID, string スキル名, int8 効果の種類):
+	///   使った側と相手の頭上にアクションの吹き出し。
+	/// オプションのキャラクターの表示数 (setCharaCreateMax) を超えるほかのプレイヤーは、結果の並びの後ろから出さない。
 	/// </summary>
 	public class DrawObjectManager : observer.IRecvMessageObserver
 	{
@@ -22,6 +28,9 @@ namespace dradeVik
 		private const string PREFAB_NAME_BB = "prefabs/ekoNGUI/CharacterNameBB/CharacterNameBB";
 		private Dictionary<long, CharacterNameBB>	m_nameBBs = new Dictionary<long, CharacterNameBB>();
 		private Dictionary<long, float>				m_balloonEnd = new Dictionary<long, float>();
+
+		private int		m_charaCreateMax = int.MaxValue;	// 出すほかのプレイヤーの数
+		private Dictionary<long, int>	m_emotionShown = new Dictionary<long, int>();	// ボードに出している感情ID
 
 		private const float RENEW_INTERVAL_SEC = 1.0f;	// 周りの描画オブジェクトを求め直す間隔 (秒)
 		private float	m_renewWait = 0.0f;				// 次に求めるまでの秒数
@@ -115,11 +124,25 @@ namespace dradeVik
 			updateNameBB(my, gds.m_myStatus.GetName(), gds.m_myPos, opt.isDispNamePC());
 			foreach (DrawObjectManagerObject o in m_charaList)
 			{
+				bool made = m_nameBBs.ContainsKey(nameBBKey(o.m_characterGroupId, o.m_characterId));
 				CharacterNameBB bb = getNameBB(o.m_characterGroupId, o.m_characterId);
 				updateNameBB(bb, o.m_name, o.m_nowPos, o.m_characterGroupId == SORT_GROUP.MONSTER ? opt.isDispNameMonster() : o.isNPC() ? opt.isDispNameNPC() : opt.isDispNamePC());
 				if (o.m_characterGroupId == SORT_GROUP.MONSTER)
 				{
 					bb.SetHpBar(o.getNowHP() / 100f);	// HP はクライアントでは 1% 単位
+				}
+				if (made)
+				{
+					bb.SetBuffList(o.m_buffList, 0);	// 作ったフレームのボードは、始まるとき (BuffIconListBar.Start) にアイコンを消すので次のフレームから
+				}
+				float castLeft = o.m_castEndTime - Time.time;
+				if (castLeft > 0.0f)
+				{
+					bb.SetSkillCastBar(o.m_castSkillName, o.m_castEffectType, -1, castLeft * 1000.0f / o.m_castTime, (int)(castLeft * 1000.0f));
+				}
+				else
+				{
+					bb.SetEnableSkillCastBar(false);
 				}
 				// パーティメンバーが狙っている描画オブジェクトの上に、そのメンバーの番号の印 (PartyTargetMark)
 				int memberNo = (o.m_characterGroupId == SORT_GROUP.FRONTCHARACTER) ? gds.getPartyMemberNo(o.m_characterId) : 0;
@@ -135,6 +158,7 @@ namespace dradeVik
 				{
 					Object.Destroy(e.Value.gameObject);
 					m_nameBBs.Remove(e.Key);
+					m_emotionShown.Remove(e.Key);
 				}
 				else if (m_balloonEnd.ContainsKey(e.Key) && Time.time >= m_balloonEnd[e.Key])
 				{
@@ -148,6 +172,9 @@ namespace dradeVik
 		{
 			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_RENEWRESULT5, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
 			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_DELETE_NOTIFY, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
+			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_SKILLRANGE_EFFECT_NOTIFY, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
+			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_EMOTION_NOTIFY, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
+			rm.addRecvProcMap(misaRex.PROTOCOL_ID.SV_USEDSKILLINFO_NOTIFY, this, misaRex.GameDataSet.GAMEMODE.MAIN, "DrawObjectManager");
 		}
 
 		/// <summary>毎フレーム (ゲーム中): RENEW_INTERVAL_SEC ごとに周りの描画オブジェクトを求める (1回目はすぐ)</summary>
@@ -168,16 +195,65 @@ namespace dradeVik
 				deleteObject(binAdp.readInt8(), binAdp.readInt32());
 				return;
 			}
+			if (protocolType != misaRex.PROTOCOL_ID.SV_DRAWOBJECTMANAGER_RENEWRESULT5)
+			{
+				recvNotify(protocolType, binAdp.readInt8(), binAdp.readInt32(), binAdp);
+				return;
+			}
 			// 描画情報キャラ格納: キャラ配置情報数 (DOR_OFS_CHARA_NUM) 個のキャラ情報が、繰り返し単位 (DOR_OFS_CHARA_DATA_ONE_SIZE) ごとに並ぶ
 			byte[] data = binAdp.getBuff();
 			int num = readInt(data, DOR5Index.DOR_OFS_CHARA_NUM, 4);
 			int oneSize = readInt(data, DOR5Index.DOR_OFS_CHARA_DATA_ONE_SIZE, 4);
 			List<DrawObjectManagerObject> list = new List<DrawObjectManagerObject>();
+			int players = 0;
 			for (int i = 0; i < num; i++)
 			{
-				list.Add(readObject(data, DOR5Index.DOR_OFS_CHARA_BLOCK_TOP + oneSize * i));
+				DrawObjectManagerObject o = readObject(data, DOR5Index.DOR_OFS_CHARA_BLOCK_TOP + oneSize * i);
+				if (o.m_characterGroupId != SORT_GROUP.FRONTCHARACTER || ++players <= m_charaCreateMax)
+				{
+					list.Add(o);
+				}
 			}
 			m_charaList = list;
+		}
+
+		// キャラクター (groupId, characterId) についての通知 (クラスの説明の並び)。持っていないキャラクター (アクションの吹き出しは、ボードの無いキャラクター) のものは捨てる
+		private void recvNotify(int protocolType, int groupId, int characterId, util.BinaryAdapter binAdp)
+		{
+			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
+			DrawObjectManagerObject o = getObject(groupId, characterId);
+			switch (protocolType)
+			{
+			case misaRex.PROTOCOL_ID.SV_SKILLRANGE_EFFECT_NOTIFY:
+				if (o != null)
+				{
+					o.m_castSkillName = binAdp.readString().ToString();
+					o.m_castEffectType = binAdp.readInt8();
+					binAdp.skipInt32();		// 効果範囲 (範囲のサークルは描かない)
+					o.m_castTime = binAdp.readInt32();
+					o.m_castEndTime = Time.time + binAdp.readInt32() / 1000.0f;
+				}
+				break;
+			case misaRex.PROTOCOL_ID.SV_EMOTION_NOTIFY:
+				((gameMainParts.CDrawPopEmotion)im.getInstance(misaRex.INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION)).addEmotion(groupId, characterId, binAdp.readInt32(), binAdp.readInt32());
+				break;
+			case misaRex.PROTOCOL_ID.SV_USEDSKILLINFO_NOTIFY:
+				int targetGroupId = binAdp.readInt8();
+				int targetId = binAdp.readInt32();
+				string skillName = binAdp.readString().ToString();
+				int effectType = binAdp.readInt8();
+				CharacterNameBB bb, targetBB;
+				if (m_nameBBs.TryGetValue(nameBBKey(groupId, characterId), out bb))
+				{
+					string name = (o != null) ? o.m_name.ToString() : ((misaRex.GameDataSet)im.getInstance(misaRex.INSTANCEID.GAMEDATASET)).m_myStatus.GetName().ToString();
+					bb.StartActionBalloon(skillName, string.Empty, name, true, effectType);
+					if (m_nameBBs.TryGetValue(nameBBKey(targetGroupId, targetId), out targetBB))
+					{
+						targetBB.StartActionBalloon(skillName, string.Empty, name, false, effectType);
+					}
+				}
+				break;
+			}
 		}
 
 		public void recvMessage(int protocolType, byte[] data, int dataLength)
@@ -217,6 +293,12 @@ namespace dradeVik
 			o.m_targetCharacterId = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_TARGET_CHARACTER_ID, 4);
 			o.m_minimapIconId = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_MINIMAP_ICON_ID, 1);
 			o.m_friendState = readInt(data, top + DOR5Index.DORC_OFS_EXTDATA_FRIEND_STATE, 1);
+			o.m_buffList = new DrawObjBuffData[System.Math.Min(readInt(data, top + DOR5Index.DORC_OFS_BUFF_LIST_NUM, 2), DOR5Index.DORB_LIST_MAX)];
+			for (int i = 0; i < o.m_buffList.Length; i++)
+			{
+				o.m_buffList[i] = new DrawObjBuffData();
+				o.m_buffList[i].m_iconNo = readInt(data, top + DOR5Index.DORC_OFS_BUFF_LIST_TOP + DOR5Index.DORB_ONE_SIZE * i + DOR5Index.DORB_OFS_ICON_NO, 2);
+			}
 			return o;
 		}
 
@@ -268,13 +350,25 @@ namespace dradeVik
 			}
 			m_nameBBs.Clear();
 			m_balloonEnd.Clear();
+			m_emotionShown.Clear();
 		}
 
-		private static void updateNameBB(CharacterNameBB bb, wrap.String name, Vector3D pos, bool dispName)
+		// 名前・表示・位置と、キャラクターに表示中の感情 (CDrawPopEmotion) が変わったらその吹き出し
+		private void updateNameBB(CharacterNameBB bb, wrap.String name, Vector3D pos, bool dispName)
 		{
 			bb.CharacterName = name.ToString();
 			bb.SetEnableNameGroup(dispName);
 			bb.BasePosition = pos.getUnity();
+			long key = nameBBKey(bb.CharacterGroupId, bb.CharacterId);
+			int emotionId = ((gameMainParts.CDrawPopEmotion)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION)).getEmotionOne(bb.CharacterGroupId, bb.CharacterId);
+			int shown;
+			m_emotionShown.TryGetValue(key, out shown);
+			if (emotionId != shown)
+			{
+				bb.ClearEmotionBalloon(shown);
+				bb.SetEmotionBalloon(emotionId);
+				m_emotionShown[key] = emotionId;
+			}
 		}
 
 		private static long nameBBKey(int groupId, int characterId)
@@ -284,6 +378,7 @@ namespace dradeVik
 
 		public void setCharaCreateMax(int max)
 		{
+			m_charaCreateMax = max;
 		}
 
 		public void setDispEquipOther(bool disp)

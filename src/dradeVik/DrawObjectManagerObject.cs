@@ -31,6 +31,13 @@ namespace dradeVik
 		public int			m_partyState;
 		public int			m_stateFlags;			// STATE_FLAG_*
 		public int			m_friendState;			// FRIEND_STATE_*
+		public DrawObjBuffData[]	m_buffList = new DrawObjBuffData[0];	// かかっているバフ (頭上のアイコン)
+
+		// 詠唱中のスキル (SV_SKILLRANGE_EFFECT_NOTIFY)
+		public string		m_castSkillName = string.Empty;
+		public int			m_castEffectType;		// SkillCastBar のバーの色
+		public int			m_castTime;				// 詠唱時間 (ms)
+		public float		m_castEndTime;			// 詠唱が終わる Time.time (過ぎていれば詠唱していない)
 
 		public int getNowHP()
 		{

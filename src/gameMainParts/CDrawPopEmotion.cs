@@ -11,13 +11,30 @@ namespace gameMainParts
 	{
 		private class PopEmotion
 		{
-			public int	m_type;				// 種類
+			public int	m_type;				// 種類 (キャラクターのグループID)
 			public int	m_characterId;
 			public int	m_emotionId;
 			public long	m_endTime;			// 表示終了時刻(ms)
 		}
 
 		private List<PopEmotion> m_popList = new List<PopEmotion>();
+
+		/// <summary>
+		/// 感情を表示する (同じ種類・キャラクターの表示中のものは置き換える)。種類はキャラクターのグループID (1:PC)
+		/// </summary>
+		public void addEmotion(int type, int characterId, int emotionId, long dispTime)
+		{
+			PopEmotion pop = find(type, characterId);
+			if (pop == null)
+			{
+				pop = new PopEmotion();
+				pop.m_type = type;
+				pop.m_characterId = characterId;
+				m_popList.Add(pop);
+			}
+			pop.m_emotionId = emotionId;
+			pop.m_endTime = wrap.JavaSystem.currentTimeMillisStatic() + dispTime;
+		}
 
 		/// <summary>
 		/// キャラクターに表示中の、指定の種類の感情IDを返す (無ければ 0)

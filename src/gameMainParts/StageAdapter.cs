@@ -7,6 +7,8 @@
  *   int32 x, y, z, int8 フラグ(1:ワープできる 2:訪れた 4:今いる場所 8:転送石) }
  * ワールドマップ(WorldMapControl)とミニマップのワープ一覧(MiniMapWarpControl)を開き、その操作を受けて、
  * 選ばれたワープ先へのワープをサーバーに要求する(CL_AREA_WARP_WITH_ROND_REQUEST)。
+ * ゾーンのエリアワープ地点(SV_AREAWARPDATA_NOTIFY、recvAreaWarpData が読む: int16 地点数 x { int32 エリアワープID,
+ *   string 行き先のマップ名, int32 x, y, z })に、行き先のマップ名の看板(NextMapNameBBList)を立てる。
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,6 +64,7 @@ namespace gameMainParts
 
 		private const string PATH_WORLDMAP		= "prefabs/ekoNGUI/WorldMap/WorldMap";
 		private const string PATH_WARPLIST		= "prefabs/ekoNGUI/MiniMap/MiniMapWarp";
+		private const string PATH_NEXTMAPNAME	= "prefabs/ekoNGUI/NextMapNameBB/NextMapNameBBList";
 
 		// ワープ一覧のボタンを置く範囲 (MiniMapWarpControl の場所リスト)
 		private const int WARPLIST_W		= 230;
@@ -132,6 +135,35 @@ namespace gameMainParts
 				dataList.addElement(data);
 			}
 			setWorldMapData(warpCost, worldAreaId, areaList, dataList);
+		}
+
+		/// <summary>
+		/// ゾーンのエリアワープ地点に次のマップ名の看板を立て直す (UI Root 3D の NextMapNameBBList)
+		/// </summary>
+		public void recvAreaWarpData(util.BinaryAdapter binAdp)
+		{
+			NextMapNameBBList list = WLUITools.OpenPrefab(WLUITools.FindUIRoot3D(), (GameObject)Resources.Load(PATH_NEXTMAPNAME)).GetComponent<NextMapNameBBList>();
+			list.ClearList();
+			int num = binAdp.readInt16();
+			for (int i = 0; i < num; i++)
+			{
+				int areaWarpId = binAdp.readInt32();
+				string mapName = binAdp.readString().ToString();
+				belmelin.Vector3D pos = new belmelin.Vector3D(binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt32());
+				list.AddNextMapNameNameBB(areaWarpId, mapName, pos.getUnity());
+			}
+		}
+
+		/// <summary>
+		/// 次のマップ名の看板を片付ける (ゲーム画面を出るとき)
+		/// </summary>
+		public void clearNextMapNameBB()
+		{
+			GameObject list = WLUITools.GetOpenedPrefab(WLUITools.FindUIRoot3D(), (GameObject)Resources.Load(PATH_NEXTMAPNAME));
+			if (list != null)
+			{
+				Object.Destroy(list);
+			}
 		}
 
 		public List<WorldMapArea> WorldMapAreaList

@@ -14,7 +14,8 @@ namespace mainMode
 	/// 入ったときに自キャラのステータスを求め、ステータス (SV_MY_PLSTATUS_NOTIFY5) とスキル一覧 (SV_SKILLLIST_NOTIFY3) を受ける。
 	/// ゾーンに入り終えたらサーバーに伝え (CL_ONMAP_READY_NOTIFY)、マップの情報を受けて部品に渡す:
 	/// ワールドマップのデータ (StageAdapter)、ほかのキャラクターの位置 (CLIENT_POSITION_NOTIFY、CharaPosManager)、
-	/// 追跡中のクエストへの道 (GameDataSet)、宝箱 (TreasureBoxManager)。
+	/// 追跡中のクエストへの道 (GameDataSet)、宝箱 (TreasureBoxManager)、ゾーンのエリアワープ地点 (SV_AREAWARPDATA_NOTIFY、StageAdapter)。
+	/// サーバーのお知らせ (SV_ADVENTURE_NOTE_POPUP_NOTIFY: string 文, int32 色 0xRRGGBB) は SimplePopInfo が順に出す。
 	/// </summary>
 	public class ModeGameMain : PROTOCOL_ID, IMainMode, observer.IRecvMessageObserver
 	{
@@ -26,6 +27,7 @@ namespace mainMode
 		private DrawObjectManager m_drawObjectManager;
 		private StageAdapter m_stageAdapter;
 		private TreasureBoxManager m_treasureBoxManager;
+		private SimplePopInfo m_simplePopInfo;
 		private EKOPlayerCharacter m_myModel;
 		private util.MultiKeyInput m_multiKeyInput = new util.MultiKeyInput();
 		private CChatControl m_chat = new CChatControl();
@@ -42,6 +44,7 @@ namespace mainMode
 			if (m_drawObjectManager == null)
 			{
 				m_drawObjectManager = new DrawObjectManager();
+				m_drawObjectManager.setCharaCreateMax(((GameOptionDataSet)m_im.getInstance(INSTANCEID.GAMEOPTIONDATASET)).getCharaCreateMax());
 			}
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_CAMERAMOVE, camera);
 			m_im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_MYCHARACTERMOVE, m_myCharacterController);
@@ -79,8 +82,11 @@ namespace mainMode
 			sm.clientMyPlStatusRequest5();
 			m_treasureBoxManager = new TreasureBoxManager();
 			m_treasureBoxManager.cleanup();
+			m_simplePopInfo = new SimplePopInfo();
+			m_simplePopInfo.cleanup();
 
-			int[] ids = { SV_AREA_WARP_MENU_DATA_NOTIFY, CLIENT_POSITION_NOTIFY, SV_TRACKING_QUEST_NAVI_PATH_NOTIFY, SV_TREASURE_BOX_INFO_NOTIFY };
+			int[] ids = { SV_AREA_WARP_MENU_DATA_NOTIFY, CLIENT_POSITION_NOTIFY, SV_TRACKING_QUEST_NAVI_PATH_NOTIFY, SV_TREASURE_BOX_INFO_NOTIFY,
+				SV_AREAWARPDATA_NOTIFY, SV_ADVENTURE_NOTE_POPUP_NOTIFY };
 			foreach (int id in ids)
 			{
 				rm.addRecvProcMap(id, this, GameDataSet.GAMEMODE.MAIN, "ModeGameMain");
@@ -115,6 +121,14 @@ namespace mainMode
 				m_treasureBoxManager.requestTreasureBox(binAdp.readInt32(), binAdp.readInt8(), binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt32(),
 					binAdp.readInt8() != 0, binAdp.readInt32(), binAdp.readInt32(), binAdp.readInt8() != 0, binAdp.readInt8() != 0);
 				break;
+			case SV_AREAWARPDATA_NOTIFY:
+				m_stageAdapter.recvAreaWarpData(binAdp);
+				break;
+			case SV_ADVENTURE_NOTE_POPUP_NOTIFY:
+				wrap.String text = binAdp.readString();
+				belmelin.Utilwl3d.log(2, "SimplePopInfo: " + text);
+				m_simplePopInfo.addInfo(text, binAdp.readInt32());
+				break;
 			}
 		}
 
@@ -146,6 +160,7 @@ namespace mainMode
 			m_drawObjectManager.proceed();
 			m_myModel.proceed(frameTime, 100, wrap.JavaSystem.currentTimeMillisStatic(), true);
 			m_treasureBoxManager.proceed(frameTime);
+			m_simplePopInfo.proceed(frameTime);
 			m_iGDS.m_gameMenu.proceed();
 			m_clm.proceed(frameTime);
 			m_iGDS.m_itemDropGetManager.proceed();
@@ -167,6 +182,7 @@ namespace mainMode
 		{
 			m_myModel.draw();
 			m_iGDS.m_TradeManageInfo.draw((drawLib.Graphics)m_im.getInstance(INSTANCEID.GRAPHICS), false);
+			m_simplePopInfo.draw((drawLib.Graphics)m_im.getInstance(INSTANCEID.GRAPHICS), 0, 0);
 		}
 
 		public void exitDraw(GameDataSet.GAMEMODE nextGameMode)
@@ -184,6 +200,8 @@ namespace mainMode
 			m_myModel.destroy();
 			m_myModel = null;
 			m_treasureBoxManager.exit();
+			m_simplePopInfo.exit();
+			m_stageAdapter.clearNextMapNameBB();
 		}
 
 		public void rotateSetting()

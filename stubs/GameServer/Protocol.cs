@@ -176,9 +176,14 @@ namespace ServerStandIn
 		public const int CL_WORLD_EVENT_PARTICIPATION_NOTIFY = 786436;
 		public const int SV_WORLD_EVENT_INFORMATION_NOTIFY = 790530;
 		public const int SV_TREASURE_BOX_INFO_NOTIFY = 458753;
+		public const int SV_AREAWARPDATA_NOTIFY = 131078;
+		public const int SV_ADVENTURE_NOTE_POPUP_NOTIFY = 135042;
 		// the draw objects around my character, a friend invite
 		public const int CL_DRAWOBJECTMANAGER_RENEWREQUEST5 = 268435721;
 		public const int SV_DRAWOBJECTMANAGER_RENEWRESULT5 = 268435722;
+		public const int SV_SKILLRANGE_EFFECT_NOTIFY = 132864;
+		public const int SV_EMOTION_NOTIFY = 139361;
+		public const int SV_USEDSKILLINFO_NOTIFY = 134790;
 		public const int CL_FRIEND_COMMAND_NOTIFY = 134772;
 	}
 }

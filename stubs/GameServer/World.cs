@@ -39,6 +39,8 @@ namespace ServerStandIn
 		public List<CharaPos> CharaPositions = new List<CharaPos>();
 		public NaviPath NaviPath;					// the tracked quest's path (null: none)
 		public List<ZoneObject> ZoneObjects = new List<ZoneObject>();	// NPCs and monsters drawn in their zone (DrawObjectHandlers)
+		public List<AreaWarp> AreaWarps = new List<AreaWarp>();			// the zones' area-warp points (MapHandlers)
+		public List<PopInfo> PopInfos = new List<PopInfo>();			// notices shown on entering a zone (MapHandlers)
 		public List<Item> Shop = new List<Item>();	// what the item shop sells, each at its buyPrice (ItemHandlers)
 
 		public static World Load(string path)
@@ -228,6 +230,9 @@ namespace ServerStandIn
 		public int PosX;
 		public int PosZ;
 		public int TargetGroup, TargetId;			// the draw object it targets (0: none)
+		public List<int> Buffs = new List<int>();	// what it does in its zone (DrawObjectHandlers): its buffs' icon numbers,
+		public int Emotion;							// the emotion it shows (CharacterNameBB's number, 0: none) and
+		public string UsedSkill = "";				// the skill it keeps using on its target ("": none)
 		public List<int> Jobs = new List<int>();		// job ids it can change to
 		public List<Item> Items = new List<Item>();
 		public int ItemMax = 100;

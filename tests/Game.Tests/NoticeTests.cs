@@ -12,7 +12,7 @@ namespace Game.Tests
 		const string Hud = "UI Root/MainUI(Clone)";
 
 		[Fact]
-		public void ATradeRequestShowsTheRequesterAndIsRefusedThenTheOperationHelpOpensANavi()
+		public void TheZonesNoticeAndNextMapSignShowATradeRequestIsRefusedAndTheOperationHelpOpensANavi()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
@@ -35,6 +35,9 @@ namespace Game.Tests
 				string[] screens = screen.Split("UI Root\n");
 				Assert.Contains("UILabel \"Asterから交換の申し込みがあります。断りますか？\"", screens[1]);
 				Assert.Matches("trade [0-9]+ refused by Brill", serverLog.ToString());
+				// the meadow's notice (drawn by SimplePopInfo) and its area-warp point's sign
+				Assert.Contains("SimplePopInfo: A warm wind crosses the meadow.", run.Log);
+				Assert.Contains("  NextMapNameBBList(Clone)\n    Harbor Town_2\n      m_baseWidget\n        UIWidget\n      m_labelMapName\n        UILabel \"Harbor Town\"", screens[1]);
 				Assert.DoesNotContain("断りますか", screens[2]);
 				Assert.Contains("  OperationHelpWindow(Clone) <TapBtnClose>", screens[2]);
 				Assert.DoesNotContain("OperationHelpWindow", screens[3]);

@@ -41,6 +41,7 @@ namespace Game.Tests
 			misaRex.InstanceManager im = misaRex.InstanceManager.getInstance();
 			if (im.getInstance(misaRex.INSTANCEID.GAMEDATASET) == null) im.setInstance(misaRex.INSTANCEID.GAMEDATASET, new misaRex.GameDataSet());
 			if (im.getInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET) == null) im.setInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET, new misaRex.GameOptionDataSet());
+			im.setInstance(misaRex.INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION, new gameMainParts.CDrawPopEmotion());
 			misaRex.GameOptionDataSet opt = (misaRex.GameOptionDataSet)im.getInstance(misaRex.INSTANCEID.GAMEOPTIONDATASET);
 			((misaRex.GameDataSet)im.getInstance(misaRex.INSTANCEID.GAMEDATASET)).m_myCharacterId = 7;
 			opt.setShowChatBalloon(true);

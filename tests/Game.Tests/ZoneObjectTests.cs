@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -24,7 +25,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheZonesOtherCharactersStandUnderNameBoardsAndTheMonsterShowsItsHp()
+		public void TheZonesOtherCharactersStandUnderNameBoardsWithWhatTheyDoAndTheMonsterShowsItsHp()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
@@ -36,6 +37,38 @@ namespace Game.Tests
 				Assert.Contains("m_hpBar\n      SimpleHpBar", Board(screen, "Sea Slime"));
 				Assert.DoesNotContain("SimpleHpBar", Board(screen, "Corin"));
 				Assert.DoesNotContain("SimpleHpBar", Board(screen, "Harbor Master"));
+				// the slime casts, Ember has two buffs and shows a heart, Corin's skill on the slime shows over both
+				Assert.Contains("m_labelSkillName\n          UILabel \"Bubble Burst\"", Board(screen, "Sea Slime"));
+				Assert.Contains("buff 0 [BUFF_ICON_STR]", Board(screen, "Ember"));
+				Assert.Contains("buff 1 [BUFF_ICON_HP_REGENE]", Board(screen, "Ember"));
+				Assert.Contains("m_emotionBalloon\n      UISprite [EMOTION_ICON_HEART]", Board(screen, "Ember"));
+				foreach (string name in new[] { "Corin", "Sea Slime" })
+					Assert.Contains("m_actionBalloonList\n      m_prefabActionBalloon(Clone)", Board(screen, name));
+				Assert.Contains("m_labelCharaName\n          UILabel \"Corin\"\n        m_labelActionText\n          UILabel \"Water Shot\"", Board(screen, "Sea Slime"));
+				Assert.DoesNotContain("m_skillCastBar\n      SkillCastBar", Board(screen, "Corin"));
+			}
+		}
+
+		[Fact]
+		public void TheZoneShowsAtMostTheOptionsNumberOfOtherPlayers()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// six more players in the zone: eight in all; the in-game options' number of characters shown set to 6
+				for (int i = 0; i < 6; i++)
+					run.Server.World.Players.Insert(0, new ServerStandIn.Character { CharacterId = 2100 + i, Name = "Extra" + i, ZoneId = 101, PosX = 100 + i });
+				string screen = run.Run(InGameTests.ToMain + "screen\nkey Menu\nframes 2\n" + string.Concat(Enumerable.Repeat("key DownArrow\nframes 2\n", 15))
+					+ "key Return\nframes 20\ntap UI Root/OptionWindow2(Clone)/OnClickCategoryGraphics\nframes 3\n"
+					+ "tap UI Root/OptionWindow2(Clone)/m_vrWrapContent/WLUIVrWrapContent/item 0/m_strnum/OptionRadioType/m_buttonList/m_buttonList0/m_button/OnClick\n"
+					+ "frames 40\nscreen");
+				string[] screens = screen.Split("UI Root 3D\n");
+				Assert.Contains("UILabel \"Ember\"", screens[1]);
+				// the first six players in the server's order stay, with the NPC and the monster
+				Assert.Contains("UILabel \"Extra0\"", screens[2]);
+				Assert.Contains("UILabel \"Extra5\"", screens[2]);
+				Assert.DoesNotContain("UILabel \"Corin\"", screens[2]);
+				Assert.DoesNotContain("UILabel \"Ember\"", screens[2]);
+				Assert.Contains("UILabel \"Sea Slime\"", screens[2]);
 			}
 		}
 
@@ -123,6 +156,7 @@ namespace Game.Tests
 			InstanceManager im = InstanceManager.getInstance();
 			if (im.getInstance(INSTANCEID.GAMEDATASET) == null) im.setInstance(INSTANCEID.GAMEDATASET, new GameDataSet());
 			if (im.getInstance(INSTANCEID.GAMEOPTIONDATASET) == null) im.setInstance(INSTANCEID.GAMEOPTIONDATASET, new GameOptionDataSet());
+			im.setInstance(INSTANCEID.GAMEMODE_GAMEMAIN_DRAWPOPEMOTION, new gameMainParts.CDrawPopEmotion());
 			return (GameDataSet)im.getInstance(INSTANCEID.GAMEDATASET);
 		}
 

@@ -1,6 +1,7 @@
 // Stands in for the game server: the draw objects around my character (the other players, NPCs and monsters of my
 // character's zone: the whole zone counts as around), in the byte layout that the client's DrawObjectManager reads
-// (src/dradeVik/DOR5Index.cs; the offsets below are copied from it).
+// (src/dradeVik/DOR5Index.cs; the offsets below are copied from it). After each result, what the zone's characters do
+// (the world's players' emotions and used skills, the monsters' casting) follows as notices.
 using System.Collections.Generic;
 using System.Text;
 
@@ -18,6 +19,8 @@ namespace ServerStandIn
 		public int Hp;
 		public int MaxHP;
 		public int QuestIcon;		// FieldMenuNPC.questIcon (1: "!")
+		public string CastSkill = "";	// the skill it keeps casting ("": none), its SkillCastBar colour, range (cm) and cast time (ms)
+		public int CastEffectType, CastRange, CastMs = 1000;
 	}
 
 	public static class DrawObjectHandlers
@@ -28,7 +31,8 @@ namespace ServerStandIn
 		// one character (DRAW_ONE_CHARA_BASE)
 		private const int ONE_SIZE = 1626, GROUP_ID = 6, CHARACTER_ID = 7, NAME = 33, NAME_LENGTH = 82, POS_X = 203, POS_Y = 207,
 			POS_Z = 211, HP = 665, HPMAX = 669, PARTYSTATE = 686, QUEST_ICON = 688, STATE_FLAGS = 702, TARGET_GROUP_ID = 706,
-			TARGET_CHARACTER_ID = 710, FRIEND_STATE = 1315;
+			TARGET_CHARACTER_ID = 710, FRIEND_STATE = 1315, BUFF_LIST_NUM = 1463, BUFF_LIST_TOP = 1465, BUFF_ONE_SIZE = 4, BUFF_LIST_MAX = 32;
+		private const int EMOTION_MS = 2000;	// an emotion shows this long after each result that carries it
 		// a player's flags: it takes trade requests (DrawObjectManagerObject.STATE_FLAG_ENABLE_TRADE_UI) and friend
 		// invites (FRIEND_STATE_INVITE_PERMISSION); its party state is 1 when it is in the party
 		private const int STATE_FLAG_ENABLE_TRADE_UI = 2, FRIEND_STATE_INVITE_PERMISSION = 1, PARTY_STATE_MEMBER = 1;
@@ -75,9 +79,51 @@ namespace ServerStandIn
 			FrameWriter w = new FrameWriter().Bytes(head);
 			foreach (byte[] b in blocks)
 			{
-				w.Bytes(b);
+				w.Bytes(withBuffs(s.World, b));
 			}
 			s.Send(Protocol.SV_DRAWOBJECTMANAGER_RENEWRESULT5, w);
+			notices(s, me.ZoneId);
+		}
+
+		// a player's block gets the player's buffs: int16 number, then int16 icon number, int16 reserved each
+		private static byte[] withBuffs(World world, byte[] b)
+		{
+			int id = (b[CHARACTER_ID] << 24) | (b[CHARACTER_ID + 1] << 16) | (b[CHARACTER_ID + 2] << 8) | b[CHARACTER_ID + 3];
+			Character c = b[GROUP_ID] == 1 ? world.Players.Find(x => x.CharacterId == id) : null;
+			int n = c == null ? 0 : System.Math.Min(c.Buffs.Count, BUFF_LIST_MAX);
+			put(b, BUFF_LIST_NUM, n, 2);
+			for (int i = 0; i < n; i++)
+			{
+				put(b, BUFF_LIST_TOP + BUFF_ONE_SIZE * i, c.Buffs[i], 2);
+			}
+			return b;
+		}
+
+		// what the zone's characters do, each from int8 group, int characterId:
+		//   SV_EMOTION_NOTIFY: int emotionId, int display ms;
+		//   SV_USEDSKILLINFO_NOTIFY: int8 target group (0: none), int target id, String skill, int8 effect type;
+		//   SV_SKILLRANGE_EFFECT_NOTIFY: String skill, int8 effect type, int range, int cast ms, int ms left (a monster
+		//     casts again as soon as a cast ends, on the clock's multiples of its cast time)
+		private static void notices(Session s, int zoneId)
+		{
+			foreach (Character c in s.World.Players.FindAll(x => x.ZoneId == zoneId))
+			{
+				if (c.Emotion > 0)
+				{
+					s.Send(Protocol.SV_EMOTION_NOTIFY, new FrameWriter().I8(1).I32(c.CharacterId).I32(c.Emotion).I32(EMOTION_MS));
+				}
+				if (c.UsedSkill != "")
+				{
+					s.Send(Protocol.SV_USEDSKILLINFO_NOTIFY, new FrameWriter().I8(1).I32(c.CharacterId).I8(c.TargetGroup).I32(c.TargetId)
+						.Str(c.UsedSkill).I8(0));
+				}
+			}
+			foreach (ZoneObject o in s.World.ZoneObjects.FindAll(x => x.ZoneId == zoneId && x.CastSkill != ""))
+			{
+				int left = o.CastMs - (int)(System.Environment.TickCount64 % o.CastMs);
+				s.Send(Protocol.SV_SKILLRANGE_EFFECT_NOTIFY, new FrameWriter().I8(o.Group).I32(o.CharacterId).Str(o.CastSkill)
+					.I8(o.CastEffectType).I32(o.CastRange).I32(o.CastMs).I32(left));
+			}
 		}
 
 		private static byte[] block(int group, int characterId, string name, int x, int z, int hp, int maxHp, int partyState,

@@ -1,11 +1,27 @@
 // Stands in for the game server: the adventure note (quest list and road map, warp from a quest), what the map
 // shows when the client is ready on it (world map places, achievements, other characters' positions, the quest
-// navigation path, the defensive war, treasure boxes), the world-map warp, titles and joining the defensive war.
+// navigation path, the defensive war, treasure boxes, the zone's area-warp points and notices), the world-map warp, titles
+// and joining the defensive war.
 // A warp moves my character in the world and sends SV_ZONE_CHANGE_REQUEST, as the character select does.
 using System;
 
 namespace ServerStandIn
 {
+	// a zone's area-warp point: where it stands and the map it leads to
+	public class AreaWarp
+	{
+		public int Id, ZoneId, X, Y, Z;
+		public string MapName = "";
+	}
+
+	// a notice shown on entering a zone (colour 0xRRGGBB)
+	public class PopInfo
+	{
+		public int ZoneId;
+		public string Text = "";
+		public int Color = 0xFFFFFF;
+	}
+
 	public static class MapHandlers
 	{
 		// CAdventureNoteWindow: the quest action command (param1 1: warp, param2 the quest id)
@@ -95,6 +111,8 @@ namespace ServerStandIn
 		//     String dialogMessage, int16 n x { int id, String name }
 		//   SV_TREASURE_BOX_INFO_NOTIFY (one a box): int characterId, int8 groupId, int x, int y, int z,
 		//     int8 questItem, int equip (-1: none), int equipRank, int8 money, int8 useItem
+		//   SV_AREAWARPDATA_NOTIFY: int16 n x { int areaWarpId, String mapName, int x, int y, int z } (the zone's points)
+		//   SV_ADVENTURE_NOTE_POPUP_NOTIFY (one a notice of the zone): String text, int color
 		private static void onmapReady(Session s, FrameReader r)
 		{
 			World world = s.World;
@@ -150,6 +168,18 @@ namespace ServerStandIn
 			{
 				s.Send(Protocol.SV_TREASURE_BOX_INFO_NOTIFY, new FrameWriter().I32(b.CharacterId).I8(b.GroupId).I32(b.X).I32(b.Y).I32(b.Z)
 					.Bool(b.QuestItem).I32(b.Equip).I32(b.EquipRank).Bool(b.Money).Bool(b.UseItem));
+			}
+
+			System.Collections.Generic.List<AreaWarp> warps = world.AreaWarps.FindAll(a => a.ZoneId == c.ZoneId);
+			w = new FrameWriter().I16(warps.Count);
+			foreach (AreaWarp a in warps)
+			{
+				w.I32(a.Id).Str(a.MapName).I32(a.X).I32(a.Y).I32(a.Z);
+			}
+			s.Send(Protocol.SV_AREAWARPDATA_NOTIFY, w);
+			foreach (PopInfo p in world.PopInfos.FindAll(x => x.ZoneId == c.ZoneId))
+			{
+				s.Send(Protocol.SV_ADVENTURE_NOTE_POPUP_NOTIFY, new FrameWriter().Str(p.Text).I32(p.Color));
 			}
 		}
 
