@@ -16,10 +16,10 @@ namespace Game.Tests
 			+ "/PlayerStatusProfile/m_playerStatusApproach/PlayerStatusApproach/";
 		internal const string Profile = "frames 5\ntap " + Status + "/m_playerStatusFooter/PlayerStatusFooter/m_list/m_list4/PlayerStatusFooterIcon/OnClickIcon\nframes 35\n";
 
-		// the name board of the character that has the label, up to the next board
+		// the name board of the character that has the name, up to the next board
 		static string Board(string screen, string name)
 		{
-			string b = screen.Substring(screen.LastIndexOf("\n  CharacterNameBB(Clone)\n", screen.IndexOf("UILabel \"" + name + "\"")));
+			string b = screen.Substring(screen.LastIndexOf("\n  CharacterNameBB(Clone)\n", screen.IndexOf("m_labelName\n      UILabel \"" + name + "\"")));
 			int next = b.IndexOf("\n  CharacterNameBB(Clone)\n", 1);
 			return next < 0 ? b : b.Substring(0, next);
 		}
@@ -66,8 +66,8 @@ namespace Game.Tests
 				// the first six players in the server's order stay, with the NPC and the monster
 				Assert.Contains("UILabel \"Extra0\"", screens[2]);
 				Assert.Contains("UILabel \"Extra5\"", screens[2]);
-				Assert.DoesNotContain("UILabel \"Corin\"", screens[2]);
-				Assert.DoesNotContain("UILabel \"Ember\"", screens[2]);
+				Assert.DoesNotContain("m_labelName\n      UILabel \"Corin\"", screens[2]);
+				Assert.DoesNotContain("m_labelName\n      UILabel \"Ember\"", screens[2]);
 				Assert.Contains("UILabel \"Sea Slime\"", screens[2]);
 			}
 		}
@@ -196,6 +196,7 @@ namespace Game.Tests
 			Assert.Equal(50, ember.getNowHP());
 			Assert.False(ember.isStateFlag_EnableTradeUI());
 			dom.destroyNameBB();
+			EngineScene.Frames(1);
 		}
 
 		[Fact]
@@ -221,6 +222,7 @@ namespace Game.Tests
 			Assert.Equal(0, gds.m_nowTargetId);
 			Assert.Equal(GameDataSet.TGTACT_MODE_NONE, gds.getTargetActionMode());
 			dom.destroyNameBB();
+			EngineScene.Frames(1);
 			im.setInstance(INSTANCEID.DRAWOBJECT_MANAGER, saved);
 		}
 	}

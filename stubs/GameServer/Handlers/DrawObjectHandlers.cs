@@ -21,6 +21,7 @@ namespace ServerStandIn
 		public int QuestIcon;		// FieldMenuNPC.questIcon (1: "!")
 		public string CastSkill = "";	// the skill it keeps casting ("": none), its SkillCastBar colour, range (cm) and cast time (ms)
 		public int CastEffectType, CastRange, CastMs = 1000;
+		internal long CastStart = -1;	// when its cast began (Environment.TickCount64; -1: not yet)
 	}
 
 	public static class DrawObjectHandlers
@@ -103,7 +104,7 @@ namespace ServerStandIn
 		//   SV_EMOTION_NOTIFY: int emotionId, int display ms;
 		//   SV_USEDSKILLINFO_NOTIFY: int8 target group (0: none), int target id, String skill, int8 effect type;
 		//   SV_SKILLRANGE_EFFECT_NOTIFY: String skill, int8 effect type, int range, int cast ms, int ms left (a monster
-		//     casts again as soon as a cast ends, on the clock's multiples of its cast time)
+		//     begins its cast when it is first seen, and a new one at the first result after a cast has ended)
 		private static void notices(Session s, int zoneId)
 		{
 			foreach (Character c in s.World.Players.FindAll(x => x.ZoneId == zoneId))
@@ -120,7 +121,12 @@ namespace ServerStandIn
 			}
 			foreach (ZoneObject o in s.World.ZoneObjects.FindAll(x => x.ZoneId == zoneId && x.CastSkill != ""))
 			{
-				int left = o.CastMs - (int)(System.Environment.TickCount64 % o.CastMs);
+				long now = System.Environment.TickCount64;
+				if (o.CastStart < 0 || now >= o.CastStart + o.CastMs)
+				{
+					o.CastStart = now;
+				}
+				int left = (int)(o.CastStart + o.CastMs - now);
 				s.Send(Protocol.SV_SKILLRANGE_EFFECT_NOTIFY, new FrameWriter().I8(o.Group).I32(o.CharacterId).Str(o.CastSkill)
 					.I8(o.CastEffectType).I32(o.CastRange).I32(o.CastMs).I32(left));
 			}
