@@ -88,8 +88,8 @@ namespace ServerStandIn
 		//     int16 n x { int id, int index, int worldAreaId, String name, int x, int y, int z,
 		//     int8 flags (1 enable, 2 opened, 4 where I am, 8 transfer stone) }
 		//   SV_ACHIEVEMENT_LIST_NOTIFY (StatusHandlers.AchievementListBody)
-		//   CLIENT_POSITION_NOTIFY: int genType (3: players), int diffTime (ms), int n x { int8 group, int characterId,
-		//     int16 x, int16 z, int flags }; genType 0 when NPCs or monsters stand in the list too
+		//   CLIENT_POSITION_NOTIFY, one a group: int genType (3 players, 1 monsters, 2 NPCs: the list the client renews),
+		//     int diffTime (ms), int n x { int8 group, int characterId, int16 x, int16 z, int flags }
 		//   SV_TRACKING_QUEST_NAVI_PATH_NOTIFY: int questId, int state, int n x { int x, int z }
 		//   SV_WORLD_EVENT_INFORMATION_NOTIFY: int timeLeft01, int timeLeft02 (seconds), String message,
 		//     String dialogMessage, int16 n x { int id, String name }
@@ -120,13 +120,16 @@ namespace ServerStandIn
 
 			s.Send(Protocol.SV_ACHIEVEMENT_LIST_NOTIFY, StatusHandlers.AchievementListBody(c));
 
-			bool playersOnly = world.CharaPositions.TrueForAll(p => p.Group == 1);
-			w = new FrameWriter().I32(playersOnly ? 3 : 0).I32(1000).I32(world.CharaPositions.Count);
-			foreach (CharaPos p in world.CharaPositions)
+			foreach (int[] gen in new[] { new[] { 3, 1 }, new[] { 1, 16 }, new[] { 2, 64 } })	// genType, group
 			{
-				w.I8(p.Group).I32(p.CharacterId).I16(p.X).I16(p.Z).I32(p.Flags);
+				System.Collections.Generic.List<CharaPos> list = world.CharaPositions.FindAll(p => p.Group == gen[1]);
+				w = new FrameWriter().I32(gen[0]).I32(1000).I32(list.Count);
+				foreach (CharaPos p in list)
+				{
+					w.I8(p.Group).I32(p.CharacterId).I16(p.X).I16(p.Z).I32(p.Flags);
+				}
+				s.Send(Protocol.CLIENT_POSITION_NOTIFY, w);
 			}
-			s.Send(Protocol.CLIENT_POSITION_NOTIFY, w);
 
 			if (world.NaviPath != null)
 			{
@@ -153,15 +156,25 @@ namespace ServerStandIn
 			}
 		}
 
-		// CL_AREA_WARP_WITH_ROND_REQUEST: int area warp id -> my character moves there
+		// CL_AREA_WARP_WITH_ROND_REQUEST: int area warp id -> my character pays the world's warpCost and moves there:
+		//   SV_MY_PLSTATUS_NOTIFY5 with the money (as ItemHandlers), then the warp; money short of the cost: refused (logged)
 		private static void areaWarp(Session s, FrameReader r)
 		{
 			int id = r.I32();
 			WarpPlace p = s.World.WarpPlaces.Find(x => x.Id == id);
-			if (p != null)
+			Character c = s.Character;
+			if (p == null || c == null)
 			{
-				warp(s, p);
+				return;
 			}
+			if (c.Money < s.World.WarpCost)
+			{
+				s.Server.Trace("#" + s.No + " warp to " + p.ZoneId + " refused: " + c.Money + " of " + s.World.WarpCost);
+				return;
+			}
+			c.Money -= s.World.WarpCost;
+			PlayerHandlers.SendMoney(s, c);
+			warp(s, p);
 		}
 
 		// CL_MY_DESIGNATION_LIST_REQUEST (no body) -> SV_YOUR_DESIGNATION_LIST_NOTIFY: for each tag 0..2
