@@ -894,17 +894,15 @@ namespace misaRex
 			return System.Uri.EscapeDataString(uuid);
 		}
 
-		/// <summary>引継ぎ記録のURL。送る値は form に入れる</summary>
+		/// <summary>引継ぎ記録のURL。URLエンコード済みの引継ぎキーとアカウントはURLに付け、ほかの値は form に入れる</summary>
 		public String getSetMigrationUrl(UnityEngine.WWWForm form, string oldSessionId, string oldAccountId, string oldAccountPw)
 		{
 			form.AddField("old_connect_session_id", oldSessionId ?? string.Empty);
 			form.AddField("old_account_id", oldAccountId ?? string.Empty);
 			form.AddField("old_account_pw", oldAccountPw ?? string.Empty);
-			form.AddField("mig_key", m_migrationKey == null ? string.Empty : m_migrationKey.ToString());
-			form.AddField("mig_account_id", m_migrationAccountId == null ? string.Empty : m_migrationAccountId.ToString());
 			form.AddField("mig_match_id", m_migrationMatchId ?? string.Empty);
 			form.AddField("game_uid", m_migrationGameUid == null ? string.Empty : m_migrationGameUid.ToString());
-			return m_strMigrationURL;
+			return new String(m_strMigrationURL.ToString() + "&mig_key=" + m_migrationKey + "&mig_account_id=" + m_migrationAccountId);
 		}
 
 		/// <summary>Webページをブラウザで開く (URLインデックス指定: サイトの open_web に渡す)</summary>

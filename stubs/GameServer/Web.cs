@@ -156,24 +156,30 @@ namespace ServerStandIn
 			return JsonSerializer.Serialize(new Dictionary<string, object> { { "true", 1 }, { "migrationKey", code.Key } });
 		}
 
-		// GetMigrationData (migrationKey, password): the code's account, once; the code's password must match
+		// GetMigrationData (migrationKey, password): the code's account, once (the code is then taken); the code's password
+		// must match
 		private string getMigrationData(HttpListenerRequest request)
 		{
 			System.Collections.Specialized.NameValueCollection f = form(request);
-			MigrationCode code = m_server.World.MigrationCodes.Find(c => c.Key == f["migrationKey"]);
+			MigrationCode code = m_server.World.MigrationCodes.Find(c => c.Key == f["migrationKey"] && !c.Taken);
 			if (code == null) return error(14);
 			if (code.Password != (f["password"] ?? "")) return error(20);
 			ConnectAccount a = m_server.World.ConnectAccounts.Find(c => c.SessionId == code.SessionId);
 			if (a == null) return error(19);
-			m_server.World.MigrationCodes.Remove(code);
+			code.Taken = true;
 			m_server.Trace("web: migrated " + code.Key);
 			return signedIn(a);
 		}
 
-		// SetMigration: the client's record of a finished migration
+		// SetMigration (mig_key and mig_account_id in the query; the old account, the match id and game_uid in the form):
+		// the client's record of a finished migration: the taken code of that key is recorded; any other key: code 14
 		private string setMigration(HttpListenerRequest request)
 		{
-			m_server.Trace("web: migration record " + form(request)["mig_key"]);
+			string key = request.QueryString["mig_key"] ?? "";
+			MigrationCode code = m_server.World.MigrationCodes.Find(c => c.Key == key && c.Taken);
+			m_server.Trace("web: migration record " + key + (code != null ? "" : ": no such taken code"));
+			if (code == null) return error(14);
+			code.Recorded = true;
 			return JsonSerializer.Serialize(new Dictionary<string, object> { { "true", 1 } });
 		}
 	}

@@ -153,6 +153,8 @@ namespace ServerStandIn
 		public string Key = "";
 		public string Password = "";
 		public string SessionId = "";
+		public bool Taken;							// its account was given (GetMigrationData)
+		public bool Recorded;						// the client recorded the finished migration (SetMigration)
 	}
 
 	public class GameServerInfo
@@ -234,6 +236,8 @@ namespace ServerStandIn
 		public List<ClassSkillTree> SkillTree = new List<ClassSkillTree>();	// skill tree state by class
 		public List<Achievement> Achievements = new List<Achievement>();
 		public string PlayerComment = "";
+		public string AvatarUrl = "";				// its avatar picture: a path of the web part's images, or an address
+		public Dictionary<string, int> JobLevels = new Dictionary<string, int>();	// job (class id) -> its level (left out: the level)
 		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
 		public bool StatAllocation;					// the class allocates stat points (StatHandlers)
 		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (PlayerDataSet.StatusId)
@@ -316,7 +320,7 @@ namespace ServerStandIn
 		public string Description = "";
 		public string Hint = "";
 		public List<RewardItem> RewardItems = new List<RewardItem>();
-		public int RewardPoint;
+		public int RewardPoint;					// account points the reward gives
 		public int Status = 1;					// CAchievementWindow.AchievementStatus: 1 active, 2 achieved, 3 reward taken
 		public int ProgressMax = 1;
 		public int ProgressNum;
@@ -326,6 +330,7 @@ namespace ServerStandIn
 	{
 		public string Name = "";
 		public int Num = 1;
+		public Item Item;					// what the character gets, Num of it (null: nothing in the item box)
 	}
 
 	// an equipment in the character list

@@ -53,7 +53,7 @@ namespace ServerStandIn
 				if (c.ZoneId == me.ZoneId)
 				{
 					bool member = s.World.Party.Members.Contains(c.CharacterId);
-					blocks.Add(block(1, c.CharacterId, c.Name, c.PosX, c.PosZ, c.MaxHP, c.MaxHP, member ? PARTY_STATE_MEMBER : 0, 0,
+					blocks.Add(block(1, c.CharacterId, c.Name, c.PosX, c.PosZ, c.Hp, c.MaxHP, member ? PARTY_STATE_MEMBER : 0, 0,
 						STATE_FLAG_ENABLE_TRADE_UI, c.TargetGroup, c.TargetId, FRIEND_STATE_INVITE_PERMISSION));
 				}
 			}

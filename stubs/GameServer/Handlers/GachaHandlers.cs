@@ -278,8 +278,8 @@ namespace ServerStandIn
 			return (g.EnableStar && g.BonusStarCost > 0) ? u.SilverStarNum / g.BonusStarCost : 0;
 		}
 
-		// an image or page path without a scheme lies on the web part
-		private static string url(Session s, string path)
+		// an image or page path without a scheme lies on the web part (the avatars' too: StatHandlers)
+		internal static string url(Session s, string path)
 		{
 			if (path.Length == 0 || path.Contains("://"))
 			{

@@ -92,7 +92,7 @@ namespace ServerStandIn
 			foreach (Character c in members)
 			{
 				w.I32(c.CharacterId).Str(c.Name).Str(c.NameId).I8(c.ClassId).I16(c.Level);
-				w.I32(c.MaxHP).I32(c.MaxHP).I32(c.MaxMP).I32(c.MaxMP).I32(c.Atk).I32(c.Def).I32(c.Matk).I32(0);
+				w.I32(c.Hp).I32(c.MaxHP).I32(c.Mp).I32(c.MaxMP).I32(c.Atk).I32(c.Def).I32(c.Matk).I32(0);
 				w.Bool(true).Bool(false).I32(c.ZoneId).Str(c.ZoneName).I32(c.PosX).I32(c.PosZ);
 				w.I32(c.ModelId).I32(c.ModelScale).I8(c.Sex).I8(c.Face).I8(c.HairType).I8(c.HairColor).I8(c.Equips.Count);
 				foreach (CharaEquip e in c.Equips)

@@ -11,7 +11,7 @@ namespace ServerStandIn
 		private const int HP = 0, MANA = 1, LEVEL = 3, MONEY = 6, MAXHP = 7, MAXMANA = 8, NAME = 11, CLASS = 12, ATTACK = 13,
 			DEFENSE = 14, SEX = 15, FACE = 16, HAIRTYPE = 17, HAIRCOLOR = 18, NOWEXP = 19, NAME_ID = 44, MATK = 54,
 			TOTAL_ST_POINT = 112, TOTAL_SKILL_ST_POINT = 115,
-			HAS_JOB_BIT = 118, PLAYER_COMMENT = 144;
+			HAS_JOB_BIT = 118, JOB_LEVEL = 119, PLAYER_COMMENT = 144;
 
 		// SV_MY_PLSTATUS_NOTIFY5 with the money alone (a sale, a buy)
 		public static void SendMoney(Session s, Character c)
@@ -26,7 +26,8 @@ namespace ServerStandIn
 		}
 
 		// CL_MY_PLSTATUS_REQUEST5 (no body) -> SV_MY_PLSTATUS_NOTIFY5: int16 n, n x { int16 statusId, value (String for
-		//   names and the comment, int otherwise) }; then SV_SKILLLIST_NOTIFY3 (SkillListBody)
+		//   names and the comment, int8 job + int level for each job's level (the world's jobLevels, else the level), int
+		//   otherwise) }; then SV_SKILLLIST_NOTIFY3 (SkillListBody)
 		private static void myStatus(Session s, FrameReader r)
 		{
 			Character c = s.Character;
@@ -35,9 +36,14 @@ namespace ServerStandIn
 				return;
 			}
 			int jobBit = 1 << c.ClassId;
+			List<int> jobs = new List<int> { c.ClassId };
 			foreach (int job in c.Jobs)
 			{
 				jobBit |= 1 << job;
+				if (!jobs.Contains(job))
+				{
+					jobs.Add(job);
+				}
 			}
 			int[][] values = {
 				new[] { LEVEL, c.Level }, new[] { CLASS, c.ClassId }, new[] { SEX, c.Sex }, new[] { FACE, c.Face },
@@ -47,8 +53,13 @@ namespace ServerStandIn
 				new[] { TOTAL_ST_POINT, c.StPointTotal }, new[] { TOTAL_SKILL_ST_POINT, c.SkillPointTotal },
 				new[] { HAS_JOB_BIT, jobBit },
 			};
-			FrameWriter w = new FrameWriter().I16(values.Length + 3);
+			FrameWriter w = new FrameWriter().I16(values.Length + 3 + jobs.Count);
 			w.I16(NAME).Str(c.Name).I16(NAME_ID).Str(c.NameId).I16(PLAYER_COMMENT).Str(c.PlayerComment);
+			foreach (int job in jobs)
+			{
+				int level;
+				w.I16(JOB_LEVEL).I8(job).I32(c.JobLevels.TryGetValue(job.ToString(), out level) ? level : c.Level);
+			}
 			foreach (int[] v in values)
 			{
 				w.I16(v[0]).I32(v[1]);

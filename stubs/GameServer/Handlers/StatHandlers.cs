@@ -26,7 +26,7 @@ namespace ServerStandIn
 
 		// CL_GET_PCSTATUS_NOTIFY8: int characterId -> SV_GET_PCSTATUS_RESULT8 (CPlayerStatusWindow's layout): a character
 		//   of the world (the account's or another player), or a recruit's member, with what the world holds of it (the
-		//   rest 0); result 1: no such one
+		//   rest 0; a character's avatar path lies on the web part); result 1: no such one
 		private static void pcStatus(Session s, FrameReader r)
 		{
 			int id = r.I32();
@@ -39,7 +39,8 @@ namespace ServerStandIn
 				s.Send(Protocol.SV_GET_PCSTATUS_RESULT8, w);
 				return;
 			}
-			w.Str(c != null ? c.Name : m.Name).Str(c != null ? c.NameId : m.NameId).Str("").Str(c != null ? c.PlayerComment : "").Str("");
+			w.Str(c != null ? c.Name : m.Name).Str(c != null ? c.NameId : m.NameId).Str("").Str(c != null ? c.PlayerComment : "");
+			w.Str(c != null ? GachaHandlers.url(s, c.AvatarUrl) : "");	// the avatar picture's address
 			w.I8(c != null ? c.ClassId : m.ClassId).I8(c != null ? c.Sex : 0).I8(c != null ? c.Face : m.FaceNo);
 			w.I8(c != null ? c.HairType : m.HairType).I8(c != null ? c.HairColor : m.HairColor);
 			w.I32(c != null ? c.ModelId : m.ModelId).I32(c != null ? c.ModelScale : m.ModelScale).I16(c != null ? c.Level : m.Level);

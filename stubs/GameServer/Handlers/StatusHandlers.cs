@@ -1,6 +1,7 @@
 // Stands in for the game server: my character's skill tree state (as SkillTreeStatus reads it), achievements (as
 // CAchievementWindow and AchievementWindowControl read them) and profile comment.
 using System;
+using System.Collections.Generic;
 
 namespace ServerStandIn
 {
@@ -13,6 +14,9 @@ namespace ServerStandIn
 		// CAchievementWindow.AchievementStatus
 		private const int ACHIEVE = 2;
 		private const int FINISH = 3;
+
+		// SyncItemManager.ItemListType
+		private const int ITEMBOX = 1;
 
 		public static void Register(GameServer server)
 		{
@@ -66,7 +70,9 @@ namespace ServerStandIn
 
 		// CL_ACHIEVEMENT_REWARD_REQUEST: int achievementId
 		// -> SV_ACHIEVEMENT_REWARD_RESULT: int result (0; -2 not achieved or already taken), int achievementId;
-		//    when 0 the achievement's reward is taken and SV_ACHIEVEMENT_LIST_NOTIFY (AchievementListBody) follows
+		//    when 0 the achievement's reward is taken: its items go to the item box (SV_SYNC_ITEMDATA_OPERATION_NOTIFY) and
+		//    its points to the account's (SV_ACCOUNT_POINT_NOTIFY, as a gacha play) before the result, and
+		//    SV_ACHIEVEMENT_LIST_NOTIFY (AchievementListBody) follows
 		private static void achievementReward(Session s, FrameReader r)
 		{
 			int id = r.I32();
@@ -76,6 +82,29 @@ namespace ServerStandIn
 			if (result == RESULT_OK)
 			{
 				a.Status = FINISH;
+				List<Item> got = new List<Item>();
+				foreach (RewardItem it in a.RewardItems)
+				{
+					// a stackable item joins the one in the item box (as a buy)
+					Item had = it.Item == null || (it.Item.StackMax ?? 1) <= 1 ? null
+						: c.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == it.Item.ItemSrcId);
+					if (had != null)
+					{
+						had.Count += it.Num;
+						got.Add(had);
+					}
+					else if (it.Item != null)
+					{
+						got.Add(ItemHandlers.Give(s.World, c, it.Item, ITEMBOX, it.Num));
+					}
+				}
+				ItemHandlers.SendChanges(s, ITEMBOX, 0, got, new List<long>());
+				if (a.RewardPoint > 0)
+				{
+					s.World.Account.Point += a.RewardPoint;
+					s.Send(Protocol.SV_ACCOUNT_POINT_NOTIFY, new FrameWriter().I32(s.World.Account.Point));
+				}
+				s.Server.Trace("#" + s.No + " achievement " + id + " reward: " + got.Count + " item(s), " + a.RewardPoint + " points");
 			}
 			s.Send(Protocol.SV_ACHIEVEMENT_REWARD_RESULT, new FrameWriter().I32(result).I32(id));
 			if (result == RESULT_OK)
