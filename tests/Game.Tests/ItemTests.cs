@@ -214,6 +214,19 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void EquipmentWithinTheJobsLevelIsNotMarkedLacking()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the weapon slot's choices: the Iron Sword asks for level 5, the fighter's job level is 12
+				string output = run.Run(Menu(2, "tap " + Equip + "/m_equipTopControl/EquipTopControl/m_grid/UIGrid/EquipItem(Clone)[0]/OnClickItem\nframes 5\nscreen"));
+				string list = Part(output, "m_equipSelectControl", "m_equipInfoControl");
+				Assert.Contains("UILabel \"Iron Sword\"", list);
+				Assert.DoesNotContain("レベル不足", list);
+			}
+		}
+
 		// keys, each with a few frames for the drawn window's key wait
 		static string Keys(params string[] keys)
 		{

@@ -6,22 +6,37 @@ namespace Game.Tests
 	public class MapTests
 	{
 		const string MiniMap = "UI Root/MainUI(Clone)/MiniMap";
+		const string WorldMapWarp = InGame.Start
+			+ "tap " + MiniMap + "/TapMiniMapFrame\nframes 3\ntap " + MiniMap + "/TapWorldMapButton\nframes 20\n"
+			+ "tap UI Root/WorldMap/m_placeRoot/Transform/m_placeItemPrefab[1]/TapPlaceItem\nframes 5\nscreen\n"
+			+ "tap UI Root/WorldMap/TapWarpButton\nframes 40";
 
 		[Fact]
 		public void AWorldMapPlaceIsPickedAndWarpedTo()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string[] screens = InGame.Screens(run.Run(InGame.Start
-					+ "tap " + MiniMap + "/TapMiniMapFrame\nframes 3\ntap " + MiniMap + "/TapWorldMapButton\nframes 20\n"
-					+ "tap UI Root/WorldMap/m_placeRoot/Transform/m_placeItemPrefab[1]/TapPlaceItem\nframes 5\nscreen\n"
-					+ "tap UI Root/WorldMap/TapWarpButton\nframes 40"));
+				string[] screens = InGame.Screens(run.Run(WorldMapWarp));
 				Assert.Contains("UILabel \"Harbor Town\"", screens[1]);
 				Assert.Contains("UILabel \"Meadow\"", screens[1]);
 				Assert.DoesNotContain("Old Lighthouse", screens[1]);
 				Assert.Contains("m_warpButton \"ワープ (100ロンド)\"", screens[1]);
 				Assert.Equal(100, run.Server.World.FindCharacter(1001).ZoneId);
+				Assert.Equal(1100, run.Server.World.FindCharacter(1001).Money);
 				Assert.Contains("MAIN -> ZONEINITIALIZE", run.Log);
+			}
+		}
+
+		[Fact]
+		public void AWarpTheMoneyDoesNotCoverIsRefused()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				run.Server.World.FindCharacter(1001).Money = 99;
+				run.Run(WorldMapWarp);
+				Assert.Equal(101, run.Server.World.FindCharacter(1001).ZoneId);
+				Assert.Equal(99, run.Server.World.FindCharacter(1001).Money);
+				Assert.DoesNotContain("MAIN -> ZONEINITIALIZE", run.Log);
 			}
 		}
 
@@ -63,6 +78,9 @@ namespace Game.Tests
 			{
 				string screen = run.Run(InGame.Start + "screen");
 				Assert.Contains("m_markListRoot\n        Transform\n          MiniMapMark [marknpc]", screen);
+				// the drawn monster's and the far monster's of the positions (each group in a list of its own)
+				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "MiniMapMark \\[marksquare\\]").Count);
+				Assert.DoesNotContain("CharaPosManager", run.Log);
 			}
 		}
 	}

@@ -209,13 +209,15 @@ namespace Game.Tests
 			{
 				run.Server.World.Party.Invited.Clear();
 				run.Server.World.Party.Members.Add(1001);
-				string screen = run.Run(Menu(10) + "screen");
+				string screen = run.Run(Menu(10) + "screen\ntap UI Root/PartyWindow(Clone)/m_memberAnchores/m_memberAnchores1/m_prefabMemberElement(Clone)\nframes 30\nscreen");
 				Assert.Contains("m_labelName\n            UILabel \"Aster\"", screen);
 				Assert.Contains("m_labelName\n            UILabel \"Corin\"", screen);
 				Assert.Contains("UILabel \"Harbor Town (100,-20)\"", screen);
 				Assert.Contains("UILabel \"ウィザード\"", screen);
 				Assert.Matches("UILabel \"Corin\"(\n .*)*m_leaderMark\n +m_memberAnchores2", screen);
 				Assert.DoesNotContain("no receiver protocolId=" + ServerStandIn.Protocol.SV_FRIENDLIST2_NOTIFY, run.Log);
+				// a tapped member's status: Corin is hurt
+				Assert.Contains("m_hpLabel\n          UILabel \"190\"\n        m_hpMaxLabel\n          UILabel \"380\"\n        m_hpProgressBar\n          UIProgressBar value=0.5", screen);
 			}
 		}
 

@@ -19,7 +19,11 @@ namespace Game.Tests
 				Assert.DoesNotContain("Collector", screens[1]);
 				Assert.Contains("m_achievementRewardPrefab(Clone)", screens[2]);
 				Assert.Contains("UILabel \"Healing Herb x3\"", screens[2]);
-				Assert.Equal(3, run.Server.World.FindCharacter(1001).Achievements.Find(a => a.AchievementId == 1).Status);
+				Assert.Contains("Label \"Healing Herb x3 を手に入れました\"", screens[2]);	// the item box's change reached the game
+				ServerStandIn.Character aster = run.Server.World.FindCharacter(1001);
+				Assert.Equal(3, aster.Achievements.Find(a => a.AchievementId == 1).Status);
+				Assert.Equal(8, aster.Items.Find(x => x.Name == "Healing Herb").Count);
+				Assert.Equal(3005, run.Server.World.Account.Point);
 			}
 		}
 

@@ -46,7 +46,9 @@ namespace Game.Tests
 				string taken = run.Run(start + TakeOver(key, "Wrong1") + TakeOver(key, "Secret1") + "frames 60");
 				Assert.Contains("m_messageLabel\n        UILabel \"(データ引き継ぎのエラーメッセージ", taken);
 				Assert.Contains("UILabel \"データの引き継ぎが完了しました\"", taken);
-				Assert.Empty(run.Server.World.MigrationCodes);
+				ServerStandIn.MigrationCode code = Assert.Single(run.Server.World.MigrationCodes);
+				Assert.True(code.Taken);
+				Assert.True(code.Recorded);	// the record came with the key as it was issued (encoded once)
 				Assert.Contains("setGameMode: CHARASEL2 -> NEWS (ModeCharaSel2.makeBackToTitleMenu)", run.Log);
 			}
 		}

@@ -60,6 +60,7 @@ namespace Game.Tests
 				Assert.Contains("action command 1048576 (1, 2005)", log);	// the party invite
 				Assert.Contains("requested by Aster to 2005", log);
 				Assert.Contains("friend command 1 to 2005", log);
+				Assert.Contains("web /avatar/2005.png -> 200", log);	// the profile's avatar, at the address of the status
 				Assert.DoesNotContain("PlayerStatusWindow(Clone)", screens[2]);	// each request closes the window
 			}
 		}
