@@ -15,9 +15,9 @@ namespace misaRex
 		{
 			STR = 0,
 			VIT = 1,
-			AGI = 2,
-			INT = 3,
-			MND = 4,
+			INT = 2,
+			MND = 3,
+			AGI = 4,
 			DEX = 5,
 		}
 

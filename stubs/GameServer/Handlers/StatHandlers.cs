@@ -94,8 +94,8 @@ namespace ServerStandIn
 			s.Send(Protocol.SV_MY_PLSTATUS_NOTIFY5, w);
 		}
 
-		// CL_STAT_ALLOCATION_COMMAND_REQUEST: int reqNo, int command (1 one stat, 2 bulk), int n x { int statusId,
-		//   int addPoint, int totalPoint } -> the points are added if the left stat points pay for them all
+		// CL_STAT_ALLOCATION_COMMAND_REQUEST: int reqNo, int command (1 one stat, 2 bulk), int n x { int statusId
+		//   (PlayerDataSet.StatusId: STR, VIT, INT, MND, AGI, DEX), int addPoint, int totalPoint } -> the points are added if the left stat points pay for them all
 		//   -> SV_STAT_ALLOCATION_COMMAND_RESULT: int reqNo, int command, int result (0 added, 2 refused); then the
 		//   status (SendStatus). The first allocation finishes its tutorial.
 		private static void statAllocationCommand(Session s, FrameReader r)
@@ -114,7 +114,7 @@ namespace ServerStandIn
 				valid &= id >= 0 && id < 6 && point > 0;
 				if (valid)
 				{
-					add[id] += point;
+					add[new[] { 0, 1, 3, 4, 2, 5 }[id]] += point;	// the world's order: STR, VIT, AGI, INT, MND, DEX
 					sum += point;
 				}
 			}
