@@ -475,6 +475,21 @@ namespace UnityEngine
 				if (lf != null && lf.FieldType == typeof(UILabel)) input.label = (UILabel)lf.GetValue(c);
 			}
 			if (!standIn) JoinListParts(c);
+			// A tween part whose end its script handles (m_panelPositionTween: OnPanelMoveEnd) waits for the script to start
+			// it, then calls the handler; what that takes away (m_target) is the prefab's root, as the prefab wires them.
+			foreach (FieldInfo f in SerializedFields(c.GetType()))
+			{
+				UITweener tween = f.GetValue(c) as UITweener;
+				int n = 2;
+				while (tween != null && n < f.Name.Length && char.IsLower(f.Name[n])) n++;
+				MethodInfo end = tween == null || !f.Name.StartsWith("m_", StringComparison.Ordinal) ? null : Array.Find(c.GetType().GetMethods(),
+					m => m.Name.StartsWith("On" + char.ToUpper(f.Name[2]) + f.Name.Substring(3, n - 3), StringComparison.Ordinal) && m.Name.EndsWith("End", StringComparison.Ordinal) && m.GetParameters().Length == 0);
+				if (end == null || !tween.gameObject.isPlaceholder) continue;
+				tween.enabled = false;
+				tween.onFinished.Add(new EventDelegate((MonoBehaviour)c, end.Name));
+				FieldInfo target = c.GetType().GetField("m_target", ALL);
+				if (target != null && target.FieldType == typeof(GameObject)) target.SetValue(c, PrefabRoot(go));
+			}
 		}
 
 		/// <summary>NGUI's list parts sit together as a prefab has them: the centre-on-child on the wrap content's object, inside the scroll view.</summary>
@@ -730,6 +745,8 @@ namespace UnityEngine
 			if (IsPrefabName(name))
 			{
 				GameObject asset = Resources.Placeholder(name);
+				// The stat screen's power-up effect models hold the points that their code finds by name.
+				if (name.StartsWith("m_prefabEffectPowerup", StringComparison.Ordinal)) { BlankChild(asset, "chr_target"); BlankChild(asset, "target_0"); }
 				return type == typeof(GameObject) ? (object)asset : asset.GetComponent(type);
 			}
 			// A part that the prefab has under the field's name already (made before its owner's script) is the one it holds.
