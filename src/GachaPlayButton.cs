@@ -99,6 +99,14 @@ public class GachaPlayButton : MonoBehaviour {
 	}
 
 	//--------------------------------------------------------------------
+	// モードを固定する (ガチャポイントで回すボタンなど)
+	public void SetFixedPlayMode(ItemGachaManager.PlayMode playMode)
+	{
+		m_fixedPlayMode = true;
+		mode = playMode;
+	}
+
+	//--------------------------------------------------------------------
 	// Use this for initialization
 	void OnEnable ()
 	{

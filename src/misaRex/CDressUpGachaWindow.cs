@@ -7,10 +7,10 @@ namespace misaRex
 {
 	/// <summary>
 	/// ガチャ画面 (DressUpGachaControl のプレハブ) の排他ウィンドウ (GameDataSet.m_dressUpGachaWindow)。
-	/// openLayer(ガチャの種類、0 なら着せ替えガチャ) でプレハブを UI Root の下に出し、アカウントポイントを求める。
+	/// openLayer(ガチャの種類、0 なら着せ替えガチャ) でプレハブを UI Root の下に出し、アカウントポイントとガチャポイントを求める。
 	/// ゲーム中はここでガチャ情報の読み込みを始める (キャラ選択中は画面が選択待ちを見てから自分で始める)。
 	/// チュートリアルがガチャを回すのを待っていれば、画面をチュートリアルで始める。
-	/// 画面の破棄 (閉じるボタンの WLSimpleDestroy) か、画面が消えたら閉じる。
+	/// 画面の破棄 (閉じるボタンの WLSimpleDestroy) か、画面が消えたら閉じる。「戻る」で閉じたらメニューに戻る。
 	/// </summary>
 	public class CDressUpGachaWindow : IExclusiveLayer
 	{
@@ -18,11 +18,12 @@ namespace misaRex
 
 		// プレイボタンを持つビュー (トップ、プレイ結果、ボーナス交換結果)
 		private static readonly string[] PLAY_VIEWS = { "m_topView", "m_playResultView", "m_bonusResultView" };
-		private static readonly string[] PLAY_BUTTONS = { "m_playButton", "m_playOneButton", "m_playBulkButton" };
+		private static readonly string[] PLAY_BUTTONS = { "m_playButton", "m_playOneButton", "m_playBulkButton", "m_playLotteryButton" };
 		// シルバースターを見せるビュー (上のほかにラインナップ)
 		private static readonly string[] STAR_VIEWS = { "m_topView", "m_playResultView", "m_bonusResultView", "m_lineupView" };
 
 		private bool				m_openLayerFlag = false;
+		private bool				m_isReturnMenu = false;
 		private GameObject			m_windowObj = null;
 		private DressUpGachaControl	m_control = null;
 
@@ -58,6 +59,7 @@ namespace misaRex
 			}
 			ItemGachaManager.GachaType type = (param == 0) ? ItemGachaManager.GachaType.DRESSUP : (ItemGachaManager.GachaType)param;
 			sendMessage.clientAccountPointRequest();
+			sendMessage.clientGachaPointRequest();
 			if (gds.getGameMode() == GameDataSet.GAMEMODE.MAIN)
 			{
 				itemGachaMan.loadStart(type, string.Empty, true, false);
@@ -68,14 +70,23 @@ namespace misaRex
 			m_control.m_type = type;
 			m_control.InitTutorialMode(gds.getGachaTutorialState() == GachaTutorialStatus.State.WAIT);
 			m_control.m_onEventDestroy = closeLayer;
+			m_control.m_onEventReturn = returnMenu;
 			setupParts(m_windowObj.transform);
+			m_isReturnMenu = false;
 			m_openLayerFlag = true;
 			return true;
 		}
 
+		// 画面の「戻る」: 閉じてメニューに戻る
+		private void returnMenu()
+		{
+			m_isReturnMenu = true;
+			closeLayer();
+		}
+
 		/// <summary>
 		/// プレハブの各ビューに部品を置く (プレハブでは部品が先にあり、ビューのスクリプトはそれを指す):
-		/// プレイボタン (1回か、まとめての切替付き)、コレクション、シルバースターとその星のグリッド、トップのキャラビュー・
+		/// プレイボタン (1回か、まとめての切替付き、くじ、ガチャポイントで回す固定のもの)、コレクション、シルバースターとその星のグリッド、トップのキャラビュー・
 		/// ラインナップ・メインバナー・タイトル、結果のおすすめガチャのバナー、各ビューのスクリプト。
 		/// </summary>
 		private static void setupParts(Transform root)
@@ -86,6 +97,7 @@ namespace misaRex
 				{
 					part<GachaPlayButton>(root, view + "/" + button);
 				}
+				part<GachaPlayButton>(root, view + "/m_playGachaPointButton").SetFixedPlayMode(ItemGachaManager.PlayMode.GACHA_POINT);
 				part<ToggleGachaPlayMode>(root, view + "/m_playButton/m_switchButton");
 				part<ToggleGachaPlayMode>(root, view + "/m_playOneButton/m_switchButton");
 				part<GachaCollectionControl>(root, view + "/m_collectionControl/GachaCollectionControl");
@@ -160,7 +172,7 @@ namespace misaRex
 
 		public bool isReturnMenu()
 		{
-			return false;
+			return m_isReturnMenu;
 		}
 
 		public void draw(Graphics g)

@@ -58,6 +58,13 @@ namespace misaRex
 			return end();
 		}
 
+		// CL_GACHA_POINT_REQUEST: (本体なし: ガチャポイントを求める)
+		public bool clientGachaPointRequest()
+		{
+			if (!begin(CL_GACHA_POINT_REQUEST)) return false;
+			return end();
+		}
+
 		// CL_ITEM_GACHA_LIST_REQUEST: (本体なし)
 		public bool clientItemGachaListRequest()
 		{

@@ -41,6 +41,7 @@ using eko3DEngine;
  *        i16 n {i8 gachaType, str gachaId, str expire, i8 isNewest} (前半無料)
  *  SV_GACHA_TUTORIAL_STATUS_NOTIFY : i8 GachaTutorialStatus.State
  *  SV_ACCOUNT_POINT_NOTIFY / SV_ACCOUNT_POINT_REQUEST_NOTIFY : i32 アカウントポイント (プレイの代金. 減った時と要求の答え)
+ *  SV_GACHA_POINT_NOTIFY / SV_GACHA_POINT_REQUEST_NOTIFY : i32 ガチャポイント (ガチャポイントでのプレイの代金. 同じく)
  */
 public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 	//==========================================================================
@@ -197,6 +198,8 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 			rm.addRecvProcMap(SV_GACHA_TUTORIAL_STATUS_NOTIFY, this, gm, "ItemGachaManager");
 			rm.addRecvProcMap(SV_ACCOUNT_POINT_NOTIFY, this, gm, "ItemGachaManager");
 			rm.addRecvProcMap(SV_ACCOUNT_POINT_REQUEST_NOTIFY, this, gm, "ItemGachaManager");
+			rm.addRecvProcMap(SV_GACHA_POINT_NOTIFY, this, gm, "ItemGachaManager");
+			rm.addRecvProcMap(SV_GACHA_POINT_REQUEST_NOTIFY, this, gm, "ItemGachaManager");
 		}
 	}
 
@@ -654,6 +657,12 @@ public class ItemGachaManager : PROTOCOL_ID, IRecvMessageObserver {
 			case SV_ACCOUNT_POINT_REQUEST_NOTIFY:
 				if (m_iGDS != null) {
 					m_iGDS.m_myStatus.m_accountPoint = binAdp.readInt32();
+				}
+				break;
+			case SV_GACHA_POINT_NOTIFY:
+			case SV_GACHA_POINT_REQUEST_NOTIFY:
+				if (m_iGDS != null) {
+					m_iGDS.m_myStatus.m_gachaPoint = binAdp.readInt32();
 				}
 				break;
 			}

@@ -92,6 +92,9 @@ namespace ServerStandIn
 		public const int SV_ACCOUNT_POINT_NOTIFY = 204800;
 		public const int CL_ACCOUNT_POINT_REQUEST = 204801;
 		public const int SV_ACCOUNT_POINT_REQUEST_NOTIFY = 204802;
+		public const int SV_GACHA_POINT_NOTIFY = 204816;
+		public const int CL_GACHA_POINT_REQUEST = 204817;
+		public const int SV_GACHA_POINT_REQUEST_NOTIFY = 204818;
 		public const int CL_GACHA_IMAGE_HASH_REQUEST = 140032;
 
 		// skill tree, achievements, profile comment

@@ -48,6 +48,7 @@ namespace ServerStandIn
 			server.SetHandler(Protocol.CL_ITEM_GACHA_BADGE_INFO_REQUEST, badge);
 			server.SetHandler(Protocol.CL_GACHA_TUTORIAL_STATUS_RESPONSE, tutorialStatus);
 			server.SetHandler(Protocol.CL_ACCOUNT_POINT_REQUEST, accountPoint);
+			server.SetHandler(Protocol.CL_GACHA_POINT_REQUEST, gachaPoint);
 			server.SetHandler(Protocol.CL_GACHA_IMAGE_HASH_REQUEST, imageHash);
 		}
 
@@ -131,8 +132,8 @@ namespace ServerStandIn
 		}
 
 		// CL_ITEM_GACHA_PLAY_REQUEST: int gachaType, String gachaId, int playMode, int playCount
-		// -> SV_ITEM_GACHA_PLAY_REQUEST_ANSWER: int8 gachaType, int result; when 0 then SV_ACCOUNT_POINT_NOTIFY (when
-		//    points were spent), SV_ITEM_GACHA_PLAY_RESPONSE: int8 gachaType, user data, int16 n x { int payItemId,
+		// -> SV_ITEM_GACHA_PLAY_REQUEST_ANSWER: int8 gachaType, int result; when 0 then SV_ACCOUNT_POINT_NOTIFY or
+		//    SV_GACHA_POINT_NOTIFY (when points were spent), SV_ITEM_GACHA_PLAY_RESPONSE: int8 gachaType, user data, int16 n x { int payItemId,
 		//    String name, String description }, and the items' operation notify (item box).
 		// The draws: one (bulk: the gacha's bulk amount; free ticket and lottery plays: playCount).
 		private static void play(Session s, FrameReader r)
@@ -214,11 +215,16 @@ namespace ServerStandIn
 				u.SilverStarNum += count + got.FindAll(p => p.Type == PRIZE_STAR).Count;
 			}
 			List<Item> items = give(s, u, got);
-			s.Server.Trace("#" + s.No + " gacha " + g.GachaId + " mode " + mode + ": " + count + " draw(s), " + price + " points, left " + a.Point);
+			s.Server.Trace("#" + s.No + " gacha " + g.GachaId + " mode " + mode + ": " + count + " draw(s), " + price + " points, left " + a.Point
+				+ (gachaPoint > 0 ? ", " + gachaPoint + " gacha points, left " + a.GachaPoint : "") + (tickets > 0 ? ", " + tickets + " ticket(s)" : ""));
 
 			if (price > 0)
 			{
 				s.Send(Protocol.SV_ACCOUNT_POINT_NOTIFY, new FrameWriter().I32(a.Point));
+			}
+			if (gachaPoint > 0)
+			{
+				s.Send(Protocol.SV_GACHA_POINT_NOTIFY, new FrameWriter().I32(a.GachaPoint));
 			}
 			FrameWriter w = new FrameWriter().I8(type);
 			writeUser(w, g, u);
@@ -411,6 +417,12 @@ namespace ServerStandIn
 		private static void accountPoint(Session s, FrameReader r)
 		{
 			s.Send(Protocol.SV_ACCOUNT_POINT_REQUEST_NOTIFY, new FrameWriter().I32(s.World.Account.Point));
+		}
+
+		// CL_GACHA_POINT_REQUEST (no body) -> SV_GACHA_POINT_REQUEST_NOTIFY: int gacha points
+		private static void gachaPoint(Session s, FrameReader r)
+		{
+			s.Send(Protocol.SV_GACHA_POINT_REQUEST_NOTIFY, new FrameWriter().I32(s.World.Account.GachaPoint));
 		}
 
 		// CL_GACHA_IMAGE_HASH_REQUEST: String imagePath, String hash: the client shows a banner from its own copy
