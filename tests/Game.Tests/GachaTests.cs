@@ -9,7 +9,10 @@ namespace Game.Tests
 	{
 		const string G = "UI Root/DressUpGacha(Clone)";
 		const string Open = "tap UI Root/MainUI(Clone)/ShortcutMenu/m_grid/UIGrid/0/OnClickIcon\nframes 20\n";
-		const string Star = "tap UI Root/m_prefabGetStar(Clone)\nframes 10\n";
+		// a play's silver star: tapped, it lets the result show and moves away
+		const string Star = "tap UI Root/m_prefabGetStar(Clone)\nframes 30\n";
+		// and the result's notice after a star
+		const string StarOk = Star + "tap " + G + "/m_playResultView/m_prefabMsgBox(Clone)/OnClickOk\nframes 3\n";
 
 		// presses a play button of a view and says yes to its confirmation
 		static string Play(string button)
@@ -40,9 +43,11 @@ namespace Game.Tests
 			{
 				string keys = "key Menu\nframes 2\n";
 				for (int i = 0; i < 18; i++) keys += "key DownArrow\nframes 1\n";
+				// its return goes back to the menu, which opens it again
 				string screen = run.Run(InGameTests.ToMain + keys + "key Return\nframes 20\nscreen\n"
+					+ "tap " + G + "/m_simpleDestroy/WLSimpleDestroy/OnSimpleDestroyReturn\nframes 10\nkey Return\nframes 20\n"
 					+ "tap " + G + "/OnClick_SpecialGacha\nframes 15\nscreen");
-				Assert.Contains("GameMenu: menu 19/", run.Log);
+				Assert.Equal(2, Regex.Matches(run.Log, "GameMenu: menu 19/").Count);
 				string top = screen.Substring(screen.IndexOf("DressUpGacha(Clone)"));
 				Assert.Contains("UILabel \"Spring Outfits\"", top);
 				Assert.Contains("UILabel \"3000 pt\"", top);
@@ -69,14 +74,14 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				run.Server.World.Gachas[0].EnableStar = false;
 				run.Server.World.Gachas[0].Prizes.RemoveAll(p => p.Item == null);
 				run.Server.World.Account.Point = 3150;
 				int items = Aster(run).Items.Count;
-				string screen = run.Run(InGameTests.ToMain + Open + Play("m_topView/m_playButton") + "screen\n"
-					+ Play("m_playResultView/m_playButton") + Play("m_playResultView/m_playOneButton")
+				// each play shows its silver star
+				string screen = run.Run(InGameTests.ToMain + Open + Play("m_topView/m_playButton") + StarOk + "screen\n"
+					+ Play("m_playResultView/m_playButton") + StarOk + Play("m_playResultView/m_playOneButton") + StarOk
 					+ "tap " + G + "/m_playResultView/m_playOneButton/m_switchButton/OnTogglePlayMode\nframes 2\n"
-					+ Play("m_playResultView/m_playOneButton") + "screen\n"
+					+ Play("m_playResultView/m_playOneButton") + StarOk + "screen\n"
 					+ "tap " + G + "/m_playResultView/m_playOneButton/OnPlayButton\nframes 3\nscreen");
 				Assert.DoesNotContain("exception", run.Log);
 				Assert.Equal(0, run.Server.World.Account.Point);
@@ -89,6 +94,36 @@ namespace Game.Tests
 				Assert.Contains("Item 010", shots[2]);
 				Assert.Contains("UILabel \"0 pt\"", shots[2]);
 				Assert.Contains("アカウントポイントが足りません。", Flat(shots[3]));
+			}
+		}
+
+		[Fact]
+		public void AGachaPointPlayCostsTheAccountsGachaPointsAndTooFewAreRefused()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// the world's 100 gacha points pay for one play of 60
+				string screen = run.Run(InGameTests.ToMain + Open + "screen\n" + Play("m_topView/m_playGachaPointButton") + Star
+					+ "tap " + G + "/m_playResultView/m_playGachaPointButton/OnPlayButton\nframes 3\nscreen");
+				Assert.Contains("m_gachaPointLabel\n        UILabel \"100\"", screen);
+				Assert.Equal(40, run.Server.World.Account.GachaPoint);
+				Assert.Equal(3000, run.Server.World.Account.Point);
+				Assert.Contains("m_gachaPointLabel\n        UILabel \"40\"", Last(screen));
+				Assert.Contains("秘石が足りません。(20秘石不足しています)", Flat(Last(screen)));
+			}
+		}
+
+		[Fact]
+		public void ALotteryPlaySpendsATicket()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				StringWriter serverLog = new StringWriter();
+				run.Server.Log = TextWriter.Synchronized(serverLog);
+				run.Run(InGameTests.ToMain + Open + "tap " + G + "/OnClick_LotteryGacha\nframes 20\n" + Play("m_topView/m_playLotteryButton"));
+				Assert.Contains("gacha free_ticket_0 mode 11: 1 draw(s), 0 points", serverLog.ToString());
+				Assert.Equal(0, run.Server.World.Account.GachaUsers["free_ticket_0"].Tickets[0].Num);
+				Assert.Equal(3000, run.Server.World.Account.Point);
 			}
 		}
 
@@ -113,8 +148,7 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string screen = run.Run(InGameTests.ToMain + Open + Play("m_topView/m_playButton") + Star
-					+ "tap " + G + "/m_playResultView/m_prefabMsgBox(Clone)/OnClickOk\nframes 3\n"
+				string screen = run.Run(InGameTests.ToMain + Open + Play("m_topView/m_playButton") + StarOk
 					+ "tap " + G + "/m_playResultView/m_getItemList/GachaGetItemList/Item 001/OnClick_GetItem\nframes 5\nscreen\n"
 					+ "tap " + G + "/m_prefabItemInfoWindow(Clone)/OnClickYes\nframes 5\nscreen");
 				string details = screen.Substring(screen.IndexOf("m_prefabItemInfoWindow(Clone)"));

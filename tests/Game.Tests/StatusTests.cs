@@ -11,24 +11,27 @@ namespace Game.Tests
 		static string Page(int index) { return "tap " + Footer + index + "/PlayerStatusFooterIcon/OnClickIcon\n"; }
 
 		[Fact]
-		public void PointsAddedToTwoStatsAreSubmittedAndTheServerAndTheScreenTakeThem()
+		public void PointsAddedToThreeStatsAreSubmittedAndTheServerAndTheScreenTakeThem()
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				string c = "tap m_prefabStatAllocateControl(Clone)/";
-				string output = run.Run(SkillTests.Menu(9) + c + "OnClickSTR\n" + c + "OnClickSTR_Plus\n" + c + "OnClickSTR_Plus\n"
-					+ c + "OnClickVIT\n" + c + "OnClickVIT_Plus\nframes 2\nscreen\n"
+				string output = run.Run(SkillTests.Menu(9) + c + "OnClickINT\n" + c + "OnClickINT_Plus\n" + c + "OnClickMND\n" + c + "OnClickMND_Plus\n"
+					+ c + "OnClickAGI\n" + c + "OnClickAGI_Plus\nframes 2\nscreen\n"
 					+ c + "OnClickSubmit\nframes 5\n" + c + "m_dialog/DialogWindow/OnClickRight\nframes 120\nscreen");
 				string[] screens = output.Split("UI Root\n");
 				Assert.Contains("m_labelLeftPoint\n        UILabel \"2\"", screens[1]);
-				Assert.Contains("m_value1\n        UILabel \"+20\"", screens[1]);
+				Assert.Contains("m_value1\n        UILabel \"+10\"", screens[1]);
 				ServerStandIn.Character aster = run.Server.World.FindCharacter(1001);
-				Assert.Equal(new[] { 12, 7, 2, 2, 4, 4 }, aster.StatAllocated);
+				// the world's order: STR, VIT, AGI, INT, MND, DEX
+				Assert.Equal(new[] { 10, 6, 3, 3, 5, 4 }, aster.StatAllocated);
 				Assert.Equal(2, aster.StPointLeft);
-				// the new status: STR 22 (x10) with 12 allocated, VIT 15 with 7
-				Assert.Contains("m_value00\n        UILabel \"220\"\n      m_value1\n        UILabel\n      m_value2\n        UILabel \"(12)\"", screens[2]);
-				Assert.Contains("m_value00\n        UILabel \"150\"\n      m_value1\n        UILabel\n      m_value2\n        UILabel \"(7)\"", screens[2]);
+				// the new status: MND 12 (x10) with 5 allocated, INT 8 with 3, AGI 9 with 3; the power-up effect plays through
+				Assert.Contains("m_value00\n        UILabel \"120\"\n      m_value1\n        UILabel\n      m_value2\n        UILabel \"(5)\"\n  m_btnINT", screens[2]);
+				Assert.Contains("m_value00\n        UILabel \"80\"\n      m_value1\n        UILabel\n      m_value2\n        UILabel \"(3)\"\n  m_btnAGI", screens[2]);
+				Assert.Contains("m_value00\n        UILabel \"90\"\n      m_value1\n        UILabel\n      m_value2\n        UILabel \"(3)\"\n  m_btnDEX", screens[2]);
 				Assert.Contains("m_btnSubmit\n        UIButton \"決定\" (disabled)", screens[2]);
+				Assert.DoesNotContain("exception", run.Log);
 			}
 		}
 
