@@ -480,13 +480,14 @@ namespace UnityEngine
 			foreach (FieldInfo f in SerializedFields(c.GetType()))
 			{
 				UITweener tween = f.GetValue(c) as UITweener;
-				int n = 2;
-				while (tween != null && n < f.Name.Length && char.IsLower(f.Name[n])) n++;
-				MethodInfo end = tween == null || !f.Name.StartsWith("m_", StringComparison.Ordinal) ? null : Array.Find(c.GetType().GetMethods(),
-					m => m.Name.StartsWith("On" + char.ToUpper(f.Name[2]) + f.Name.Substring(3, n - 3), StringComparison.Ordinal) && m.Name.EndsWith("End", StringComparison.Ordinal) && m.GetParameters().Length == 0);
+				int n = 3;
+				while (n < f.Name.Length && char.IsLower(f.Name[n])) n++;
+				string word = f.Name.Length > 2 && f.Name.StartsWith("m_", StringComparison.Ordinal) ? "On" + char.ToUpper(f.Name[2]) + f.Name.Substring(3, n - 3) : null;
+				MethodInfo end = tween == null || word == null ? null : Array.Find(c.GetType().GetMethods(),
+					m => m.Name.StartsWith(word, StringComparison.Ordinal) && m.Name.EndsWith("End", StringComparison.Ordinal) && m.GetParameters().Length == 0);
 				if (end == null || !tween.gameObject.isPlaceholder) continue;
 				tween.enabled = false;
-				tween.onFinished.Add(new EventDelegate((MonoBehaviour)c, end.Name));
+				tween.onFinished.Add(new EventDelegate(c as MonoBehaviour, end.Name));
 				FieldInfo target = c.GetType().GetField("m_target", ALL);
 				if (target != null && target.FieldType == typeof(GameObject)) target.SetValue(c, PrefabRoot(go));
 			}

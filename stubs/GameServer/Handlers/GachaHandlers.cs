@@ -133,8 +133,8 @@ namespace ServerStandIn
 
 		// CL_ITEM_GACHA_PLAY_REQUEST: int gachaType, String gachaId, int playMode, int playCount
 		// -> SV_ITEM_GACHA_PLAY_REQUEST_ANSWER: int8 gachaType, int result; when 0 then SV_ACCOUNT_POINT_NOTIFY or
-		//    SV_GACHA_POINT_NOTIFY (when points were spent), SV_ITEM_GACHA_PLAY_RESPONSE: int8 gachaType, user data, int16 n x { int payItemId,
-		//    String name, String description }, and the items' operation notify (item box).
+		//    SV_GACHA_POINT_NOTIFY (when points were spent), SV_ITEM_GACHA_PLAY_RESPONSE: int8 gachaType, user data,
+		//    int16 n x { int payItemId, String name, String description }, and the items' operation notify (item box).
 		// The draws: one (bulk: the gacha's bulk amount; free ticket and lottery plays: playCount).
 		private static void play(Session s, FrameReader r)
 		{

@@ -95,7 +95,8 @@ namespace ServerStandIn
 		}
 
 		// CL_STAT_ALLOCATION_COMMAND_REQUEST: int reqNo, int command (1 one stat, 2 bulk), int n x { int statusId
-		//   (PlayerDataSet.StatusId: STR, VIT, INT, MND, AGI, DEX), int addPoint, int totalPoint } -> the points are added if the left stat points pay for them all
+		//   (PlayerDataSet.StatusId: STR, VIT, INT, MND, AGI, DEX), int addPoint, int totalPoint } -> the points are added
+		//   if the left stat points pay for them all
 		//   -> SV_STAT_ALLOCATION_COMMAND_RESULT: int reqNo, int command, int result (0 added, 2 refused); then the
 		//   status (SendStatus). The first allocation finishes its tutorial.
 		private static void statAllocationCommand(Session s, FrameReader r)
