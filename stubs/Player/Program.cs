@@ -94,6 +94,7 @@ namespace Player
 					case "text": Text(arg); break;
 					case "key": Key(arg); break;
 					case "touch": Touch(arg); break;
+					case "drag": Drag(arg); break;
 					case "size": Size(arg); break;
 					case "screen": m_out.Write(PrintScreen()); break;
 					case "quit": Ended = true; break;
@@ -163,6 +164,18 @@ namespace Player
 			Input.mousePosition = new Vector3(float.Parse(xy[0]), Screen.height - float.Parse(xy[1]), 0f);
 			Input.PressKey(KeyCode.Mouse0);
 			Frames(2);
+		}
+
+		// a finger put on the object at PATH and moved DX DY pixels (y down, as `touch` counts) in ten steps, a frame each
+		void Drag(string arg)
+		{
+			string[] parts = arg.Split(' ');
+			if (parts.Length < 3) { m_out.WriteLine("drag PATH DX DY"); return; }
+			string path = string.Join(" ", parts, 0, parts.Length - 2);
+			GameObject go = Find(path);
+			if (go == null) { m_out.WriteLine("no object at " + path); return; }
+			Vector2 delta = new Vector2(float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), -float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture));
+			if (!UICamera.Drag(go, ScreenPosition(go), delta, 10, () => Frames(1))) m_out.WriteLine("nothing took the drag on " + path);
 		}
 
 		void Size(string arg)

@@ -409,6 +409,7 @@ namespace UnityEngine
 			}
 		}
 
+		internal static bool IsVrWrap(Component c) { return c.GetType().Name.EndsWith("WrapContent", StringComparison.Ordinal) && c.GetType().Assembly != typeof(Engine).Assembly; }
 		static bool IsObjectType(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
 		/// <summary>Gives a placeholder's null serialized object fields blank objects, before Awake.</summary>
@@ -417,6 +418,12 @@ namespace UnityEngine
 			GameObject go = c.gameObject;
 			if (go.m_autoDepth >= PLACEHOLDER_MAX_DEPTH) return;
 			bool standIn = c.GetType().Assembly == typeof(Engine).Assembly;
+			// A VR list's wrap content sits in its scroll view: the object above it is the view's panel, and the view moves
+			// top down, as the list lays its rows.
+			if (IsVrWrap(c) && go.transform.parent != null) go.transform.parent.gameObject.GetComponent<UIPanel>();
+			if (c is UIScrollView)
+				foreach (Transform t in go.transform.m_children)
+					if (Array.Exists(t.gameObject.m_components.ToArray(), IsVrWrap)) ((UIScrollView)c).movement = UIScrollView.Movement.Vertical;
 			// A numbered part of a prefab ("ShortcutItem3") knows its number: its serialized int id or index field holds it.
 			int digits = 0;
 			while (digits < go.name.Length && char.IsDigit(go.name[go.name.Length - 1 - digits])) digits++;

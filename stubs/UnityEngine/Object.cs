@@ -143,7 +143,9 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in m_components) if (type.IsInstanceOfType(c)) return c;
-			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !m_destroyed)
+			// (but a VR list's wrap content is no panel: its scroll view's is above it)
+			if (isPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !m_destroyed
+				&& !(type == typeof(UIPanel) && m_components.Exists(Engine.IsVrWrap)))
 				return AddComponent(type);
 			return null;
 		}

@@ -93,6 +93,19 @@ namespace Game.Tests
 		}
 	
 		[Fact]
+		public void ADragOfTheCameraAreaTurnsTheWayAutoRunGoes()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				string screen = run.Run(ToMain + "drag " + Hud + "/CameraDrag/Drag -1200 0\n"
+					+ "tap " + Hud + "/AutoRun/m_iconObj/OnClickIcon\nframes 100\nscreen");
+				// unturned, the run goes straight up the map (X:1 Y:3); turned, it leans aside
+				Assert.Contains("m_frameLocation\n        UILabel \"X:3 Y:2\"", screen);
+				Assert.Contains("UserActionLog: EASY_CAMERA_BTN 2 0 0 drag end", run.Log);
+			}
+		}
+
+		[Fact]
 		public void TheStatusTakesNamesJobLevelsAndNumbersAndSkipsWhatItDoesNotKnow()
 		{
 			byte[] body = new ServerStandIn.FrameWriter().I16(5)

@@ -65,6 +65,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ADragScrollsTheListToItsFifthRecruit()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				foreach (string name in new[] { "Harbor walk", "Dune run" })
+					run.Server.World.Recruits.Add(new ServerStandIn.Recruit { RecruitId = run.Server.World.Recruits.Count + 1, RecruitName = name, OwnerId = 2002,
+						ZoneId = 100, ZoneName = "Meadow", Members = { new ServerStandIn.RecruitMember { CharacterId = 2002, Name = "Dara" } } });
+				string[] screens = run.Run(Menu(11) + "screen\ndrag " + List + "/m_wrapContent/WLUIVrWrapContent/item 1 0 -600\nframes 10\nscreen").Split("UI Root\n");
+				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Harbor walk", Names(screens[1]));
+				Assert.Equal("Dune run,Meadow stroll,Tower climb,Harbor walk", Names(screens[2]));
+			}
+		}
+
+		[Fact]
 		public void ASearchByZoneNarrowsTheList()
 		{
 			using (PlayerRun run = new PlayerRun(true))
