@@ -409,6 +409,12 @@ namespace UnityEngine
 			}
 		}
 
+		// the window a part sits in: the placeholder prefab's copy that holds it
+		static GameObject Window(GameObject go)
+		{
+			for (Transform t = go.transform; t != null; t = t.parent) if (t.gameObject.m_placeholder) return t.gameObject;
+			return go;
+		}
 		internal static bool IsVrWrap(Component c) { return c.GetType().Name.EndsWith("WrapContent", StringComparison.Ordinal) && c.GetType().Assembly != typeof(Engine).Assembly; }
 		static bool IsObjectType(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
 
@@ -721,11 +727,16 @@ namespace UnityEngine
 				Component part = IsPrefabName(name) && IsControl(type) ? null : FindPart(owner, type, shared);
 				if (part != null) return part;
 			}
-			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it.
+			// A part's "owner" object is the one above it whose script it reports to, as the prefab links it (with none above,
+			// the window it sits in); the object that a return button destroys is that window.
 			if (type == typeof(GameObject) && !element && name.IndexOf("owner", StringComparison.OrdinalIgnoreCase) >= 0)
+			{
 				for (Transform t = owner.transform.parent; t != null; t = t.parent)
 					foreach (Component existing in t.gameObject.m_components)
 						if (existing is MonoBehaviour && existing.GetType().Assembly != typeof(Engine).Assembly && !existing.m_destroyed) return t.gameObject;
+				return Window(owner);
+			}
+			if (type == typeof(GameObject) && !element && name.IndexOf("destroy", StringComparison.OrdinalIgnoreCase) >= 0) return Window(owner);
 			// An abstract part (a tweener) is one of its kinds, the first by name: the prefab had one of them there.
 			if (type.IsAbstract && typeof(Component).IsAssignableFrom(type))
 			{

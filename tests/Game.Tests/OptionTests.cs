@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>I1: the option window from character select, saved for the next start; I2: the older option window.</summary>
+	/// <summary>I1: the option window from character select and in game, saved for the next start; I2: the older option window.</summary>
 	public class OptionTests
 	{
 		const string Window = "UI Root/OptionWindow2(Clone)";
@@ -45,6 +45,19 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheInGameOptionsCloseByTheirReturnButtonAndKeepAChange()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// player names off in game, then the window's return button (WLSimpleDestroy, wired to the window as its prefab does)
+				run.Run(InGame.Start + InGame.Menu(16) + "frames 5\n" + Radio(0, "m_radio2", 0)
+					+ "tap " + Window + "/WLSimpleDestroy/OnSimpleDestroyReturn\nframes 10\nscreen");
+				Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run.Log, "GameMenu: menu 16/[0-9]+ ").Count);
+				string screen = run.Run("frames 60\ntap UI Root/CharaSelect(Clone)/TapOption\nframes 10\nscreen");
+				Assert.Matches("m_checked\n( +(mAtlas|UIAtlas)\n)* +m_label \"表示しない\"", screen);
+			}
+		}
 	}
 
 	/// <summary>I2: the older option window hands its items' changes and buttons to its listener.</summary>

@@ -108,13 +108,17 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string screen = run.Run(Menu(11) + RegisterRecruit + "screen");
+				// the own recruit's detail opens over the list (hidden), and its return button brings the list back
+				string[] screens = run.Run(Menu(11) + RegisterRecruit + "screen\n"
+					+ "tap " + Detail + "/WLSimpleDestroy/OnSimpleDestroyReturn\nframes 5\nscreen").Split("UI Root\n");
 				ServerStandIn.Recruit mine = run.Server.World.FindRecruitOf(1001);
 				Assert.Equal(1001, mine.OwnerId);
 				Assert.Equal(1, mine.ConditionFlags);
 				Assert.Equal(100, mine.ZoneId);
-				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Asterの募集", Names(screen.Substring(0, screen.IndexOf(Detail.Substring(8)))));
-				Assert.Contains("UILabel \"Asterの募集（募集主: Aster）\"", screen);
+				Assert.Contains("UILabel \"Asterの募集（募集主: Aster）\"", screens[1]);
+				Assert.DoesNotContain("PartyRecruitListWindow(Clone)", screens[1]);
+				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Asterの募集", Names(screens[2]));
+				Assert.DoesNotContain(Detail.Substring(8), screens[2]);
 			}
 		}
 
@@ -139,9 +143,10 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				string screen = run.Run(Menu(11) + RegisterRecruit + "tap " + List + "/OnOpenEdit\nframes 3\n"
+				// the own detail's edit button opens the edit over the list; the edited recruit's detail then shows its conditions
+				string screen = run.Run(Menu(11) + RegisterRecruit + "tap " + Detail + "/OnClickOpenEdit\nframes 3\n"
 					+ "tap " + Register + "/m_chkboxFirstLook/UIToggle\ntap " + Register + "/OnChangeCheckFirstLook\n"
-					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 20\nscreen");
+					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 20\n" + Item(3) + "screen");
 				Assert.Equal(3, run.Server.World.FindRecruitOf(1001).ConditionFlags);
 				Assert.Contains("UILabel \"誰でもOK\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));
 				Assert.Contains("UILabel \"初見歓迎\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));
@@ -172,11 +177,14 @@ namespace Game.Tests
 				System.IO.StringWriter log = ServerLog(run);
 				string[] screens = run.Run(Menu(11) + Join(1, "sun") + "screen\ntap " + Detail + "/m_prefabMsgBox(Clone)/OnClickOk\nframes 5\n"
 					+ Join(1, "moon") + "tap " + Detail + "/OnClickMemberReady\nframes 10\nscreen\n"
-					+ "tap " + Detail + "/OnClickLeave\nframes 2\ntap " + Detail + "/m_prefabMsxBoxTwo(Clone)/OnClickYes\nframes 10").Split("UI Root\n");
+					+ "tap " + Detail + "/OnClickLeave\nframes 2\ntap " + Detail + "/m_prefabMsxBoxTwo(Clone)/OnClickYes\nframes 10\nscreen").Split("UI Root\n");
 				Assert.Contains("m_prefabMsgBox(Clone)", screens[1]);
 				Assert.Contains("m_labelName\n            UILabel \"Aster\"", screens[2]);
 				Assert.Contains("m_btnLeave\n      UIButton\n", screens[2]);
 				Assert.Null(run.Server.World.FindRecruitOf(1001));
+				// the detail closes on leaving and the list is back
+				Assert.DoesNotContain(Detail.Substring(8), screens[3]);
+				Assert.Contains("PartyRecruitListWindow(Clone)", screens[3]);
 				Assert.Equal(2, run.Server.World.FindRecruit(2).Members.Count);
 				Assert.Contains("got " + ServerStandIn.Protocol.CL_PARTY_RECRUIT_MEMBER_READY_REQUEST, log.ToString());
 			}
