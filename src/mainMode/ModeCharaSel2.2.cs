@@ -82,6 +82,7 @@ namespace mainMode
 			SERVER_LIST_SELECT,			// サーバー一覧
 			POPUPINFO_CHECK,			// お知らせのポップアップを出す
 			POPUPINFO_GET_WAIT,			// ポップアップが閉じるのを待つ
+			CONNECT_ACCOUNT,			// 連携アカウントの作成 (キャラクターがいないとき)
 		}
 
 		// メニュー (makeMenu)
@@ -163,6 +164,7 @@ namespace mainMode
 		private CHRSEL_MODE					m_mode = CHRSEL_MODE.NONE;
 		private CharacterSelectControl		m_charaSelectControl;
 		private bool						m_reloadControl = false;		// 一覧を取り直したら選択画面を作り直す
+		private bool						m_connectAccountAsked = false;	// 連携アカウントを作るか聞いた
 		private ServerListControl			m_serverListControl;
 		private COptionWindow2				m_optionWindow;
 		private MessageBox4					m_msgBox;						// お知らせ・待ち (ボタン1つかくるくる)
@@ -922,9 +924,18 @@ namespace mainMode
 				}
 			}
 
-			// キャラクターがいなければ作成から
+			// キャラクターがいなければ作成から (連携アカウントがなければ、先に作るか聞く)
 			if (m_iGDS.getMyCharacterNum() == 0)
 			{
+				if (!m_connectAccountAsked && string.IsNullOrEmpty(m_iGDS.m_connectSessionId))
+				{
+					m_connectAccountAsked = true;
+					if (m_iGDS.openCreateConnectAccountWindow(CCreateConnectAccountWindow.MODE.CHARACTER_SELECT))
+					{
+						setMode(CHRSEL_MODE.CONNECT_ACCOUNT);
+						return;
+					}
+				}
 				if (m_reloadControl || m_charaSelectControl == null)
 				{
 					recreateCharacterSelectControl();
@@ -1787,6 +1798,15 @@ namespace mainMode
 			else
 			{
 				gotoModeSelect(false, true);
+			}
+		}
+
+		// 連携アカウントの作成が閉じたら、キャラクター作成へ
+		private void proceedOfConnectAccount()
+		{
+			if (!m_iGDS.m_createConnectAccountWindow.isOpenLayer())
+			{
+				onCharacterListReady();
 			}
 		}
 

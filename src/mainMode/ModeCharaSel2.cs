@@ -1023,6 +1023,9 @@ namespace mainMode
 						case CHRSEL_MODE.CONNECT_RELOGIN:
 								proceedOfConnectLogin ();
 								break;
+						case CHRSEL_MODE.CONNECT_ACCOUNT:
+								proceedOfConnectAccount ();
+								break;
 						case CHRSEL_MODE.APP_EXIT_CONFIRM:
 								proceedOfAppExitConfirmMode ();
 								break;

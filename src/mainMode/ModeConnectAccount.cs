@@ -18,6 +18,7 @@ namespace mainMode
 		private const int MODE_SELECT = 2;
 		private const int MODE_EXIT = 3;
 		private const int MODE_LOGO = 4;
+		private const int MODE_CONNECT_ACCOUNT = 5;	// 連携アカウントの作成を待つ
 		
 		private const int ERR_MODE = -1;
 
@@ -42,6 +43,7 @@ namespace mainMode
 
 		private GameStartBackgroundDraw m_gsbd = null;
 		private bool m_loginPossible = false;
+		private bool m_connectAccountAsked = false;
 
 		private drawLib.ImageHolder m_logoImage;
 		private drawLib.ImageHolder[] m_ratingImage;
@@ -256,6 +258,13 @@ namespace mainMode
 					
 				if (!checkLoginData())
 				{
+					// 連携アカウントがない: 作るか聞いて、作ったらもう一度確かめる
+					if (!m_connectAccountAsked && m_iGDS.openCreateConnectAccountWindow(CCreateConnectAccountWindow.MODE.START_UP))
+					{
+						m_connectAccountAsked = true;
+						m_mode = MODE_CONNECT_ACCOUNT;
+						return;
+					}
 					setError(ERR_TYPE_DEFAULT);
 					return;
 				}
@@ -276,6 +285,13 @@ namespace mainMode
 				
 				break;
 					
+			case MODE_CONNECT_ACCOUNT:
+				if (!m_iGDS.m_createConnectAccountWindow.isOpenLayer())
+				{
+					m_mode = MODE_EXIT;
+				}
+				break;
+
 			case ERR_MODE:
 				if ( m_dialog != null && !m_dialog.IsOpen() )
 				{

@@ -1683,5 +1683,18 @@ namespace misaRex
 			m_optionWindow.initMenu(true);
 			return changeExclusiveLayer(m_optionWindow, m_optionWindow.getType(), true, 1);
 		}
+
+		public CCreateConnectAccountWindow	m_createConnectAccountWindow;	// 連携アカウントの作成
+
+		/// <summary>連携アカウントの作成画面を開く (起動時、キャラクター選択: 作るか聞く。自動作成: すぐ作る)</summary>
+		public bool openCreateConnectAccountWindow(CCreateConnectAccountWindow.MODE mode)
+		{
+			if (m_createConnectAccountWindow == null)
+			{
+				m_createConnectAccountWindow = new CCreateConnectAccountWindow();
+				m_createConnectAccountWindow.initialize();
+			}
+			return changeExclusiveLayer(m_createConnectAccountWindow, m_createConnectAccountWindow.getType(), true, (int)mode);
+		}
 	}
 }

@@ -1,7 +1,4 @@
-using System;
 using System.IO;
-using System.Threading;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -53,46 +50,20 @@ namespace Game.Tests
 	}
 
 	/// <summary>I4: a connect (sign-in) account made on the web part for the game that runs.</summary>
-	[Collection("engine")]
 	public class ConnectAccountTests
 	{
 		[Fact]
-		public void TheWindowMakesAConnectAccountAndTheGameTakesItsSession()
+		public void ANewPlayerAtCharacterSelectMakesAConnectAccountBeforeTheFirstCharacter()
 		{
-			using (PlayerRun dirs = new PlayerRun(true))
+			using (PlayerRun run = new PlayerRun(true))
 			{
-				string root = UnityEngine.Resources.root, data = Application.persistentDataPath;
-				UnityEngine.Resources.root = Path.Combine(dirs.Dir, "Resources");
-				Application.persistentDataPath = Path.Combine(dirs.Dir, "data");
-				EngineScene.UiRoot();
-				GameObject loop = new GameObject("GameLoop");
-				loop.AddComponent<GameLoop>();
-				try
-				{
-					EngineScene.Frames(1);
-					misaRex.GameDataSet gds = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
-					misaRex.CCreateConnectAccountWindow window = new misaRex.CCreateConnectAccountWindow();
-					window.initialize();
-					Assert.True(gds.changeExclusiveLayer(window, window.getType(), true, (int)misaRex.CCreateConnectAccountWindow.MODE.AUTO_CREATE_ACCOUNT));
-					for (int i = 0; i < 300 && window.isOpenLayer(); i++)
-					{
-						EngineScene.Frames(1);
-						Thread.Sleep(5);
-					}
-					Assert.False(window.isOpenLayer());
-					Assert.True(window.isCreateNewAccount());
-					ServerStandIn.ConnectAccount made = dirs.Server.World.ConnectAccounts.Find(a => a.AccountId == window.genConnectID);
-					Assert.NotNull(made);
-					Assert.Equal(window.genConnectPW, made.Password);
-					Assert.Equal(made.SessionId, gds.m_connectSessionId);
-				}
-				finally
-				{
-					UnityEngine.Object.Destroy(loop);
-					EngineScene.Frames(1);
-					UnityEngine.Resources.root = root;
-					Application.persistentDataPath = data;
-				}
+				run.Server.World.Characters.Clear();
+				string screen = run.Run("frames 60\nscreen");
+				ServerStandIn.ConnectAccount made = Assert.Single(run.Server.World.ConnectAccounts);
+				Assert.Contains("ModeCharaSel2: DLRES_WAIT -> CONNECT_ACCOUNT", run.Log);
+				Assert.Contains("generate accountID=" + made.AccountId, run.Log);
+				Assert.Contains("ModeCharaSel2: CONNECT_ACCOUNT -> CREATE_CHARA", run.Log);
+				Assert.Contains("CharaMake(Clone)", screen);
 			}
 		}
 	}
