@@ -13,6 +13,13 @@ namespace Game.Tests
 		{
 			InstanceManager im = InstanceManager.getInstance();
 			if (im.getInstance(INSTANCEID.GAMEDATASET) == null) im.setInstance(INSTANCEID.GAMEDATASET, new GameDataSet());
+			// the adventure note asks the server as it opens: the messaging as GameMain registers it, not connected
+			if (im.getInstance(INSTANCEID.RECV_MESSAGE) == null)
+			{
+				im.setInstance(INSTANCEID.TJL, new TJL.TJLTcp2());
+				im.setInstance(INSTANCEID.RECV_MESSAGE, new RecvMessage());
+				im.setInstance(INSTANCEID.SENDMESSAGE, new SendMessage());
+			}
 			return (GameDataSet)im.getInstance(INSTANCEID.GAMEDATASET);
 		}
 
