@@ -316,7 +316,8 @@ namespace mainMode
 			switch (m_mode)
 			{
 			case CHRSEL_MODE.SELECT:
-				if (m_multiKeyInput.oneCheckKey(KEY_ESCAPE))
+				// フッターから開いた排他ウィンドウが出ている間は、そちらが閉じる
+				if (!m_iGDS.isOpen_ExclusiveWindow() && m_multiKeyInput.oneCheckKey(KEY_ESCAPE))
 				{
 					showYesNo(Util.getGameMessage(MSG_APP_EXIT), Util.getGameMessage(MSG_YES), Util.getGameMessage(MSG_NO));
 					setMode(CHRSEL_MODE.APP_EXIT_CONFIRM);

@@ -279,8 +279,9 @@ namespace Game.Tests
 				// OK; then the next one (5000 points, more than the account's 3000) and OK
 				run.Run("frames 60\ntap UI Root/AppFooter(Clone)/m_grid/m_grid0/UIGrid/FooterIcon2/OnClick\nframes 20\n"
 					+ "touch 640 324\nframes 3\ntouch 684 360\ntouch 544 472\nframes 20\ntouch 836 360\nframes 15\n"
-					+ "touch 640 324\nframes 3\ntouch 544 472\nframes 20");
+					+ "touch 640 324\nframes 3\ntouch 544 472\nframes 20\nkey Escape\nframes 5");
 				Assert.Equal(2800, run.Server.World.Account.Point);
+				Assert.DoesNotContain("APP_EXIT_CONFIRM", run.Log);	// the escape closes the shop, not character select
 				Assert.Equal(15, Find(run, "Healing Herb").Count);
 				Assert.Null(Find(run, "Golden Elixir"));
 				Assert.Contains("CItemListWindow: ptが足りません。(2200pt不足しています)", run.Log);
