@@ -1,6 +1,7 @@
 /*
  * メッセージダイアログ。文字列と0個以上のボタンを持ち、キーかタッチでボタンを選ぶと閉じる。
  * 呼び出し側は毎フレームKeyInputを呼び、IsOpenがfalseになったらGetSelectIndexで選ばれたボタンを見る。
+ * 開いたまま見る呼び出し側のために、ボタンを選んだフレームは開いたままで選んだボタンを返し(選ぶまでは-1)、次のKeyInputで閉じる。
  * 描画(Draw)は枠・文字・ボタンの文字をGuiManagerへ渡すだけで、自分では何も描かない。
  */
 using System.Collections.Generic;
@@ -33,6 +34,7 @@ namespace drawLib
 		private bool	m_lockUserCtr = false;		// 操作を受け付けない
 		private int		m_backAlpha = 200;			// 背景の不透明度(0～255)
 		private int		m_selectIndex = 0;
+		private bool	m_decided = false;			// ボタンを選んだ (次のKeyInputで閉じる)
 		private List<String> m_buttonText = new List<String>();
 		private int		m_buttonWidth = BUTTON_MIN_WIDTH;
 		private int		m_x, m_y, m_w, m_h;
@@ -83,7 +85,7 @@ namespace drawLib
 		public void SetLockUserCtr(bool lockCtr)			{ m_lockUserCtr = lockCtr; }
 		public void SetBackAlpha(int alpha)					{ m_backAlpha = alpha; }
 		public void SetSelectIndex(int index)				{ m_selectIndex = index; }
-		public int GetSelectIndex()							{ return m_selectIndex; }
+		public int GetSelectIndex()							{ return (m_open && !m_decided) ? -1 : m_selectIndex; }
 		public bool IsOpen()								{ return m_open; }
 
 		/// <summary>ボタンの数。文字は空で用意する</summary>
@@ -179,6 +181,7 @@ namespace drawLib
 		public void Open()
 		{
 			m_open = true;
+			m_decided = false;
 			makeRects();
 		}
 
@@ -203,6 +206,11 @@ namespace drawLib
 			{
 				return;
 			}
+			if (m_decided)
+			{
+				Close();
+				return;
+			}
 			int num = m_buttonText.Count;
 			if (m_customSelect && num > 0)
 			{
@@ -216,7 +224,7 @@ namespace drawLib
 				}
 				if (mkeyInput.oneCheckKey(KEY_SELECT))
 				{
-					Close();
+					m_decided = true;
 					return;
 				}
 				for (int i = 0; i < m_buttonRect.Length; i++)
@@ -224,7 +232,7 @@ namespace drawLib
 					if (m_buttonRect[i].hitCheck() == TouchRect.HIT_RELEASE)
 					{
 						m_selectIndex = i;
-						Close();
+						m_decided = true;
 						return;
 					}
 				}

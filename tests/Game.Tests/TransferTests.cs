@@ -60,7 +60,8 @@ namespace Game.Tests
 			using (PlayerRun run = new PlayerRun(true))
 			{
 				run.Server.World.Characters.Clear();
-				string screen = run.Run("frames 60\nscreen");
+				// the window asks whether to make one: its first button (make) is decided
+				string screen = run.Run("frames 60\nkey Return\nframes 30\nscreen");
 				ServerStandIn.ConnectAccount made = Assert.Single(run.Server.World.ConnectAccounts);
 				Assert.Contains("ModeCharaSel2: DLRES_WAIT -> CONNECT_ACCOUNT", run.Log);
 				Assert.Contains("generate accountID=" + made.AccountId, run.Log);
