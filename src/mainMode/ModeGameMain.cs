@@ -125,9 +125,7 @@ namespace mainMode
 				m_stageAdapter.recvAreaWarpData(binAdp);
 				break;
 			case SV_ADVENTURE_NOTE_POPUP_NOTIFY:
-				wrap.String text = binAdp.readString();
-				belmelin.Utilwl3d.log(2, "SimplePopInfo: " + text);
-				m_simplePopInfo.addInfo(text, binAdp.readInt32());
+				m_simplePopInfo.addInfo(binAdp.readString(), binAdp.readInt32());
 				break;
 			}
 		}

@@ -194,6 +194,7 @@ namespace misaRex {
 		{
 			if (m_dispData == null && m_infoList.size() > 0) {
 				InfoData infoData = (InfoData)m_infoList.elementAt(0);
+				belmelin.Utilwl3d.log(2, "SimplePopInfo: " + infoData.m_text);	// 出す文をログにも残す
 				m_dispData = new DispData(infoData.m_text, infoData.m_color,
 											DEFAULT_DISP_TIME,
 											DEFAULT_FADEIN_TIME,
