@@ -246,7 +246,7 @@ namespace ServerStandIn
 		public Dictionary<string, int> JobLevels = new Dictionary<string, int>();	// job (class id) -> its level (left out: the level)
 		public Dictionary<string, int> Tutorials = new Dictionary<string, int>();	// TutorialStatusData: type -> state (2 finished)
 		public bool StatAllocation;					// the class allocates stat points (StatHandlers)
-		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (PlayerDataSet.StatusId)
+		public int[] StatBase = new int[6];			// STR, VIT, AGI, INT, MND, DEX (the SV_PLSTATUS_STR..DEX order)
 		public int[] StatAllocated = new int[6];
 		public int[] StatBetter = new int[6];		// recommended allocation at level 30
 		// the status the client asks for in game (SV_MY_PLSTATUS_NOTIFY5)

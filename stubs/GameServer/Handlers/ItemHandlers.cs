@@ -145,24 +145,7 @@ namespace ServerStandIn
 					c.Money -= price;
 				}
 				s.Server.Trace("#" + s.No + " bought " + num + " " + sold.Name + " for " + price + (pay ? " points" : ""));
-				bool stack = (sold.StackMax ?? 1) > 1;
-				Item had = stack ? c.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == srcId) : null;
-				if (had != null)
-				{
-					had.Count += num;
-					changed.Add(had);
-				}
-				else if (stack)
-				{
-					changed.Add(Give(s.World, c, sold, ITEMBOX, num));
-				}
-				else
-				{
-					for (int i = 0; i < num; i++)
-					{
-						changed.Add(Give(s.World, c, sold, ITEMBOX, 1));
-					}
-				}
+				GiveToItemBox(s.World, c, sold, num, changed);
 				if (pay)
 				{
 					s.Send(Protocol.SV_ACCOUNT_POINT_NOTIFY, new FrameWriter().I32(s.World.Account.Point));
@@ -499,6 +482,30 @@ namespace ServerStandIn
 			it.Count = count;
 			owner.Items.Add(it);
 			return it;
+		}
+
+		// num of src into owner's item box, the changed items into changed: a stackable item joins the one there, other
+		// items come one each (a buy, an achievement's reward)
+		public static void GiveToItemBox(World world, Character owner, Item src, int num, List<Item> changed)
+		{
+			bool stack = (src.StackMax ?? 1) > 1;
+			Item had = stack ? owner.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == src.ItemSrcId) : null;
+			if (had != null)
+			{
+				had.Count += num;
+				changed.Add(had);
+			}
+			else if (stack)
+			{
+				changed.Add(Give(world, owner, src, ITEMBOX, num));
+			}
+			else
+			{
+				for (int i = 0; i < num; i++)
+				{
+					changed.Add(Give(world, owner, src, ITEMBOX, 1));
+				}
+			}
 		}
 
 		private static void takeCount(Character c, Item it, int num, List<Item> changed, List<long> deleted)

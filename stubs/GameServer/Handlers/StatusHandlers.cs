@@ -85,17 +85,9 @@ namespace ServerStandIn
 				List<Item> got = new List<Item>();
 				foreach (RewardItem it in a.RewardItems)
 				{
-					// a stackable item joins the one in the item box (as a buy)
-					Item had = it.Item == null || (it.Item.StackMax ?? 1) <= 1 ? null
-						: c.Items.Find(x => x.ListType == ITEMBOX && x.ItemSrcId == it.Item.ItemSrcId);
-					if (had != null)
+					if (it.Item != null)
 					{
-						had.Count += it.Num;
-						got.Add(had);
-					}
-					else if (it.Item != null)
-					{
-						got.Add(ItemHandlers.Give(s.World, c, it.Item, ITEMBOX, it.Num));
+						ItemHandlers.GiveToItemBox(s.World, c, it.Item, it.Num, got);
 					}
 				}
 				ItemHandlers.SendChanges(s, ITEMBOX, 0, got, new List<long>());
