@@ -58,8 +58,8 @@ namespace ServerStandIn
 				if (c.ZoneId == me.ZoneId)
 				{
 					bool member = s.World.Party.Members.Contains(c.CharacterId);
-					blocks.Add(block(1, c.CharacterId, c.Name, c.PosX, c.PosZ, c.Hp, c.MaxHP, member ? PARTY_STATE_MEMBER : 0, 0,
-						STATE_FLAG_ENABLE_TRADE_UI, c.TargetGroup, c.TargetId, FRIEND_STATE_INVITE_PERMISSION));
+					blocks.Add(withBuffs(block(1, c.CharacterId, c.Name, c.PosX, c.PosZ, c.Hp, c.MaxHP, member ? PARTY_STATE_MEMBER : 0, 0,
+						STATE_FLAG_ENABLE_TRADE_UI, c.TargetGroup, c.TargetId, FRIEND_STATE_INVITE_PERMISSION), c.Buffs));
 				}
 			}
 			foreach (ZoneObject o in s.World.ZoneObjects)
@@ -80,22 +80,20 @@ namespace ServerStandIn
 			FrameWriter w = new FrameWriter().Bytes(head);
 			foreach (byte[] b in blocks)
 			{
-				w.Bytes(withBuffs(s.World, b));
+				w.Bytes(b);
 			}
 			s.Send(Protocol.SV_DRAWOBJECTMANAGER_RENEWRESULT5, w);
 			notices(s, me.ZoneId);
 		}
 
 		// a player's block gets the player's buffs: int16 number, then int16 icon number, int16 reserved each
-		private static byte[] withBuffs(World world, byte[] b)
+		private static byte[] withBuffs(byte[] b, List<int> buffs)
 		{
-			int id = (b[CHARACTER_ID] << 24) | (b[CHARACTER_ID + 1] << 16) | (b[CHARACTER_ID + 2] << 8) | b[CHARACTER_ID + 3];
-			Character c = b[GROUP_ID] == 1 ? world.Players.Find(x => x.CharacterId == id) : null;
-			int n = c == null ? 0 : System.Math.Min(c.Buffs.Count, BUFF_LIST_MAX);
+			int n = System.Math.Min(buffs.Count, BUFF_LIST_MAX);
 			put(b, BUFF_LIST_NUM, n, 2);
 			for (int i = 0; i < n; i++)
 			{
-				put(b, BUFF_LIST_TOP + BUFF_ONE_SIZE * i, c.Buffs[i], 2);
+				put(b, BUFF_LIST_TOP + BUFF_ONE_SIZE * i, buffs[i], 2);
 			}
 			return b;
 		}
