@@ -336,6 +336,7 @@ namespace Player
 			if (label != null && label.enabled && label.text.Length > 0) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 			UISprite sprite = t.Existing<UISprite>();
 			if (sprite != null && sprite.enabled && sprite.spriteName.Length > 0) sb.Append(" [").Append(sprite.spriteName).Append(']');
+			if (sprite != null && sprite.enabled && sprite.width != 100) sb.Append(" w=").Append(sprite.width);
 			UIInput input = t.Existing<UIInput>();
 			if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
 			UIToggle toggle = t.Existing<UIToggle>();

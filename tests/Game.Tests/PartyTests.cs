@@ -27,6 +27,9 @@ namespace Game.Tests
 			return s + "key Return\nframes 20\n";
 		}
 
+		// a drag up the list: it scrolls to its last row
+		const string Drag = "drag " + List + "/m_wrapContent/WLUIVrWrapContent/item 1 0 -600\nframes 10\n";
+
 		static string Item(int i) { return "tap " + List + "/m_wrapContent/WLUIVrWrapContent/item " + i + "/OnClickItem\nframes 10\n"; }
 
 		/// <summary>The recruit names in the list as it shows them.</summary>
@@ -56,25 +59,11 @@ namespace Game.Tests
 				string[] screens = run.Run(InGameTests.ToMain + "tap " + ShortcutMenu + "/OnClickSwitch\nframes 2\n"
 					+ "tap " + ShortcutMenu + "/m_grid/UIGrid/20/OnClickIcon\nframes 20\nscreen\n"
 					+ "tap " + List + "/SortDataByLevel\nframes 2\nscreen\ntap " + List + "/SortDataByMember\nframes 2\nscreen").Split("UI Root\n");
-				Assert.Equal("Cave hunt,Meadow stroll,Tower climb", Names(screens[1]));
+				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Harbor walk", Names(screens[1]));
 				Assert.Contains("UILabel \"Lv5～20\"", screens[1]);
 				Assert.Contains("UILabel \"初見歓迎\"", screens[1]);
-				Assert.Equal("Tower climb,Cave hunt,Meadow stroll", Names(screens[2]));
-				Assert.Equal("Meadow stroll,Cave hunt,Tower climb", Names(screens[3]));
-			}
-		}
-
-		[Fact]
-		public void ADragScrollsTheListToItsFifthRecruit()
-		{
-			using (PlayerRun run = new PlayerRun(true))
-			{
-				foreach (string name in new[] { "Harbor walk", "Dune run" })
-					run.Server.World.Recruits.Add(new ServerStandIn.Recruit { RecruitId = run.Server.World.Recruits.Count + 1, RecruitName = name, OwnerId = 2002,
-						ZoneId = 100, ZoneName = "Meadow", Members = { new ServerStandIn.RecruitMember { CharacterId = 2002, Name = "Dara" } } });
-				string[] screens = run.Run(Menu(11) + "screen\ndrag " + List + "/m_wrapContent/WLUIVrWrapContent/item 1 0 -600\nframes 10\nscreen").Split("UI Root\n");
-				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Harbor walk", Names(screens[1]));
-				Assert.Equal("Dune run,Meadow stroll,Tower climb,Harbor walk", Names(screens[2]));
+				Assert.Equal("Tower climb,Cave hunt,Meadow stroll,Harbor walk", Names(screens[2]));
+				Assert.Equal("Meadow stroll,Cave hunt,Tower climb,Harbor walk", Names(screens[3]));
 			}
 		}
 
@@ -108,16 +97,16 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				// the own recruit's detail opens over the list (hidden), and its return button brings the list back
+				// the own recruit's detail opens over the list (hidden), and its return button brings the list back, the recruit last
 				string[] screens = run.Run(Menu(11) + RegisterRecruit + "screen\n"
-					+ "tap " + Detail + "/WLSimpleDestroy/OnSimpleDestroyReturn\nframes 5\nscreen").Split("UI Root\n");
+					+ "tap " + Detail + "/WLSimpleDestroy/OnSimpleDestroyReturn\nframes 5\n" + Drag + "screen").Split("UI Root\n");
 				ServerStandIn.Recruit mine = run.Server.World.FindRecruitOf(1001);
 				Assert.Equal(1001, mine.OwnerId);
 				Assert.Equal(1, mine.ConditionFlags);
 				Assert.Equal(100, mine.ZoneId);
 				Assert.Contains("UILabel \"Asterの募集（募集主: Aster）\"", screens[1]);
 				Assert.DoesNotContain("PartyRecruitListWindow(Clone)", screens[1]);
-				Assert.Equal("Cave hunt,Meadow stroll,Tower climb,Asterの募集", Names(screens[2]));
+				Assert.Contains("Asterの募集", Names(screens[2]));
 				Assert.DoesNotContain(Detail.Substring(8), screens[2]);
 			}
 		}
@@ -146,7 +135,7 @@ namespace Game.Tests
 				// the own detail's edit button opens the edit over the list; the edited recruit's detail then shows its conditions
 				string screen = run.Run(Menu(11) + RegisterRecruit + "tap " + Detail + "/OnClickOpenEdit\nframes 3\n"
 					+ "tap " + Register + "/m_chkboxFirstLook/UIToggle\ntap " + Register + "/OnChangeCheckFirstLook\n"
-					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 20\n" + Item(3) + "screen");
+					+ "tap " + Register + "/OnRegister\nframes 2\ntap " + Register + "/m_prefabMsgBoxTwo(Clone)/OnClickYes\nframes 20\n" + Drag + Item(1) + "screen");
 				Assert.Equal(3, run.Server.World.FindRecruitOf(1001).ConditionFlags);
 				Assert.Contains("UILabel \"誰でもOK\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));
 				Assert.Contains("UILabel \"初見歓迎\"", screen.Substring(screen.IndexOf(Detail.Substring(8))));

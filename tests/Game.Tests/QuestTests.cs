@@ -54,8 +54,6 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				run.Server.World.Quests.Insert(4, new ServerStandIn.Quest { QuestId = 505, Title = "Lost Lantern", StateFlags = 4, Flags = 2 });
-				run.Server.World.Quests.Insert(5, new ServerStandIn.Quest { QuestId = 506, Title = "Night Watch", StateFlags = 4, Flags = 2 });
 				string[] screens = InGame.Screens(run.Run(InGame.Start + InGame.Menu(13) + "frames 5\nscreen\n"
 					+ "drag " + Window + "/m_vrQuestItemControl/VrQuestItemControl/m_grid/item 1 0 -600\nframes 10\nscreen"));
 				Assert.Contains("UILabel \"Lost Lantern\"", screens[1]);

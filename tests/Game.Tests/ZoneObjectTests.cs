@@ -34,7 +34,9 @@ namespace Game.Tests
 				foreach (string name in new[] { "Aster", "Corin", "Ember", "Harbor Master", "Sea Slime" })
 					Assert.Contains("m_labelName\n      UILabel \"" + name + "\"", screen);
 				Assert.DoesNotContain("Dara", screen);	// in another zone
-				Assert.Contains("m_hpBar\n      SimpleHpBar", Board(screen, "Sea Slime"));
+				// the slime's bar shows its HP (30 of 60): half of the bar filled
+				Assert.Contains("m_left\n          UISprite w=49", Board(screen, "Sea Slime"));
+				Assert.Contains("m_right\n          UISprite w=49", Board(screen, "Sea Slime"));
 				Assert.DoesNotContain("SimpleHpBar", Board(screen, "Corin"));
 				Assert.DoesNotContain("SimpleHpBar", Board(screen, "Harbor Master"));
 				// the slime casts, Ember has two buffs and shows a heart, Corin's skill on the slime shows over both
@@ -54,20 +56,17 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				// six more players in the zone: eight in all; the in-game options' number of characters shown set to 6
-				for (int i = 0; i < 6; i++)
-					run.Server.World.Players.Insert(0, new ServerStandIn.Character { CharacterId = 2100 + i, Name = "Extra" + i, ZoneId = 101, PosX = 100 + i });
+				// the example world's zone holds seven other players; the in-game options' number of characters shown set to 6
 				string screen = run.Run(InGameTests.ToMain + "screen\nkey Menu\nframes 2\n" + string.Concat(Enumerable.Repeat("key DownArrow\nframes 2\n", 15))
 					+ "key Return\nframes 20\ntap UI Root/OptionWindow2(Clone)/OnClickCategoryGraphics\nframes 3\n"
 					+ "tap UI Root/OptionWindow2(Clone)/m_vrWrapContent/WLUIVrWrapContent/item 0/m_strnum/OptionRadioType/m_buttonList/m_buttonList0/m_button/OnClick\n"
 					+ "frames 40\nscreen");
 				string[] screens = screen.Split("UI Root 3D\n");
-				Assert.Contains("UILabel \"Ember\"", screens[1]);
+				Assert.Contains("m_labelName\n      UILabel \"Kai\"", screens[1]);
 				// the first six players in the server's order stay, with the NPC and the monster
-				Assert.Contains("UILabel \"Extra0\"", screens[2]);
-				Assert.Contains("UILabel \"Extra5\"", screens[2]);
-				Assert.DoesNotContain("m_labelName\n      UILabel \"Corin\"", screens[2]);
-				Assert.DoesNotContain("m_labelName\n      UILabel \"Ember\"", screens[2]);
+				Assert.Contains("m_labelName\n      UILabel \"Corin\"", screens[2]);
+				Assert.Contains("m_labelName\n      UILabel \"Juno\"", screens[2]);
+				Assert.DoesNotContain("m_labelName\n      UILabel \"Kai\"", screens[2]);
 				Assert.Contains("UILabel \"Sea Slime\"", screens[2]);
 			}
 		}
