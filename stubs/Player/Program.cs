@@ -337,6 +337,8 @@ namespace Player
 			UISprite sprite = t.Existing<UISprite>();
 			if (sprite != null && sprite.enabled && sprite.spriteName.Length > 0) sb.Append(" [").Append(sprite.spriteName).Append(']');
 			if (sprite != null && sprite.enabled && sprite.width != 100) sb.Append(" w=").Append(sprite.width);
+			UITexture texture = t.Existing<UITexture>();
+			if (texture != null && texture.enabled && texture.mainTexture != null) sb.Append(" texture ").Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height);
 			UIInput input = t.Existing<UIInput>();
 			if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
 			UIToggle toggle = t.Existing<UIToggle>();

@@ -86,6 +86,7 @@ namespace Game.Tests
 					+ "key Return\n" + Profile + "tap " + Approach + "Friend/PlayerStatusApproachItem/OnClickItem\nframes 5\nscreen");
 				string[] screens = screen.Split("UI Root\n");
 				Assert.Contains("m_chNameLabel\n                UILabel \"Ember\"", screens[1]);
+				Assert.Matches("AvatarControl\n +m_texture\n +UITexture texture 128x128", screens[1]);	// the picture from the web part
 				Assert.Contains("Party\n                    PlayerStatusApproachItem <OnClickItem>", screens[1]);
 				Assert.Contains("Trade\n                    PlayerStatusApproachItem <OnClickItem>", screens[1]);
 				string log = serverLog.ToString();
