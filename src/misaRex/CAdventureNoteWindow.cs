@@ -174,6 +174,7 @@ namespace misaRex
 			// ゲーム中でもキャラクター選択(フッター)からでも開く
 			rm.addRecvProcMap(SV_ADVENTURE_NOTE_QUEST_INFO_RESULT, this, gds.getGameMode(), "CAdventureNoteWindow");
 			rm.addRecvProcMap(SV_QUEST_ROADMAP_NOTIFY, this, gds.getGameMode(), "CAdventureNoteWindow");
+			rm.addRecvProcMap(SV_PARTY_RECRUIT_COUNT_MAP_RESPONSE, gds.m_partyRecruitManager, gds.getGameMode(), "PartyRecruitManager");
 			((SendMessage)im.getInstance(INSTANCEID.SENDMESSAGE)).clientAdventureNoteQuestInfoRequest();
 			gds.m_partyRecruitManager.recruitCountMapRequest(ekoParty.PartyRecruitManager.RecruitType.RECRUIT_TYPE_QUEST);
 			updateList();

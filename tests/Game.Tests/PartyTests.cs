@@ -266,6 +266,8 @@ namespace Game.Tests
 				+ "tap " + Finder + "/tapStartButton\nframes 5\ntap UI Root/MessageBox2(Clone)/Button0\nframes 20\n";
 		}
 
+		const string HarborLetterBadgeOne = "UILabel \"The Harbor Letter\"(\n .*)*m_badgeNumber1Label\n +UILabel \"1\"(\n .*)*UILabel \"Daily Herbs\"";
+
 		[Fact]
 		public void TheQuestListsMatchingBadgeCountsTheWorldsRecruitsForTheQuest()
 		{
@@ -273,7 +275,12 @@ namespace Game.Tests
 			{
 				// the adventure note: the world's one quest recruit ("Cave hunt") is for The Harbor Letter
 				string screen = run.Run(Menu(13) + "screen");
-				Assert.Matches("UILabel \"The Harbor Letter\"(\n .*)*m_badgeNumber1Label\n +UILabel \"1\"(\n .*)*UILabel \"Daily Herbs\"", screen);
+				Assert.Matches(HarborLetterBadgeOne, screen);
+			}
+			// and opened from character select's footer
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				Assert.Matches(HarborLetterBadgeOne, run.Run("frames 60\ntap UI Root/AppFooter(Clone)/m_grid/m_grid0/UIGrid/FooterIcon0/OnClick\nframes 30\nscreen"));
 			}
 		}
 
