@@ -389,13 +389,13 @@ namespace misaRex
 
 		public bool openPayItemVendorWindow(bool fromGacha)
 		{
-			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, true, fromGacha ? 1 : 0);
+			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, true);
 		}
 
 		/// <summary>課金アイテムの購入画面を開く (vendor:店, category:商品カテゴリ, mode:開き方, windowId:画面ID)</summary>
 		public bool openPayItemVendorWindowEx(int vendor, int category, int mode, int windowId)
 		{
-			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, false, windowId);
+			return changeExclusiveLayer(m_payItemVendorWindow, CTRLMODE_VENDOR_WINDOW, false, category);
 		}
 
 		public CDressUpGachaWindow			m_dressUpGachaWindow = new CDressUpGachaWindow();	// ガチャ画面

@@ -563,7 +563,7 @@ namespace misaRex
 			return end();
 		}
 
-		// CL_VENDOR_COMMAND_NOTIFY: int command (CItemListWindow.VENDOR_COMMAND_*), int itemSrcId, int num
+		// CL_VENDOR_COMMAND_NOTIFY: int command (CItemListWindow.VENDOR_COMMAND_*), int itemSrcId (課金アイテムの一覧: 商品カテゴリ), int num
 		public bool clientVendorCommandNotify(int command, int itemSrcId, int num)
 		{
 			if (!begin(CL_VENDOR_COMMAND_NOTIFY)) return false;

@@ -384,6 +384,7 @@ namespace ServerStandIn
 		public int? Atk;
 		public int? Def;
 		public int? PayItemId;
+		public int PayCategory;				// the pay shop's category that lists it (2 combining, 3 separating materials)
 		public int? SortIdx;
 		public int? LimitSexBit;			// 1 male, 2 female
 		public int? HealHp;

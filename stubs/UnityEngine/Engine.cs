@@ -44,6 +44,7 @@ namespace UnityEngine
 			}
 			StepCoroutines(false);
 			ParticleSystem.StepAll();
+			Animation.StepAll();
 			foreach (Component c in s_behaviours.ToArray())
 				if (Runs(c) && s_started.Contains(c)) Call(c, "LateUpdate");
 			StepCoroutines(true);
@@ -776,7 +777,12 @@ namespace UnityEngine
 			// GameObject part's group is made when its script's code first looks above it (GroupPart).
 			if (type == typeof(GameObject)) return blank;
 			if (!element) blank = BlankChild(blank, type.Name);
-			return blank.GetComponent(type);
+			Component component = blank.GetComponent(type);
+			// A quest row's matching count and badge sit on its matching button, which the row shows and hides as one (made
+			// beside it, so that the badge's own sprites are its own).
+			Transform button = name.StartsWith("m_matching", StringComparison.Ordinal) ? owner.transform.FindExisting("m_matchingSprite/UISprite") : null;
+			if (button != null && button != blank.transform && !element) blank.transform.parent.SetParent(button, false);
+			return component;
 		}
 	}
 }

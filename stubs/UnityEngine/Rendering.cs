@@ -332,7 +332,15 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
+		static readonly List<Animation> s_animations = new List<Animation>();
 		readonly List<AnimationState> m_states = new List<AnimationState>();
+		public Animation() { s_animations.Add(this); }
+		/// <summary>The player loop steps each live, enabled animation every frame, as it does the particle systems.</summary>
+		internal static void StepAll()
+		{
+			s_animations.RemoveAll(a => a.m_destroyed);
+			foreach (Animation a in s_animations.ToArray()) if (a.enabled && a.gameObject.isLive) a.Update();
+		}
 		AnimationClip m_clip;
 		/// <summary>The default clip, with its state; a placeholder's (the prefab's, not written) is a blank one.</summary>
 		public AnimationClip clip

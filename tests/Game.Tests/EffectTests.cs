@@ -270,6 +270,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheStatPowerUpEffectFiresItsSparksAndEndsEachTimeItPlays()
+		{
+			// E5: the stat screen's effect as StatAllocationMain makes it, played by StatAllocationControl after each submit
+			StatAllocationPowerupEffect effect = Prefab<StatAllocationPowerupEffect>("m_prefabCameraEffect");
+			effect.SetOtherCamera(new GameObject("radar").AddComponent<Camera>(), new GameObject("chara").AddComponent<Camera>());
+			EngineScene.Frames(1);
+			GameObject sparks = effect.m_camera.transform.Find("m_prefabEffect047(Clone)").gameObject;
+			GameObject model = effect.m_objTweenPowerup.transform.Find("m_prefabEffectPowerupH(Clone)").gameObject;
+			for (int i = 0; i < 2; i++)
+			{
+				effect.PlayPowerUpEffect();
+				// its clip (a second) calls OnTrigger047 0.35 s before its end, which lights the sparks for a second
+				EngineScene.Frames(18);
+				Assert.True(model.activeSelf);
+				Assert.False(sparks.activeSelf);
+				EngineScene.Frames(5);
+				Assert.True(sparks.activeSelf);
+				EngineScene.Frames(10);
+				Assert.False(model.activeSelf);
+				EngineScene.Frames(22);
+				Assert.False(sparks.activeSelf);
+			}
+			Object.Destroy(effect.gameObject);
+		}
+
+		[Fact]
 		public void TweenScaleMultiObjectGivesItsScaleToItsTargets()
 		{
 			GameObject go = new GameObject("Badge");

@@ -337,6 +337,21 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void WithoutAKitTheSeparationsShopListsTheSeparatingMaterials()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				// no kit: the separation's OK asks to buy one (yes); its shop shows the separating kit first, bought with the count's OK
+				run.Server.World.FindCharacter(1001).Items.RemoveAll(x => x.Name.EndsWith("Kit"));
+				run.Run(ItemWindow("tap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
+					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return", "LeftArrow", "Return") + "frames 15\n"
+					+ "touch 640 324\nframes 3\ntouch 544 472\nframes 20"));
+				Assert.Equal(1, Find(run, "Undress Kit").Count);
+				Assert.Equal(2800, run.Server.World.Account.Point);
+			}
+		}
+
 		const string Dressup = "UI Root/EquipDressupWindow";
 		const string DressupTop = Dressup + "/m_equipTopControl/EquipTopControl";
 

@@ -273,9 +273,14 @@ namespace Game.Tests
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				// the adventure note: the world's one quest recruit ("Cave hunt") is for The Harbor Letter
-				string screen = run.Run(Menu(13) + "screen");
-				Assert.Matches(HarborLetterBadgeOne, screen);
+				// the adventure note: the world's one quest recruit ("Cave hunt") is for The Harbor Letter; with a seventh quest, a
+				// drag to the last rows gives its row to a quest without matching, which shows no badge
+				run.Server.World.Quests.Insert(6, new ServerStandIn.Quest { QuestId = 507, Title = "Salt Road", StateFlags = 4, Flags = 2 });
+				string[] screens = run.Run(Menu(13) + "screen\ndrag UI Root/QuestWindow(Clone)/m_vrQuestItemControl/VrQuestItemControl/m_grid/item 1 0 -900\n"
+					+ "frames 10\nscreen").Split("UI Root\n");
+				Assert.Matches(HarborLetterBadgeOne, screens[1]);
+				Assert.Contains("UILabel \"Salt Road\"", screens[2]);
+				Assert.DoesNotMatch("m_badgeNumber1Label\n +UILabel \"", screens[2]);
 			}
 			// and opened from character select's footer
 			using (PlayerRun run = new PlayerRun(true))

@@ -105,7 +105,7 @@ namespace ServerStandIn
 
 		// CL_VENDOR_COMMAND_NOTIFY: int command (0 the list, 1 buy; 2, 3 the same for pay items), int itemSrcId, int num
 		//   the list -> SV_VENDOR_DATA_NOTIFY: the world's shop (WriteItemStream); pay items: SV_VENDOR_PAYITEM_DATA_NOTIFY,
-		//   the world's payShop
+		//   the world's payShop (the pay items of the category in itemSrcId's place; 0: all)
 		//   buy: num of the shop's item at its buyPrice each; a stackable one joins the one in the item box
 		//   (a pay item: num sets of its stackCnt, paid with the account's points)
 		//   -> SV_MY_PLSTATUS_NOTIFY5 with the money (pay items: SV_ACCOUNT_POINT_NOTIFY: int points),
@@ -124,7 +124,7 @@ namespace ServerStandIn
 			if (command == VENDOR_LIST || command == VENDOR_PAYITEM_LIST)
 			{
 				FrameWriter list = new FrameWriter();
-				WriteItemStream(list, shop);
+				WriteItemStream(list, pay ? shop.FindAll(x => srcId == 0 || x.PayCategory == srcId) : shop);
 				s.Send(pay ? Protocol.SV_VENDOR_PAYITEM_DATA_NOTIFY : Protocol.SV_VENDOR_DATA_NOTIFY, list);
 				return;
 			}
