@@ -9,7 +9,8 @@ namespace misaRex
 	///   LIST_MODE_BUY (GameDataSet.m_itemVendorWindow): アイテムショップ。店の品を要求し
 	///     (clientVendorCommandNotify VENDOR_COMMAND_LIST)、買うと VENDOR_COMMAND_BUY を送る。
 	///   LIST_MODE_PAYITEM_VENDOR (m_payItemVendorWindow): 課金アイテムの店。アカウントポイントと品を要求し
-	///     (VENDOR_COMMAND_PAYITEM_LIST。openLayer の param: 商品カテゴリ、0 なら全部)、買うと VENDOR_COMMAND_PAYITEM_BUY を送る (個数は品のスタック数の組の数)。
+	///     (VENDOR_COMMAND_PAYITEM_LIST。openLayer の param: 商品カテゴリ、0 なら全部)、買うと VENDOR_COMMAND_PAYITEM_BUY を送る
+	///     (個数は品のスタック数の組の数)。
 	///     ポイントが足りずに断られたら、足りない分を知らせる。ゲームの外 (キャラクター選択のフッター) では
 	///     所持品の同期が無いので、空きを調べるために所持品を要求し、その間はその受信も受ける。
 	///   LIST_MODE_DELI (m_deliveryBoxWindow): 配送ボックス。同期した配送ボックス (ITEM_LIST_DELIVERYBOX) を要求して開き、
