@@ -274,7 +274,8 @@ namespace Game.Tests
 		{
 			// E5: the stat screen's effect as StatAllocationMain makes it, played by StatAllocationControl after each submit
 			StatAllocationPowerupEffect effect = Prefab<StatAllocationPowerupEffect>("m_prefabCameraEffect");
-			effect.SetOtherCamera(new GameObject("radar").AddComponent<Camera>(), new GameObject("chara").AddComponent<Camera>());
+			Camera radar = new GameObject("radar").AddComponent<Camera>(), chara = new GameObject("chara").AddComponent<Camera>();
+			effect.SetOtherCamera(radar, chara);
 			EngineScene.Frames(1);
 			GameObject sparks = effect.m_camera.transform.Find("m_prefabEffect047(Clone)").gameObject;
 			GameObject model = effect.m_objTweenPowerup.transform.Find("m_prefabEffectPowerupH(Clone)").gameObject;
@@ -293,6 +294,8 @@ namespace Game.Tests
 				Assert.False(sparks.activeSelf);
 			}
 			Object.Destroy(effect.gameObject);
+			Object.Destroy(radar.gameObject);
+			Object.Destroy(chara.gameObject);
 		}
 
 		[Fact]
