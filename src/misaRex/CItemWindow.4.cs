@@ -449,7 +449,7 @@ namespace misaRex
 			m_selItemDataSet = itemDataSet;
 			m_selItemDataSetDressUpCompSP1 = itemDataSet;
 			m_menuId = 0;
-			makeWindow(param == 5 ? MID_CTG_DU_COMP_ITEM_CONFIRM_SP : MID_CTG_DU_SEP_ITEM_CONFIRM_SP);
+			makeWindow(param == 5 ? MID_CTG_DU_COMP_ITEM_SELECT2_SP : MID_CTG_DU_SEP_ITEM_CONFIRM_SP);
 		}
 
 		// 装備画面とドレスアップ装備画面を切り替える

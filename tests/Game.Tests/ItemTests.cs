@@ -338,16 +338,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WithoutAKitTheSeparationsShopListsTheSeparatingMaterials()
+		public void WithoutAKitTheComposesAndTheSeparationsShopsListTheirMaterials()
+		{
+			// the compose of Blossom Hat first lists the helms (Iron Helm, touched); the separation of Traveler Cloak asks at once.
+			// Without a kit, OK asks to buy one (yes); the shop shows that kit first, bought with the count's OK
+			BuysTheKit("item 0/OnClickItem\nframes 3\ntap " + Info + "/OnClickComp\nframes 10\ntouch 640 260\nframes 5\n", "Dress Kit");
+			BuysTheKit("item 1/OnClickItem\nframes 3\ntap " + Info + "/OnClickCompRelease\nframes 10\n", "Undress Kit");
+		}
+
+		static void BuysTheKit(string row, string kit)
 		{
 			using (PlayerRun run = new PlayerRun(true))
 			{
-				// no kit: the separation's OK asks to buy one (yes); its shop shows the separating kit first, bought with the count's OK
 				run.Server.World.FindCharacter(1001).Items.RemoveAll(x => x.Name.EndsWith("Kit"));
-				run.Run(ItemWindow("tap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/item 1/OnClickItem\nframes 3\n"
-					+ "tap " + Info + "/OnClickCompRelease\nframes 10\n" + Keys("Return", "LeftArrow", "Return") + "frames 15\n"
-					+ "touch 640 324\nframes 3\ntouch 544 472\nframes 20"));
-				Assert.Equal(1, Find(run, "Undress Kit").Count);
+				run.Run(ItemWindow("tap " + Footer + "/Item4/OnClickIcon\nframes 3\ntap " + List + "/" + row + Keys("Return", "LeftArrow", "Return")
+					+ "frames 15\ntouch 640 324\nframes 3\ntouch 544 472\nframes 20"));
+				Assert.Equal(1, Find(run, kit).Count);
 				Assert.Equal(2800, run.Server.World.Account.Point);
 			}
 		}
