@@ -265,6 +265,8 @@ public class AchievementWindowControl : MonoBehaviour
 		// アイテム数の取得
 		m_itemNum = m_achievementDataList.Count;
 		if(m_itemNum == 0){
+			m_scrollBarObj.SetActive(false);
+			m_vrScrollView.disableDragMove = true;
 			return;
 		}
 		// 表示されているアイテムを削除
