@@ -52,7 +52,7 @@ public class AttachParticleSE : MonoBehaviour
     }
 
     if (m_iGOP != null) {
-      m_clip.volume = m_iGOP.isSeEnable() && m_iGOP.isEnableBgm() ? 1f : 0f;
+      m_clip.volume = m_iGOP.isSeEnable() ? 1f : 0f;
     }
   }
 }
