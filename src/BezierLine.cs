@@ -35,9 +35,9 @@ public class BezierLine
 	    float oneSubT = 1 - t;
 	    float oneSubTPow2 = Mathf.Pow(oneSubT, 2);
 
-	    float x = 3 * (tPow2 * (p4.x - p3.x)) + 2 * t * oneSubT * (p3.x - p2.x) + oneSubTPow2 * (p2.x - p1.x);
-	    float y = 3 * (tPow2 * (p4.y - p3.y)) + 2 * t * oneSubT * (p3.y - p2.y) + oneSubTPow2 * (p2.y - p1.y);
-	    float z = 3 * (tPow2 * (p4.z - p3.z)) + 2 * t * oneSubT * (p3.z - p2.z) + oneSubTPow2 * (p2.z - p1.z);
+	    float x = 3 * (tPow2 * (p4.x - p3.x) + 2 * t * oneSubT * (p3.x - p2.x) + oneSubTPow2 * (p2.x - p1.x));
+	    float y = 3 * (tPow2 * (p4.y - p3.y) + 2 * t * oneSubT * (p3.y - p2.y) + oneSubTPow2 * (p2.y - p1.y));
+	    float z = 3 * (tPow2 * (p4.z - p3.z) + 2 * t * oneSubT * (p3.z - p2.z) + oneSubTPow2 * (p2.z - p1.z));
 
     	float radian_y = Mathf.Atan2(z, x);
 	    float radian_x = Mathf.Atan2(z, y);
