@@ -140,8 +140,7 @@ public class CameraSwitch : MonoBehaviour, zalbeRo.ITouchCheckMessage {
 	// ズーム率を調整する(引数でfixedRateを指定すれば、例えフリックしていても、ズームする前の状態を反映して計算する)
 	public void AdjustZoomRate(bool fixedRate) {
 		if (m_iGDS == null) {
-			misaRex.InstanceManager p_im = misaRex.InstanceManager.getInstance();
-			m_iGDS = (misaRex.GameDataSet)p_im.getInstance(misaRex.INSTANCEID.GAMEDATASET);
+			CheckInit();
 		}
 		if (m_iGDS != null) {
 			float curLen;
