@@ -175,7 +175,10 @@ public class CharaViewRender : MonoBehaviour
     {
         if (m_viewModel != null)
         {
-            m_viewModel.destroy();
+            if (m_created)
+            {
+                m_viewModel.destroy();
+            }
             m_viewModel = null;
             Utilwl3d.systemGC("CCharacterView.createModel");
         }
