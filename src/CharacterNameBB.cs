@@ -317,7 +317,6 @@ public class CharacterNameBB : MonoBehaviour
 					collect.Add(text.Substring(head, 1));
 					++head;
 					tail = text.Length;
-					++head;
 				}
 			}else{
 				// 幅を超えていない
