@@ -123,6 +123,7 @@ public class DialogWindow : MonoBehaviour
 		else {
 			m_waitTime		= -1;
 			message 		= msg;
+			m_loadingObj.SetActive(false);
 		}
 		
 		// メッセージラベルのアラインを中央にしておく
