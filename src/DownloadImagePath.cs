@@ -21,6 +21,7 @@ public class DownloadImagePath : MonoBehaviour, util.IGetContentManagerObserver 
 	private long m_loadStartTime;
 	private int m_initTexW = 1;
 	private int m_initTexH = 1;
+	private Texture2D m_downloadedTex;
 	public string ImagePath
 	{
 			get
@@ -59,6 +60,11 @@ public class DownloadImagePath : MonoBehaviour, util.IGetContentManagerObserver 
             gcm.cancelContent(m_loadKey);
 
             m_loadKey = 0;
+        }
+        if (m_downloadedTex != null)
+        {
+            Destroy(m_downloadedTex);
+            m_downloadedTex = null;
         }
     }
 
@@ -109,7 +115,7 @@ public class DownloadImagePath : MonoBehaviour, util.IGetContentManagerObserver 
 				m_loadKey = 0;
 				m_nowLoadingPath = string.Empty;
 				Utilwl3d.log(4, "DownloadImagePath timeout. imagePath=" + m_imagePath);
-				this.enabled = false;
+				this.enabled = m_reload;
    			}
 		}
 		else if (m_reload){
@@ -127,6 +133,10 @@ public class DownloadImagePath : MonoBehaviour, util.IGetContentManagerObserver 
 		        tex2d.LoadImage(data);
 				tex2d.filterMode = m_filterMode;
                 tex2d.name = uri.ToString();
+				if (m_downloadedTex != null) {
+					Destroy(m_downloadedTex);
+				}
+				m_downloadedTex = tex2d;
 				m_texture = tex2d;
 				attachTexture();
 			}
@@ -138,7 +148,7 @@ public class DownloadImagePath : MonoBehaviour, util.IGetContentManagerObserver 
 		m_loadKey = 0;
 
 		m_nowLoadingPath = string.Empty;	  //リトライを有効にする
-		this.enabled = false;
+		this.enabled = m_reload;
 	}
 
 	private void attachTexture()
