@@ -397,6 +397,8 @@ public class DressUpGachaBaseControl : MonoBehaviour {
 		SetDragScrollViewEnabled(m_playButton, true);
 		SetDragScrollViewEnabled(m_playOneButton, true);
 		SetDragScrollViewEnabled(m_playBulkButton, true);
+		SetDragScrollViewEnabled(m_playGachaPointButton, true);
+		SetDragScrollViewEnabled(m_playLotteryButton, true);
 		
 		
 		misaRex.GameDataSet gameDataSet = (misaRex.GameDataSet)misaRex.InstanceManager.getInstance().getInstance(misaRex.INSTANCEID.GAMEDATASET);
