@@ -253,7 +253,7 @@ public class DressUpGachaControl : MonoBehaviour
 						{
 							isReady = true;
 							if ( m_itemGachaMan != null ){
-								m_itemGachaMan.loadStart( m_type , string.Empty, false , true );
+								m_itemGachaMan.loadStart( m_type , string.Empty, false , m_useDebug );
 							}
 						}
 					}
