@@ -74,6 +74,11 @@ public class DressUpGachaPlayResultProductionControl : DressUpGachaBaseControl
         }
     }
 
+    private void OnDestroy()
+    {
+        DestroyGetStar();
+    }
+
     private void Start()
     {
         if (m_owner != null)
