@@ -195,7 +195,7 @@ public class EffectBulletList : MonoBehaviour {
 
 		GameObject prefabBullet = null;
 		if(baseType == BaseType.TYPE_RANDOM) {
-			int idx = Random.Range(0, m_prefabBulletMap.Count-1);
+			int idx = Random.Range(0, m_prefabBulletMap.Count);
 			int count = 0;
 			foreach(KeyValuePair<BaseType, GameObject> pair in m_prefabBulletMap) {
 				if(count == idx) {
