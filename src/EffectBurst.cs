@@ -56,6 +56,8 @@ public class EffectBurst : MonoBehaviour
     public void start(string skillName)
     {
         m_skillNameLabel.text = skillName;
+        m_timer = 0.0f;
+        initCameraShake();
         m_skillNameLabel.gameObject.SetActive(true);
         m_particleObj.SetActive(true);
         if(m_screenWidget.height > m_screenWidget.width)
@@ -107,6 +109,10 @@ public class EffectBurst : MonoBehaviour
         }
 
         var normalCamera = MainCameraUtil.getNormalCameraObject();
+        if (normalCamera == null)
+        {
+            return;
+        }
 
         m_shakeTimer -= Time.deltaTime;
         if (m_shakeTimer < 0.0f)
