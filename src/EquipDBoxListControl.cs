@@ -241,7 +241,7 @@ public class EquipDBoxListControl : MonoBehaviour
         string dressupSlotName = string.Empty;
         if (listTemp.nDressUpLinkMainList != null && 0 < listTemp.nDressUpLinkMainList.Length)
         {
-            dressupSlotName = gameDataSet.m_dressupSlotNameList[listTemp.nDressUpLinkMainList[0]];
+            dressupSlotName = gameDataSet.m_dressupSlotNameList.ContainsKey(listTemp.nDressUpLinkMainList[0]) ? gameDataSet.m_dressupSlotNameList[listTemp.nDressUpLinkMainList[0]] : string.Empty;
             if (0 == dressupSlotName.Length)
             {
                 dressupSlotName = DEFAULT_SLOTNAME + listTemp.nDressUpLinkMainList[0];
@@ -253,7 +253,7 @@ public class EquipDBoxListControl : MonoBehaviour
         }
         else if (listTemp.nDressUpLinkSubList != null && 0 < listTemp.nDressUpLinkSubList.Length)
         {
-            dressupSlotName = gameDataSet.m_dressupSlotNameList[listTemp.nDressUpLinkSubList[0]];
+            dressupSlotName = gameDataSet.m_dressupSlotNameList.ContainsKey(listTemp.nDressUpLinkSubList[0]) ? gameDataSet.m_dressupSlotNameList[listTemp.nDressUpLinkSubList[0]] : string.Empty;
             if (0 == dressupSlotName.Length)
             {
                 dressupSlotName = DEFAULT_SLOTNAME + listTemp.nDressUpLinkSubList[0];
