@@ -608,6 +608,10 @@ public class EquipInfoControl : MonoBehaviour
             }
         }
 
+        if ((m_netStatus & NET_STATUS_START) == 0) {
+            return;
+        }
+
         // 装備変更を受信済み
         setNetStatus(NET_STATUS_ITEM_LIST);
     }
@@ -629,6 +633,10 @@ public class EquipInfoControl : MonoBehaviour
             && (m_netStatus & NET_STATUS_START) != 0) {
                 return;
             }
+        }
+
+        if ((m_netStatus & NET_STATUS_START) == 0) {
+            return;
         }
 
         // 他のコマンドと競合した場合は結果を入れない
