@@ -149,6 +149,7 @@ public class EquipJobListControl : MonoBehaviour
             m_jobDataList.removeAllElements();
             m_jobDataList = null;
         }
+        m_initFlag = false;
     }
 
     /**
