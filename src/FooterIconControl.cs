@@ -87,6 +87,10 @@ public class FooterIconControl : MonoBehaviour , FooterIconClickListener
 		{
 			m_badgeNew.transform.parent.gameObject.SetActive( false );
 		}
+		else
+		{
+			m_badgeNew.transform.parent.gameObject.SetActive( true );
+		}
 	}
 
 	public void setBadgeHidden()
