@@ -18,7 +18,7 @@ public class GachaCollectionControl : MonoBehaviour
 		UIPanel panel = this.gameObject.GetComponent<UIPanel>();
 		if (panel != null)
 		{
-			m_topPos = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + (panel.baseClipRegion.z/2), this.transform.localPosition.z);
+			m_topPos = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + (panel.baseClipRegion.w/2), this.transform.localPosition.z);
 		}
 	}
 
