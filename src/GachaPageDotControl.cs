@@ -26,6 +26,10 @@ public class GachaPageDotControl : MonoBehaviour
 		}
 		else
 		{
+			for(int i = 0; i < m_grid.transform.childCount; i++)
+			{
+				WLUITools.SetObjActive(m_grid.transform.GetChild(i).gameObject, true);
+			}
 			for(int i = m_grid.transform.childCount; i < dotNum; i++)
 			{
 				GameObject dotElementPrefabInstance = (GameObject)GameObject.Instantiate(m_prefabDotElement);
