@@ -147,7 +147,8 @@ public class GachaPlayButton : MonoBehaviour {
 	void updatePlayMode(ItemGachaManager.PlayMode newPlayMode)
 	{
 		if (m_playMode != newPlayMode ||
-			m_playMode == ItemGachaManager.PlayMode.LOTTERY && m_lastLotteryPlayCount != getLotteryPlayCount()) {
+			m_playMode == ItemGachaManager.PlayMode.LOTTERY && (m_lastLotteryPlayCount != getLotteryPlayCount() ||
+				m_lastLotteryPlayCountMax != getLotteryPlayCountMax())) {
 			changePlayMode(newPlayMode);
 		}
 	}
@@ -159,6 +160,7 @@ public class GachaPlayButton : MonoBehaviour {
 	}
 
 	int m_lastLotteryPlayCount = 0;
+	int m_lastLotteryPlayCountMax = 0;
 
 	//--------------------------------------------------------------------
 	void changePlayMode(ItemGachaManager.PlayMode newPlayMode)
@@ -477,7 +479,8 @@ public class GachaPlayButton : MonoBehaviour {
 		{
 			int count = getLotteryPlayCount();
 			int max = getLotteryPlayCountMax();
-			m_lastLotteryPlayCount = max;
+			m_lastLotteryPlayCount = count;
+			m_lastLotteryPlayCountMax = max;
 
 			wrap.String name;
 			wrap.String nameMax;
