@@ -81,6 +81,7 @@ public class IconSpriteNameMap {
 		else {
 			Utilwl3d.log( belmelinLogDefine.LOG_ERROR, 
 			              "IconSpriteNameMap.load: not found ItemIconIndex TextAsset. textAssetName='" + textAssetName + "'");
+			m_iconMap = null;
 		}
 
 
