@@ -101,9 +101,10 @@ public class MapWallMesh : MonoBehaviour {
 
 	void createWallMesh(int layer)
 	{
-		int divideGridSize = m_yMapSize / DIVIDE_GRID_NUM;
+		int divideGridSizeX = (m_xMapSize + DIVIDE_GRID_NUM - 1) / DIVIDE_GRID_NUM;
+		int divideGridSizeY = (m_yMapSize + DIVIDE_GRID_NUM - 1) / DIVIDE_GRID_NUM;
 
-		int[] countArray = new int[divideGridSize * divideGridSize];
+		int[] countArray = new int[divideGridSizeX * divideGridSizeY];
 
 		for(int y=0;y<m_yMapSize;y++)
 		{
@@ -114,18 +115,18 @@ public class MapWallMesh : MonoBehaviour {
 
 					int indexY = y / DIVIDE_GRID_NUM;
 					int indexX = x / DIVIDE_GRID_NUM;
-					int index = indexY * divideGridSize + indexX;
+					int index = indexY * divideGridSizeX + indexX;
 					++countArray[index];
 
 				}
 			}
 		}
 
-		for(int y=0;y<divideGridSize;y++)
+		for(int y=0;y<divideGridSizeY;y++)
 		{
-			for(int x=0;x<divideGridSize;x++)
+			for(int x=0;x<divideGridSizeX;x++)
 			{
-				int meshIndex = y * divideGridSize + x;
+				int meshIndex = y * divideGridSizeX + x;
 				if(countArray[meshIndex] > 0)
 				{
 					createWallMeshSub(meshIndex,x,y,DIVIDE_GRID_NUM,CELL_SIZE,layer);
@@ -169,9 +170,9 @@ public class MapWallMesh : MonoBehaviour {
 		List<Vector3> vertList = new List<Vector3> ();
 		List<int> vertIdxList = new List<int> ();
 
-		for(int y=my * divideGridNum;y < (my * divideGridNum + divideGridNum);y++)
+		for(int y=my * divideGridNum;y < Mathf.Min(my * divideGridNum + divideGridNum, m_yMapSize);y++)
 		{
-			for(int x=mx * divideGridNum;x < (mx * divideGridNum + divideGridNum);x++)
+			for(int x=mx * divideGridNum;x < Mathf.Min(mx * divideGridNum + divideGridNum, m_xMapSize);x++)
 			{
 				int currentMapChipIndex = y * m_xMapSize + x;
 				int currentWallFlag = m_wallFlags[currentMapChipIndex];
