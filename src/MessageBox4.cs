@@ -111,7 +111,7 @@ public class MessageBox4
 			OptionWindowControl.SetUILabelText( label, btnText );
 			
 			UIButton button = button0.GetComponent<UIButton>();
-			button.onClick.Add (new EventDelegate( (EventDelegate.Callback)OnClickButton ));
+			EventDelegate.Add( button.onClick, (EventDelegate.Callback)OnClickButton );
 		}
 		
 		GameObject message = m_gameobject.transform.FindChild( "Message" ).gameObject;
