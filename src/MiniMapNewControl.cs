@@ -712,8 +712,8 @@ public class MiniMapNewControl : UnityEngine.MonoBehaviour {
                     int posX = ( (int) gds.m_partyMemberInfo[i].GetPosX() );
                     int posZ = ( (int) gds.m_partyMemberInfo[i].GetPosZ() );
                     if ( posX != 0 || posZ != 0 ) {
-                        float x = posX / cellsize * mapchipsize - 190 + ofspos.x;
-                        float y = -posZ / cellsize * mapchipsize + 190 + ofspos.y;
+                        float x = (float)posX / cellsize * mapchipsize - 190 + ofspos.x;
+                        float y = -(float)posZ / cellsize * mapchipsize + 190 + ofspos.y;
                     
                         m_iconParty[ partyCount ].transform.localPosition = new UnityEngine.Vector3( x, y );
                         m_iconParty[ partyCount ].transform.localScale = UnityEngine.Vector3.one * iconSize;
