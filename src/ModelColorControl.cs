@@ -121,10 +121,10 @@ public class ModelColorControl : MonoBehaviour
         }
         else
         {
-            m_colorSpeed.r = AdjustMinSpeed((m_lastColor.r - m_color.r) * m_timeSpan);
-            m_colorSpeed.g = AdjustMinSpeed((m_lastColor.g - m_color.g) * m_timeSpan);
-            m_colorSpeed.b = AdjustMinSpeed((m_lastColor.b - m_color.b) * m_timeSpan);
-            m_colorSpeed.a = AdjustMinSpeed((m_lastColor.a - m_color.a) * m_timeSpan);
+            m_colorSpeed.r = AdjustMinSpeed((m_lastColor.r - m_color.r) / m_timeSpan);
+            m_colorSpeed.g = AdjustMinSpeed((m_lastColor.g - m_color.g) / m_timeSpan);
+            m_colorSpeed.b = AdjustMinSpeed((m_lastColor.b - m_color.b) / m_timeSpan);
+            m_colorSpeed.a = AdjustMinSpeed((m_lastColor.a - m_color.a) / m_timeSpan);
         }
     }
 
