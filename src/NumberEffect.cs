@@ -77,7 +77,8 @@ public class NumberEffect : MonoBehaviour{
 		"BATTLE_DAMAGE01_001",//MISS
 		"BATTLE_DAMAGE01_004",//SKILL
 		"BATTLE_DAMAGE01_002",//HEAL
-		string.Empty
+		string.Empty,
+		string.Empty//COUNTERATTACK
 	};
 
 	private static string[] m_msgTypeSpriteNames = new string[]{
