@@ -693,11 +693,20 @@ public class PartyRecruitDetailWindowControl : MonoBehaviour
 		foreach (CPartyMemberWindow2.PartyMemberData member in memberList)
 		{
 			int index;
+			PartyRecruitManager.PartyRecruitMemberDataSet targetOne = null;
 			
 			// 自分
 			if (member.m_characterId == this.m_iGDS.m_myCharacterId)
 			{
 				index = 0;
+				for (int i = 0; i < this.m_partyRecruitMan.m_myRecruitInfo.m_members.Length; ++i)
+				{
+					if (this.m_partyRecruitMan.m_myRecruitInfo.m_members[i].m_characterId == member.m_characterId)
+					{
+						targetOne = this.m_partyRecruitMan.m_myRecruitInfo.m_members[i];
+						break;
+					}
+				}
 			}
 			// 自分以外
 			else
@@ -705,7 +714,6 @@ public class PartyRecruitDetailWindowControl : MonoBehaviour
 				index = 1;
 				
 				// IDからデータを見つけ出す
-				PartyRecruitManager.PartyRecruitMemberDataSet targetOne = null;
 				for (int i = 0; i < this.m_partyRecruitMan.m_myRecruitInfo.m_members.Length; ++i)
 				{
 					// 自分
@@ -723,16 +731,19 @@ public class PartyRecruitDetailWindowControl : MonoBehaviour
 				
 				if (index >= MEMBER_MAX || targetOne == null)
 					continue;
-				
-				this.SetMemberStatus(index, member.m_leader, targetOne.m_ready, targetOne.m_enableWarp, targetOne.m_warped,
-									 member.m_characterId, member.m_name.ToString(), member.m_nameId.ToString(), member.m_className.ToString(),
-									 PartyRecruitManager.LabelHelper.labelZoneInfo(this.m_iGDS.m_zoneId, member.m_zoneId, member.m_zoneName, member.m_posX, member.m_posZ, member.m_onmap, member.m_hidePos),
-									 member.m_level,  member.m_hp[1], member.m_mp[1],  member.m_atk,
-									 member.m_def, member.m_magicAtk,
-									 member.m_modelId, member.m_modelScale,
-									 member.m_faceNo, member.m_hairType, member.m_hairColor, member.m_equipItems
-									 );
 			}
+			
+			if (targetOne == null)
+				continue;
+			
+			this.SetMemberStatus(index, member.m_leader, targetOne.m_ready, targetOne.m_enableWarp, targetOne.m_warped,
+								 member.m_characterId, member.m_name.ToString(), member.m_nameId.ToString(), member.m_className.ToString(),
+								 PartyRecruitManager.LabelHelper.labelZoneInfo(this.m_iGDS.m_zoneId, member.m_zoneId, member.m_zoneName, member.m_posX, member.m_posZ, member.m_onmap, member.m_hidePos),
+								 member.m_level,  member.m_hp[1], member.m_mp[1],  member.m_atk,
+								 member.m_def, member.m_magicAtk,
+								 member.m_modelId, member.m_modelScale,
+								 member.m_faceNo, member.m_hairType, member.m_hairColor, member.m_equipItems
+								 );
 		}
 	}
 
