@@ -81,7 +81,7 @@ namespace QuestRoadMap
 			}
 
 			Vector2 goalDir = (m_startPos - m_goalPos).normalized;
-			if (Mathf.Abs(goalDir.x) > Mathf.Abs(goalDir.y + 0.2f))
+			if (Mathf.Abs(goalDir.x) + 0.2f > Mathf.Abs(goalDir.y))
 			{
 				goalDir = new Vector2(goalDir.x < 0f ? -1f : 1f, 0f);
 			}
