@@ -245,7 +245,7 @@ public class RadarChartControl : MonoBehaviour
                     m_currentManualHeigt = m_uiRoot.manualHeight;
                     m_camera.orthographicSize = m_baseOrthographicSize * m_uiRoot.manualHeight / BASE_HIGHT;
                 }
-                else if (m_currentManualHeigt > BASE_HIGHT)
+                else if (m_currentManualHeigt > BASE_HIGHT || m_camera.orthographicSize != m_baseOrthographicSize)
                 {
                     // 最小到達
                     m_currentManualHeigt = BASE_HIGHT;
