@@ -414,6 +414,9 @@ public class ShortcutMenuIcon : MonoBehaviour
 		case 10:
 			updateTimer( m_iGDS.m_defensiveWarTimeLeft02 );
 			break;
+		case 23:
+			updateTimer( m_iGDS.m_partyRecruitManager.getWarpOKLeftTime() );
+			break;
 		case 26:
 			updateTimer( m_iGDS.m_saleShopTimer );
 			break;
