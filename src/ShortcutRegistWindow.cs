@@ -84,6 +84,7 @@ public class ShortcutRegistWindow : MonoBehaviour {
 		}
 		else {
 			m_infoSprite.gameObject.SetActive(false);
+			dispInfoFlag = false;
 		}
 		m_titleLabel.text = title;
 	}
