@@ -69,8 +69,8 @@ void Update () {
 }
 
 /// <summary>
-/// With weak=true the cached data is still updated and the icon sprite and sub-icon are still
-/// written, but the name label, stars, base sprite, layout and SetEnable are skipped.
+/// With weak=true only the cached data is updated; the icon sprite, sub-icon, name label, stars,
+/// base sprite, layout and SetEnable are skipped.
 /// </summary>
 public void SetParam(SkillTreeDataSet.SkillInfo info,
                      SkillTreeDataSet.GroupInfo grpInfo,
@@ -90,11 +90,13 @@ m_skillName.text = m_skillNameString;
 int iconNo = info.m_iconNo - 1;
 if( iconNo < 0 ) iconNo = 0;
 m_iconNo = 210000 + iconNo;
+if( !weak )
 m_skillSprite.spriteName = GuiImage.getItemIconSpriteName(m_iconNo);
 m_isSucc = info.m_isSuccession;
+if( !weak )
 m_subIcon.enabled = m_isSucc;
 
-if( m_isSucc )
+if( m_isSucc && !weak )
 {
 // A passive type other than the three tested here leaves the sub-icon with whatever sprite name it
 // had before.
