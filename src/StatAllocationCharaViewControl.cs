@@ -148,6 +148,7 @@ public class StatAllocationCharaViewControl : MonoBehaviour
             }
             else
             {
+                m_currentManualHeight = 480.0f;
                 SetCharaPosZ(m_objChara, m_distance);
             }
         }
