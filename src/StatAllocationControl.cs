@@ -162,10 +162,10 @@ public class StatAllocationControl : MonoBehaviour {
 
 	private void SetEnableOsusume(bool flag) {
 		if (m_subLandscape != null && m_subLandscape.m_btnOsusume != null) {
-			m_subLandscape.m_btnOsusume.isEnabled = m_leftPoint > 0;
+			m_subLandscape.m_btnOsusume.isEnabled = flag;
 		}
 		if (m_subPortrait != null && m_subPortrait.m_btnOsusume != null) {
-			m_subPortrait.m_btnOsusume.isEnabled = m_leftPoint > 0;
+			m_subPortrait.m_btnOsusume.isEnabled = flag;
 		}
 	}
 
@@ -814,7 +814,7 @@ public class StatAllocationControl : MonoBehaviour {
 			bool distributed = false;
 			//--------------------------------------------------------------------
 			// ステータス差に1を加算
-			foreach (AbilityEditData i in m_data)
+			foreach (AbilityEditData i in statusList)
 			{
 				if (i.m_better_differences > 0)
 				{
@@ -1183,6 +1183,11 @@ public class StatAllocationControl : MonoBehaviour {
 					if (m_sound != null) {
 						m_sound.Play(3);
 					}
+				}
+				else {
+					m_mode = MODE_EDIT;
+					SetEnableSubmit(GetTotoalAllocatingPoint() > 0);
+					SetEnableOsusume(m_leftPoint0 > 0);
 				}
 				break;
 		}

@@ -36,6 +36,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheRecommendedPointsGoFirstToTheStatsFurthestBehind()
+		{
+			using (PlayerRun run = new PlayerRun(true))
+			{
+				ServerStandIn.Character aster = run.Server.World.FindCharacter(1001);
+				// at level 12 these are 1 to 6 points behind (STR 1, VIT 2, INT 3, MND 4, AGI 5, DEX 6), with 5 points left
+				aster.StatAllocated = new int[6];
+				aster.StatBetter = new[] { 2, 5, 12, 7, 10, 14 };
+				string c = "tap m_prefabStatAllocateControl(Clone)/";
+				run.Run(SkillTests.Menu(9) + c + "OnClickOsusume\nframes 2\n" + c + "m_dialog/DialogWindow/OnClickRight\nframes 2\n"
+					+ c + "OnClickSubmit\nframes 5\n" + c + "m_dialog/DialogWindow/OnClickRight\nframes 120");
+				// the world's order: STR, VIT, AGI, INT, MND, DEX; STR, the nearest, goes without
+				Assert.Equal(new[] { 0, 1, 1, 1, 1, 1 }, aster.StatAllocated);
+				Assert.Equal(0, aster.StPointLeft);
+			}
+		}
+
+		[Fact]
 		public void TheStatusPagesShowTheCharacterAndANewCommentIsSaved()
 		{
 			using (PlayerRun run = new PlayerRun(true))
