@@ -39,9 +39,7 @@ public class StatAllocationDepth : MonoBehaviour
 					UIWidget[] widgetChildren = gameObject.GetComponentsInChildren<UIWidget>(true);
 					foreach(UIWidget w in widgetChildren) {
 						if(w != depthWidget) {
-							if(w.depth > depthIncrease) {
-								w.depth -= depthIncrease;
-							}
+							w.depth -= depthIncrease;
 						}
 					}
 				}
