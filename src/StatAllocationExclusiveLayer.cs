@@ -82,7 +82,7 @@ public class StatAllocationExclusiveLayer : IExclusiveLayer, observer.IRecvMessa
 
 	public void closeLayer()
 	{
-		if(isOpen && m_SaMode) {
+		if(isOpen) {
 			m_iGDS.setFullScreenMode(false);
 		}
 		
