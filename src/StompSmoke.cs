@@ -65,6 +65,7 @@ public class StompSmoke : MonoBehaviour
 				}
             }
 			foreach(var rt in removeTypes){
+				GameObject.Destroy(m_stompEffectDic[rt].gameObject);
 				m_stompEffectDic.Remove(rt);
             }
 			return;
@@ -134,7 +135,10 @@ public class StompSmoke : MonoBehaviour
 							ripple.transform.SetParent (gameObject.transform);
 							ripple.transform.localPosition = Vector3.zero;
 							ParticleSystem ps2 = ripple.GetComponent<ParticleSystem> ();
-							m_stompEffectDic.Add (StompType.RIPPLE, ps2);
+							if (m_stompEffectDic.ContainsKey (StompType.RIPPLE)) {
+								GameObject.Destroy (m_stompEffectDic[StompType.RIPPLE].gameObject);
+							}
+							m_stompEffectDic[StompType.RIPPLE] = ps2;
 							// With a size of 36 this is 200. A shadow smaller than 18 would give
 							// less than 100, which is raised to 100.
 							float rippleSize = projectorBlob != null ? projectorBlob.orthographicSize / 18f * 100 : 100f;	//頂点移動の時はシェーダーで１以下に調整するので修正

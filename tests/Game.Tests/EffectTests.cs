@@ -131,11 +131,11 @@ namespace Game.Tests
 			stomp.setType(StompSmoke.StompType.NONE);
 			EngineScene.Frames(35);
 			Assert.Equal(0, dust.particleCount);
-			// the settled entry is dropped: a new dash makes a new effect
+			// the settled entry is dropped with its effect: a new dash makes a new one in its place
 			anim.clip = new AnimationClip { name = "dash" };
 			stomp.setType(StompSmoke.StompType.DASH_SMOKE);
 			EngineScene.Frames(1);
-			Assert.Equal(2, chara.GetComponentsInChildren<ParticleSystem>().Length);
+			Assert.Single(chara.GetComponentsInChildren<ParticleSystem>());
 			// the weather effect option off: no dust
 			options.setWeatherEffect(false);
 			EngineScene.Frames(10);
