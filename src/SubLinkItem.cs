@@ -56,6 +56,7 @@ public class SubLinkItem : MonoBehaviour
 		{
 			// 装備強化ゲージの親ノードを有効化
 			m_expSlider.transform.parent.gameObject.SetActive(true);
+			m_expSlider.gameObject.SetActive(true);
 
 			m_expSlider.value = exp;
 		}
