@@ -209,6 +209,11 @@ public class TransferWindowControl : MonoBehaviour
 			GameObject.Destroy(m_transferCreateDialogObj);
 			m_transferCreateDialogObj = null;
 		}
+		if(m_transferExecDialogObj != null)
+		{
+			GameObject.Destroy(m_transferExecDialogObj);
+			m_transferExecDialogObj = null;
+		}
 		if(m_dialogObj != null)
 		{
 			GameObject.Destroy(m_dialogObj);
