@@ -173,7 +173,7 @@ public class TreasureBoxManager : IModeGameMainObserver
 	{
 		foreach (var var in m_request) 
 		{
-			if( m_treasurebox.Count > POP_LIMIT ) { break; }
+			if( m_treasurebox.Count >= POP_LIMIT ) { break; }
 			var tbd = createTreasureBox(var, gds, dom);
 			if(tbd != null) { m_treasurebox.Add(tbd); }
 		}
