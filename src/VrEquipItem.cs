@@ -41,6 +41,7 @@ public class VrEquipItem : MonoBehaviour
 			// 幻装備強化ゲージの親ノードを有効化
 			m_elementalSlider.transform.parent.gameObject.SetActive(true);
 
+			m_elementalSlider.gameObject.SetActive(true);
 			m_elementalSlider.value = exp;
 			// 装備強化ゲージの親ノードを無効化
 			m_expSlider.transform.parent.gameObject.SetActive(false);
@@ -50,6 +51,7 @@ public class VrEquipItem : MonoBehaviour
 			// 装備強化ゲージの親ノードを有効化
 			m_expSlider.transform.parent.gameObject.SetActive(true);
 
+			m_expSlider.gameObject.SetActive(true);
 			m_expSlider.value = exp;
 			// 幻装備強化ゲージの親ノードを無効化
 			m_elementalSlider.transform.parent.gameObject.SetActive(false);
@@ -103,13 +105,13 @@ public class VrEquipItem : MonoBehaviour
 		if(param > 0)
 		{
 			add = "↑" + param;
-			m_increaseLabel[index].effectColor = new Color(0, 0, 120);
+			m_increaseLabel[index].effectColor = new Color32(0, 0, 120, 255);
 
 		}
 		else
 		{
 			add = "↓" + param * -1;
-			m_increaseLabel[index].effectColor = new Color(120, 0, 0);
+			m_increaseLabel[index].effectColor = new Color32(120, 0, 0, 255);
 		}
 		
 		m_increaseLabel[index].text = add;
