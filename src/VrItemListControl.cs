@@ -529,7 +529,7 @@ public class VrItemListControl : MonoBehaviour
         
         for(int ii = m_selListData.Count - 1; ii >= 0; ii--)
         {
-            if(m_selListData[ii].m_checkBoxNum <= 0){
+            if(m_selListData[ii].m_checkBoxNum <= 0 || gds.findItemDataSet(m_selListData[ii].m_itemId) == null){
                 m_selListData.RemoveAt(ii);
             }
         }
