@@ -23,6 +23,7 @@ public class VrSkillSuccessionItem : MonoBehaviour {
         if (item.m_iconName == null || item.m_iconName.Length == 0) {
             m_iconSprite.gameObject.transform.parent.gameObject.SetActive(false);
         } else {
+            m_iconSprite.gameObject.transform.parent.gameObject.SetActive(true);
             m_iconSprite.spriteName = item.m_iconName;
         }
         m_equipObj.SetActive(item.m_equipFlag);
