@@ -48,6 +48,7 @@ public class WLScaleBillboard : MonoBehaviour {
 			return;
 		}
 		if (Camera.current == m_lastCamera) {
+			adjustScale(m_lastCamera);
 			return;
 		}
 		
