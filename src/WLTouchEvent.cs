@@ -220,7 +220,7 @@ public class WLTouchEvent : MonoBehaviour
 					vec.y = (diff1.y < diff2.y) ? diff1.y : diff2.y;
 				}
 				if (receiveObject != null) {
-					receiveObject.SendMessage("OnDoubleFingerDrag", vec);
+					receiveObject.SendMessage("OnDoubleFingerDrag", vec, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else {
@@ -231,7 +231,7 @@ public class WLTouchEvent : MonoBehaviour
 				// ２点間距離の変化
 				float distanceDelta = currentTouchDistance - prevTouchDistance;
 				if (receiveObject != null) {
-					receiveObject.SendMessage("OnPinch", distanceDelta);
+					receiveObject.SendMessage("OnPinch", distanceDelta, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}
