@@ -77,6 +77,9 @@ public class WLUIInputTrigger : MonoBehaviour
 	// 入力値が変更
 	void OnChangeValue()
 	{
+		if (!m_input.isSelected) {
+			return;
+		}
 		m_isSelected = true;
 		m_lastValue = m_input.value;
 	}
