@@ -295,13 +295,13 @@ public class WLUIVrWrapContent : MonoBehaviour
                 }
 			}
 
-            if(!mFirstTime && Mathf.Abs(center.y-mLastCenter.y) > edgeVal && depth==0)
+            if(!mFirstTime && Mathf.Abs(center.x-mLastCenter.x) > edgeVal && depth==0)
             {
                 int w = (int)(extents % itemSize);
                 float offset = ((int)(center.x / itemSize) + 1) * itemSize - w;
                 var supplyPos = new Vector3(offset, 0, 0) + new Vector3(-extents, 0, 0);
                 supplyPos.x = Mathf.Clamp(supplyPos.x, 0, itemSize * ItemNum - extents);
-                ResetChildPositions(center);
+                ResetChildPositions(supplyPos);
                 mLastCenter = center;
                 WrapContentInternal(1);
             }
@@ -352,7 +352,7 @@ public class WLUIVrWrapContent : MonoBehaviour
 
                 if (cullContent)
                 {
-                    distance += mPanel.clipOffset.y + mTrans.localPosition.y;
+                    distance += mPanel.clipOffset.y - mTrans.localPosition.y;
                     if (!UICamera.IsPressed(t.gameObject))
                         NGUITools.SetActive(t.gameObject, (mFirstTime || cullingChildren || (distance + itemSize / 2 > min && distance - itemSize / 2 < max)), false);
                     if (t.gameObject.activeSelf)
@@ -428,7 +428,7 @@ public class WLUIVrWrapContent : MonoBehaviour
             if(mScroll == null) return 0;
         }
 
-        float size2 = mScroll.panel.baseClipRegion.w;
+        float size2 = mHorizontal ? mScroll.panel.baseClipRegion.z : mScroll.panel.baseClipRegion.w;
         bScroll = num * size > size2;
         int topNum = (int)(size2 / size);
         if(bScroll) topNum = (int)((size2 + size - 1) / size) + 2;
