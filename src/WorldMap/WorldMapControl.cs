@@ -241,6 +241,7 @@ namespace WorldMap
 							return;
 						}
 
+						m_timeout = 10.0f;
 						m_ctask = 1;
 					}
 					break;
@@ -277,7 +278,7 @@ namespace WorldMap
 
 			case Task.Closing:
 				// CloseしたがUpdateは動いている・・・ので
-				break;
+				return;
 			}
 			
 			ProcPinch();
@@ -295,6 +296,7 @@ namespace WorldMap
 
 			if (m_worldMap3DObjectControl.m_mapObject == null)
 			{
+				TapCloseButton();
 				return false;
 			}
 			
@@ -484,7 +486,7 @@ namespace WorldMap
 						// raycast
 						RaycastHit hit = new RaycastHit();
 						Vector3 forward = Vector3.down;
-						m_rayOrigin.transform.localPosition = new Vector3((m_swipePosition.x - Screen.width/2) * ratio, (m_swipePosition.y- Screen.height/2) * ratio, -10);
+						m_rayOrigin.transform.localPosition = new Vector3((Input.touches[0].position.x - Screen.width/2) * ratio, (Input.touches[0].position.y- Screen.height/2) * ratio, -10);
 						Vector3 f = new Vector3(0, 0, 1f);
 						if(Physics.Raycast(m_rayOrigin.transform.position, f, out hit, 100, 1 << m_layerMaskNGUI))
 						{
@@ -493,7 +495,7 @@ namespace WorldMap
 								return;
 							}
 						}
-						var vec = (m_swipeStartPosition - Input.touches[0].position) * ratio;
+						var vec = m_swipeStartPosition - m_swipePosition;
 						if(vec.magnitude < 20)
 						{
 							TapWindowFrame();
