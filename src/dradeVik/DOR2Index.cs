@@ -237,7 +237,7 @@ namespace dradeVik
 		public const int	DOR_OFS_MYDATA_RESERVED7		= DOR_OFS_MYDATA_RESERVED6 + sizeof(uint);
 		public const int	DOR_OFS_MYDATA_RESERVED8		= DOR_OFS_MYDATA_RESERVED7 + sizeof(uint);
 		// MyChara情報の終了オフセット
-		public const int	DOR_OFS_MYCHARA_END				= DOR_OFS_MYDATA_RESERVED8;
+		public const int	DOR_OFS_MYCHARA_END				= DOR_OFS_MYDATA_RESERVED8 + sizeof(uint);
 
 		// -----------------------------------------
 		// 操作情報
