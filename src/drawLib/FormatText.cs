@@ -961,7 +961,7 @@ namespace drawLib
 								totalBR++;
 							}
 							int start = 0;
-							int end = textFormatOne.m_text.length - 1;
+							int end = textFormatOne.m_text.length;
 							while (start < textFormatOne.m_text.length)
 							{
 								wrap.String str = textFormatOne.m_text.substring(start, end);
@@ -1204,6 +1204,7 @@ namespace drawLib
 						break;
 					}
 					int l = 0;
+					startIndex = 0;
 					while (l < skipPage.m_textList.Length)
 					{
 						FormatText.DrawTextFormatOne skipData = skipPage.m_textList[l];
@@ -1220,6 +1221,7 @@ namespace drawLib
 					}
 					if (lineCount == ofsLine)
 					{
+						startPage = k;
 						break;
 					}
 				}
@@ -1244,7 +1246,7 @@ namespace drawLib
 						{
 							break;
 						}
-						for (int m = startIndex; m < measurePage.m_textList.Length; m++)
+						for (int m = (l == startPage) ? startIndex : 0; m < measurePage.m_textList.Length; m++)
 						{
 							FormatText.DrawTextFormatOne measureData = measurePage.m_textList[m];
 							if (restH < measureData.m_lineH - this.m_spH)
@@ -1286,7 +1288,7 @@ namespace drawLib
 				{
 					x = ox;
 				}
-				for (int n = startIndex; n < page.m_textList.Length; n++)
+				for (int n = (l == startPage) ? startIndex : 0; n < page.m_textList.Length; n++)
 				{
 					FormatText.DrawTextFormatOne data = page.m_textList[n];
 					if (restH < data.m_lineH - this.m_spH)
