@@ -754,8 +754,8 @@ public partial class GameMenu: miveVan.IRotatedScreen
 			string qinfo = string.Empty;
 			
 			if(infoList != null) {
-				if( infoList[0] != null ) qinfo = infoList[0].ToString();
-				if( infoList[1] != null) qinfo = qinfo + "\n" + infoList[1].ToString();
+				if( infoList.Length > 0 && infoList[0] != null ) qinfo = infoList[0].ToString();
+				if( infoList.Length > 1 && infoList[1] != null) qinfo = qinfo + "\n" + infoList[1].ToString();
 			}
 			if(infoMapName != null) qinfo = infoMapName.ToString() + "\n" + qinfo;
 			
