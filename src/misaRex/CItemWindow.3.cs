@@ -833,7 +833,7 @@ namespace misaRex
 						m_durabilityBar.setLabelEnable(true);
 					}
 				
-					m_stTitle = new String("[" + m_categoryList[m_selCategory].m_name + "]");
+					m_stTitle = "[" +Util.getGameMessage(m_categoryList[m_selCategory].m_name)+ "]";
 					
 					makeCategoryItemList();
 					makeCategoryItemListMenu(MID_CTG_ITEM_SELECT);	//　アイテムリストから作成されるMenuの作成
