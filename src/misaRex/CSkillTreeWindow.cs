@@ -109,6 +109,7 @@ namespace misaRex
 			if (uiRoot == null)
 			{
 				Utilwl3d.log(4, "UI Root Not Found!");
+				this.m_openLayerFlag = false;
 				return false;
 			}
 
@@ -174,13 +175,17 @@ namespace misaRex
 			switch (this.m_mode)
 			{
 				case MODE.INIT:
-					this.m_mode = MODE.WAIT;
+					this.setMode(MODE.WAIT);
 					break;
 
 				case MODE.WAIT:
 					if (this.m_iGDS.m_skillTreeStatus != null)
 					{
 						this.m_mode = MODE.MAIN;
+					}
+					else if (wrap.JavaSystem.currentTimeMillisStatic() - this.m_timer > TIMEOUT)
+					{
+						this.setMode(MODE.ERROR);
 					}
 					break;
 
