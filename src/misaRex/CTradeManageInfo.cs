@@ -215,7 +215,7 @@ namespace misaRex
 			// Shifts the label left by half its scaled width to centre it. A 100-wide name gives
 			// -100/2*0.85 = -42.5, which is truncated to -42.
 			int x = (int)(-belmelin.Utilwl3d.FONT_TINY.getBBoxWidth(this.m_targetName) / 2 * scale);
-			int y = GuiImage.getH(GuiImageIndex.IMAGE_NO.MENU_NAME_TRADE) / 2 + GuiImage.getH(GuiImageIndex.IMAGE_NO.MENU_NAME_TRADE) / 2;
+			int y = GuiImage.getH(GuiImageIndex.IMAGE_NO.MENU_ICON_TRADE) / 2 + GuiImage.getH(GuiImageIndex.IMAGE_NO.MENU_NAME_TRADE) / 2;
 			text.font = GuiManager.defaultFont;
 			text.text = this.m_targetName.ToString();
 			text.setScale(scale, scale);
