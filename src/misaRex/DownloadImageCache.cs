@@ -45,8 +45,16 @@ namespace misaRex //WWW画像キャッシュ
 		//***** メソッド
 		public  void                               clearAllCache()
 		{
-			// A reply that arrives later for a cleared path finds no cache entry and changes
-			// nothing.
+			// Pending requests are cancelled, so no later reply can fill a new entry for the
+			// same path.
+			InstanceManager               instanceManager = InstanceManager.getInstance();
+			GetContentManager              getContentManager = (GetContentManager)instanceManager.getInstance(INSTANCEID.GETCONTENT_MANAGER);
+			foreach(ImageCache pending in m_caches.Values) {
+				if(pending != null && pending.m_requestKey != 0) {
+					getContentManager.cancelContent(pending.m_requestKey);
+					pending.m_requestKey = 0;
+				}
+			}
 			m_caches.Clear();
 			m_processTimes.Clear();
 		}
@@ -222,12 +230,15 @@ namespace misaRex //WWW画像キャッシュ
 				// The texture starts at 0x0 without mipmaps, and LoadImage sizes it from the
 				// decoded data.
 				texture2d = new Texture2D(0, 0, TextureFormat.ARGB4444, false);
-				texture2d.LoadImage(data);
+				if(!texture2d.LoadImage(data)) {
+					UnityEngine.Object.Destroy(texture2d);
+					m_error = true;
+					return false;
+				}
 				texture2d.filterMode = m_filterMode;
 				texture2d.name = name.ToString();
 				m_texture = texture2d;
-				// texture2d comes from new, so this returns true whenever it returns; getContent
-				// ignores the result.
+				// Returns false when the data cannot be decoded; getContent ignores the result.
 				return m_texture != null;
 			}
 		}
