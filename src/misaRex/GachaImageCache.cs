@@ -203,6 +203,7 @@ namespace misaRex {
 		public void clearAllCache() {
 			foreach (KeyValuePair<string, ImageCache> cache in m_caches) {
 				cache.Value.cancelLoad();
+				cache.Value.releaseTexture();
 			}
 			m_caches.Clear();
 			m_currentLoading	= null;
@@ -284,7 +285,9 @@ namespace misaRex {
 				}
 				return;
 			}
-			cache.cancelLoad();
+			if (cache.m_refCount <= 0) {
+				cache.cancelLoad();
+			}
 		}
 
 		public LoadState getLoadState(string imagePath) {
