@@ -53,11 +53,12 @@ namespace misaRex {
 				switch (m_dispPhase) {
 				case DispPhase.DISP:
 					if (m_elapsedTime < m_fadeInTime) {
-						m_alpha = 2.0f * m_elapsedTime;
+						m_alpha = m_elapsedTime / m_fadeInTime;
 						if (m_alpha > 1.0f) m_alpha = 1.0f;
 					} else if (m_elapsedTime >= m_dispTime) {
 						m_alpha = 2.0f * (m_fadeOutTime - (m_elapsedTime - m_dispTime));
 						if (m_alpha < 0.0f) m_alpha = 0.0f;
+						if (m_alpha > 1.0f) m_alpha = 1.0f;
 					} else {
 						m_alpha = 1.0f;
 					}
@@ -71,6 +72,7 @@ namespace misaRex {
 					} else {
 						m_alpha = 2.0f * (m_fadeOutTime - (m_elapsedTime - m_dispTime));
 						if (m_alpha < 0.0f) m_alpha = 0.0f;
+						if (m_alpha > 1.0f) m_alpha = 1.0f;
 					}
 					if (m_alpha == 0.0f) {
 						m_dispPhase = DispPhase.END;
