@@ -731,7 +731,7 @@ namespace misaRex
 
 
             // 操作の取得
-            while (binAdp.leftSize() > 0)
+            while (binAdp.leftSize() > 0 && !isReload)
             {
                 OperationType opType = (OperationType)binAdp.readInt8();
                 if (opType == 0)
@@ -1745,6 +1745,7 @@ namespace misaRex
                         byte[] dispEffParamBuf = binAdp.readBin16();
                         BinaryAdapter dispEffParamBin = new BinaryAdapter(dispEffParamBuf, 0, dispEffParamBuf.Length);
                         int dispEffParamCnt = dispEffParamBin.readInt8();
+                        item.m_dispEquipEffectParam.Clear();
                         for (int i = 0; i < dispEffParamCnt; i++)
                         {
                             // Inner layout: one count byte, then per entry a 4-byte type, a
