@@ -165,6 +165,7 @@ namespace misaRex
 			}
 			
 			// Meshに頂点情報をセットする
+			m_mesh.Clear();
 			m_mesh.vertices  = new Vector3[m_points.Count * 2]; // Lineは２つの頂点で構成される
 			// These arrays are zero-filled here; UpdateMesh reads them back and overwrites them.
 			m_mesh.normals   = new Vector3[m_points.Count * 2];

@@ -164,6 +164,7 @@ namespace UnityEngine
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
 		public void SetTriangles(int[] indices, int submesh) { triangles = indices; }
+		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
