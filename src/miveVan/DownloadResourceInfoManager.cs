@@ -42,9 +42,9 @@ public class DownloadResourceInfoManager {
 		get{ return m_infoMap.Count; }
 	}
 	public IDownloadResource getDownloadResourceInfoFromIndex(int index){
-		// Accepts 1 to NumInfo-1, in the dictionary's enumeration order, so an index names no
+		// Accepts 0 to NumInfo-1, in the dictionary's enumeration order, so an index names no
 		// fixed resource across additions and removals.
-		if(index <= 0 || index >= m_infoMap.Count){ return null; }
+		if(index < 0 || index >= m_infoMap.Count){ return null; }
 		
 		InfoElm[] valueArray = new InfoElm[m_infoMap.Count];
 		m_infoMap.Values.CopyTo(valueArray,0);
