@@ -181,7 +181,6 @@ namespace miveVan
 			{
 				return null;
 			}
-			autoRegister.incRefCounter( refName );
 			return	autoRegister;
 		}
 
