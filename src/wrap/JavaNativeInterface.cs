@@ -546,6 +546,8 @@ namespace wrap
 
                     pluginClass.CallStatic("sendStartedAppLog" ,stage, "" + util.AppInfo.appId , uid.ToString());
 
+                    result = true;
+
                 }
 
             } catch (System.Exception e) {
@@ -724,9 +726,8 @@ namespace wrap
                         
                         using(AndroidJavaObject pluginClass = new AndroidJavaClass("jp.co.torteza.eko.ScreenShot")){
     
-                            pluginClass.CallStatic<bool>("savePicture",instanceAct,fileName,width,height);
+                            result = pluginClass.CallStatic<bool>("savePicture",instanceAct,fileName,width,height);
                 
-                            result = true;
                         }
                     }
                 }
@@ -871,6 +872,8 @@ namespace wrap
                         
                         //表示中フラグを立てる
                         m_popupViewFlag = true;
+
+                        result = true;
                     }
                 }
 
@@ -1410,6 +1413,8 @@ namespace wrap
                 size = 0;
                 Utilwl3d.log(4, "JavaNativeInterface.getTotalMemorySize(): error=" + e.ToString() );
             }finally{
+                if (instanceAct != null) instanceAct.Dispose();
+                if (pluginClass != null) pluginClass.Dispose();
                 instanceAct = null;
                 pluginClass = null;
             }
@@ -1438,6 +1443,8 @@ namespace wrap
                 size = 0;
                 Utilwl3d.log(4, "JavaNativeInterface.getFreeMemorySize(): error=" + e.ToString() );
             }finally{
+                if (instanceAct != null) instanceAct.Dispose();
+                if (pluginClass != null) pluginClass.Dispose();
                 instanceAct = null;
                 pluginClass = null;
             }
