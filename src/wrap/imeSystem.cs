@@ -87,6 +87,7 @@ namespace wrap
                 case KEYBOARD_TYPE.URL: device_KeyboardType = TouchScreenKeyboardType.URL; break;
                 case KEYBOARD_TYPE.NUMBER_PAD: device_KeyboardType = TouchScreenKeyboardType.NumberPad; break;
                 case KEYBOARD_TYPE.PHONE_PAD: device_KeyboardType = TouchScreenKeyboardType.PhonePad; break;
+                case KEYBOARD_TYPE.NAME_PHONE_PAD: device_KeyboardType = TouchScreenKeyboardType.NamePhonePad; break;
                 case KEYBOARD_TYPE.EMAIL_ADDRESS: device_KeyboardType = TouchScreenKeyboardType.EmailAddress; break;
                 default: break;
                 }
