@@ -81,7 +81,7 @@ namespace zalbeRo
 		{
 			foreach(Animator anim in m_animators)
 			{
-				anim.StartPlayback();
+				anim.Rebind();
 			}
 
 			foreach(Animation anim in m_animations)

@@ -399,7 +399,8 @@ namespace UnityEngine
 		const float STATE_LENGTH = 1f;
 		float m_playedAt;
 		public void Play(string stateName) { currentState = stateName; m_playedAt = Time.time; }
-		public void StartPlayback() { }
+		// Rebinding starts the played state again from its beginning.
+		public void Rebind() { m_playedAt = Time.time; }
 		public void SetTrigger(string name) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
 		{
