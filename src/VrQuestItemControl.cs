@@ -116,7 +116,12 @@ public class VrQuestItemControl : MonoBehaviour
 	void ResetContents( )
 	{
 		m_itemNum = m_listData.Count;
-		if( 0 == m_itemNum ) return;
+		if( 0 == m_itemNum )
+		{
+			m_scrollBarObj.SetActive( false );
+			m_vrScrollView.disableDragMove = true;
+			return;
+		}
 		m_vrWrapContent.DestroyAllChild( );
 
 		int itemHeight = 90;
