@@ -351,7 +351,10 @@ public class CharaViewRenderBG : MonoBehaviour
         // モデルを既に生成しているなら、１回解放してから生成処理
         if (m_viewModel != null)
         {
-            m_viewModel.destroy();
+            if (m_created)
+            {
+                m_viewModel.destroy();
+            }
             m_viewModel = null;
             belmelin.Utilwl3d.systemGC("CCharacterView.createModel");
         }
