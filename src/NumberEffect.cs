@@ -279,6 +279,7 @@ public class NumberEffect : MonoBehaviour{
 
 		//最後に処理をした物と同じなら処理しない。
 		if( Camera.current == m_lastCamera ){
+			adjustTransform(m_lastCamera);
 			return;
 		}
 		

@@ -51,6 +51,7 @@ public class WLCameraBillboard : MonoBehaviour {
 			return;
 		}
 		if (Camera.current == m_lastCamera) {
+			adjustTransform(m_lastCamera);
 			return;
 		}
 

@@ -60,6 +60,7 @@ public class WLLimitScaleBillboard : MonoBehaviour {
 			return;
 		}
 		if (Camera.current == m_lastCamera) {
+			adjustScale(m_lastCamera);
 			return;
 		}
 		
