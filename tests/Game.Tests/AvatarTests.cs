@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>B8: an avatar picture loads from its URL through the program's GetContentManager.</summary>
+	/// <summary>An avatar picture loads from its URL through the program's GetContentManager.</summary>
 	[Collection("engine")]
 	public class AvatarTests
 	{

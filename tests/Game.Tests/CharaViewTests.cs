@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>B7: the character view turns its model as the fingers slide and swipe (the engine stand-in runs it).</summary>
+	/// <summary>The character view turns its model as the fingers slide and swipe (the engine stand-in runs it).</summary>
 	[Collection("engine")]
 	public class CharaViewTests
 	{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>B1-B6: character select against the server stand-in, run from the player's start.</summary>
+	/// <summary>Character select against the server stand-in, run from the player's start.</summary>
 	public class CharacterSelectTests
 	{
 		const string Select = "UI Root/CharaSelect(Clone)";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J4: the other components, each run by the engine stand-in as its prefab or scene holds it.</summary>
+	/// <summary>The other components, each run by the engine stand-in as its prefab or scene holds it.</summary>
 	[Collection("engine")]
 	public class ComponentTests
 	{

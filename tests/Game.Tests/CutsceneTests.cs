@@ -5,7 +5,7 @@ using cutscene;
 
 namespace Game.Tests
 {
-	/// <summary>J1: a sequence of cutscene events played through the cutscene manager.</summary>
+	/// <summary>A sequence of cutscene events played through the cutscene manager.</summary>
 	[Collection("engine")]
 	public class CutsceneTests
 	{

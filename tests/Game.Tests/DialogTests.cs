@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A2: the dialogs answer their caller.</summary>
+	/// <summary>The dialogs answer their caller.</summary>
 	[Collection("engine")]
 	public class DialogTests
 	{

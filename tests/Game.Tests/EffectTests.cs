@@ -6,7 +6,7 @@ using misaRex;
 
 namespace Game.Tests
 {
-	/// <summary>J2: the effects, each run by the engine stand-in as its prefab would hold it, through its course.</summary>
+	/// <summary>The effects, each run by the engine stand-in as its prefab would hold it, through its course.</summary>
 	[Collection("engine")]
 	public class EffectTests
 	{
@@ -272,7 +272,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheStatPowerUpEffectFiresItsSparksAndEndsEachTimeItPlays()
 		{
-			// E5: the stat screen's effect as StatAllocationMain makes it, played by StatAllocationControl after each submit
+			// the stat screen's effect as StatAllocationMain makes it, played by StatAllocationControl after each submit
 			StatAllocationPowerupEffect effect = Prefab<StatAllocationPowerupEffect>("m_prefabCameraEffect");
 			Camera radar = new GameObject("radar").AddComponent<Camera>(), chara = new GameObject("chara").AddComponent<Camera>();
 			effect.SetOtherCamera(radar, chara);

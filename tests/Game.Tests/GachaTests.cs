@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>F1-F10: the gacha in game (and from character select) against the server stand-in's gachas.</summary>
+	/// <summary>The gacha in game (and from character select) against the server stand-in's gachas.</summary>
 	public class GachaTests
 	{
 		const string G = "UI Root/DressUpGacha(Clone)";

@@ -3,7 +3,7 @@ using NO = GuiImageIndex.IMAGE_NO;
 
 namespace Game.Tests
 {
-	/// <summary>A7: a picture's rectangle on its sheet, and the sheet.</summary>
+	/// <summary>A picture's rectangle on its sheet, and the sheet.</summary>
 	public class GuiImageTests
 	{
 		[Theory]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>C1-C6: the game screen's HUD, the menu, the footer, the shortcut bar and skill window, auto-run and the camera.</summary>
+	/// <summary>The game screen's HUD, the menu, the footer, the shortcut bar and skill window, auto-run and the camera.</summary>
 	public class InGameTests
 	{
 		const string Hud = "UI Root/MainUI(Clone)";
@@ -150,7 +150,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>C6: the HUD's camera drags turn and zoom the camera (the engine stand-in runs the drag areas).</summary>
+	/// <summary>The HUD's camera drags turn and zoom the camera (the engine stand-in runs the drag areas).</summary>
 	[Collection("engine")]
 	public class CameraDragTests
 	{

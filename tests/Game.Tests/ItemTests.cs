@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>D1-D15: items and equipment in game, from the player's start against the server stand-in.</summary>
+	/// <summary>Items and equipment in game, from the player's start against the server stand-in.</summary>
 	public class ItemTests
 	{
 		const string Item = "UI Root/ItemWindow";

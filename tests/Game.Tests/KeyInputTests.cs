@@ -3,7 +3,7 @@ using util;
 
 namespace Game.Tests
 {
-	/// <summary>A6: util.MultiKeyInput over KeyMapper, fed and driven once a frame as GameMain does.</summary>
+	/// <summary>util.MultiKeyInput over KeyMapper, fed and driven once a frame as GameMain does.</summary>
 	[Collection("engine")]
 	public class KeyInputTests
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A3: the layout helpers follow a size change made by the player.</summary>
+	/// <summary>The layout helpers follow a size change made by the player.</summary>
 	[Collection("engine")]
 	public class LayoutTests
 	{

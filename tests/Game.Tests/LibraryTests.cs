@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A4, A5: the library calls, through the first commit's code.</summary>
+	/// <summary>The library calls, through the first commit's code.</summary>
 	public class LibraryTests
 	{
 		[Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>H3-H5, H10: the world map, the warp list, the mini map and the big map, other characters' positions.</summary>
+	/// <summary>The world map, the warp list, the mini map and the big map, other characters' positions.</summary>
 	public class MapTests
 	{
 		const string MiniMap = "UI Root/MainUI(Clone)/MiniMap";
@@ -88,7 +88,7 @@ namespace Game.Tests
 
 namespace Game.Tests
 {
-	/// <summary>The rules under H10: other characters move toward their reported positions; the tracked quest's path is followed.</summary>
+	/// <summary>The rules under other characters' positions: they move toward their reported positions; the tracked quest's path is followed.</summary>
 	[Collection("engine")]
 	public class PositionRuleTests
 	{

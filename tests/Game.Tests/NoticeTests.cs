@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>C8: notices in game, the trade request and the operation help.</summary>
+	/// <summary>Notices in game, the trade request and the operation help.</summary>
 	public class NoticeTests
 	{
 		const string Hud = "UI Root/MainUI(Clone)";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>I1: the option window from character select and in game, saved for the next start; I2: the older option window.</summary>
+	/// <summary>The option window from character select and in game, saved for the next start; the older option window.</summary>
 	public class OptionTests
 	{
 		const string Window = "UI Root/OptionWindow2(Clone)";
@@ -60,7 +60,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>I2: the older option window hands its items' changes and buttons to its listener.</summary>
+	/// <summary>The older option window hands its items' changes and buttons to its listener.</summary>
 	[Collection("engine")]
 	public class OlderOptionWindowTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>C7: over the characters in game, the name board and the chat typed and sent back.</summary>
+	/// <summary>Over the characters in game, the name board and the chat typed and sent back.</summary>
 	public class OverheadTests
 	{
 		[Fact]

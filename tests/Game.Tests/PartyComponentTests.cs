@@ -5,7 +5,7 @@ using misaRex;
 
 namespace Game.Tests
 {
-	/// <summary>G9 and G12: recruiting from a quest of the adventure note, and the party marks, run by the engine stand-in.</summary>
+	/// <summary>Recruiting from a quest of the adventure note, and the party marks, run by the engine stand-in.</summary>
 	[Collection("engine")]
 	public class PartyComponentTests
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>G1-G14: party recruits, the party and the finder, in game against the server stand-in.</summary>
+	/// <summary>Party recruits, the party and the finder, in game against the server stand-in.</summary>
 	public class PartyTests
 	{
 		const string List = "UI Root/PartyRecruitListWindow(Clone)";

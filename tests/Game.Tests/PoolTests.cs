@@ -5,7 +5,7 @@ using miveVan;
 
 namespace Game.Tests
 {
-	/// <summary>A8: the resource pools, driven once a frame as the game loop would.</summary>
+	/// <summary>The resource pools, driven once a frame as the game loop would.</summary>
 	[Collection("engine")]
 	public class PoolTests
 	{

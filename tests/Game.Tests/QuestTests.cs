@@ -23,7 +23,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>H1, H2: the adventure note's quest list, its footer filter, a warp from a quest and the road map.</summary>
+	/// <summary>The adventure note's quest list, its footer filter, a warp from a quest and the road map.</summary>
 	public class QuestTests
 	{
 		const string Window = "UI Root/QuestWindow(Clone)";

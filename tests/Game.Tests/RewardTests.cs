@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>H6-H9: achievements, titles, the defensive war and treasure boxes, in game against the server.</summary>
+	/// <summary>Achievements, titles, the defensive war and treasure boxes, in game against the server.</summary>
 	public class RewardTests
 	{
 		[Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>E1-E4: the skill tree and its tutorial, the skill list, the passive and succession skills, in game.</summary>
+	/// <summary>The skill tree and its tutorial, the skill list, the passive and succession skills, in game.</summary>
 	public class SkillTests
 	{
 		const string Tree = "UI Root/SkillSphereWindow";

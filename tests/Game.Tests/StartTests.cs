@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>A1: the player loads the first scene, GameLoop starts GameMain, and the modes run from CONNECT_ACCOUNT.</summary>
+	/// <summary>The player loads the first scene, GameLoop starts GameMain, and the modes run from CONNECT_ACCOUNT.</summary>
 	public class StartTests
 	{
 		[Fact]

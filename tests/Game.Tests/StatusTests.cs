@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>E5-E8: stat points, the status pages and the profile comment, another player's status, in game.</summary>
+	/// <summary>Stat points, the status pages and the profile comment, another player's status, in game.</summary>
 	public class StatusTests
 	{
 		const string Window = "UI Root/PlayerStatusWindow(Clone)";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>I3: a migration code issued on one device and taken on another, with its password.</summary>
+	/// <summary>A migration code issued on one device and taken on another, with its password.</summary>
 	public class TransferTests
 	{
 		const string Window = "UI Root/TransferWindow(Clone)";
@@ -51,7 +51,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>I4: a connect (sign-in) account made on the web part for the game that runs.</summary>
+	/// <summary>A connect (sign-in) account made on the web part for the game that runs.</summary>
 	public class ConnectAccountTests
 	{
 		[Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J3: VRTest sets the headset up through VRManager, VRControl reports and recenters it.</summary>
+	/// <summary>VRTest sets the headset up through VRManager, VRControl reports and recenters it.</summary>
 	[Collection("engine")]
 	public class VRTests
 	{

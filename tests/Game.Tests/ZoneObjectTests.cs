@@ -8,7 +8,7 @@ using misaRex;
 
 namespace Game.Tests
 {
-	/// <summary>C7, E8 and G12 over the zone's other characters (the draw objects the server sends), in game.</summary>
+	/// <summary>The name boards, another player's status and the party marks over the zone's other characters (the draw objects the server sends), in game.</summary>
 	public class ZoneObjectTests
 	{
 		internal const string Status = "UI Root/PlayerStatusWindow(Clone)";
