@@ -1755,7 +1755,7 @@ namespace misaRex
                             param.m_effName = dispEffParamBin.readString();
                             param.m_value = dispEffParamBin.readInt32();
                             param.m_rate = dispEffParamBin.readInt32();
-                            // Entries are appended to the item's existing parameter list with Add.
+                            // The item's earlier parameters were cleared above, so the list holds this block's entries.
                             item.m_dispEquipEffectParam.Add(param);
                         }
 
