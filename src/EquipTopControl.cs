@@ -153,6 +153,9 @@ public class EquipTopControl : MonoBehaviour
 	/// <param name="updateStatus">ステータスとキャラクタ画像の更新</param>
 	public void setMode(Mode mode, bool updateStatus = true)
 	{
+		// 装備モード
+		m_mode = mode;
+
 		// 装備リストの作成
 		makeList(mode);
 
@@ -166,9 +169,6 @@ public class EquipTopControl : MonoBehaviour
 			// キャラクタ画像の表示
 			setCharaRender();
 		}
-
-		// 装備モード
-		m_mode = mode;
 
 	}
 
