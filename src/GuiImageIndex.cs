@@ -4482,7 +4482,7 @@ public class GuiImageIndex {
 	/*APPFOOTER_CONNECT_PUSHED*/	new int[]{574,82,80,80},
 	/*APPFOOTER_EVENT_PUSHED*/		new int[]{656,82,80,80},
 	
-	/*APPFOOTER_ERROR_INV*/			new int[]{0,82,80,80},
+	/*APPFOOTER_ERROR_INV*/			new int[]{0,164,80,80},
 	/*APPFOOTER_ADV_INV*/			new int[]{82,164,80,80},
 	/*APPFOOTER_FRIEND_INV*/		new int[]{164,164,80,80},
 	/*APPFOOTER_SHOP_INV*/			new int[]{246,164,80,80},

@@ -9,6 +9,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData((int)NO.MAIN_MAP_FRAME, 346, 0, 126, 128, 4)]		// the dense table's first row
 		[InlineData((int)NO.MAIN_CHAT_TAB_P, 722, 126, 82, 30, 4)]
+		[InlineData((int)NO.APPFOOTER_ERROR_INV, 0, 164, 80, 80, 5)]		// the inactive footer tabs' row
 		[InlineData(20015, 73, 73, 70, 70, 2)]								// menu icons: 14 columns of 72
 		[InlineData(210020, 1205, 321, 58, 58, 2)]							// skill icons: 17 columns of 60, from x 1024
 		[InlineData((int)NO.ICON_OTHER_BASE1_COVER, 87, 84 + 729, 72, 38, 2)]	// other icons: the icon table
