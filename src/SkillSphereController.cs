@@ -768,7 +768,6 @@ public class SkillSphereController : MonoBehaviour {
 							m_tmpSkillListString = string.Empty;
 							belmelin.Utilwl3d.log(4,"SkillTreeBulk:LastSkillId=" + m_iGDS.m_skillTreeLastUnlockSkillId);
 							bool isExecLastSkill = false;
-							m_iGDS.m_skillTreeLastUnlockSkillId = 0;
 							int lastidx = -1;
 							for(int i=0;i<m_learnSkillList.Count;i++){
 								if((m_iGDS.m_skillTreeLastUnlockSkillId == 0) || 
@@ -783,6 +782,7 @@ public class SkillSphereController : MonoBehaviour {
 									m_tmpSkillListString = m_tmpSkillListString + "\n" + skillinfo.m_skillName.ToString();
 								}
 							}
+							m_iGDS.m_skillTreeLastUnlockSkillId = 0;
 							message = Util.getGameMessage(2598).ToString()
 								.Replace("<SNAME>",m_tmpSkillListString)
 								.Replace("<REASON>",error_message);
