@@ -519,7 +519,7 @@ namespace drawLib
                         {
 							if(m_enableWindowAnimeSlide)
 							{
-	                            m_baseMenuWindow.setSlide(1);
+	                            m_baseMenuWindow.setSlide(2);
 	                            baseMenuWindowAnimPlay();
 							}
 							else 
@@ -535,7 +535,7 @@ namespace drawLib
                         {
 							if(m_enableWindowAnimeSlide)
 							{
-		                        m_baseMenuWindow.setSlide(2);
+		                        m_baseMenuWindow.setSlide(1);
 		                        baseMenuWindowAnimPlay();
 							}
 							else 
